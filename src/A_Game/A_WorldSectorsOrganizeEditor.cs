@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace A_Game
+{
+    [ExecuteInEditMode]
+    public class A_WorldSectorsOrganizeEditor : MonoBehaviour
+    {
+    }
+}

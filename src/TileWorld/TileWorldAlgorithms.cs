@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+namespace TileWorld { 
+    public class TileWorldAlgorithms : MonoBehaviour
+    {
+    }
+}
