@@ -5,12 +5,12 @@ using UnityEngine;
 
 public class Player : MonoBehaviour
 {
-    public PlayerController playerController;
+    public A_Game.A_PlayerController playerController;
     public Camera camera;
 
     private void Start()
     {
-        playerController = GetComponent<PlayerController>();
+        playerController = GetComponent<A_Game.A_PlayerController>();
         camera = GetComponentInChildren<Camera>();
     }
 

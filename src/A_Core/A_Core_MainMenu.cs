@@ -122,7 +122,7 @@ namespace A_Core
 
 
 
-			if (OPTIONS.CONTROLLER == A_Core_ControllerType.Keyboard)
+			if (OPTIONS.CONTROLLER == A_Core_Logic.Controllers.KEYBOARD)
             {
 				if (UI.LNG_GAMEPAD_DETECTED.gameObject.activeSelf)
 					UI.LNG_GAMEPAD_DETECTED.gameObject.SetActive(false);
@@ -256,7 +256,7 @@ namespace A_Core
 			// Actualy INGAME clicked on MAIN BUTTON
 			if (ACTIVE_PART == A_Core_MainMenu_ActivePart.MAIN_MENU)
 			{
-				if (MAIN_MENU_MAIN_BUTTON == A_Core_MainMenu_MainButton.NEW_GAME_OR_CONTINUE)
+				if (MAIN_MENU_MAIN_BUTTON == A_Core_MainMenu_MainButton.START_GAME)
 					StartNewGame();
 				else if (MAIN_MENU_MAIN_BUTTON == A_Core_MainMenu_MainButton.GOTO_SECTION_1)
 					Invoke_BackToMainMenuBtnClick(A_Core_Logic.UI_SelectBTN_From.SECTION_1);
@@ -265,7 +265,7 @@ namespace A_Core
 			}
 			else if (ACTIVE_PART == A_Core_MainMenu_ActivePart.SECTION_1)
 			{
-				if (SECTION_1_MAIN_BUTTON == A_Core_MainMenu_MainButton.NEW_GAME_OR_CONTINUE)
+				if (SECTION_1_MAIN_BUTTON == A_Core_MainMenu_MainButton.START_GAME)
 					StartNewGame();
 				else if (SECTION_1_MAIN_BUTTON == A_Core_MainMenu_MainButton.GOTO_SECTION_1)
 					Invoke_BackToMainMenuBtnClick(A_Core_Logic.UI_SelectBTN_From.SECTION_1);
@@ -274,7 +274,7 @@ namespace A_Core
 			}
 			else if (ACTIVE_PART == A_Core_MainMenu_ActivePart.SECTION_2)
 			{
-				if (SECTION_2_MAIN_BUTTON == A_Core_MainMenu_MainButton.NEW_GAME_OR_CONTINUE)
+				if (SECTION_2_MAIN_BUTTON == A_Core_MainMenu_MainButton.START_GAME)
 					StartNewGame();
 				else if (SECTION_2_MAIN_BUTTON == A_Core_MainMenu_MainButton.GOTO_SECTION_1)
 					Invoke_BackToMainMenuBtnClick(A_Core_Logic.UI_SelectBTN_From.SECTION_1);

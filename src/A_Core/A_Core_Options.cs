@@ -469,7 +469,7 @@ namespace A_Core
                     CanClosePause = false;
                     if (vp_Input.GetButton("Pause"))
                     {
-                        if (GAME_UI.GAME_CORE.GAME_CORE.CONFIRM_NOTIFY._currentType != A_Gameplay_CONFIRM.NOTIFY_TYPE.NONE)
+                        if (GAME_UI.GAME_CORE.GAME_CORE.CONFIRM_NOTIFY._currentType != A_Game.A_ConfirmNotifyType.None)
                         {
                             return;
                         }
@@ -1573,7 +1573,7 @@ namespace A_Core
 
         private void RealtimeQuality()
         {
-            if (GRAPHIC == A_UI_EmumGraphic.MEGA_LOW)
+            if (GRAPHIC == A_UI_EmumGraphic.LOW)
             {
                 // AURA OFF
                 RenroRix_tool_vars.GetCore().AURA_active = false;
@@ -1622,7 +1622,7 @@ namespace A_Core
                 TOD_ImageEffect.ResolutionType.High;
             }
 
-            if (ANTIALISAING == A_UI_EmumAA.DISABLED)
+            if (ANTIALISAING == A_UI_EmumAA.OFF)
             {
                 RenroRix_tool_vars.GetCore().PPL_main.antialiasingMode = UnityEngine.Rendering.PostProcessing.PostProcessLayer.Antialiasing.None;
             }
@@ -1810,7 +1810,7 @@ namespace A_Core
                 {
                     RenroRix_tool_vars.GetCore().ProbesUpdateInstant();
                 }
-                if (ANTIALISAING == A_UI_EmumAA.DISABLED)
+                if (ANTIALISAING == A_UI_EmumAA.OFF)
                 {
                     RenroRix_tool_vars.GetCore().PPL_main.antialiasingMode = UnityEngine.Rendering.PostProcessing.PostProcessLayer.Antialiasing.None;
                 }

@@ -109,7 +109,7 @@ namespace A_Core {
 			// Water quality
 			if (TYPE == A_UI_SliderType.WATER) {
 				ENUM_WATER = (A_UI_EmumWater) (int) SLIDER.value;
-				if (ENUM_WATER == A_UI_EmumWater.LOW) {
+				if (ENUM_WATER == A_UI_EmumWater.NORMAL) {
 					Value.text = OPTIONS.LANGUAGE.GetTranslate (A_Core_LNG_TYPE.ENUMS, 4, OPTIONS.LNG);
 				}
 				if (ENUM_WATER == A_UI_EmumWater.HIGHT) {
@@ -133,7 +133,7 @@ namespace A_Core {
 			// Controllers type
 			if (TYPE == A_UI_SliderType.CONTROL_METHOD) {
 				ENUM_CONTROL_METHOD = (A_Core_Logic.Controllers) (int) SLIDER.value;
-				if (ENUM_CONTROL_METHOD == A_Core_Logic.Controllers.KEYBOARD_MOUSE) {
+				if (ENUM_CONTROL_METHOD == A_Core_Logic.Controllers.KEYBOARD) {
 					Value.text = OPTIONS.LANGUAGE.GetTranslate (A_Core_LNG_TYPE.ENUMS, 9, OPTIONS.LNG);
 				} else if (ENUM_CONTROL_METHOD == A_Core_Logic.Controllers.GAMEPAD) {
 					Value.text = OPTIONS.LANGUAGE.GetTranslate (A_Core_LNG_TYPE.ENUMS, 10, OPTIONS.LNG);
@@ -190,7 +190,7 @@ namespace A_Core {
 			}
 
 			// CONTROLS Translate
-			if (OPTIONS.UI_CONTROLS.SLIDER.value == (int) A_Core_Logic.Controllers.KEYBOARD_MOUSE) {
+			if (OPTIONS.UI_CONTROLS.SLIDER.value == (int) A_Core_Logic.Controllers.KEYBOARD) {
 				OPTIONS.UI_CONTROLS.Value.text = OPTIONS.LANGUAGE.GetTranslate (A_Core_LNG_TYPE.ENUMS, 9, LNG);
 			}
 			if (OPTIONS.UI_CONTROLS.SLIDER.value == (int) A_Core_Logic.Controllers.GAMEPAD) {

@@ -1,5 +1,5 @@
 /*
- * Kinds of settings slider; NumberOfTypes is 13, counting NOT_SET at 0 through FOG_DISTANCE at 12.
+ * Kinds of settings slider; NumberOfTypes is 14, counting NOT_SET at 0 through FOV at 13.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,6 +15,7 @@ namespace A_Core
         AMBIENT_VOLUME, CONTROL_METHOD,
         HOURS_FORMAT , ANTIALIAING,
         MOUSE_SENSITIVITY, FOG_DISTANCE,
+        FOV,
         NumberOfTypes
     }
 }

@@ -28,6 +28,7 @@ namespace A_Core
 
     public enum A_UI_EmumWater
     {
+        DISABLED = -1,
         NORMAL, HIGHT,
         NumberOfTypes,
     }

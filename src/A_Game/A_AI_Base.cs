@@ -362,7 +362,7 @@ namespace A_Game
 			}
 			else
 			{
-				RenroRix_tool_vars.GetCore ().QUESTS.CheckPosibleQuestProgres ( _questType.Kill, null );
+				RenroRix_tool_vars.GetCore ().QUESTS.CheckPosibleQuestProgres ( _questType.Kill, null, 1 );
 			}
 
 			// KILL COLLECTIBLES

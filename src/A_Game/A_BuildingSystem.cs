@@ -683,7 +683,7 @@ namespace A_Game
         {
             get
             {
-                return playerCamera.ScreenPointToRay(rayOrigin == BuildingRayOrigin.Middle ? new Vector3(Screen.width / 2, Screen.height / 2) : Input.mousePosition);
+                return playerCamera.ScreenPointToRay(rayOrigin == BuildingRayOrigin.MidScreen ? new Vector3(Screen.width / 2, Screen.height / 2) : Input.mousePosition);
             }
         }
 

@@ -184,7 +184,7 @@ namespace A_Game
                 // FROM BENCH
                 if (FillBlueprintsSlots(CFC, _fromWorkbench.ITEM_DATA._itemSpecialFamily))
                 {
-                    MyTitle.text = CORE.A_CORE.OPTIONS.LANGUAGE.GetItemTranslate(_fromWorkbench.ITEM_DATA).ToUpper();
+                    MyTitle.text = CORE.A_CORE.OPTIONS.LANGUAGE.GetItemTranslate(_fromWorkbench.ITEM_DATA, true, CORE.A_CORE.OPTIONS.LNG).ToUpper();
 
                     if (_fromWorkbench.ITEM_DATA._itemFamily == _item_Family.NpcRewardCraft)
                     {
@@ -423,7 +423,7 @@ namespace A_Game
                                 }
                                 else
                                 {
-                                    CORE.AMMO.AddWeapon(iVAR.AID_ITEM_DATA);
+                                    CORE.AMMO.AddWeapon(iVAR.AID_ITEM_DATA, false);
                                 }
                             }
                         }
@@ -1134,7 +1134,7 @@ namespace A_Game
 
             int curLV = _curCraftFactionLevel;
             SO_Faction curSO = CORE.PlayerStats.GetReputationSOobject(_curFaction);
-            _reputationFactionName curLVName = curSO.GetFactionStateViaLv(curLV);
+            _reputation curLVName = curSO.GetFactionStateViaLv(curLV);
 
 
 

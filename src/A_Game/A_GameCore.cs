@@ -241,8 +241,8 @@ namespace A_Game
                 _beforeUnderwater = PlayerStats._underWater;
             }
 
-            if (A_CORE.OPTIONS.WATER == A_Core.A_Core_Options.A_Core_OptionType.Off && !PlayerStats._underWater) return;
-            if (A_CORE.OPTIONS.UNDERWATER == A_Core.A_Core_Options.A_Core_OptionType.Off && PlayerStats._underWater) return;
+            if (A_CORE.OPTIONS.WATER == A_Core.A_UI_EmumWater.DISABLED && !PlayerStats._underWater) return;
+            if (A_CORE.OPTIONS.UNDERWATER == A_Core.A_UI_EmumWater.DISABLED && PlayerStats._underWater) return;
             
                 if (A_CORE.TOD_SKY.IsDay)
                 {
@@ -273,9 +273,9 @@ namespace A_Game
         {
             foreach (A_ReflectionProbe _probe in A_CORE.OPTIONS.GAME_ReflectionProbes)
             {
-                if (!PlayerStats._underWater) { _probe._probe.gameObject.SetActive((A_CORE.OPTIONS.WATER == A_Core.A_Core_Options.A_Core_OptionType.Off) ? false : true); }
+                if (!PlayerStats._underWater) { _probe._probe.gameObject.SetActive((A_CORE.OPTIONS.WATER == A_Core.A_UI_EmumWater.DISABLED) ? false : true); }
 
-                if (PlayerStats._underWater) { _probe._probe.gameObject.SetActive((A_CORE.OPTIONS.UNDERWATER == A_Core.A_Core_Options.A_Core_OptionType.Off) ? false : true); }
+                if (PlayerStats._underWater) { _probe._probe.gameObject.SetActive((A_CORE.OPTIONS.UNDERWATER == A_Core.A_UI_EmumWater.DISABLED) ? false : true); }
             }
             ProbesUpdateInstant();
         }

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using static A_Game.A_Environment;
 
 namespace A_Game
 
@@ -448,8 +447,8 @@ namespace A_Game
                     true,
                     null,
                     null,
-                    SO_Item_Data._worldMapIconType.Default,
-                    SO_Item_Data.A_notifyTypePerkType.none);
+                    _worldMapIconType.Default,
+                    A_notifyTypePerkType.none);
 
                 RenroRix_tool_vars.GetCore().A_CORE.MASTER_AUDIO._sell.Play();
             }
@@ -477,7 +476,7 @@ namespace A_Game
                     {
                         foreach (_wo_interact_required_item _item in _VehicleScript.CAR_ITEM.ITEM_DATA._scrapData._scrapItems)
                         {
-                            RenroRix_tool_vars.GetCore().UI.GlobalResources.AddToInventory(true, _item._item.CreateNewItemDataFromSO(RenroRix_tool_vars.GetCore(), A_Environment._liquidType.None, null, null, 0, false), 0, _item._units, true);
+                            RenroRix_tool_vars.GetCore().UI.GlobalResources.AddToInventory(true, _item._item.CreateNewItemDataFromSO(RenroRix_tool_vars.GetCore(), _liquidType.None, null, null, 0, false), 0, _item._units, true);
                         }
                     }
                 }
@@ -504,14 +503,14 @@ namespace A_Game
         }
         public bool CanSellThisCar(A_GarageSlots _slot)
         {
-            if (_slot.VehicleScript.CAR_ITEM.ITEM_DATA._itemSubFamily != A_Environment._item_subFamily.canSell)
+            if (_slot.VehicleScript.CAR_ITEM.ITEM_DATA._itemSubFamily != _item_subFamily.canSell)
                 return false;
 
             return true;
         }
         public bool CanSellThisCar(A_VehicleMain _VehicleScript)
         {
-            if (_VehicleScript.CAR_ITEM.ITEM_DATA._itemSubFamily != A_Environment._item_subFamily.canSell)
+            if (_VehicleScript.CAR_ITEM.ITEM_DATA._itemSubFamily != _item_subFamily.canSell)
                 return false;
 
             return true;
@@ -545,7 +544,7 @@ namespace A_Game
                 {
                     foreach (_wo_interact_required_item _item in _veh.CAR_ITEM.ITEM_DATA._scrapData._scrapItems)
                     {
-                        RenroRix_tool_vars.GetCore().UI.GlobalResources.AddToInventory(true, _item._item.CreateNewItemDataFromSO(RenroRix_tool_vars.GetCore(), A_Environment._liquidType.None, null, null, 0, false), 0, _item._units, true);
+                        RenroRix_tool_vars.GetCore().UI.GlobalResources.AddToInventory(true, _item._item.CreateNewItemDataFromSO(RenroRix_tool_vars.GetCore(), _liquidType.None, null, null, 0, false), 0, _item._units, true);
                     }
                 }
             }
@@ -571,8 +570,8 @@ namespace A_Game
                     true,
                     null,
                     null,
-                    SO_Item_Data._worldMapIconType.Default,
-                    SO_Item_Data.A_notifyTypePerkType.fromDeliveryCar);
+                    _worldMapIconType.Default,
+                    A_notifyTypePerkType.fromDeliveryCar);
 
             // UPDATE COLLECTIBLES
             RenroRix_tool_vars.GetCore().GAME_COLLECTIBLES_LIST.UpdateCollectibles(_collectibles.DeliveryCarsTruck, 1);
@@ -625,7 +624,7 @@ namespace A_Game
 
             return true;
         }
-        public A_GarageSlots StoreNewCarToGarage(SO_Item_Data ITEM, bool _setActive, A_VehicleMain _fromCar, MaterialChanger _fromMaterialChanger)
+        public A_GarageSlots StoreNewCarToGarage(SO_Item_Data ITEM, bool _setActive, A_VehicleMain _fromCar = null, MaterialChanger _fromMaterialChanger = null)
         {
             A_GarageSlots _GarageSlot = null;
 

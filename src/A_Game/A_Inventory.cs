@@ -199,7 +199,7 @@ namespace A_Game
 					{
 						if (_item.AID_ITEM_DATA._itemFamily == _item_Family.ammo)
 						{
-							CORE.AMMO.AddAmmo(_item.AID_ITEM_DATA.MAT_Bonus._vpItemType,_units);
+							CORE.AMMO.AddAmmo(_item.AID_ITEM_DATA.MAT_Bonus._vpItemType as vp_ItemType,_units);
 						}
 					}
 				}
@@ -279,7 +279,7 @@ namespace A_Game
 					{
 						if (_item.AID_ITEM_DATA._itemFamily == _item_Family.ammo)
 						{
-							CORE.AMMO.RemoveAmmo(_item.AID_ITEM_DATA.MAT_Bonus._vpItemType,_units);
+							CORE.AMMO.RemoveAmmo(_item.AID_ITEM_DATA.MAT_Bonus._vpItemType as vp_ItemType,_units);
 						}
 
 						if (_item.AID_ITEM_DATA._itemFamily == _item_Family.weapon)

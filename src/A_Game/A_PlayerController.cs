@@ -85,7 +85,7 @@ namespace A_Game
 			if ( CORE.UI._uiShowed ) { _input._showCursor = true; }
 			if ( Time.timeScale == 0 ) { _timeScaleBefore = Time.timeScale; _input._showCursor = true; }
 
-			if ( CORE.A_CORE.OPTIONS.CONTROLLER == ControllerType.KEYMOUSE )
+			if ( CORE.A_CORE.OPTIONS.CONTROLLER == A_Core_Logic.Controllers.KEYBOARD )
 			{
 				vpInput.MouseCursorForced = _input._showCursor;
 				vp_Utility.LockCursor = !_input._showCursor;
@@ -96,7 +96,7 @@ namespace A_Game
 					}
 				}
 			}
-			if ( CORE.A_CORE.OPTIONS.CONTROLLER != ControllerType.KEYMOUSE )
+			if ( CORE.A_CORE.OPTIONS.CONTROLLER != A_Core_Logic.Controllers.KEYBOARD )
 			{
 				if ( _input._showCursor ) { if ( vp_Utility.LockCursor ) { vp_Utility.LockCursor = false; } SetCursorPos( GPMxPos, GPMyPos ); if ( Cursor.visible ) { Cursor.visible = false; } }
 				else { vpInput.MouseCursorForced = false; if ( !vp_Utility.LockCursor ) { vp_Utility.LockCursor = true; } }

@@ -30,7 +30,7 @@ namespace A_Game
                     HideMasterUI();
             }
 
-            if (CORE.CONFIRM_NOTIFY._currentType != _confirmNotifyType.None)
+            if (CORE.CONFIRM_NOTIFY._currentType != A_ConfirmNotifyType.None)
             {
                 _showCursor = true;
                 return;
@@ -93,7 +93,7 @@ namespace A_Game
 
                 //XBOX ONE A BUTTON - GRABBING / TAKING INVNETORY ITEMS
                 if (vp_Input.GetButtonDown("PrimaryAction") == true)
-                    if (CORE.A_CORE.OPTIONS.CONTROLLER == _controllers.XBOX1)
+                    if (CORE.A_CORE.OPTIONS.CONTROLLER == A_Core_Logic.Controllers.XBOX_ONE)
                     {
                         if (CORE.UI.MailBox._active == true)
                         {

@@ -20,7 +20,7 @@ namespace A_Game
 
         public void RefreshQuestUI()
         {
-            string _catPlus = (QUEST.Q_OBJECT.Q_CAT != _questCat.MAIN) ? "<size=12>" + QUEST.Q_OBJECT.Q_CAT + "</size> " : "";
+            string _catPlus = (QUEST.Q_OBJECT.Q_CAT != _questCategory.None) ? "<size=12>" + QUEST.Q_OBJECT.Q_CAT + "</size> " : "";
             UI_Q_Name.text = _catPlus;
             UI_Q_Name.text += QUEST.Q_OBJECT.Q_NAME;
             UI_Q_Description.text = QUEST.Q_OBJECT.Q_DESCRIPTION;

@@ -184,7 +184,7 @@ namespace A_Game
         {
             foreach (A_Core.A_Game_UIEvent E in QuestEventsBeforeActivateAfterGameLoaded)
             {
-                E();
+                E.Invoke();
             }
 
             // Just refresh UI
@@ -246,7 +246,7 @@ namespace A_Game
                     }
 
                     N_Q.Q_OBJECT = Q;
-                    N_Q.Q_OBJECT.BeforeActivate();
+                    N_Q.Q_OBJECT.BeforeActivate.Invoke();
 
                     if (Q.HaveMapIcon)
                     {
@@ -689,7 +689,7 @@ namespace A_Game
             RenroRix_tool_vars.GetCore().GAME_SETUP.DistributeRewards(_q.Q_OBJECT.Q_REWARDS, _q.Q_OBJECT.Q_RewardToMailbox);
             CORE.PlayerStats.UpdateSkill(null, _skills.PlayerLV, CorrectValue(_q.Q_OBJECT, _q.Q_OBJECT.Q_RewardPlayerExp > 0 ? _q.Q_OBJECT.Q_RewardPlayerExp : CORE.GAME_SETUP.Skill_PlayerLVBaseEXPForCommonAction, _q.Q_OBJECT.Q_CAT), 1, true);
 
-            if (_q.Q_OBJECT.Q_RewardForFaction != _playerFaction.None)
+            if (_q.Q_OBJECT.Q_RewardForFaction != _faction.None)
             {
                             CORE.PlayerStats.SetReputationValue(
                                 _q.Q_OBJECT.Q_RewardForFaction, 
@@ -705,7 +705,7 @@ namespace A_Game
 
             // Add next if exist
 
-            _q.Q_OBJECT.BeforeComplete();
+            _q.Q_OBJECT.BeforeComplete.Invoke();
 
             foreach (SO_Quest Q in _q.Q_OBJECT.Q_NEXTs)
             {

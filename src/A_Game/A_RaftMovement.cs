@@ -219,7 +219,7 @@ namespace A_Game
 		void EngineTypeInput()
 		{
 			// Engine outranks sails, and sails outrank wind, when more than one is on.
-			MOVEMENT = EngineRun ? A_RaftEnginePowerType.Engine : SailActive ? A_RaftEnginePowerType.Sail : A_RaftEnginePowerType.Wind;
+			MOVEMENT = EngineRun ? A_RaftEnginePowerType.Engine : SailActive ? A_RaftEnginePowerType.Sail : A_RaftEnginePowerType.None;
 		}
 
 		public void StartEngine()
@@ -364,7 +364,7 @@ namespace A_Game
 						CurSpeed += speedCoef * Time.deltaTime;
 
 			//Player Left/Right
-			if( MOVEMENT != A_RaftEnginePowerType.Wind )
+			if( MOVEMENT != A_RaftEnginePowerType.None )
 			{
 				// Steering is off under wind. Otherwise Waypoint turns |CurSpeed| degrees per
 				// second, so a stopped raft cannot turn.
@@ -453,7 +453,7 @@ namespace A_Game
 			{
 				// Waypoint swings toward the wind at 0.1 radians per second. The world wind vector
 				// is converted into Waypoint's local space because Translate moves in local space.
-				if( MOVEMENT == A_RaftEnginePowerType.Wind )
+				if( MOVEMENT == A_RaftEnginePowerType.None )
 				{
 					//Rafting by wind
 					newDirectionFromWind = Vector3.RotateTowards( Waypoint.forward, WindDirection, 0.1f * Time.deltaTime, 0.0f );

@@ -43,8 +43,8 @@ namespace A_Game
                 // The above-water setting decides while the player is dry and the underwater
                 // setting decides while the player is submerged; either one set to OFF hides the
                 // probe's object.
-                if (!CORE.PlayerStats._underWater) _probe.gameObject.SetActive(CORE.A_CORE.OPTIONS.WATER == A_Options.A_WaterQuality.OFF ? false : true);
-                if (CORE.PlayerStats._underWater) _probe.gameObject.SetActive(CORE.A_CORE.OPTIONS.UNDERWATER == A_Options.A_WaterQuality.OFF ? false : true);
+                if (!CORE.PlayerStats._underWater) _probe.gameObject.SetActive(CORE.A_CORE.OPTIONS.WATER == A_Core.A_UI_EmumWater.DISABLED ? false : true);
+                if (CORE.PlayerStats._underWater) _probe.gameObject.SetActive(CORE.A_CORE.OPTIONS.UNDERWATER == A_Core.A_UI_EmumWater.DISABLED ? false : true);
             }
         }
     }

@@ -199,7 +199,7 @@ namespace A_Game
                 }
 
                 // HUMANOID
-                if (_s.TYPE == A_EnemyAiType.HumanoidEnemy)
+                if (_s.TYPE == A_EnemyAiType.Humanoid)
                 {
                     int r = UnityEngine.Random.Range(0, _HumanoidWP.Length);
                     pos = _HumanoidWP[r];

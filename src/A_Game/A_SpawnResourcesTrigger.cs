@@ -2,7 +2,7 @@ using Malee;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using static A_Game.RenroRix_tool_vars;
+using static RenroRix_tool_vars;
 
 namespace A_Game
 {

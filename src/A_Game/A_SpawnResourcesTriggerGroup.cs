@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using static A_Game.RenroRix_tool_vars;
+using static RenroRix_tool_vars;
 
 namespace A_Game
 {
@@ -168,7 +168,7 @@ namespace A_Game
 		public void AddPerk(int _value)
 		{
 			GetCore().PlayerStats.SKILLS.PerkPoints += _value;
-			GetCore().UI.UI_ItemNotify.AddToNotify(A_notifyType.AquirePerks, _perkTargetSource: A_notifyTypePerkType.fromCleanCave ,_iconID: _value);
+			GetCore().UI.UI_ItemNotify.AddToNotify(A_notifyType.AquirePerks, null, null, null, _value, true, null, null, _worldMapIconType.Default, A_notifyTypePerkType.fromCleanCave);
 		}
 
 		[System.Serializable]

@@ -3,9 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using static A_Game.A_Core;
-using static A_Game.RenroRix_tool;
-using static A_Game.RenroRix_tool_vars;
+using A_Core;
+using static RenroRix_tool_vars;
 
 namespace A_Game
 {

@@ -31,9 +31,9 @@ namespace A_Game
                 return;
             }
             
-            if (Input.GetButton(A_Core.A_Core_Logic.GetControllerInput(OPTIONS.CONTROLLER,
-                A_Core.A_Core_Logic.ControllersInput.CANCEL,OPTIONS.LEFT_HANDED)) || Input.GetButton(A_Core.A_Core_Logic.GetControllerInput(OPTIONS.CONTROLLER,
-                A_Core.A_Core_Logic.ControllersInput.PAUSE,false)) )
+            if (Input.GetButton(A_Core_Logic.GetControllerInput(OPTIONS.CONTROLLER,
+                A_Core_Logic.ControllersInput.CANCEL,OPTIONS.LEFT_HANDED)) || Input.GetButton(A_Core_Logic.GetControllerInput(OPTIONS.CONTROLLER,
+                A_Core_Logic.ControllersInput.PAUSE,false)) )
             {
                 if (_showed)
                 {
@@ -43,12 +43,12 @@ namespace A_Game
                 return;
             }
             
-            if (Input.GetButton(A_Core.A_Core_Logic.GetControllerInput(OPTIONS.CONTROLLER, A_Core.A_Core_Logic.ControllersInput.NEXT, false)))
+            if (Input.GetButton(A_Core_Logic.GetControllerInput(OPTIONS.CONTROLLER, A_Core_Logic.ControllersInput.NEXT, false)))
             {
                 return;
             }
             
-            if (Input.GetButton(A_Core.A_Core_Logic.GetControllerInput(OPTIONS.CONTROLLER, A_Core.A_Core_Logic.ControllersInput.PREV, false)))
+            if (Input.GetButton(A_Core_Logic.GetControllerInput(OPTIONS.CONTROLLER, A_Core_Logic.ControllersInput.PREV, false)))
             {
                 return;
             }

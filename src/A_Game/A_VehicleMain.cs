@@ -18,6 +18,7 @@ namespace A_Game
 
         [Header("Base")]
         public RCC_CarControllerV3 _controller;
+        public List<_wo_damagePart> DAMAGE_PARTS = new List<_wo_damagePart>();
         public A_GameCore CORE;
         public bool _playerDriveThisCar;
         public bool _anyDriveThisCar;
@@ -428,7 +429,7 @@ namespace A_Game
             bool _volumeDown = vp_Input.GetButton("CarRadioVolumeDown");
 
 
-            if (CORE.A_CORE.OPTIONS.CONTROLLER != _type_controller.Keyboard)
+            if (CORE.A_CORE.OPTIONS.CONTROLLER != A_Core_Logic.Controllers.KEYBOARD)
             {
                 if (!CORE.PlayerController._input._showUI)
                 {

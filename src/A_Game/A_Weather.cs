@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Rendering;
-using static _Functions.RenroRix_tool_vars;
+using static RenroRix_tool_vars;
 
 namespace A_Game
 {

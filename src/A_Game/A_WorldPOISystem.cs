@@ -426,7 +426,7 @@ namespace A_Game
             if (RenroRix_tool_vars.GetCore().GAME_SETUP.DistributeRewards(POI.Q_REWARDS,POI.Q_RewardToMailbox))
             {
                 RenroRix_tool_vars.GetCore().PlayerStats.UpdateSkill(null, _skills.PlayerLV, POI.Q_RewardPlayerExp > 0 ? POI.Q_RewardPlayerExp : RenroRix_tool_vars.GetCore().GAME_SETUP.Skill_PlayerLVBaseEXPForCommonAction, 1, true);
-                if(POI.Q_RewardForFaction != _factions.Default)
+                if(POI.Q_RewardForFaction != _faction.None)
                     RenroRix_tool_vars.GetCore().PlayerStats.SetReputationValue(POI.Q_RewardForFaction, POI.Q_RewardFactionValue > 0 ? POI.Q_RewardFactionValue : RenroRix_tool_vars.GetCore().GAME_SETUP.Reputation_BaseEXPForCommonAction);
 
                 RenroRix_tool_vars.GetCore().PlayerStats.SetReputationValue(RenroRix_tool_vars.GetCore().PlayerStats.GetWorldFaction(), RenroRix_tool_vars.GetCore().GAME_SETUP.Reputation_BaseEXPForCommonAction);

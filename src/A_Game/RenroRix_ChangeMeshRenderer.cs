@@ -94,7 +94,7 @@ namespace A_Game
         {
             GameObject newObj = new GameObject(ThisRenderer.gameObject.name);
             newObj.transform.parent = transform.parent;
-            newObj.transform.position = A_Game.RenroRix_tool_vars.Vector3zero;
+            newObj.transform.position = RenroRix_tool_vars.Vector3zero;
             SkinnedMeshRenderer newRenderer = newObj.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 
             // Retrieve original bones

@@ -245,7 +245,7 @@ namespace A_Game
         {
             RenroRix_tool_vars.GetCore().PlayerStats.SKILLS.PerkPoints += _toCheck.COLLECTIBLES_OBJECT.PerkPointsReward;
 
-            RenroRix_tool_vars.GetCore().UI.UI_ItemNotify.AddToNotify(_toCheck.COLLECTIBLES_OBJECT.TYPE == _collectibleType.Mileston ? A_notifyType.Mileston : A_notifyType.Achievement, null, null, null, 0, true, _toCheck);
+            RenroRix_tool_vars.GetCore().UI.UI_ItemNotify.AddToNotify(_toCheck.COLLECTIBLES_OBJECT.TYPE == _collectiblesTypes.Challenge ? A_notifyType.Challenge : A_notifyType.Collectibles, null, null, null, 0, true, _toCheck);
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace A_Game
         {
             if (POICompileProduceAndConsume())
             {
-                RenroRix_tool_vars.GetCore().GAME_SETUP.DistributeRewards(POICompileDailyRewards());
+                RenroRix_tool_vars.GetCore().GAME_SETUP.DistributeRewards(POICompileDailyRewards(), false);
             }
         }
 

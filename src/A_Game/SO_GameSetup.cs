@@ -491,7 +491,7 @@ namespace A_Game
                             }
 
 
-                            if (CD.State == WepoanStates.NoState && S.Name == "Default")
+                            if (CD.State == WepoanStates.Default && S.Name == "Default")
                             {
                                 where.PositionPivot = CD.PositionPivot;
                                 where.PositionOffset = CD.PositionOffset;

@@ -15,5 +15,6 @@ namespace A_Game
         Use, UnEquip,
         Empty, Sleep,
         Acquire, Repair,
+        FillWith,
     }
 }

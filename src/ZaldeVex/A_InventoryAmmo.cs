@@ -3,12 +3,12 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace ZaldeVex
+namespace A_Game
 {
 	public class A_InventoryAmmo : MonoBehaviour
 	{
 		[Header("Setup")]
-		public ZaldeVexCore CORE;
+		public A_GameCore CORE;
 		public SO_Item_Data _ammoHandgun;
 		public SO_Item_Data _ammoRifle;
 		public SO_Item_Data _ammoShotgun;
@@ -329,14 +329,14 @@ namespace ZaldeVex
 								CORE.UI.UI_AmmoIco.sprite = _slot._WeaponListData._data.MAT_Bonus.Ammo._ico;
 							}
 
-							CORE.UI.ApplyImageField(_slot._WeaponListData._durability, CORE.UI.UI_AmmoDurability);
+							CORE.UI.ApplyImageField(_slot._WeaponListData._durability, CORE.UI.UI_AmmoDurability, true);
 
 							RenroRix_tool_vars.ActiveObject(CORE.UI.UI_AmmoBase, true);
 							RenroRix_tool_vars.ActiveObject(CORE.UI.UI_Ammo, true);
 						}
 						else
 						{
-							CORE.UI.ApplyImageField(_slot._WeaponListData._durability, CORE.UI.UI_AmmoDurability);
+							CORE.UI.ApplyImageField(_slot._WeaponListData._durability, CORE.UI.UI_AmmoDurability, true);
 
 							RenroRix_tool_vars.ActiveObject(CORE.UI.UI_AmmoBase, true);
 							RenroRix_tool_vars.ActiveObject(CORE.UI.UI_Ammo, false);
@@ -788,7 +788,7 @@ namespace ZaldeVex
 
 		public int ForCraft_Units = 1;
 
-		public A_ItemData CopyItemData(ZaldeVexCore CORE)
+		public A_ItemData CopyItemData(A_GameCore CORE)
 		{
 			A_ItemData _n = new A_ItemData();
 
@@ -807,7 +807,7 @@ namespace ZaldeVex
 			return _n;
 		}
 
-		public A_ItemData CreateDataFromSave(ZaldeVexCore CORE, A_ItemData _data, bool _copyUnits = false)
+		public A_ItemData CreateDataFromSave(A_GameCore CORE, A_ItemData _data, bool _copyUnits = false)
 		{
 			A_ItemData _n = new A_ItemData();
 			SO_Item_Data _cor = CORE.ENV.GetCorrectSODATA(_data.CORE_ITEM_ID);

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-namespace ZaldeVex
+namespace A_Game
 {
     public class A_UI_ItemSlot : MonoBehaviour
     {
@@ -383,7 +383,7 @@ namespace ZaldeVex
                 }
 
                 // EFFECTS LOAD...
-                SO_ItemMaterialBonus _buff = _ZaldeVexLogic.GetCorrectBonusMat(ITEM, null, _inventory._myUI._myPanel._itsCraft ? ITEM.AID_ITEM_DATA : null, _inventory._myUI._myPanel._itsCraft ? true : false);
+                SO_ItemMaterialBonus _buff = _A_GameLogic.GetCorrectBonusMat(ITEM, null, _inventory._myUI._myPanel._itsCraft ? ITEM.AID_ITEM_DATA : null, _inventory._myUI._myPanel._itsCraft ? true : false);
                 if (_buff != null)
                 {
                     // difreet color fill when negative

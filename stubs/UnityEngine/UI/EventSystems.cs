@@ -1,0 +1,114 @@
+// Stand-in for UnityEngine.EventSystems (engine, not rebuilt): the EventSystem that keeps the current
+// selection (and tells ISelectHandler/IDeselectHandler components), event data, handler interfaces, and
+// the input modules; StandaloneInputModule sends Submit to the selected object and moves the selection
+// along explicit navigation from the Input axes/buttons it names. No pointer raycasting (nothing is drawn).
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
+    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
+    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
+
+    public enum MoveDirection { Left, Up, Right, Down, None }
+
+    public abstract class UIBehaviour : MonoBehaviour { }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { currentInputModule = eventSystem != null ? eventSystem.currentInputModule : null; }
+        public BaseInputModule currentInputModule { get; }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        private static readonly List<EventSystem> systems = new List<EventSystem>();
+        private GameObject selected;
+        private bool selecting;
+
+        public static EventSystem current
+        {
+            get => systems.Count > 0 ? systems[0] : null;
+            set { if (value == null) return; systems.Remove(value); systems.Insert(0, value); }
+        }
+        public GameObject currentSelectedGameObject => selected;
+        public bool sendNavigationEvents = true;
+        public BaseInputModule currentInputModule => GetComponent<BaseInputModule>();
+
+        protected virtual void OnEnable() { if (!systems.Contains(this)) systems.Add(this); }
+        protected virtual void OnDisable() { systems.Remove(this); }
+
+        public void SetSelectedGameObject(GameObject obj) { SetSelectedGameObject(obj, new BaseEventData(this)); }
+        public void SetSelectedGameObject(GameObject obj, BaseEventData data)
+        {
+            if (selecting || obj == selected) return;
+            selecting = true;
+            GameObject old = selected;
+            if (old != null) foreach (Component c in old.GetComponents<Component>()) if (c is IDeselectHandler d) d.OnDeselect(data);
+            selected = obj;
+            if (obj != null) foreach (Component c in obj.GetComponents<Component>()) if (c is ISelectHandler s) s.OnSelect(data);
+            selecting = false;
+        }
+
+        protected virtual void Update()
+        {
+            if (current != this) return;
+            BaseInputModule module = currentInputModule;
+            if (module != null && module.enabled && module.gameObject.activeInHierarchy) module.Process();
+        }
+    }
+
+    public abstract class BaseInputModule : UIBehaviour
+    {
+        protected EventSystem eventSystem => GetComponent<EventSystem>();
+        public abstract void Process();
+    }
+
+    public abstract class PointerInputModule : BaseInputModule
+    {
+        public const int kMouseLeftId = -1;
+        protected Dictionary<int, PointerEventData> m_PointerData = new Dictionary<int, PointerEventData>();
+    }
+
+    public class StandaloneInputModule : PointerInputModule
+    {
+        public string horizontalAxis { get; set; } = "Horizontal";
+        public string verticalAxis { get; set; } = "Vertical";
+        public string submitButton { get; set; } = "Submit";
+        public string cancelButton { get; set; } = "Cancel";
+        private bool moveHeld;
+
+        public override void Process()
+        {
+            EventSystem es = eventSystem;
+            if (es == null || !es.sendNavigationEvents) return;
+            GameObject sel = es.currentSelectedGameObject;
+            if (sel == null) { moveHeld = false; return; }
+            float x = Input.GetAxisRaw(horizontalAxis), y = Input.GetAxisRaw(verticalAxis);
+            MoveDirection dir = MoveDirection.None;
+            if (Mathf.Abs(x) > 0.5f || Mathf.Abs(y) > 0.5f)
+                dir = Mathf.Abs(x) > Mathf.Abs(y) ? (x > 0 ? MoveDirection.Right : MoveDirection.Left) : (y > 0 ? MoveDirection.Up : MoveDirection.Down);
+            if (dir != MoveDirection.None && !moveHeld)
+            {
+                Selectable from = sel.GetComponent<Selectable>();
+                Selectable to = from != null ? from.FindSelectable(dir) : null;
+                if (to != null) to.Select();
+            }
+            moveHeld = dir != MoveDirection.None;
+            if (Input.GetButtonDown(submitButton))
+            {
+                BaseEventData data = new BaseEventData(es);
+                foreach (Component c in es.currentSelectedGameObject.GetComponents<Component>()) if (c is ISubmitHandler h) h.OnSubmit(data);
+            }
+        }
+    }
+}
