@@ -1,12 +1,14 @@
 // Stand-in for UnityEngine.UI's Graphic, MaskableGraphic, Text and Image (engine, not rebuilt): they keep
-// what is set on them (text, colour, sprite, fill) and draw nothing.
+// what is set on them (text, colour, sprite, fill) and draw nothing. A Graphic's object gets a RectTransform.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
+    [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField] private Color m_Color = Color.white;
+        public RectTransform rectTransform => transform as RectTransform;
         public virtual Color color { get => m_Color; set => m_Color = value; }
     }
 

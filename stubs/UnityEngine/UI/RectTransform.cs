@@ -49,6 +49,7 @@ namespace UnityEngine
         }
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public class Canvas : Behaviour
     {
         public string sortingLayerName { get; set; } = "Default";

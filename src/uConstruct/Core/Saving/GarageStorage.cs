@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace uConstruct.Core.Saving
 {
-    public delegate void OnBuildingLoaded(BaseBuilding building);
+    public delegate void OnBuildingLoaded(uConstruct.BaseBuilding building);
     public delegate void OnBuildingSaving(BuildingSaveData data);
     public delegate void LoadingProcessComplete();
     public delegate void SavingProcessComplete();

@@ -1,0 +1,132 @@
+// Stand-in for what UnityEngine's scene deserializer leaves in a script's serialized fields (engine,
+// not rebuilt; no scene files exist here). For each serialized field that holds null: a list or array
+// becomes empty, a string "", a [Serializable] class a new instance (filled the same way), a
+// ScriptableObject a blank instance, art (Sprite, AudioClip, Material, ...) a blank placeholder, a
+// GameObject a blank prefab-like placeholder, and a component reference the scene's one object of that
+// type (created once when the scene lacks it). Engine stand-in components are left as they are.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class SceneFill
+    {
+        public static bool Enabled { get; set; } = true;
+        static readonly List<Type> dontCreate = new List<Type>();
+        static readonly Dictionary<Type, ScriptableObject> blankAssets = new Dictionary<Type, ScriptableObject>();
+        static readonly Dictionary<Type, Component> prefabs = new Dictionary<Type, Component>();
+        static readonly HashSet<Type> making = new HashSet<Type>();
+        const int MaxDepth = 7;
+
+        // The host keeps a component type from being created by the fill (its fields stay null).
+        public static void DontCreate(Type t) { if (t != null && !dontCreate.Contains(t)) dontCreate.Add(t); }
+
+        // A prefab-like GameObject: in no scene, never sent messages; Instantiate makes live copies of it.
+        public static GameObject Prefab(string name) => new GameObject(name, true);
+
+        public static void Fill(Component c)
+        {
+            if (!Enabled || Object.IsNull(c)) return;
+            bool opened = Life.BeginBatch();
+            try { FillInternal(c); }
+            finally { Life.EndBatch(opened); }
+        }
+
+        internal static void ResetCaches() { blankAssets.Clear(); prefabs.Clear(); making.Clear(); dontCreate.Clear(); }
+
+        internal static void FillInternal(Component c)
+        {
+            if (!Enabled || c.m_GameObject == null) return;
+            var ctx = new Ctx { Asset = c.m_GameObject.IsAsset, Scene = c.m_GameObject.m_Transform.root.gameObject.m_Scene };
+            try { FillObject(c, c.GetType(), ctx, 0); }
+            catch (Exception e) { EngineLoop.Report(e); }
+        }
+
+        sealed class Ctx { public bool Asset; public SceneData Scene; }
+
+        static void FillObject(object target, Type type, Ctx ctx, int depth)
+        {
+            foreach (FieldInfo f in Serialized.Fields(type))
+            {
+                if (Serialized.IsEngineType(f.DeclaringType)) continue;
+                object v = f.GetValue(target);
+                Type ft = f.FieldType;
+                if (v == null)
+                {
+                    v = Make(ft, f.Name, ctx, depth);
+                    if (v != null) f.SetValue(target, v);
+                }
+                else if (!(v is Object) && Serialized.IsPlain(v.GetType()) && !Serialized.IsEngineType(v.GetType()) && depth < MaxDepth)
+                {
+                    if (v.GetType().IsValueType)
+                    {
+                        object box = System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(v);
+                        FillObject(box, v.GetType(), ctx, depth + 1);
+                        f.SetValue(target, box);
+                    }
+                    else FillObject(v, v.GetType(), ctx, depth + 1);
+                }
+            }
+        }
+
+        static object Make(Type t, string fieldName, Ctx ctx, int depth)
+        {
+            if (t == typeof(string)) return "";
+            if (t.IsArray || Serialized.IsList(t)) return Serialized.DefaultFor(t, 0);
+            if (t == typeof(GameObject)) return new GameObject(fieldName, true);
+            if (typeof(Object).IsAssignableFrom(t))
+            {
+                if (t.IsAbstract || t.IsInterface || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) return null;
+                if (typeof(Component).IsAssignableFrom(t)) return MakeComponent(t, ctx);
+                if (typeof(ScriptableObject).IsAssignableFrom(t)) return MakeAsset(t);
+                var art = (Object)Life.NewInstance(t);
+                art.m_NoNative = false;
+                return art;
+            }
+            if (!t.IsValueType && Serialized.IsPlain(t) && depth < MaxDepth)
+            {
+                object o = Life.NewInstance(t);
+                if (!Serialized.IsEngineType(t)) FillObject(o, t, ctx, depth + 1);
+                return o;
+            }
+            return null;
+        }
+
+        static Component MakeComponent(Type t, Ctx ctx)
+        {
+            if (typeof(Transform).IsAssignableFrom(t)) return null;
+            if (ctx.Asset)
+            {
+                // An asset can only point at another prefab: one blank prefab per type.
+                if (prefabs.TryGetValue(t, out var p) && !Object.IsNull(p)) return p;
+                var go = new GameObject(t.Name, true);
+                return prefabs[t] = go.AddComponent(t);
+            }
+            Component found = null;
+            foreach (Object o in Life.FindAll(t, true))
+            {
+                var c = (Component)o;
+                if (c.m_GameObject.m_Transform.root.gameObject.m_Scene == ctx.Scene) return c;
+                if (found == null) found = c;
+            }
+            if (found != null) return found;
+            foreach (Type d in dontCreate) if (d.IsAssignableFrom(t)) return null;
+            return new GameObject(t.Name).AddComponent(t);
+        }
+
+        static ScriptableObject MakeAsset(Type t)
+        {
+            if (making.Contains(t)) return null;   // a cycle back to an asset being made: left empty
+            if (blankAssets.TryGetValue(t, out var so) && !Object.IsNull(so)) return so;
+            so = (ScriptableObject)Life.NewInstance(t);
+            blankAssets[t] = so;
+            making.Add(t);
+            try { FillObject(so, t, new Ctx { Asset = true }, 0); }
+            finally { making.Remove(t); }
+            ScriptableObject.Register(so);
+            return so;
+        }
+    }
+}
