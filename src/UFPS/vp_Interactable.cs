@@ -1,10 +1,10 @@
 // The game's own half of vp_Interactable (the stock half stands in stubs/UFPS): the members the game
 // added to the asset's interactable. At Start the interactable finds its core, its root (itself or
-// a parent) and its item (under that root) and,
-// unless _createDynamicData is off (a dropped item keeps the values copied from the backpack), sets
-// the item's world values from its SO data. Wait finishes a take: after the delay it puts the item
-// into the player's backpack (when asked) and removes the object from the world, keeping the save
-// record in step. Build marks the interaction done; A_InteractBuild does the real building.
+// a parent) and its item (under that root) and, unless _createDynamicData is off (a dropped item
+// keeps the values copied from the backpack), sets the item's world values from its SO data. Wait
+// finishes a take: after the delay it puts the item into the player's backpack (when asked) and
+// removes the object from the world, keeping the save record in step. Build marks the interaction
+// done; A_InteractBuild does the real building.
 using System.Collections;
 using UnityEngine;
 using A_Game;
