@@ -3,7 +3,9 @@
 // becomes empty, a string "", a [Serializable] class a new instance (filled the same way), a
 // ScriptableObject a blank instance, art (Sprite, AudioClip, Material, ...) a blank placeholder, a
 // GameObject a blank prefab-like placeholder, and a component reference the scene's one object of that
-// type (created once when the scene lacks it). Engine stand-in components are left as they are.
+// type (created once when the scene lacks it); a reference to an engine component (Text, Image, Button,
+// AudioSource, ...) a new object of its own, as each such field points at its own element in a scene.
+// Engine stand-in components are left as they are.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -14,14 +16,14 @@ namespace UnityEngine
     public static class SceneFill
     {
         public static bool Enabled { get; set; } = true;
-        static readonly List<Type> dontCreate = new List<Type>();
         static readonly Dictionary<Type, ScriptableObject> blankAssets = new Dictionary<Type, ScriptableObject>();
         static readonly Dictionary<Type, Component> prefabs = new Dictionary<Type, Component>();
         static readonly HashSet<Type> making = new HashSet<Type>();
         const int MaxDepth = 7;
 
-        // The host keeps a component type from being created by the fill (its fields stay null).
-        public static void DontCreate(Type t) { if (t != null && !dontCreate.Contains(t)) dontCreate.Add(t); }
+        // Set by a scene builder: the component types that the fill may create when the scene lacks
+        // them (null: every type). Fields of the others stay null.
+        public static Func<Type, bool> CanCreate { get; set; }
 
         // A prefab-like GameObject: in no scene, never sent messages; Instantiate makes live copies of it.
         public static GameObject Prefab(string name) => new GameObject(name, true);
@@ -34,7 +36,7 @@ namespace UnityEngine
             finally { Life.EndBatch(opened); }
         }
 
-        internal static void ResetCaches() { blankAssets.Clear(); prefabs.Clear(); making.Clear(); dontCreate.Clear(); }
+        internal static void ResetCaches() { blankAssets.Clear(); prefabs.Clear(); making.Clear(); CanCreate = null; }
 
         internal static void FillInternal(Component c)
         {
@@ -79,7 +81,7 @@ namespace UnityEngine
             if (typeof(Object).IsAssignableFrom(t))
             {
                 if (t.IsAbstract || t.IsInterface || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) return null;
-                if (typeof(Component).IsAssignableFrom(t)) return MakeComponent(t, ctx);
+                if (typeof(Component).IsAssignableFrom(t)) return MakeComponent(t, fieldName, ctx);
                 if (typeof(ScriptableObject).IsAssignableFrom(t)) return MakeAsset(t);
                 var art = (Object)Life.NewInstance(t);
                 art.m_NoNative = false;
@@ -94,9 +96,10 @@ namespace UnityEngine
             return null;
         }
 
-        static Component MakeComponent(Type t, Ctx ctx)
+        static Component MakeComponent(Type t, string fieldName, Ctx ctx)
         {
             if (typeof(Transform).IsAssignableFrom(t)) return null;
+            if (!ctx.Asset && Serialized.IsEngineType(t)) return new GameObject(fieldName).AddComponent(t);
             if (ctx.Asset)
             {
                 // An asset can only point at another prefab: one blank prefab per type.
@@ -112,7 +115,7 @@ namespace UnityEngine
                 if (found == null) found = c;
             }
             if (found != null) return found;
-            foreach (Type d in dontCreate) if (d.IsAssignableFrom(t)) return null;
+            if (CanCreate != null && !CanCreate(t)) return null;
             return new GameObject(t.Name).AddComponent(t);
         }
 

@@ -1,0 +1,51 @@
+// The game's assets in their plainest working form: as few entries as let the code run, blank
+// texts (so every Translate() shows the code's own "EN MAIN_MENU 3" label), no invented content.
+using System.Collections.Generic;
+using A_Game;
+using UnityEngine;
+
+namespace GameHost
+{
+    public static class GameData
+    {
+        public static SO_GameSetup GameSetup;
+        public static SO_ZoneSetting ZoneSetup;
+        public static SO_TranslateData Translate;
+        public static SO_TranslateItems TranslateItems;
+
+        // Rows asked for by the code, per table of SO_TranslateData.
+        static readonly Dictionary<string, int> TranslateRows = new Dictionary<string, int>
+        {
+            { "MAIN_MENU", 14 }, { "SETTINGS", 27 }, { "LEADERBOARDS", 18 }, { "LOADING", 7 },
+            { "ENUMS", 20 }, { "GLOBALS", 61 }, { "MAIN_GAME", 3 },
+        };
+
+        public static void Register()
+        {
+            Translate = ScriptableObject.CreateInstance<SO_TranslateData>();
+            foreach (var table in TranslateRows)
+            {
+                var rows = (List<SO_TWA_TranslateValues>)typeof(SO_TranslateData).GetField(table.Key).GetValue(Translate);
+                for (int i = 0; i < table.Value; i++) rows.Add(Blank(""));
+            }
+            TranslateItems = ScriptableObject.CreateInstance<SO_TranslateItems>();
+
+            GameSetup = ScriptableObject.CreateInstance<SO_GameSetup>();
+            GameSetup.GAME_version = "1.0";
+            GameSetup.SAVE_version = 1;
+            GameSetup.GameLoadingArts = new List<Sprite> { Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero) };
+            GameSetup.GAME_WORLDS.Add(new SO_GameWorlds { DEV_name = "World", WORLD_ID = GameScenes.WorldScene });
+
+            ZoneSetup = ScriptableObject.CreateInstance<SO_ZoneSetting>();
+            ZoneSetup.WORLD_ID = GameScenes.WorldScene;
+            ZoneSetup.ZONE_SCENES_ASYNCH_LOADING.Add(GameScenes.ZoneScene);
+        }
+
+        static SO_TWA_TranslateValues Blank(string name)
+        {
+            var v = new SO_TWA_TranslateValues { Name = name };
+            foreach (var f in typeof(SO_TWA_TranslateValues).GetFields()) if (f.GetValue(v) == null) f.SetValue(v, "");
+            return v;
+        }
+    }
+}

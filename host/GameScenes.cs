@@ -1,0 +1,147 @@
+// The scenes of the game as the start builds them: scene 0 the main menu, the world scenes that
+// A_Core_Loading loads (a world ID, or 3 for the dev zone) and the zone scenes that A_Core_GameBaseLogic
+// adds. The builders list objects and components and set the references a scene file would hold;
+// every other serialized field is filled by the engine stand-in's scene loading (SceneFill).
+using System.Collections.Generic;
+using A_Core;
+using A_Game;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace GameHost
+{
+    public static partial class GameScenes
+    {
+        public const int MenuScene = 0, WorldScene = 1, DevZoneScene = 3, ZoneScene = 4;
+
+        // Registers the scenes and the game's assets, loads scene 0 and runs its first frame.
+        public static void Start()
+        {
+            GameData.Register();
+            SceneManager.AddSceneBuilder(MenuScene, "MainMenu", BuildMenu);
+            SceneManager.AddSceneBuilder(WorldScene, "World", BuildWorld);
+            SceneManager.AddSceneBuilder(2, "World2", BuildWorld);
+            SceneManager.AddSceneBuilder(DevZoneScene, "DevZone", BuildWorld);
+            SceneManager.AddSceneBuilder(ZoneScene, "Zone", BuildZone);
+            SceneManager.LoadScene(MenuScene);
+            EngineLoop.Step();
+        }
+
+        static T Add<T>(string name, Transform parent = null) where T : Component
+        {
+            var go = new GameObject(name);
+            if (parent != null) go.transform.SetParent(parent, false);
+            return go.AddComponent<T>();
+        }
+
+        static A_LoadingScreens LoadingScreens(Transform parent)
+        {
+            var screens = Add<A_LoadingScreens>("LoadingScreens", parent);
+            screens.Variants = new List<Sprite>(GameData.GameSetup.GameLoadingArts);
+            return screens;
+        }
+
+        static A_UI_Slider Slider(A_Core_Options options, A_UI_SliderType type, int max)
+        {
+            var s = Add<A_UI_Slider>("Slider " + type, options.transform);
+            s.TYPE = type;
+            s.MaxValue = max;
+            s.OPTIONS = options;
+            s.SLIDER = s.gameObject.AddComponent<Slider>();
+            s.SLIDER.maxValue = max;
+            return s;
+        }
+
+        static A_Core_LB_Data Board(A_Core_Options options, SteamLeaderBoard type, bool week)
+        {
+            var d = Add<A_Core_LB_Data>("Leaderboard " + type, options.transform);
+            d.LB_WEEK_TYPE = type;
+            d.itsWeekTOP = week;
+            for (int i = 0; i < 10; i++) d.VALUES.Add(new A_Core_LB_Vars());
+            return d;
+        }
+
+        static void BuildMenu()
+        {
+            // The menu scene holds no part of a world.
+            SceneFill.CanCreate = t => t != typeof(A_GameCore) && t != typeof(A_Core_GameUI) && t != typeof(A_Core_GameBaseLogic)
+                && t != typeof(A_Core_MasterAudio) && t != typeof(A_Core_Audio);
+            // The core object that lives on through every scene (A_Core_Options keeps its root).
+            var options = Add<A_Core_Options>("A_Core");
+            Transform core = options.transform;
+            options.GAME_SETUP = GameData.GameSetup;
+            options.SAVED_VARS = Add<A_Core_SavedVars>("SavedVars", core);
+            options.SAVED_VARS.OPTIONS = options;
+            options.LOADING = Add<A_Core_Loading>("Loading", core);
+            options.LOADING.OPTIONS = options;
+            options.LOADING.LOADING_SCREENS = LoadingScreens(options.LOADING.transform);
+            options.LANGUAGE = Add<A_Core_Language>("Language", core);
+            options.LANGUAGE.DATA = GameData.Translate;
+            options.LANGUAGE.DATA_ITEMS = GameData.TranslateItems;
+            options.KEY_REBIND = Add<A_KeyRebind>("KeyRebind", core);
+            options.KEY_REBIND.SAVE = options.SAVED_VARS;
+            foreach (string button in new[] { "Attack", "Jump", "Crouch", "Run", "Interact", "PrimaryAction", "SecondaryAction", "Inventory", "Map", "Pause" })
+            {
+                var row = Add<A_KeyBindButton>("Rebind " + button, options.KEY_REBIND.transform);
+                row.KEY_REBIND = options.KEY_REBIND;
+                row.KeyName = button;
+                row.DefaultKey = vp_Input.Buttons[button];
+                options.KEY_REBIND.UI_REBINDS_BUTTONS.Add(row);
+            }
+            var client = Add<A_Core_Client>("SteamClient", core);
+            client.STATandACHI = client.gameObject.AddComponent<A_Core_SteamStatsAndAchievements>();
+            client.STEM_LB = client.gameObject.AddComponent<A_Core_SteamLeaderboards>();
+            client.gameObject.AddComponent<A_Core_SteamAccData>();
+
+            options.UI_MASTER_VOLUME = Slider(options, A_UI_SliderType.MASTER_VOLUME, 100);
+            options.UI_MUSIC_VOLUME = Slider(options, A_UI_SliderType.MUSIC_VOLUME, 100);
+            options.UI_AMBIENT_VOLUME = Slider(options, A_UI_SliderType.AMBIENT_VOLUME, 100);
+            options.UI_MouseSensitivity = Slider(options, A_UI_SliderType.MOUSE_SENSITIVITY, 10);
+            options.UI_MouseSensitivityZOOM = Slider(options, A_UI_SliderType.MOUSE_SENSITIVITY, 10);
+            options.UI_LANGUAGE = Slider(options, A_UI_SliderType.LANGUAGE, 0);
+            options.UI_HOURS_FORMAT = Slider(options, A_UI_SliderType.HOURS_FORMAT, 1);
+            options.UI_ModifyFOV = Slider(options, A_UI_SliderType.FOV, 25);
+            options.UI_GRAPHIC = Slider(options, A_UI_SliderType.GRAPHIC, 3);
+            options.UI_SHADOWS = Slider(options, A_UI_SliderType.SHADOWS, 2);
+            options.UI_WATER = Slider(options, A_UI_SliderType.WATER, 1);
+            options.UI_UNDERWATER = Slider(options, A_UI_SliderType.WATER, 1);
+            options.UI_ANTIALIASING = Slider(options, A_UI_SliderType.ANTIALIAING, 2);
+            options.UI_FogDistance = Slider(options, A_UI_SliderType.FOG_DISTANCE, 1);
+            options.UI_CONTROLS = Slider(options, A_UI_SliderType.CONTROL_METHOD, 5);
+            options.UI_CONTROLS_CONTAINERS = new List<GameObject>();
+            options.UI_CONTROLS_CONTAINERS_NORMAL_HAND = new List<GameObject>();
+            for (int i = 0; i < (int)A_Core_Logic.Controllers.NumberOfTypes; i++)
+            {
+                options.UI_CONTROLS_CONTAINERS.Add(new GameObject("Controls " + (A_Core_Logic.Controllers)i));
+                options.UI_CONTROLS_CONTAINERS_NORMAL_HAND.Add(new GameObject("Controls right hand " + (A_Core_Logic.Controllers)i));
+            }
+
+            options.LB_SURVIVE_Data_Week = Board(options, SteamLeaderBoard.STAT_WEEK_SURVIVE_DAYS, true);
+            options.LB_SURVIVE_Data = Board(options, SteamLeaderBoard.STAT_SURVIVE_DAYS_GLOBAL, false);
+            options.LB_COINS_Data_Week = Board(options, SteamLeaderBoard.STAT_WEEK_GET_COINS, true);
+            options.LB_COINS_Data = Board(options, SteamLeaderBoard.STAT_GET_COINS_GLOBAL, false);
+            options.LB_ANIMALS_Data_Week = Board(options, SteamLeaderBoard.STAT_WEEK_KILL_ANIMALS, true);
+            options.LB_ANIMALS_Data = Board(options, SteamLeaderBoard.STAT_KILL_ANIMALS_GLOBAL, false);
+            options.LB_TREE_Data_Week = Board(options, SteamLeaderBoard.STAT_WEEK_CUT_TREES, true);
+            options.LB_TREE_Data = Board(options, SteamLeaderBoard.STAT_CUT_TREES_GLOBAL, false);
+
+            // The menu itself, left behind when a world loads.
+            var menu = Add<A_Core_MainMenu>("MainMenu");
+            menu.OPTIONS = options;
+            menu.STEAM = client;
+            menu.UI = menu.gameObject.AddComponent<A_Core_MainMenu_UI>();
+            client.MAIN_MENU = menu;
+            options.MAIN_MENU = menu;
+            foreach (int id in new[] { 4, 5, 7 })
+            {
+                var card = Add<A_Core_ScenarioPanel>("Scenario " + id, menu.transform);
+                card.ScenarioID = id;
+                card.MAIN_MENU = menu;
+            }
+            var camera = Add<Camera>("Main Camera");
+            camera.tag = "MainCamera";
+            options.CAMERA = camera;
+        }
+    }
+}
