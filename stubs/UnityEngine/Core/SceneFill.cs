@@ -1,10 +1,10 @@
 // Stand-in for what UnityEngine's scene deserializer leaves in a script's serialized fields (engine,
 // not rebuilt; no scene files exist here). For each serialized field that holds null: a list or array
 // becomes empty, a string "", a [Serializable] class a new instance (filled the same way), a
-// ScriptableObject a blank instance, art (Sprite, AudioClip, Material, ...) a blank placeholder, a
+// ScriptableObject a blank instance, a listed [Serializable] element is filled like a field, art (Sprite, AudioClip, Material, ...) a blank placeholder, a
 // GameObject a blank prefab-like placeholder, and a component reference the scene's one object of that
 // type (created once when the scene lacks it); a reference to an engine component (Text, Image, Button,
-// AudioSource, ...) a new object of its own, as each such field points at its own element in a scene.
+// AudioSource, a Transform, ...) a new object of its own, as each such field points at its own element in a scene.
 // Engine stand-in components are left as they are.
 using System;
 using System.Collections.Generic;
@@ -60,6 +60,13 @@ namespace UnityEngine
                     v = Make(ft, f.Name, ctx, depth);
                     if (v != null) f.SetValue(target, v);
                 }
+                else if (v is System.Collections.IList list && depth < MaxDepth)
+                {
+                    // Elements that a scene lists are filled the same way as the fields that hold them.
+                    foreach (object e in list)
+                        if (e != null && !(e is Object) && !e.GetType().IsValueType && Serialized.IsPlain(e.GetType()) && !Serialized.IsEngineType(e.GetType()))
+                            FillObject(e, e.GetType(), ctx, depth + 1);
+                }
                 else if (!(v is Object) && Serialized.IsPlain(v.GetType()) && !Serialized.IsEngineType(v.GetType()) && depth < MaxDepth)
                 {
                     if (v.GetType().IsValueType)
@@ -98,7 +105,8 @@ namespace UnityEngine
 
         static Component MakeComponent(Type t, string fieldName, Ctx ctx)
         {
-            if (typeof(Transform).IsAssignableFrom(t)) return null;
+            if (ctx.Asset && typeof(Transform).IsAssignableFrom(t)) return null;
+            if (t == typeof(Transform)) return new GameObject(fieldName).transform;
             if (!ctx.Asset && Serialized.IsEngineType(t)) return new GameObject(fieldName).AddComponent(t);
             if (ctx.Asset)
             {

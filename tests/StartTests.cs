@@ -1,0 +1,56 @@
+using A_Core;
+using GameHost;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StartTests : EngineTest
+    {
+        static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
+
+        static A_Core_GameBaseLogic NewGame()
+        {
+            GameScenes.Start();
+            EngineLoop.Run(30);
+            Commands.Call("A_Core_MainMenu.BTN_MainBtnClick");
+            for (int i = 0; i < 3000 && (Find<A_Core_GameBaseLogic>() == null || !Find<A_Core_GameBaseLogic>().READY); i++) EngineLoop.Step();
+            return Find<A_Core_GameBaseLogic>();
+        }
+
+        [Fact]
+        public void StartShowsTheMenuThenANewGameRunsAndTheMenuComesBack()
+        {
+            GameScenes.Start();
+            EngineLoop.Run(30);
+            Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+            Assert.NotNull(Find<A_Core_MainMenu>());
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+
+            A_Core_GameBaseLogic game = NewGame();
+            Assert.True(game.READY);
+            Assert.Equal(1, game.Day);
+            string hour = game.CORE_UI.HourText.text;
+            RunSeconds(60);
+            Assert.NotEqual(hour, game.CORE_UI.HourText.text);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+
+            Commands.Call("A_Core_Options.BTN_BackToMainMenuBtnClick");
+            EngineLoop.Run(600);
+            Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+            Assert.NotNull(Find<A_Core_MainMenu>());
+            Commands.Call("A_Core_MainMenu.BTN_ExitGameBtnClick");
+            Assert.True(EngineLoop.QuitRequested);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void GameSceneRunsTwoThousandFramesWithoutException()
+        {
+            Assert.True(NewGame().READY);
+            EngineLoop.Run(2000);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+    }
+}
