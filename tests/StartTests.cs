@@ -8,17 +8,6 @@ namespace Game.Tests
 {
     public class StartTests : EngineTest
     {
-        static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
-
-        static A_Core_GameBaseLogic NewGame()
-        {
-            GameScenes.Start();
-            EngineLoop.Run(30);
-            Commands.Call("A_Core_MainMenu.BTN_MainBtnClick");
-            for (int i = 0; i < 3000 && (Find<A_Core_GameBaseLogic>() == null || !Find<A_Core_GameBaseLogic>().READY); i++) EngineLoop.Step();
-            return Find<A_Core_GameBaseLogic>();
-        }
-
         [Fact]
         public void StartShowsTheMenuThenANewGameRunsAndTheMenuComesBack()
         {
