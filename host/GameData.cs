@@ -12,6 +12,7 @@ namespace GameHost
         public static SO_ZoneSetting ZoneSetup;
         public static SO_TranslateData Translate;
         public static SO_TranslateItems TranslateItems;
+        public static SO_AllQuests Quests;
 
         // Rows asked for by the code, per table of SO_TranslateData.
         static readonly Dictionary<string, int> TranslateRows = new Dictionary<string, int>
@@ -34,11 +35,30 @@ namespace GameHost
             GameSetup.GAME_version = "1.0";
             GameSetup.SAVE_version = 1;
             GameSetup.GameLoadingArts = new List<Sprite> { Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero) };
-            GameSetup.GAME_WORLDS.Add(new SO_GameWorlds { DEV_name = "World", WORLD_ID = GameScenes.WorldScene });
+            GameSetup.GAME_WORLDS.Add(new SO_GameWorlds { DEV_name = "World", WORLD_ID = GameScenes.WorldScene, PLAYER_START_POS = new Vector3(0f, 50f, 0f) });
+
+            // The quest list with the intro quest (ID 1) that a new game starts.
+            Quests = ScriptableObject.CreateInstance<SO_AllQuests>();
+            Quests.TutorialQuests = new List<SO_Quest> { Quest(1, _questType.None) };
+            foreach (var f in typeof(SO_AllQuests).GetFields()) if (f.GetValue(Quests) == null) f.SetValue(Quests, new List<SO_Quest>());
 
             ZoneSetup = ScriptableObject.CreateInstance<SO_ZoneSetting>();
             ZoneSetup.WORLD_ID = GameScenes.WorldScene;
             ZoneSetup.ZONE_SCENES_ASYNCH_LOADING.Add(GameScenes.ZoneScene);
+        }
+
+        // A quest asset with one task row and its (empty) events.
+        public static SO_Quest Quest(int id, _questType type)
+        {
+            var q = ScriptableObject.CreateInstance<SO_Quest>();
+            q.name = "A_QUEST_" + id;
+            q.Q_ID = id;
+            q.Q_TYPE = type;
+            q.Q_NAME = q.Q_DESCRIPTION = q.Q_DESCRIPTION_NEXT = "";
+            q.BeforeActivate = new A_Core.A_Game_UIEvent();
+            q.BeforeComplete = new A_Core.A_Game_UIEvent();
+            q.Q_DATA.Add(new A_SO_QuestDataList { Q_NEED_text = "" });
+            return q;
         }
 
         static SO_TWA_TranslateValues Blank(string name)

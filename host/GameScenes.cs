@@ -13,7 +13,7 @@ namespace GameHost
 {
     public static partial class GameScenes
     {
-        public const int MenuScene = 0, WorldScene = 1, DevZoneScene = 3, ZoneScene = 4;
+        public const int MenuScene = 0, WorldScene = 1, DevZoneScene = 3, ZoneScene = 10;
 
         // Registers the scenes and the game's assets, loads scene 0 and runs its first frame.
         public static void Start()
@@ -23,6 +23,8 @@ namespace GameHost
             SceneManager.AddSceneBuilder(WorldScene, "World", BuildWorld);
             SceneManager.AddSceneBuilder(2, "World2", BuildWorld);
             SceneManager.AddSceneBuilder(DevZoneScene, "DevZone", BuildWorld);
+            // The scenario and creative cards load the world scene of their own ID.
+            foreach (int scenario in new[] { 4, 5, 7 }) SceneManager.AddSceneBuilder(scenario, "Scenario" + scenario, BuildWorld);
             SceneManager.AddSceneBuilder(ZoneScene, "Zone", BuildZone);
             SceneManager.LoadScene(MenuScene);
             EngineLoop.Step();
@@ -47,6 +49,7 @@ namespace GameHost
             var s = Add<A_UI_Slider>("Slider " + type, options.transform);
             s.TYPE = type;
             s.MaxValue = max;
+            s.WholeNumber = type != A_UI_SliderType.FOG_DISTANCE && type != A_UI_SliderType.MOUSE_SENSITIVITY;
             s.OPTIONS = options;
             s.SLIDER = s.gameObject.AddComponent<Slider>();
             s.SLIDER.maxValue = max;
@@ -93,13 +96,17 @@ namespace GameHost
             client.STATandACHI = client.gameObject.AddComponent<A_Core_SteamStatsAndAchievements>();
             client.STEM_LB = client.gameObject.AddComponent<A_Core_SteamLeaderboards>();
             client.gameObject.AddComponent<A_Core_SteamAccData>();
+            client.gameObject.AddComponent<SteamScript>();
+            // Ticked in the scene: the boards are found and downloaded on the first frame, so their
+            // handles are known to the uploads.
+            client.STEM_LB.Load = true;
 
             options.UI_MASTER_VOLUME = Slider(options, A_UI_SliderType.MASTER_VOLUME, 100);
             options.UI_MUSIC_VOLUME = Slider(options, A_UI_SliderType.MUSIC_VOLUME, 100);
             options.UI_AMBIENT_VOLUME = Slider(options, A_UI_SliderType.AMBIENT_VOLUME, 100);
             options.UI_MouseSensitivity = Slider(options, A_UI_SliderType.MOUSE_SENSITIVITY, 10);
             options.UI_MouseSensitivityZOOM = Slider(options, A_UI_SliderType.MOUSE_SENSITIVITY, 10);
-            options.UI_LANGUAGE = Slider(options, A_UI_SliderType.LANGUAGE, 0);
+            options.UI_LANGUAGE = Slider(options, A_UI_SliderType.LANGUAGE, (int)A_Core_LNG.NONE - 1);
             options.UI_HOURS_FORMAT = Slider(options, A_UI_SliderType.HOURS_FORMAT, 1);
             options.UI_ModifyFOV = Slider(options, A_UI_SliderType.FOV, 25);
             options.UI_GRAPHIC = Slider(options, A_UI_SliderType.GRAPHIC, 3);
@@ -109,6 +116,8 @@ namespace GameHost
             options.UI_ANTIALIASING = Slider(options, A_UI_SliderType.ANTIALIAING, 2);
             options.UI_FogDistance = Slider(options, A_UI_SliderType.FOG_DISTANCE, 1);
             options.UI_CONTROLS = Slider(options, A_UI_SliderType.CONTROL_METHOD, 5);
+            // The settings open on their first page.
+            options.LAST_SELECTED = options.ST_GENERAL = new GameObject("Settings General");
             options.UI_CONTROLS_CONTAINERS = new List<GameObject>();
             options.UI_CONTROLS_CONTAINERS_NORMAL_HAND = new List<GameObject>();
             for (int i = 0; i < (int)A_Core_Logic.Controllers.NumberOfTypes; i++)
@@ -139,6 +148,17 @@ namespace GameHost
                 card.ScenarioID = id;
                 card.MAIN_MENU = menu;
             }
+            // A button prompt (the action key, with its rebound name for the keyboard).
+            var prompt = Add<A_Core_InpurGetControllerIcon>("Prompt Action", menu.transform);
+            prompt.OPTIONS = options;
+            prompt.BUTTON_TYPE = A_Core_Logic.ControllersIcons.ACTION;
+            prompt._checkCustomKeys = true;
+            prompt._customNamespace = "PrimaryAction";
+            // The translation tool, writing and reading its CSV files in a folder of the save folder.
+            var translate = Add<A_Core_TranslateExportImport>("TranslateExportImport", core);
+            translate.DATA = GameData.Translate;
+            translate._path = System.IO.Path.Combine(Application.persistentDataPath, "Translate").TrimStart('/');
+            System.IO.Directory.CreateDirectory("/" + translate._path);
             var camera = Add<Camera>("Main Camera");
             camera.tag = "MainCamera";
             options.CAMERA = camera;

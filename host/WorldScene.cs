@@ -3,6 +3,7 @@ using System.Reflection;
 using A_Core;
 using A_Game;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace GameHost
 {
@@ -28,6 +29,24 @@ namespace GameHost
             prefab.AddComponent<uConstruct.BaseBuilding>().prefabID = prefabID;
             uConstruct.Core.Saving.UCSavingManager.RegisterPrefab(prefab);
             return prefab;
+        }
+
+        // A building tool slot prefab with its own name, panel, background, icon and marker elements.
+        static A_BuildingSystemUISlot BuildingUISlot(string name, bool category)
+        {
+            var slot = SceneFill.Prefab(name).AddComponent<A_BuildingSystemUISlot>();
+            slot._imCategory = category;
+            slot.gameObject.AddComponent<RectTransform>();
+            slot._namePanel = new GameObject("NamePanel");
+            slot._namePanel.transform.SetParent(slot.transform, false);
+            slot._name = Add<Text>("Name", slot._namePanel.transform);
+            slot._BG = Add<Image>("BG", slot.transform);
+            slot._ico = Add<Image>("Ico", slot.transform);
+            slot._lem = new GameObject("Lem");
+            slot._lem.transform.SetParent(slot.transform, false);
+            slot.ElementsHandler = new GameObject("Elements");
+            slot.ElementsHandler.transform.SetParent(slot.transform, false);
+            return slot;
         }
 
         static void BuildWorld()
@@ -66,7 +85,10 @@ namespace GameHost
             camera.gameObject.AddComponent<vp_FPCamera>();
             camera.gameObject.AddComponent<vp_FPInteractManager>();
             core.PLAYER_CAMERA = camera;
+            player.AddComponent<CapsuleCollider>();
             core.PlayerStats = player.AddComponent<A_PlayerStats>();
+            // A full bar of hunger, thirst and fatigue a game day, and warmth as fast.
+            core.PlayerStats.HLAD_perDay = core.PlayerStats.ZIZEN_perDay = core.PlayerStats.UNAVA_perDay = core.PlayerStats.WARM_perDay = 100f;
             core.PLAYER_INTERACT = player.AddComponent<A_PlayerInteract>();
             player.AddComponent<A_PlayerInput>();
             core.PlayerController = player.AddComponent<A_PlayerController>();
@@ -78,12 +100,39 @@ namespace GameHost
             core.Raft.RAFT_root_prefab = BuildingPrefab("RaftRoot", 1);
             core.Raft.RAFT_start_prefab = BuildingPrefab("RaftFloor", 2);
 
+            // The garage and its two open slots (used where the game setup has cars).
+            core.GARAGE = Add<A_Garage>("Garage");
+            core.GARAGE.CORE = core;
+            A_GarageSlots Slot(string name) => new A_GarageSlots { Slot = new GameObject(name).transform, GO_SignActiveVehicle = new GameObject(name + "Sign"), SAVE_CAR_ID = "", SAVE_STORAGE = new(), SAVE_UPGRADES = new(),
+                VehicleGO = SceneFill.Missing<GameObject>(), VehicleScript = SceneFill.Missing<A_VehicleMain>(), _requiredScript = SceneFill.Missing<A_InteractBuild>() };
+            for (int i = 0; i < 2; i++)
+            {
+                core.GARAGE._garageSlots.Add(Slot("GarageSlot" + i));
+                core.GARAGE._garageSlots[i]._unlocked = true;
+            }
+            core.GARAGE._activeSlotCar = Slot("NoActiveCar");
+            core.GARAGE._activeGarage = SceneFill.Missing<A_Garage_EnterExit>();
+            core.GARAGE._exitJunkyardPoint = SceneFill.Missing<Transform>();
+
             // The UI with its inventories and panels.
             var ui = Add<A_UI>("UI");
             core.UI = ui;
+            for (int i = 0; i < 5; i++)
+            {
+                ui.UI_BottomGamepadButtons.Add(new UI_BottomActionKey());
+                ui.UI_BottomKeyboardButtons.Add(new UI_BottomActionKey());
+            }
             Each<A_Inventory>(ui, (name, inventory) =>
             {
                 inventory.CORE = core;
+                inventory.TYPE = name switch
+                {
+                    "PlayerPerks" => _inventoryType.PlayerPerks, "PlayerBackpack" => _inventoryType.BackPack,
+                    "GlobalResources" => _inventoryType.GlobalResource, "WeaponList" => _inventoryType.WeaponsList,
+                    "ArmorList" => _inventoryType.ArmorsList, "Bank" => _inventoryType.Bank, "MailBox" => _inventoryType.MailBox,
+                    "ActiveStorageBox" => _inventoryType.StorageBox, "ActiveTrader" => _inventoryType.Trader,
+                    "ActiveTraderBuyBack" => _inventoryType.BuyBack, _ => _inventoryType.NotSet
+                };
                 inventory._myUI = inventory.gameObject.AddComponent<A_UI_Inventory>();
                 inventory._myUI._myInventory = inventory;
             });
@@ -97,6 +146,42 @@ namespace GameHost
                 core.UI_INTERACT.InteractSpecialActions.Add(new A_UI_Interact._a_ui_interact_ui());
                 core.UI_INTERACT.BottomActions.Add(new A_UI_Interact._a_ui_interact_ui());
             }
+
+            // The item notices with the notice prefab that AddToNotify copies, right and left.
+            ui.UI_ItemNotify = Add<A_ItemNotifyInfo>("ItemNotify", ui.transform);
+            ui.UI_ItemNotify.UI = ui;
+            foreach (string side in new[] { "", "LEFT" })
+            {
+                var note = SceneFill.Prefab("Notify" + side).AddComponent<A_ItemNotifyInfoData>();
+                note.gameObject.AddComponent<RectTransform>();
+                note._ico = Add<Image>("Ico", note.transform);
+                note._name = Add<Text>("Name", note.transform);
+                SceneFill.Fill(note);
+                if (side == "") ui.UI_ItemNotify.UI_Notify_prefab = note.gameObject; else ui.UI_ItemNotify.UI_Notify_prefabLEFT = note.gameObject;
+            }
+
+            // The quests with the start's quest list and the quest slot the UI copies for each quest.
+            core.QUESTS = Add<A_Quests>("Quests", ui.transform);
+            core.QUESTS.ALL_QUESTS = GameData.Quests;
+            var slot = SceneFill.Prefab("QuestSlot").AddComponent<A_QuestUISlot>();
+            slot.gameObject.AddComponent<RectTransform>();
+            slot.UI_Q_Name = Add<Text>("Name", slot.transform);
+            slot.UI_Q_Description = Add<Text>("Description", slot.transform);
+            slot.UI_Q_DescriptionLong = Add<Text>("DescriptionLong", slot.transform);
+            for (int i = 0; i < 5; i++)
+            {
+                var row = new A_UI_QuestDataList { Q_Slot = new GameObject("Row" + i) };
+                row.Q_Slot.transform.SetParent(slot.transform, false);
+                row.Q_Text = Add<Text>("Text", row.Q_Slot.transform);
+                slot.UI_Q_List.Add(row);
+            }
+            core.QUESTS.UI_Q_SLOT_TEMPLATE = slot.gameObject;
+
+            // The building tool's category slot, with the element slot it copies for each piece.
+            var element = BuildingUISlot("BuildingElementSlot", false);
+            var category = BuildingUISlot("BuildingCategorySlot", true);
+            category.UI_ElementSlotPrefab = element.gameObject;
+            ui.UI_Building_CategorySlotPrefab = category.gameObject;
         }
 
         static void BuildZone()

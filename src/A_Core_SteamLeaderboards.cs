@@ -149,14 +149,25 @@ public class A_Core_SteamLeaderboards : MonoBehaviour
         if (STEAM.DISABLE_STEAM) return;
 
         // Only the STAT_SURVIVE_DAYS_GLOBAL board is looked up here; each list is filled only
-        // after a find for its own board returns.
+        // after a find for its own board returns, and FillLeaderboard then looks up the next board.
+        Refill = true;
         FindLeaderboards(SteamLeaderBoard.STAT_SURVIVE_DAYS_GLOBAL);
     }
     public void SaveLeaderboards()
     {
         if (!SteamManager.Initialized) { return; }
         if (STEAM.DISABLE_STEAM) return;
-
+        // Boards not found by a load yet keep their default handles, and Steam refuses those uploads.
+        int days = STEAM.CreateOrGetAchiStat(SteamState.STAT_DAY)._value, kills = STEAM.CreateOrGetAchiStat(SteamState.STAT_KILL)._value;
+        int coins = STATandACHI.SAVED_VARS.SAVE_PlayerCoins, trees = STEAM.CreateOrGetAchiStat(SteamState.STAT_GATHER)._value;
+        UploadLeaderboards(A_Core_SteamLeaderboard_STAT_SURVIVE_DAYS_GLOBAL, days);
+        UploadLeaderboards(A_Core_SteamLeaderboard_STAT_KILL_ANIMALS_GLOBAL, kills);
+        UploadLeaderboards(A_Core_SteamLeaderboard_STAT_GET_COINS_GLOBAL, coins);
+        UploadLeaderboards(A_Core_SteamLeaderboard_STAT_CUT_TREES_GLOBAL, trees);
+        UploadLeaderboards(A_Core_SteamLeaderboard_STAT_WEEK_SURVIVE_DAYS, days, true);
+        UploadLeaderboards(A_Core_SteamLeaderboard_STAT_WEEK_KILL_ANIMALS, kills, true);
+        UploadLeaderboards(A_Core_SteamLeaderboard_STAT_WEEK_GET_COINS, coins, true);
+        UploadLeaderboards(A_Core_SteamLeaderboard_STAT_WEEK_CUT_TREES, trees, true);
     }
     /// <summary>
     /// Receives a download result with the list and board type it belongs to; itsWeek is true for
@@ -164,6 +175,17 @@ public class A_Core_SteamLeaderboards : MonoBehaviour
     /// </summary>
     public void FillLeaderboard(LeaderboardScoresDownloaded_t pCallback, List<A_Core_LeaderBoard> LB, SteamLeaderBoard LB_TYPE, bool itsWeek = false)
     {
+        LB.Clear();
+        for (int i = 0; i < pCallback.m_cEntryCount; i++)
+        {
+            SteamUserStats.GetDownloadedLeaderboardEntry(pCallback.m_hSteamLeaderboardEntries, i, out LeaderboardEntry_t entry, null, 0);
+            LB.Add(new A_Core_LeaderBoard { N = entry.m_nGlobalRank, Player = SteamFriends.GetFriendPersonaName(entry.m_steamIDUser), Score = entry.m_nScore, SteamID = entry.m_steamIDUser });
+        }
+        // One find is awaited at a time, so the boards are loaded in enum order; after the last
+        // one the panels are filled again.
+        if (LB_TYPE + 1 < SteamLeaderBoard.NONE) { FindLeaderboards(LB_TYPE + 1); return; }
+        Refill = false;
+        STATandACHI.OPTIONS.RefillLeaderboards();
     }
     private void FindLeaderboards(SteamLeaderBoard LB)
     {
@@ -191,6 +213,8 @@ public class A_Core_SteamLeaderboards : MonoBehaviour
     }
     private void UploadLeaderboards(SteamLeaderboard_t Cur_LB, int value, bool itsWeekData = false)
     {
+        // Steam keeps the best score of each board.
+        OnLeaderboardScoreUploadedCallResult.Set(SteamUserStats.UploadLeaderboardScore(Cur_LB, ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, value, null, 0));
     }
     private void OnLeaderboardFindResult(LeaderboardFindResult_t pCallback, bool bIOFailure)
     {

@@ -128,7 +128,7 @@ public class A_Core_SteamStatsAndAchievements : MonoBehaviour
         }
         SteamUserStats.SetStat(state.ToString(), co + value);
         SteamUserStats.StoreStats();
-        UpdateInGameStat(state, 0, co + value);
+        UpdateInGameStat(state, (int)(co + value), co + value);
     }
     
 

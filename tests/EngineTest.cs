@@ -22,13 +22,13 @@ namespace Game.Tests
         protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
         // Starts the game as the start does and begins a new game from the main menu; returns the
-        // world's game logic once it is READY.
+        // world's game logic once the game is ready (its world loaded and the player's stats running).
         protected static A_Core.A_Core_GameBaseLogic NewGame()
         {
             GameHost.GameScenes.Start();
             EngineLoop.Run(30);
             GameHost.Commands.Call("A_Core_MainMenu.BTN_MainBtnClick");
-            for (int i = 0; i < 3000 && (Find<A_Core.A_Core_GameBaseLogic>() == null || !Find<A_Core.A_Core_GameBaseLogic>().READY); i++) EngineLoop.Step();
+            for (int i = 0; i < 6000 && (Find<A_Game.A_GameCore>() == null || !Find<A_Game.A_GameCore>().GameREADY); i++) EngineLoop.Step();
             return Find<A_Core.A_Core_GameBaseLogic>();
         }
 

@@ -345,6 +345,8 @@ namespace A_Core
                     // New Steam stat value.
                     if (DaySurvive > STEAM.CreateOrGetAchiStat(SteamState.STAT_DAY)._value)
                         STEAM.STATandACHI.SteamStateUpInt(SteamState.STAT_DAY, STEAM.CreateOrGetAchiStat(SteamState.STAT_DAY)._value, 1);
+                    // New leaderboard scores.
+                    STEAM.STEM_LB.Save = true;
                 }
             }
             return true;

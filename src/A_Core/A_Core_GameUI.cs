@@ -186,6 +186,9 @@ namespace A_Core
 
         public void NewDayCome()
         {
+            NewDayCome_DayText.text = LNG_DAY + " " + GAME_CORE.Day;
+            NewDayCome_Anim.Play();
+            NewDayCome_Audio.Play();
         }
 
         public void Translate()

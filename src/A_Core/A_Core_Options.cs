@@ -750,6 +750,10 @@ namespace A_Core
 
         public void LeftHandedCheckUIVizual()
         {
+            for (int i = 0; i < UI_CONTROLS_CONTAINERS_NORMAL_HAND.Count; i++)
+            {
+                UI_CONTROLS_CONTAINERS_NORMAL_HAND[i].SetActive(LEFT_HANDED == false && UI_CONTROLS_CONTAINERS[i].activeSelf);
+            }
         }
         // ========================================================================================
 
@@ -1693,7 +1697,6 @@ namespace A_Core
             }
 
             RESOLUTION = PlayerPrefs.GetInt("OPTIONS#RESOLUTION", i);
-            RESOLUTION++;
             if (RESOLUTION_DATA.Count - 1 < RESOLUTION)
             {
                 RESOLUTION = RESOLUTION_DATA.Count - 1;
@@ -1753,8 +1756,8 @@ namespace A_Core
             PlayerPrefs.SetString("OPTIONS#SHOW_FPS", ShowFPS.ToString());
             PlayerPrefs.SetString("OPTIONS#HIDE_UI", HideUI.ToString());
             PlayerPrefs.SetString("OPTIONS#MuteHeadBob", MuteHeadBob.ToString());
-            PlayerPrefs.SetString("OPTIONS#LANGUAGE_ENUM", LNG.ToString().Trim());
             LNG = (A_Core_LNG)UI_LANGUAGE.SLIDER.value;
+            PlayerPrefs.SetString("OPTIONS#LANGUAGE_ENUM", LNG.ToString().Trim());
             PlayerPrefs.SetInt("OPTIONS#HOURS_FORMAT", (int)UI_HOURS_FORMAT.SLIDER.value);
             PlayerPrefs.SetInt("OPTIONS#GRAPHIC", (int)UI_GRAPHIC.SLIDER.value);
             GRAPHIC = (A_UI_EmumGraphic)UI_GRAPHIC.SLIDER.value;
@@ -1857,6 +1860,14 @@ namespace A_Core
 
         private void FillLeaderBoards(A_Core_Client STEAM, A_Core_SteamLeaderboards SLB)
         {
+            LB_SURVIVE_Data_Week.Fill(SLB.LB_WEEK_SURVIVE_DAYS, STEAM.steamID, SLB.OnlyMeFriends);
+            LB_SURVIVE_Data.Fill(SLB.LB_SURVIVE_DAYS_GLOBAL, STEAM.steamID, SLB.OnlyMeFriends);
+            LB_COINS_Data_Week.Fill(SLB.LB_WEEK_GET_COINS, STEAM.steamID, SLB.OnlyMeFriends);
+            LB_COINS_Data.Fill(SLB.LB_GET_COINS_GLOBAL, STEAM.steamID, SLB.OnlyMeFriends);
+            LB_ANIMALS_Data_Week.Fill(SLB.LB_WEEK_KILL_ANIMALS, STEAM.steamID, SLB.OnlyMeFriends);
+            LB_ANIMALS_Data.Fill(SLB.LB_KILL_ANIMALS_GLOBAL, STEAM.steamID, SLB.OnlyMeFriends);
+            LB_TREE_Data_Week.Fill(SLB.LB_WEEK_CUT_TREES, STEAM.steamID, SLB.OnlyMeFriends);
+            LB_TREE_Data.Fill(SLB.LB_CUT_TREES_GLOBAL, STEAM.steamID, SLB.OnlyMeFriends);
         }
 
         private void ClearLeaderBoards()
@@ -1893,6 +1904,10 @@ namespace A_Core
             if (CONTROLLER != A_Core_Logic.Controllers.KEYBOARD)
             {
                 vp_Input.SetControlTypes(1); // Whitout mouse
+            }
+            else
+            {
+                vp_Input.SetControlTypes(0); // With mouse
             }
 
             if (GAME_UI != null)

@@ -223,7 +223,7 @@ namespace A_Core {
 			SLIDER.wholeNumbers = WholeNumber;
 
 			if (TYPE == A_UI_SliderType.LANGUAGE) {
-				SLIDER.maxValue = 0;
+				SLIDER.maxValue = (int) A_Core_LNG.NONE - 1;
 			}
 			if (TYPE == A_UI_SliderType.HOURS_FORMAT) {
 				SLIDER.maxValue = 1;

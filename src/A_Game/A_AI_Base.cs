@@ -366,7 +366,7 @@ namespace A_Game
 			}
 
 			// KILL COLLECTIBLES
-			RenroRix_tool_vars.GetCore ().GAME_COLLECTIBLES_LIST.CompileKillCollectibles ( AI_TYPE, AI_SUBTYPE, (RenroRix_tool_vars.GetCore ().CurVehicle ? _item_subFamily.none : RenroRix_tool_vars.GetCore().AMMO._curActiveWeapon._WeaponListData._data._itemSpecialFamily) );
+			RenroRix_tool_vars.GetCore ().GAME_COLLECTIBLES_LIST.CompileKillCollectibles ( AI_TYPE, AI_SUBTYPE, (RenroRix_tool_vars.GetCore ().CurVehicle || RenroRix_tool_vars.GetCore ().AMMO._curActiveWeapon == null ? _item_subFamily.none : RenroRix_tool_vars.GetCore().AMMO._curActiveWeapon._WeaponListData._data._itemSpecialFamily) );
 
 			// REWARD 
 			A_ItemData _reward = RenroRix_tool_vars.GetCore().GAME_SETUP.REWARD_TAG_Animal.CreateNewItemDataFromSO ( RenroRix_tool_vars.GetCore (), _liquidType.None );

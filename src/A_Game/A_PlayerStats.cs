@@ -1377,6 +1377,8 @@ namespace A_Game
             }
             if (_s == _skills.Craft)
             {
+                SKILLS.CraftEXP += _value;
+                CheckSkillLVPosibleUp(_s, SKILLS.Craft_LV, SKILLS.CraftEXP);
                 if (_skillUpPlayerLv)
                 {
                     UpdateSkill(null, _skills.PlayerLV, _origSkillValue * CORE.GAME_SETUP.Skill_PlayerLVEXPcoef, _units);

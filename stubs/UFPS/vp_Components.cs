@@ -65,7 +65,8 @@ public class vp_FPInput : vp_Component
     {
         if (m_Player == null) return;
         bool frozen = m_Player.StateEnabled("Freeze");
-        m_Player.InputMoveVector.Set(frozen ? Vector2.zero : new Vector2(vp_Input.GetAxisRaw("Horizontal"), vp_Input.GetAxisRaw("Vertical")));
+        // Freeze stops the body, not the move input: a raft or car driven by a frozen player reads it.
+        m_Player.InputMoveVector.Set(new Vector2(vp_Input.GetAxisRaw("Horizontal"), vp_Input.GetAxisRaw("Vertical")));
         m_Player.InputRawLook.Set(frozen || MouseCursorForced ? Vector2.zero
             : new Vector2(vp_Input.GetAxisRaw("Mouse X"), vp_Input.GetAxisRaw("Mouse Y") * (MouseLookInvert ? -1f : 1f)));
         Hold(m_Player.Run, !frozen && vp_Input.GetButton("Run"));

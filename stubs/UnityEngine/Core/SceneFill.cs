@@ -36,6 +36,15 @@ namespace UnityEngine
             finally { Life.EndBatch(opened); }
         }
 
+        // A reference a scene leaves unassigned on purpose (a garage slot before a car is stored in
+        // it): null to the game, and left as it is by the fill.
+        public static T Missing<T>() where T : Object
+        {
+            var o = (T)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(T));
+            o.m_NoNative = true;
+            return o;
+        }
+
         internal static void ResetCaches() { blankAssets.Clear(); prefabs.Clear(); making.Clear(); CanCreate = null; }
 
         internal static void FillInternal(Component c)

@@ -1,0 +1,259 @@
+using System.Linq;
+using A_Core;
+using Steamworks;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs 9 and 10: leaderboards, Steam stats and achievements, from the menu scene of the start
+    // (and the world scene where the job needs play), through the Steam stand-in.
+    public class SteamTests : EngineTest
+    {
+        const ulong Me = 76561190000000100UL;
+
+        static A_Core_Options Options => Object.FindObjectOfType<A_Core_Options>();
+        static A_Core_Client Client => Object.FindObjectOfType<A_Core_Client>();
+        static string N(int score) => RenroRix_tool_vars.ConvertIntToCultireInfo(score);
+
+        // Scene 0 as the start builds it; its boards load on the first frames.
+        static void StartMenu()
+        {
+            GameHost.GameScenes.Start();
+            EngineLoop.Run(30);
+        }
+
+        static void OpenBoards()
+        {
+            GameHost.Commands.Call("A_Core_MainMenu.BTN_LeaderbosradsBtnClick");
+            EngineLoop.Run(30);
+        }
+
+        static A_Core_GameBaseLogic StartWorld()
+        {
+            StartMenu();
+            GameHost.Commands.Call("A_Core_MainMenu.RealyStartNewGame");
+            for (int i = 0; i < 1500; i++)
+            {
+                EngineLoop.Step();
+                var logic = Object.FindObjectOfType<A_Core_GameBaseLogic>();
+                if (logic != null && logic.READY && !logic.READY_Waiting) return logic;
+            }
+            throw new Xunit.Sdk.XunitException("the world never got ready");
+        }
+
+        static void AddPlayers(string board, int count, int topScore)
+        {
+            for (int i = 0; i < count; i++)
+                SteamUserStats.StandInAddEntry(board, 1000 + (ulong)i, "P" + i, topScore - i);
+        }
+
+        [Fact]
+        public void MenuLeaderboardsShowDownloadedRowsWithWeeklyBonusAndOwnRow()
+        {
+            AddPlayers("STAT_WEEK_SURVIVE_DAYS", 11, 100);
+            SteamUserStats.StandInAddEntry("STAT_WEEK_SURVIVE_DAYS", Me, "", 50);
+            AddPlayers("STAT_SURVIVE_DAYS_GLOBAL", 2, 40);
+            StartMenu();
+            OpenBoards();
+
+            A_Core_LB_Data week = Options.LB_SURVIVE_Data_Week, global = Options.LB_SURVIVE_Data, empty = Options.LB_COINS_Data;
+            Assert.True(Options.LB_CONTAINER.activeSelf);
+            Assert.Equal(Enumerable.Range(0, 10).Select(i => "P" + i), week.VALUES.Select(v => v.UI_Player.text));
+            Assert.Equal(N(100), week.VALUES[0].UI_Score.text);
+            Assert.Equal(A_Core_Logic.LB_WeekBonusGetAsString(SteamLeaderBoard.STAT_WEEK_SURVIVE_DAYS, 1), week.VALUES[0].UI_Bonus.text);
+            Assert.Equal("20", week.VALUES[0].UI_Bonus.text);
+            Assert.True(week.PlayerContainer.activeSelf);
+            Assert.Equal("12.", week.PlayerN.text);
+            Assert.Equal(SteamFriends.GetPersonaName(), week.PlayerName.text);
+
+            Assert.Equal(new[] { "P0", "P1", "" }, global.VALUES.Take(3).Select(v => v.UI_Player.text));
+            Assert.False(global.VALUES[0].UI_Bonus.gameObject.activeSelf);
+            Assert.Equal("-", global.PlayerN.text);
+            Assert.Equal("< " + N(39), global.PlayerScore.text);
+
+            Assert.All(empty.VALUES, v => Assert.Equal("", v.UI_Player.text));
+            Assert.Equal("< 0", empty.PlayerScore.text);
+            Assert.False(Options.LB_LOADING.activeSelf);
+            Assert.False(Client.STEM_LB.Refill);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        // The player's own row: highlighted in the top ten, else its rank below, else "-".
+        [Theory]
+        [InlineData(0, true, "")]
+        [InlineData(10, false, "11.")]
+        [InlineData(-1, false, "-")]
+        public void OwnRowFollowsRank(int othersAbove, bool highlighted, string ownRank)
+        {
+            AddPlayers("STAT_KILL_ANIMALS_GLOBAL", othersAbove < 0 ? 3 : othersAbove, 500);
+            if (othersAbove >= 0) SteamUserStats.StandInAddEntry("STAT_KILL_ANIMALS_GLOBAL", Me, "", 10);
+            StartMenu();
+            A_Core_LB_Data panel = Options.LB_ANIMALS_Data;
+            panel.HIGHLIGHT = new Color32(255, 0, 0, 255);
+            OpenBoards();
+
+            Assert.Equal(highlighted, panel.VALUES.Any(v => v.UI_Player.text == SteamFriends.GetPersonaName() && v.UI_Player.color == (Color)panel.HIGHLIGHT));
+            Assert.Equal(!highlighted, panel.PlayerContainer.activeSelf);
+            if (!highlighted) Assert.Equal(ownRank, panel.PlayerN.text);
+        }
+
+        [Fact]
+        public void FriendsToggleReloadsWithoutBonusAndCanReloadAgain()
+        {
+            SteamUserStats.StandInAddEntry("STAT_WEEK_GET_COINS", 2001, "Stranger", 900);
+            SteamUserStats.StandInAddEntry("STAT_WEEK_GET_COINS", 2002, "Friend", 800, true);
+            StartMenu();
+            OpenBoards();
+            A_Core_LB_Data panel = Options.LB_COINS_Data_Week;
+            Assert.Equal("Stranger", panel.VALUES[0].UI_Player.text);
+
+            Options.LB_ONLY_FRIEND.isOn = true;
+            Options.ToogleOnlyAroundMeChange();
+            Assert.True(Options.LB_LOADING.activeSelf);
+            Assert.False(Options.LB_ONLY_FRIEND.interactable);
+            EngineLoop.Run(30);
+            Assert.Equal(new[] { "Friend", "" }, panel.VALUES.Take(2).Select(v => v.UI_Player.text));
+            Assert.Equal("", panel.VALUES[0].UI_Bonus.text);
+            Assert.False(Options.LB_LOADING.activeSelf);
+            Assert.True(Options.LB_ONLY_FRIEND.interactable);
+
+            Options.LB_ONLY_FRIEND.isOn = false;
+            Options.ToogleOnlyAroundMeChange();
+            EngineLoop.Run(30);
+            Assert.Equal("Stranger", panel.VALUES[0].UI_Player.text);
+            Assert.Equal(A_Core_Logic.LB_WeekBonusGetAsString(SteamLeaderBoard.STAT_WEEK_GET_COINS, 1), panel.VALUES[0].UI_Bonus.text);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void PagingCyclesTheBoardsAndCloseHidesThem()
+        {
+            StartMenu();
+            OpenBoards();
+            A_Core_Options o = Options;
+            var order = new[] { o.LB_SURVIVE_WEEK, o.LB_SURVIVE, o.LB_COINS_WEEK, o.LB_COINS, o.LB_ANIMALS_WEEK, o.LB_ANIMALS, o.LB_TREE_WEEK, o.LB_TREE, o.LB_PERSONAL };
+            Assert.True(o.LB_PERSONAL.activeSelf);
+            foreach (GameObject page in order)
+            {
+                o.BTN_NextLeaderboards();
+                Assert.Equal(new[] { page }, order.Where(p => p.activeSelf));
+            }
+            o.BTN_PrevLeaderboards();
+            Assert.True(o.LB_TREE.activeSelf);
+            o.BTN_CloseLeaderboards();
+            Assert.False(o.LB_CONTAINER.activeSelf);
+            Assert.DoesNotContain(order, p => p.activeSelf);
+        }
+
+        // The new-day autosave uploads the saved progress; Steam keeps each board's best score, and
+        // the pause menu's leaderboards show it.
+        [Fact]
+        public void AutoSaveUploadsProgressToTheBoards()
+        {
+            A_Core_GameBaseLogic logic = StartWorld();
+            logic.DaySurvive = 1;
+            logic.GAME_CORE.PlayerStats.UpdateCredits(250);
+            logic.AutoSave();
+            EngineLoop.Run(5);
+            logic.GAME_CORE.PlayerStats.UpdateCredits(-200);
+            logic.AutoSave();
+            EngineLoop.Run(5);
+
+            Options.BTN_Leaderboards();
+            EngineLoop.Run(30);
+            Assert.Equal(SteamFriends.GetPersonaName(), Options.LB_SURVIVE_Data.VALUES[0].UI_Player.text);
+            Assert.Equal(N(1), Options.LB_SURVIVE_Data.VALUES[0].UI_Score.text);
+            Assert.Equal(N(1), Options.LB_SURVIVE_Data_Week.VALUES[0].UI_Score.text);
+            Assert.Equal(N(logic.GAME_CORE.PlayerStats.GetCredits() + 200), Options.LB_COINS_Data.VALUES[0].UI_Score.text);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void StatsAndAchievementsReachSteamAndTheSavedEntries()
+        {
+            StartMenu();
+            A_Core_Client client = Client;
+            client.STATandACHI.SteamStaticAchiActive(SteamAchi.ACHI_FIRST_IGNITE);
+            client.STATandACHI.SteamStateUpInt(SteamState.STAT_CRAFT, client.CreateOrGetAchiStat(SteamState.STAT_CRAFT)._value, 1);
+            client.STATandACHI.SteamStateUpInt(SteamState.STAT_CRAFT, client.CreateOrGetAchiStat(SteamState.STAT_CRAFT)._value, 1);
+            client.STATandACHI.SteamStateUpFloat(SteamState.STAT_TRAVEL_CAR, 1.25f, 1.5f);
+
+            SteamUserStats.GetAchievement("ACHI_FIRST_IGNITE", out bool achieved);
+            SteamUserStats.GetStat("STAT_CRAFT", out int craft);
+            SteamUserStats.GetStat("STAT_TRAVEL_CAR", out float car);
+            Assert.True(achieved);
+            Assert.Equal(2, craft);
+            Assert.Equal(2, client.CreateOrGetAchiStat(SteamState.STAT_CRAFT)._value);
+            Assert.Equal(2.75f, car);
+            Assert.Equal(2, client.CreateOrGetAchiStat(SteamState.STAT_TRAVEL_CAR)._value);
+
+            client.resetStats = true;
+            EngineLoop.Run(2);
+            SteamUserStats.GetAchievement("ACHI_FIRST_IGNITE", out achieved);
+            SteamUserStats.GetStat("STAT_CRAFT", out craft);
+            Assert.False(achieved);
+            Assert.Equal(0, craft);
+            Assert.All(client.STATandACHI.SAVED_VARS.SAVE_ACHI_STATS, s => Assert.Equal(0, s._value));
+            Assert.Equal(7, client.STATandACHI.SAVED_VARS.SAVE_ACHI_STATS.Count);
+        }
+
+        // Steam's servers keep stats, achievements and boards: a second run of the start reads them
+        // back into the saved entries instead of zeroing them.
+        [Fact]
+        public void SecondStartSeesStatsAchievementsAndBoards()
+        {
+            StartMenu();
+            Client.STATandACHI.SteamStaticAchiActive(SteamAchi.ACHI_FIRST_DIE);
+            Client.STATandACHI.SteamStateUpInt(SteamState.STAT_KILL, 0, 7);
+            Client.STEM_LB.Save = true;
+            EngineLoop.Run(2);
+
+            EngineLoop.Reset();
+            Application.SetDataFolder(DataFolder);
+            StartMenu();
+            SteamUserStats.GetAchievement("ACHI_FIRST_DIE", out bool achieved);
+            Assert.True(achieved);
+            Assert.Equal(7, Client.CreateOrGetAchiStat(SteamState.STAT_KILL)._value);
+            OpenBoards();
+            Assert.Equal(N(7), Options.LB_ANIMALS_Data.VALUES[0].UI_Score.text);
+        }
+
+        // The overlay opening during play calls the pause menu once; in the menu it does nothing.
+        [Fact]
+        public void OverlayDuringPlayOpensThePauseMenu()
+        {
+            StartMenu();
+            SteamFriends.StandInOpenOverlay();
+            EngineLoop.Run(2);
+            Assert.True(Client.STATandACHI.CanCallPause);
+            SteamFriends.StandInCloseOverlay();
+
+            StartWorld();
+            Assert.False(Options.PAUSE_CONTAINER.activeSelf);
+            SteamFriends.StandInOpenOverlay();
+            EngineLoop.Run(2);
+            Assert.True(Options.PAUSE_CONTAINER.activeSelf);
+            Assert.False(Client.STATandACHI.CanCallPause);
+            SteamFriends.StandInCloseOverlay();
+            EngineLoop.Run(2);
+            Assert.True(Client.STATandACHI.CanCallPause);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void AccountDataIsTheLocalUserAndTheAdminGateStaysClosed()
+        {
+            var console = new System.IO.StringWriter();
+            System.IO.TextWriter stdout = System.Console.Out;
+            System.Console.SetOut(console);
+            try { StartMenu(); } finally { System.Console.SetOut(stdout); }
+            var account = Object.FindObjectOfType<A_Core_SteamAccData>();
+            Assert.Equal(SteamFriends.GetPersonaName(), account.steamName);
+            Assert.Equal(Me, account.steamID.m_SteamID);
+            Assert.Contains(SteamFriends.GetPersonaName() + " " + Me, console.ToString());
+            Assert.Equal(Me, Client.steamID.m_SteamID);
+            Assert.False(Options.GetAdmin(Client));
+        }
+    }
+}
