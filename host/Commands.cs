@@ -19,7 +19,7 @@ namespace GameHost
                 case "call": Call(words[1], words.Skip(2).ToArray()); break;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); EngineLoop.Step(); break;
                 case "button": Input.PressButton(words[1]); EngineLoop.Step(); break;
-                case "joystick": Input.SetJoystickNames(words.Skip(1).ToArray()); break;
+                case "joystick": Input.SetJoystickNames(words.Length > 1 ? new[] { line.Trim().Substring(8).Trim() } : new string[0]); break;
                 case "frames": EngineLoop.Run(int.Parse(words[1])); break;
                 default: Console.WriteLine("Unknown command: " + line); break;
             }

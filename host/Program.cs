@@ -2,7 +2,7 @@
 // scene 0 and runs the player loop, reading a user's actions from standard input, one a line:
 //   call <Class>.<Method> [args]   invoke a public method on the scene's object of that class
 //   key <KeyCode> | button <name>  press for one frame
-//   joystick [names...]            set the connected joystick names
+//   joystick [name]                connect a joystick of that name (none: unplug)
 //   frames <N>                     run N frames
 //   quit                           stop reading input
 // At the end of input it runs until Application.Quit or the frame limit.

@@ -384,6 +384,13 @@ namespace Game.Tests
             Assert.True(prompt._UI_KeyName.gameObject.activeSelf);
             Assert.Equal("K", prompt._UI_KeyName.text);
             Assert.Same(prompt._cleanKeySprite, prompt.ICON.sprite);
+            Input.SetJoystickNames("Xbox Controller");  // hidden for a gamepad, shown again after it
+            RunSeconds(2.5f);
+            Assert.False(prompt._UI_KeyName.gameObject.activeSelf);
+            Input.SetJoystickNames();
+            RunSeconds(2.5f);
+            Assert.True(prompt._UI_KeyName.gameObject.activeSelf);
+            Assert.Same(prompt._cleanKeySprite, prompt.ICON.sprite);
 
             Rebind.ClickSetAllToDefault();
             EngineLoop.Step();

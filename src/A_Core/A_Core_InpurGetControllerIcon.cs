@@ -171,6 +171,7 @@ namespace A_Core
         {
             // Set controller
             CONTROLLER = OPTIONS.CONTROLLER;
+            _lastKeyCode = KeyCode.None;
 
             // Update
             UpdateSprite();
