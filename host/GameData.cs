@@ -13,6 +13,8 @@ namespace GameHost
         public static SO_TranslateData Translate;
         public static SO_TranslateItems TranslateItems;
         public static SO_AllQuests Quests;
+        public static SO_Blueprints Blueprints;
+        public static SO_AllFactions Factions;
 
         // Rows asked for by the code, per table of SO_TranslateData.
         static readonly Dictionary<string, int> TranslateRows = new Dictionary<string, int>
@@ -38,9 +40,23 @@ namespace GameHost
             GameSetup.GAME_WORLDS.Add(new SO_GameWorlds { DEV_name = "World", WORLD_ID = GameScenes.WorldScene, PLAYER_START_POS = new Vector3(0f, 50f, 0f) });
 
             // The quest list with the intro quest (ID 1) that a new game starts.
+            // The factions the backpack's reputation bars ask for (A_UI_Stats.BackPackUIShowed).
+            Factions = ScriptableObject.CreateInstance<SO_AllFactions>();
+            Factions.FactionList = new List<SO_Faction>();
+            foreach (_faction f in new[] { _faction.Home, _faction.Forest, _faction.Snow, _faction.Desert })
+            {
+                var faction = ScriptableObject.CreateInstance<SO_Faction>();
+                faction.FACTION = f;
+                faction.FACTION_ID = (int)f;
+                Factions.FactionList.Add(faction);
+            }
             Quests = ScriptableObject.CreateInstance<SO_AllQuests>();
             Quests.TutorialQuests = new List<SO_Quest> { Quest(1, _questType.None) };
             foreach (var f in typeof(SO_AllQuests).GetFields()) if (f.GetValue(Quests) == null) f.SetValue(Quests, new List<SO_Quest>());
+
+            // The workbenches' blueprint lists, all empty.
+            Blueprints = ScriptableObject.CreateInstance<SO_Blueprints>();
+            foreach (var f in typeof(SO_Blueprints).GetFields()) f.SetValue(Blueprints, new List<SO_Item_Data>());
 
             ZoneSetup = ScriptableObject.CreateInstance<SO_ZoneSetting>();
             ZoneSetup.WORLD_ID = GameScenes.WorldScene;

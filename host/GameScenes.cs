@@ -92,6 +92,13 @@ namespace GameHost
                 row.DefaultKey = vp_Input.Buttons[button];
                 options.KEY_REBIND.UI_REBINDS_BUTTONS.Add(row);
             }
+            // The tutorial pop-up, with its panel, lives on the core object too.
+            options.TUTORIAL = Add<A_Tutorial>("Tutorial", core);
+            options.TUTORIAL.OPTIONS = options;
+            options.TUTORIAL.CONTAINER = Add<RectTransform>("TutorialPanel", options.TUTORIAL.transform).gameObject;
+            options.TUTORIAL.CONTAINER.SetActive(false);
+            options.TUTORIAL.TutorialTitle = Add<Text>("Title", options.TUTORIAL.CONTAINER.transform);
+            options.TUTORIAL.TutorialDescription = Add<Text>("Description", options.TUTORIAL.CONTAINER.transform);
             var client = Add<A_Core_Client>("SteamClient", core);
             client.STATandACHI = client.gameObject.AddComponent<A_Core_SteamStatsAndAchievements>();
             client.STEM_LB = client.gameObject.AddComponent<A_Core_SteamLeaderboards>();

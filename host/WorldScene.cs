@@ -49,6 +49,22 @@ namespace GameHost
             return slot;
         }
 
+        // A collectibles bar prefab: its own fill bar with its texts and marks, and a button to select.
+        static A_UI_CollectiblesBar CollectiblesBar()
+        {
+            var bar = SceneFill.Prefab("CollectiblesBar").AddComponent<A_UI_CollectiblesBar>();
+            bar._rect = bar.gameObject.AddComponent<RectTransform>();
+            bar.gameObject.AddComponent<Button>();
+            bar._lem = Add<Image>("Lem", bar.transform);
+            bar.FillBar = Add<A_UI_FillBar>("FillBar", bar.transform);
+            bar.FillBar.FillBar = Add<Image>("Fill", bar.FillBar.transform);
+            bar.FillBar.ValueA = Add<Text>("ValueA", bar.FillBar.transform);
+            bar.FillBar.ValueB = Add<Text>("ValueB", bar.FillBar.transform);
+            bar.FillBar.wholeBar = Add<Transform>("WholeBar", bar.FillBar.transform).gameObject;
+            bar.FillBar._specialObject = Add<Transform>("Done", bar.FillBar.transform).gameObject;
+            return bar;
+        }
+
         static void BuildWorld()
         {
             // What the world holds only when spawned or given its data: no enemy, car or event spawner
@@ -57,6 +73,8 @@ namespace GameHost
             var core = Add<A_GameCore>("A_GameCore");
             core.GAME_SETUP = GameData.GameSetup;
             core.ZONE_SETUP = GameData.ZoneSetup;
+            core.GAME_CRAFT_LIST = GameData.Blueprints;
+            core.GAME_FACTIONS_LIST = GameData.Factions;
             var logic = Add<A_Core_GameBaseLogic>("A_Core_GameBaseLogic");
             logic.GAME_CORE = core;
             core.A_CORE = logic;
@@ -71,6 +89,8 @@ namespace GameHost
             master.AUDIO = Add<A_Core_Audio>("Audio", master.transform);
             master.AUDIO.NI_MA = master;
             Each<A_Core_Audio_clips>(master.AUDIO, (name, clips) => clips.gameObject.AddComponent<AudioSource>());
+            // The wind is played from its list whenever it blows: a blank placeholder clip.
+            master.AUDIO.WIND.CLIP = new[] { AudioClip.Create("Wind", 1, 1, 44100, false) };
 
             // The player: the first-person controller with the game's player scripts.
             var player = new GameObject("Player") { tag = "Player" };
@@ -114,6 +134,32 @@ namespace GameHost
             core.GARAGE._activeGarage = SceneFill.Missing<A_Garage_EnterExit>();
             core.GARAGE._exitJunkyardPoint = SceneFill.Missing<Transform>();
 
+            // The world map, with its icon prefabs: each an image with its icon script and marks.
+            core.WORLD_MAP = Add<A_WorldMap>("WorldMap");
+            core.WORLD_MAP.CORE = core;
+            foreach (FieldInfo f in typeof(A_WorldMap).GetFields())
+            {
+                if (f.FieldType != typeof(RectTransform) || !f.Name.StartsWith("ICO_")) continue;
+                GameObject icon = SceneFill.Prefab(f.Name);
+                f.SetValue(core.WORLD_MAP, icon.AddComponent<RectTransform>());
+                icon.AddComponent<Image>();
+                var iconUI = icon.AddComponent<A_WorldMapIcon_UI>();
+                iconUI.OK = Add<RectTransform>("OK", icon.transform).gameObject;
+                iconUI.BAD = Add<RectTransform>("BAD", icon.transform).gameObject;
+                iconUI.ATK_Container = Add<RectTransform>("Attack", icon.transform).gameObject;
+            }
+
+            // The world's sectors: a 3 x 3 grid of 500 m squares centred on the origin, shown near the camera.
+            var sectors = Add<A_WorldSectorsOrganize>("Sectors");
+            sectors._sectorRoot = sectors.transform;
+            for (int x = -1; x <= 1; x++)
+                for (int z = -1; z <= 1; z++)
+                {
+                    var sector = Add<A_WorldSectorData>("Sector" + x + "_" + z, sectors.transform);
+                    sector.transform.position = new Vector3(x * 500, 0, z * 500);
+                    sectors.SECTOR_LIST.Add(sector);
+                }
+
             // The UI with its inventories and panels.
             var ui = Add<A_UI>("UI");
             core.UI = ui;
@@ -121,6 +167,11 @@ namespace GameHost
             {
                 ui.UI_BottomGamepadButtons.Add(new UI_BottomActionKey());
                 ui.UI_BottomKeyboardButtons.Add(new UI_BottomActionKey());
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                ui.UI_PlayerBackpackGamepadButtons.Add(new UI_BottomActionKey());
+                ui.UI_PlayerBackpackKeyboardButtons.Add(new UI_BottomActionKey());
             }
             Each<A_Inventory>(ui, (name, inventory) =>
             {
@@ -135,8 +186,22 @@ namespace GameHost
                 };
                 inventory._myUI = inventory.gameObject.AddComponent<A_UI_Inventory>();
                 inventory._myUI._myInventory = inventory;
+                // The backpack panel's 24 slots, which opening the inventory or the map selects.
+                if (inventory.TYPE == _inventoryType.BackPack)
+                    for (int i = 0; i < 24; i++) inventory._myUI._slots.Add(Add<A_UI_ItemSlot>("Slot" + i, inventory.transform));
+            });
+            // The craft panel: its blueprints and its rewards are inventories of the craft type.
+            ui.Craft = Add<A_Craft>("Craft", ui.transform);
+            ui.Craft.CORE = core;
+            Each<A_Inventory>(ui.Craft, (name, inventory) =>
+            {
+                inventory.CORE = core;
+                inventory.TYPE = _inventoryType.Craft;
+                inventory._myUI = inventory.gameObject.AddComponent<A_UI_Inventory>();
+                inventory._myUI._myInventory = inventory;
             });
             Each<A_CanvasAlpha>(ui);
+            ui.UI_PlayerCollectiblesBarPrefab = CollectiblesBar();
             core.UI_STATS = ui.gameObject.AddComponent<A_UI_Stats>();
             Each<A_UI_FillBar>(core.UI_STATS);
             core.UI_INTERACT = Add<A_UI_Interact>("UI_Interact", ui.transform);
@@ -161,6 +226,8 @@ namespace GameHost
             }
 
             // The quests with the start's quest list and the quest slot the UI copies for each quest.
+            // The world's wind, water-wind sound, a flag and a day/night lamp (job 16).
+            Add<A_WaterWindAudio>("WaterWindAudio"); Add<A_WorldWind>("WorldWind"); Add<A_WindFlag>("WindFlag"); Add<A_DayNightLightProps>("DayNightLamp");
             core.QUESTS = Add<A_Quests>("Quests", ui.transform);
             core.QUESTS.ALL_QUESTS = GameData.Quests;
             var slot = SceneFill.Prefab("QuestSlot").AddComponent<A_QuestUISlot>();

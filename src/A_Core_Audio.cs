@@ -743,7 +743,7 @@ public class A_Core_Audio : MonoBehaviour
                                 //FOREST
                                 if (AUDIO == A_Core_Logic.audio_type.FOREST)
                                 {
-                                    MUSIC_WINTER.PAUSED = false;
+                                    MUSIC_FOREST.PAUSED = false;
 
                                     MUSIC_TOWER.PAUSED = true;
                                     MUSIC_DIE.PAUSED = true;
@@ -772,7 +772,7 @@ public class A_Core_Audio : MonoBehaviour
 
                                 if (AUDIO == A_Core_Logic.audio_type.DESERT)
                                 {
-                                    MUSIC_WINTER.PAUSED = false;
+                                    MUSIC_DESERT.PAUSED = false;
 
                                     MUSIC_TOWER.PAUSED = true;
                                     MUSIC_DIE.PAUSED = true;
@@ -801,7 +801,7 @@ public class A_Core_Audio : MonoBehaviour
 
                                 if (AUDIO == A_Core_Logic.audio_type.JUNGLE)
                                 {
-                                    MUSIC_WINTER.PAUSED = false;
+                                    MUSIC_JUNGLE.PAUSED = false;
 
                                     MUSIC_TOWER.PAUSED = true;
                                     MUSIC_DIE.PAUSED = true;

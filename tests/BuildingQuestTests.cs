@@ -427,5 +427,35 @@ namespace Game.Tests
             Assert.True(bs.currentBuilding.isBeingPlaced); // refused: no wood
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
+
+        [Fact]
+        public void CompletedQuestGivesItsFactionAndTheWorldFactionReputation()
+        {
+            var wood = Item("Wood");
+            SO_Quest take = Quest(52, _questType.Take, wood, 1);
+            take.Q_RewardForFaction = _faction.Desert;
+            take.Q_RewardFactionValue = 40;
+            var game = NewGameWith(take);
+            A_GameCore core = game.GAME_CORE;
+            foreach (var (f, id) in new[] { (_faction.Desert, 1), (_faction.Forest, 2) })
+            {
+                var so = ScriptableObject.CreateInstance<SO_Faction>();
+                so.FACTION = f; so.FACTION_ID = id;
+                core.GAME_FACTIONS_LIST.FactionList.Add(so);
+            }
+            A_Interact notice = Board(core, take, out _);
+            Input.PressButton("PrimaryAction");
+            core.PLAYER_INTERACT.CompileActions(null, notice);
+            Input.EndFrame();
+            Assert.NotNull(Active(core.QUESTS, 52));
+
+            core.QUESTS.CheckPosibleQuestProgres(_questType.Take, wood, 1);
+            RunSeconds(0.5f);
+
+            Assert.Null(Active(core.QUESTS, 52));
+            Assert.Equal(40f, core.PlayerStats.GetReputationValue(_faction.Desert));
+            Assert.Equal(core.GAME_SETUP.Reputation_BaseEXPForCommonAction, core.PlayerStats.GetReputationValue(_faction.Forest)); // the world's faction
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
     }
 }

@@ -384,5 +384,302 @@ namespace Game.Tests
             Assert.Equal(hp, handler.CurrentHealth, 3);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
+
+        // The player's big interact trigger, as it enters spawn triggers.
+        static Collider BigTrigger() => new GameObject("bigTrigger") { tag = RenroRix_tool_vars.TAG_BigTrigger }.AddComponent<SphereCollider>();
+
+        static SO_RandomStorage Storage(GameObject prefab, bool enemy)
+        {
+            var res = ScriptableObject.CreateInstance<SO_SpawnResources>();
+            res._posibleItems.Add(new _wo_interact_required_item { or_prefab = prefab });
+            var storage = ScriptableObject.CreateInstance<SO_RandomStorage>();
+            storage._data.Add(new _randomStorageData { _resources = res, _chance = 100, _itsEnemy = enemy });
+            return storage;
+        }
+
+        static GameObject Dormant(string name)
+        {
+            var holder = new GameObject("prefabs");
+            holder.SetActive(false);
+            var go = new GameObject(name);
+            go.transform.SetParent(holder.transform);
+            return go;
+        }
+
+        [Fact]
+        public void SpawnResourcesTriggerSpawnsItsPrefabOnceForThePlayersTriggerAndHidesItOnExit()
+        {
+            ReadyGame();
+            var go = new GameObject("resTrigger");
+            go.AddComponent<BoxCollider>();
+            var trigger = go.AddComponent<A_SpawnResourcesTrigger>();
+            trigger.RESOURCES_NEW = Storage(Dormant("berries"), false);
+            var big = BigTrigger();
+
+            go.SendMessage("OnTriggerEnter", new GameObject("rock").AddComponent<BoxCollider>());
+            EngineLoop.Step();
+            Assert.Equal(0, go.transform.childCount);
+
+            go.SendMessage("OnTriggerEnter", big);
+            EngineLoop.Step();
+            Assert.Equal(1, go.transform.childCount);
+            var spawned = go.transform.GetChild(0).gameObject;
+            Assert.StartsWith("berries", spawned.name);
+            Assert.True(spawned.activeSelf);
+            Assert.Equal(Vector3.zero, spawned.transform.localPosition);
+            Assert.True(trigger._spawnedDay && trigger._curSpawned);
+
+            go.SendMessage("OnTriggerExit", big);
+            EngineLoop.Step();
+            Assert.False(spawned.activeSelf);
+            Assert.False(trigger._curSpawned);
+
+            go.SendMessage("OnTriggerEnter", big);
+            EngineLoop.Step();
+            Assert.Equal(1, go.transform.childCount);
+            Assert.True(spawned.activeSelf);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void TriggerGroupCountsKillsUnlocksItsDoorAndCallsAllDead()
+        {
+            var core = ReadyGame().GAME_CORE;
+            var groupGo = new GameObject("cave");
+            groupGo.SetActive(false);
+            groupGo.transform.position = core.GetPlayerV3Position();
+            var group = groupGo.AddComponent<A_SpawnResourcesTriggerGroup>();
+            group.OnAllEnemyDeath = new UnityEngine.Events.UnityEvent();
+            int allDead = 0;
+            group.OnAllEnemyDeath.AddListener(() => allDead++);
+            var triggers = new List<A_SpawnResourcesTrigger>();
+            for (int i = 0; i < 2; i++)
+            {
+                var t = new GameObject("t" + i);
+                t.transform.SetParent(groupGo.transform);
+                t.transform.localPosition = new Vector3(i * 2f, 0, 0);
+                t.AddComponent<BoxCollider>().enabled = false;
+                var trig = t.AddComponent<A_SpawnResourcesTrigger>();
+                trig.RESOURCES_NEW = Storage(EnemyPrefab(A_EnemyAiType.Animal), true);
+                triggers.Add(trig);
+            }
+            var doorGo = new GameObject("door");
+            var door = doorGo.AddComponent<A_InteractBuild>();
+            door._hideAfterDone = new GameObject("locked");
+            door._showAfterDone = new GameObject("open");
+            door._showAfterDone.SetActive(false);
+            door._hideAfterDoneNexts = new List<GameObject>();
+            door.AfterDone = new UnityEngine.Events.UnityEvent();
+            group._actions.Add(new A_SpawnResourcesTriggerGroup.A_SRTG_ActionToReaction { FROM = triggers[0], TO_TYPE = A_SpawnResourcesTriggerGroup.A_SRTG_ActionToReactionType.UnlockDoor, TO = door });
+            groupGo.SetActive(true);
+            EngineLoop.Step();
+            Assert.Equal(2, group._AllTargetsCount);
+            Assert.Equal(2, group._activeTriggers);
+
+            var big = BigTrigger();
+            foreach (var t in triggers) t.gameObject.SendMessage("OnTriggerEnter", big);
+            RunSeconds(0.1f);
+            Assert.All(triggers, t => Assert.NotNull(t._curActiveAI));
+
+            void Kill(A_SpawnResourcesTrigger t)
+            {
+                t._curActiveAI._dmgHandler.Damage(new vp_DamageInfo(500f, null), null);
+                t._curActiveAI._dmgHandler.Damage(new vp_DamageInfo(500f, null), null);
+                EngineLoop.Step();
+            }
+            Kill(triggers[1]);
+            Assert.Equal(1, group._AllTargetsCount);
+            Assert.False(door._done);
+            Assert.Equal(0, allDead);
+
+            Kill(triggers[0]);
+            Assert.Equal(0, group._AllTargetsCount);
+            Assert.True(door._done);
+            Assert.True(door._showAfterDone.activeSelf);
+            Assert.False(door._hideAfterDone.activeSelf);
+            RunSeconds(0.1f);
+            Assert.Equal(1, allDead);
+
+            groupGo.SetActive(false);
+            Assert.False(door._done);
+            Assert.Equal(2, group._AllTargetsCount);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Theory]
+        [InlineData(A_SpawnSpecial.A_SpawnSpecialSpawnType.Default, 0f)]
+        [InlineData(A_SpawnSpecial.A_SpawnSpecialSpawnType.Line, 0f)]
+        [InlineData(A_SpawnSpecial.A_SpawnSpecialSpawnType.Circle, 0.5f)]
+        public void SpawnSpecialLaysOutItsUnitsByType(A_SpawnSpecial.A_SpawnSpecialSpawnType type, float delay)
+        {
+            var go = new GameObject("special");
+            go.SetActive(false);
+            go.transform.position = new Vector3(5, 0, 5);
+            var special = go.AddComponent<A_SpawnSpecial>();
+            special.On_Start = new A_Core.A_Game_UIEvent();
+            special.On_Enable = new A_Core.A_Game_UIEvent();
+            special.On_Start.AddListener(special.Spawn);
+            special.DelaySpawn = delay;
+            special.TO_SPAWN.Add(new A_SpawnSpecial.A_SpawnSpecialPrefabs { _prefab = Dormant("crate"), units = 4, _TYPE = type, fixOnGround = false });
+            go.SetActive(true);
+            EngineLoop.Step();
+            Assert.Equal(delay > 0 ? 0 : 4, go.transform.childCount);
+            RunSeconds(delay + 0.1f);
+
+            Assert.Equal(4, go.transform.childCount);
+            for (int i = 0; i < 4; i++)
+            {
+                var offset = go.transform.GetChild(i).position - go.transform.position;
+                if (type == A_SpawnSpecial.A_SpawnSpecialSpawnType.Default) Assert.Equal(Vector3.zero, offset);
+                if (type == A_SpawnSpecial.A_SpawnSpecialSpawnType.Line) Assert.Equal(Vector3.forward * i, offset);
+                if (type == A_SpawnSpecial.A_SpawnSpecialSpawnType.Circle)
+                {
+                    Assert.InRange(offset.magnitude, 10f, 25f);
+                    Assert.Equal(90f * i, Quaternion.LookRotation(offset).eulerAngles.y, 1);
+                }
+            }
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void POIEventsSpawnOnTheirTimerUpToTheLimitAndAreRemovedOnDisable()
+        {
+            var core = ReadyGame().GAME_CORE;
+            var specialGo = new GameObject("special");
+            specialGo.SetActive(false);
+            var special = specialGo.AddComponent<A_SpawnSpecial>();
+            special.On_Start = new A_Core.A_Game_UIEvent();
+            special.On_Enable = new A_Core.A_Game_UIEvent();
+            special.TO_SPAWN.Add(new A_SpawnSpecial.A_SpawnSpecialPrefabs { _prefab = Dormant("camp"), units = 1, _TYPE = A_SpawnSpecial.A_SpawnSpecialSpawnType.Default, fixOnGround = false });
+            specialGo.SetActive(true);
+
+            var go = new GameObject("events");
+            go.SetActive(false);
+            var events = go.AddComponent<A_WorldSectorPOIEventsSpawn>();
+            events.TO_SPAWN.Add(special);
+            events.WaitFrom = events.WaitTO = 1f;
+            events.MaxEvenetsLimit = 3;
+            go.SetActive(true);
+            EngineLoop.Step();
+            Assert.True(events._active);
+            Assert.Contains(events, core.ENV.POI_EVENTS_ACTIVE);
+            Assert.Single(events.ACTIVE_PREFABS);
+            RunSeconds(1.1f);
+            Assert.Equal(2, events.ACTIVE_PREFABS.Count);
+            RunSeconds(3f);
+            Assert.Equal(3, events.ACTIVE_PREFABS.Count);
+            Assert.All(events.ACTIVE_PREFABS, p => Assert.Same(go.transform, p.transform.parent));
+
+            var spawned = events.ACTIVE_PREFABS.ToList();
+            go.SetActive(false);
+            EngineLoop.Step();
+            Assert.All(spawned, p => Assert.True(p == null));
+            Assert.DoesNotContain(events, core.ENV.POI_EVENTS_ACTIVE);
+            Assert.False(events._active);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void OutpostAttackPutsALiberatedPOIUnderAttackAndRevertsItWhenTimeRunsOut()
+        {
+            var core = ReadyGame().GAME_CORE;
+            core.GAME_SETUP.POIAttackTime = 5f;
+            var poiData = ScriptableObject.CreateInstance<SO_POIs>();
+            poiData.Name = "Harbor";
+            poiData.haveManagment = true;
+            poiData.WORLD_MAP_ICO_TYPE = _worldMapIconType.Default;
+            var saved = new A_WorldPOIDataForSave { WorldID = core.ZONE_SETUP.WORLD_ID, DONE = true, POI_DATA = poiData };
+            saved.NEXT_DATA.Add(new A_WorldPOIDataNextForSave { DONE = true });
+            var notLiberated = new A_WorldPOIDataForSave { WorldID = core.ZONE_SETUP.WORLD_ID, DONE = false, POI_DATA = poiData };
+            core.A_CORE.OPTIONS.SAVED_VARS.SAVE_WORLD_POIS_DATA.Add(notLiberated);
+            core.A_CORE.OPTIONS.SAVED_VARS.SAVE_WORLD_POIS_DATA.Add(saved);
+
+            var ev = new GameObject("attack");
+            ev.SetActive(false);
+            var attack = ev.AddComponent<A_OutpostAttackEvent>();
+            attack.useWaitTimeFromSetup = false;
+            attack.WaitFrom = attack.WaitTo = 1f;
+            ev.SetActive(true);
+            for (int i = 0; i < 60 * 40 && attack._poiUnderAttack == null; i++) EngineLoop.Step();
+
+            Assert.Same(saved, attack._poiUnderAttack);
+            Assert.True(saved.underAttack);
+            Assert.False(notLiberated.underAttack);
+            RunSeconds(5.5f);
+            Assert.False(saved.DONE);
+            Assert.False(saved.NEXT_DATA[0].DONE);
+            Assert.Null(attack._poiUnderAttack);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void TVTurnsOnAndOffAndStopsWhenThePlayerLeaves()
+        {
+            var core = ReadyGame().GAME_CORE;
+            var go = new GameObject("tv");
+            go.SetActive(false);
+            var tv = go.AddComponent<A_TV>();
+            tv._interact = go.AddComponent<A_Interact>();
+            tv._interact.CORE = core;
+            tv._player = go.AddComponent<UnityEngine.Video.VideoPlayer>();
+            var clip = (UnityEngine.Video.VideoClip)System.Activator.CreateInstance(typeof(UnityEngine.Video.VideoClip), true);
+            clip.name = "Evening news";
+            tv._player.clip = clip;
+            tv._tvScreenActive = new GameObject("on").AddComponent<MeshRenderer>();
+            tv._tvScreenDisable = new GameObject("off").AddComponent<MeshRenderer>();
+            tv._triggerStopTV = go.AddComponent<BoxCollider>();
+            go.SetActive(true);
+            EngineLoop.Step();
+            Assert.False(tv._playing);
+            Assert.False(tv._tvScreenActive.gameObject.activeSelf);
+
+            tv.Play();
+            Assert.True(tv._playing && tv._interact._on && tv._player.isPlaying);
+            Assert.Equal("Evening news", tv._curPlaying);
+            Assert.True(tv._tvScreenActive.gameObject.activeSelf);
+            Assert.False(tv._tvScreenDisable.gameObject.activeSelf);
+            Assert.True(tv._triggerStopTV.enabled);
+
+            tv.Play();
+            Assert.False(tv._playing || tv._player.isPlaying);
+            Assert.Equal("", tv._curPlaying);
+
+            tv.Play();
+            go.SendMessage("OnTriggerExit", core.PLAYER.GetComponent<Collider>());
+            Assert.False(tv._playing || tv._player.isPlaying);
+            Assert.True(tv._tvScreenDisable.gameObject.activeSelf);
+            Assert.False(tv._triggerStopTV.enabled);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void DevRandomStorageLogsTheSummedUnitsOfItsRolls()
+        {
+            var output = new System.IO.StringWriter();
+            var console = System.Console.Out;
+            System.Console.SetOut(output);
+            try
+            {
+                var item = ScriptableObject.CreateInstance<SO_Item_Data>();
+                item._systemName = "Bandage";
+                var res = ScriptableObject.CreateInstance<SO_SpawnResources>();
+                res._posibleItems.Add(new _wo_interact_required_item { _item = item, _units = 2, _unitsAll = true });
+                var source = ScriptableObject.CreateInstance<SO_RandomStorage>();
+                source.name = "MEDKIT";
+                source._data.Add(new _randomStorageData { _resources = res, _chance = 100 });
+                var dev = new GameObject("dev").AddComponent<A_Dev_RandomSpawnStorageItems>();
+                dev.GAME_SETUP = ScriptableObject.CreateInstance<SO_GameSetup>();
+                dev.SOURCE = source;
+                dev._count = 5;
+                dev._run = true;
+                EngineLoop.Step();
+                EngineLoop.Step();
+            }
+            finally { System.Console.SetOut(console); }
+            var log = output.ToString();
+            Assert.Contains("-- FIND IN 5 MEDKIT", log);
+            Assert.Contains("Bandage 10", log);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "-- FIND IN"));
+        }
     }
 }

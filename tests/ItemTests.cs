@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using A_Game;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -155,5 +156,309 @@ namespace Game.Tests
             Assert.False(confirm.Notify_Container.activeSelf);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
-    }
+    
+        // A new game as NewGame() starts it, with the given blueprints on the workbench's list.
+        static A_Core.A_Core_GameBaseLogic NewGameWithBlueprints(params SO_Item_Data[] blueprints)
+        {
+            GameHost.GameScenes.Start();
+            GameHost.GameData.Blueprints.Blueprints_WorkBench.AddRange(blueprints);
+            EngineLoop.Run(30);
+            GameHost.Commands.Call("A_Core_MainMenu.BTN_MainBtnClick");
+            for (int i = 0; i < 6000 && (Find<A_GameCore>() == null || !Find<A_GameCore>().GameREADY); i++) EngineLoop.Step();
+            return Find<A_Core.A_Core_GameBaseLogic>();
+        }
+
+        // A blueprint: `units` of the product for the required items (item, units) pairs.
+        static SO_Item_Data Blueprint(SO_Item_Data product, int units, params (SO_Item_Data item, int units)[] needs)
+        {
+            var bp = Item("BP_" + product._systemName);
+            bp.name = bp._systemName;
+            bp._globalResources = product;
+            bp._wo_units = units;
+            var action = new _inventory_object_action { _anyRequire = true };
+            foreach (var n in needs) action._requiredItems.Add(new _wo_interact_required_item { _item = n.item, _units = n.units });
+            bp.Inventory_Action = new List<_inventory_object_action> { action };
+            return bp;
+        }
+
+        // Opens the craft of a base workbench as A_PlayerInteract does for its Craft action.
+        static A_Craft OpenWorkbench(A_GameCore core)
+        {
+            var bench = new GameObject("Workbench").AddComponent<A_Item>();
+            bench.ITEM_DATA = Item("Workbench");
+            bench.ITEM_DATA._itemSubFamily = _item_subFamily.workbenchBase;
+            A_Craft craft = core.UI.Craft;
+            GiveSlots(craft._myInventory, 4);
+            foreach (A_Inventory inv in new[] { core.UI.PlayerBackpack, core.UI.WeaponList, core.UI.ArmorList, core.UI.MailBox })
+                if (inv._myUI._slots.Count == 0) GiveSlots(inv, 8);
+            for (int i = 0; i < 4; i++)
+                craft._myInventory._myUI._myPanel._craftResources.Add(new A_UI_ItemInfoPanel.A_UI_ItemInfoPanelCraftResources
+                    { _panel = new GameObject("Res" + i), _ico = new GameObject().AddComponent<Image>(), _name = new GameObject().AddComponent<Text>(), _units = new GameObject().AddComponent<Text>() });
+            core.UI._activeType = _inventoryType.Craft;
+            craft._fromWorkbench = bench;
+            craft.ActiveWorkbench = bench.ITEM_DATA._itemSubFamily;
+            core.PlayerController._input.ShowMasterUI();
+            RunSeconds(0.5f);
+            return craft;
+        }
+
+        static void ClickBlueprint(A_Craft craft, int slot)
+        {
+            craft._myInventory._myUI.FinalClick(craft._myInventory._myUI._slots[slot], _input_key.secondary);
+            RunSeconds(0.6f);
+        }
+
+        [Fact]
+        public void WorkbenchShowsBlueprintsAndCraftTakesResourcesForProduct()
+        {
+            var wood = Item("Wood", stack: 10);
+            var plank = Item("Plank", stack: 10);
+            var game = NewGameWithBlueprints(Blueprint(plank, 2, (wood, 3)));
+            A_GameCore core = game.GAME_CORE;
+            A_Inventory bag = core.UI.PlayerBackpack;
+            bag.DATA.Clear();
+            Add(bag, wood, 4);
+
+            A_Craft craft = OpenWorkbench(core);
+            Assert.Equal("BP_Plank", craft._myInventory._myUI._slots[0].ITEM.AID_ITEM_DATA._systemName);
+
+            ClickBlueprint(craft, 0);
+            Assert.Equal(1, bag.GetItemCouns(null, wood));
+            Assert.Equal(2, bag.GetItemCouns(null, plank));
+
+            ClickBlueprint(craft, 0);
+            Assert.Equal(1, bag.GetItemCouns(null, wood));
+            Assert.Equal(2, bag.GetItemCouns(null, plank));
+            Assert.Contains("DON'T HAVE", core.UI.WarningGO_text.text);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Theory]
+        [InlineData(_item_Family.none, false, "PlayerBackpack")]
+        [InlineData(_item_Family.armor, false, "ArmorList")]
+        [InlineData(_item_Family.none, true, "MailBox")]
+        [InlineData(_item_Family.armor, true, "MailBox")]
+        public void CraftedProductGoesWhereItsFamilyGoesOrToMailboxWhenFull(_item_Family family, bool full, string goesTo)
+        {
+            var wood = Item("Wood", stack: 10);
+            var product = Item("Product", family, stack: 10);
+            var game = NewGameWithBlueprints(Blueprint(product, 2, (wood, 1)));
+            A_UI ui = game.GAME_CORE.UI;
+            ui.PlayerBackpack.DATA.Clear();
+            Add(ui.PlayerBackpack, wood, 1);
+            A_Craft craft = OpenWorkbench(game.GAME_CORE);
+            if (full) (family == _item_Family.armor ? ui.ArmorList : ui.PlayerBackpack)._curAvailableSlots = 0;
+
+            ClickBlueprint(craft, 0);
+            var where = (A_Inventory)typeof(A_UI).GetField(goesTo).GetValue(ui);
+            Assert.Equal(2, where.GetItemCouns(null, product));
+            Assert.Equal(0, ui.PlayerBackpack.GetItemCouns(null, wood));
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void BlueprintIsLearnedForCraftPointsAndRefusedBelowSkillLevel()
+        {
+            var wood = Item("Wood", stack: 10);
+            var skill = Item("CraftSkill", _item_Family.skill);
+            skill._itemSubFamily = _item_subFamily.skillCraft;
+            var learnable = Blueprint(Item("Rope"), 1, (wood, 1));
+            learnable.requireLearn = true;
+            learnable.requireLearnCost = 2;
+            var expert = Blueprint(Item("Saw"), 1, (wood, 1), (skill, 99));
+            var game = NewGameWithBlueprints(learnable, expert);
+            A_GameCore core = game.GAME_CORE;
+            var skills = core.PlayerStats.SKILLS;
+            core.UI.PlayerBackpack.DATA.Clear();
+            Add(core.UI.PlayerBackpack, wood, 5);
+            A_Craft craft = OpenWorkbench(core);
+
+            skills.CraftPoints = skills.usedCraftPoints + 1;
+            core.UI.WarningGO.SetActive(false);
+            ClickBlueprint(craft, 0);
+            Assert.DoesNotContain("BP_Rope", skills.learnedBP);
+            Assert.Contains("POINTS", core.UI.WarningGO_text.text);
+
+            skills.CraftPoints++;
+            ClickBlueprint(craft, 0);
+            Assert.Contains("BP_Rope", skills.learnedBP);
+            Assert.Equal(0, craft.GetCurrentCraftPoinst());
+            Assert.Equal(5, core.UI.PlayerBackpack.GetItemCouns(null, wood));
+
+            core.UI.WarningGO.SetActive(false);
+            ClickBlueprint(craft, 1);
+            Assert.Equal(5, core.UI.PlayerBackpack.GetItemCouns(null, wood));
+            Assert.Contains("DON'T HAVE", core.UI.WarningGO_text.text);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        static SO_Perks Perk(_perks kind, int cost, SO_Perks parent = null)
+        {
+            var perk = ScriptableObject.CreateInstance<SO_Perks>();
+            perk.PERKS = kind;
+            perk.PERKS_ID = (int)kind + 1;
+            perk.Cost = cost;
+            perk.Parent = parent;
+            if (parent != null) parent.Child = perk;
+            perk.PERK_ITEM = Item("Perk" + kind);
+            perk.PERK_ITEM.PERK = perk;
+            perk.PERK_ITEM.Inventory_Action = new List<_inventory_object_action> { new _inventory_object_action { _sysName = _inv_actionSystemName.Acquire, _key = _input_key.primary } };
+            return perk;
+        }
+
+        [Fact]
+        public void PerkIsBoughtForItsPriceAfterItsParentAndApplied()
+        {
+            var game = NewGame();
+            A_GameCore core = game.GAME_CORE;
+            var skills = core.PlayerStats.SKILLS;
+            var backpack = Perk(_perks.ExpandPlayerBackpack, 2);
+            var craftPoints = Perk(_perks.AddCraftPoint, 1, backpack);
+            core.GAME_PERKS_LIST.PerksList.AddRange(new[] { backpack, craftPoints });
+            core.GAME_PERKS_LIST.CompileLoadedPerksData();
+            A_Inventory perks = core.UI.PlayerPerks;
+            GiveSlots(perks, 2);
+            perks._curAvailableSlots = 2;
+            core.UI._activeType = _inventoryType.BackPack;
+            core.UI.PlayerBackpack._curAvailableSlots = 8;
+            core.UI.PlayerBackpack._maxAvailableSlots = 20;
+            int craftBefore = skills.CraftPoints;
+
+            void Buy(int slot)
+            {
+                perks._myUI.FillInventorySlots(0);
+                perks._myUI.FinalClick(perks._myUI._slots[slot], _input_key.primary);
+                RunSeconds(0.3f);
+            }
+
+            skills.PerkPoints = 1;
+            Buy(0);
+            Buy(1);
+            Assert.Empty(skills.Perks);
+            Assert.Equal(8, core.UI.PlayerBackpack._curAvailableSlots);
+
+            skills.PerkPoints = 3;
+            Buy(0);
+            Assert.Equal(12, core.UI.PlayerBackpack._curAvailableSlots);
+            Assert.Equal(1, skills.PerkPoints);
+            Buy(0);
+            Assert.Equal(12, core.UI.PlayerBackpack._curAvailableSlots);
+
+            Buy(1);
+            Assert.Equal(0, skills.PerkPoints);
+            Assert.Equal(craftBefore + 5, skills.CraftPoints);
+            Assert.Equal(2, skills.Perks.Count);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        static SO_Collectibles Goal(A_GameCore core, _collectibles kind, int id, float need, int reward)
+        {
+            var goal = ScriptableObject.CreateInstance<SO_Collectibles>();
+            goal.COLLECTIBLES = kind;
+            goal.COLLECTIBLES_ID = id;
+            goal.COLLECTIBLES_Name = kind.ToString();
+            goal.CollectiblesNeed = need;
+            goal.PerkPointsReward = reward;
+            core.GAME_COLLECTIBLES_LIST.CollectiblesList.Add(goal);
+            return goal;
+        }
+
+        [Theory]
+        [InlineData("kill", _collectibles.Kill_Any_T2)]
+        [InlineData("loot", _collectibles.Loot_AnyAnimal)]
+        [InlineData("craft", _collectibles.CraftAny)]
+        [InlineData("pickup", _collectibles.GetAny)]
+        public void CollectibleCountsItsEventsAndPaysTheRewardOnce(string happening, _collectibles kind)
+        {
+            var game = NewGame();
+            A_GameCore core = game.GAME_CORE;
+            var skills = core.PlayerStats.SKILLS;
+            Goal(core, kind, 7, 2, 3);
+            Goal(core, _collectibles.Animal_Kill_Bear, 8, 1, 50);
+            int points = skills.PerkPoints;
+            void Happen()
+            {
+                SO_AllCollectibles all = core.GAME_COLLECTIBLES_LIST;
+                if (happening == "kill") all.CompileKillCollectibles(A_EnemyAiType.Animal, A_EnemyAiSpecificType.Wolf, _item_subFamily.none);
+                if (happening == "loot") all.CompileLootCollectibles(_material.Wolf, default);
+                if (happening == "craft") all.CompileCraftItemCollectibles(null, 1);
+                if (happening == "pickup") all.CompileGetItemCollectibles(null, 5);
+            }
+
+            Happen();
+            Assert.Equal(points, skills.PerkPoints);
+            Happen();
+            Assert.Equal(points + 3, skills.PerkPoints);
+            Happen();
+            Assert.Equal(points + 3, skills.PerkPoints);
+            Assert.Equal(3f, skills.Collectibles.Find(c => c.COLLECTIBLES_ID == 7).PROGRESS);
+            Assert.DoesNotContain(skills.Collectibles, c => c.COLLECTIBLES_ID == 8);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void CollectiblesAreRelinkedAfterLoadAndShownDoneAfterOpen()
+        {
+            var game = NewGame();
+            Goal(game.GAME_CORE, _collectibles.CraftAny, 7, 1, 1);
+            Goal(game.GAME_CORE, _collectibles.GetAny, 9, 5, 1);
+            game.GAME_CORE.GAME_COLLECTIBLES_LIST.CompileCraftItemCollectibles(null, 2);
+            game.GAME_CORE.GAME_COLLECTIBLES_LIST.CompileGetItemCollectibles(null, 1);
+
+            GameHost.Commands.Call("A_Core_Options.BTN_BackToMainMenuBtnClick");
+            EngineLoop.Run(600);
+            GameHost.Commands.Call("A_Core_MainMenu.BTN_ContinueBtnClick");
+            for (int i = 0; i < 6000 && (Find<A_GameCore>() == null || !Find<A_GameCore>().GameREADY); i++) EngineLoop.Step();
+            A_GameCore core = Find<A_GameCore>();
+            var saved = core.PlayerStats.SKILLS.Collectibles;
+            Assert.Equal(2, saved.Count);
+            Assert.Same(core.GAME_COLLECTIBLES_LIST.CollectiblesList[0], saved.Find(c => c.COLLECTIBLES_ID == 7).COLLECTIBLES_OBJECT);
+
+            GiveSlots(core.UI.PlayerBackpack, 4);
+            core.UI._activeType = _inventoryType.BackPack;
+            core.PlayerController._input.ShowMasterUI();
+            RunSeconds(0.5f);
+            core.UI.ClickBackPackPlayerCollectiblesShow();
+            RunSeconds(0.3f);
+            var bars = core.UI.UI_PlayerCollectibles_List;
+            Assert.Equal(2, bars.Count);
+            Assert.Equal("GetAny", bars[0].COLLECTIBLES.GetName());
+            Assert.Contains("1</color> | 5", bars[0].FillBar.ValueB.text);
+            Assert.Same(saved.Find(c => c.COLLECTIBLES_ID == 7), bars[1].DATA);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void TutorialPopUpShowsOncePerSave()
+        {
+            NewGame();
+            var tip = ScriptableObject.CreateInstance<SO_TutorialEnumStates>();
+            tip.TYPE = _tutorialType.Car_Gas;
+            tip.Title = "Fuel";
+            tip.Description = "";
+            bool Shown()
+            {
+                A_Tutorial tutorial = Find<A_GameCore>().A_CORE.OPTIONS.TUTORIAL;
+                if (!tutorial._allTutorials.Contains(tip)) tutorial._allTutorials.Add(tip);
+                tutorial.CONTAINER.SetActive(false);
+                tutorial.ShowTutorial(_tutorialType.Car_Gas);
+                bool shown = tutorial.CONTAINER.activeSelf;
+                if (shown) tutorial.HideTutorial();
+                return shown;
+            }
+
+            Assert.True(Shown());
+            Assert.Equal("Fuel", Find<A_GameCore>().A_CORE.OPTIONS.TUTORIAL.TutorialTitle.text);
+            Assert.False(Shown());
+            RunSeconds(1.1f);
+            Assert.False(Find<A_GameCore>().A_CORE.OPTIONS.TUTORIAL._waitForHide);
+
+            GameHost.Commands.Call("A_Core_Options.BTN_BackToMainMenuBtnClick");
+            EngineLoop.Run(600);
+            GameHost.Commands.Call("A_Core_MainMenu.BTN_ContinueBtnClick");
+            for (int i = 0; i < 6000 && (Find<A_GameCore>() == null || !Find<A_GameCore>().GameREADY); i++) EngineLoop.Step();
+            Assert.False(Shown());
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+}
 }

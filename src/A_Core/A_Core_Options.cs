@@ -360,6 +360,12 @@ namespace A_Core
         }
         // ========================================================================================
 
+        // The game audio (A_Core_MasterAudio, A_Core_Audio) falls silent while the window has no focus.
+        void OnApplicationFocus(bool hasFocus)
+        {
+            GameHaveFocus = hasFocus;
+        }
+
         // START ==================================================================================
         void Start()
         {
@@ -1513,7 +1519,7 @@ namespace A_Core
                                 MasterAudio = UI_MASTER_VOLUME.SLIDER.value / 100;
                                 MusicAudio = UI_MUSIC_VOLUME.SLIDER.value / 4f;
                                 AmbientAudio = UI_AMBIENT_VOLUME.SLIDER.value / 4f;
-                                if (AudioListener.volume != MasterAudio)
+                                if (AudioListener.volume != MasterAudio && GameHaveFocus)
                                 {
                                     AudioListener.volume = MasterAudio;
                                 }

@@ -1369,6 +1369,8 @@ namespace A_Game
             }
             if (_s == _skills.Gather)
             {
+                SKILLS.GatherEXP += _value;
+                CheckSkillLVPosibleUp(_s, SKILLS.Gather_LV, SKILLS.GatherEXP);
                 if (_skillUpPlayerLv)
                 {
                     UpdateSkill(null, _skills.PlayerLV, _origSkillValue * CORE.GAME_SETUP.Skill_PlayerLVEXPcoef, _units);
@@ -1387,6 +1389,8 @@ namespace A_Game
             }
             if (_s == _skills.Combat)
             {
+                SKILLS.CombatEXP += _value;
+                CheckSkillLVPosibleUp(_s, SKILLS.Combat_LV, SKILLS.CombatEXP);
                 if (_skillUpPlayerLv)
                 {
                     UpdateSkill(null, _skills.PlayerLV, _origSkillValue * CORE.GAME_SETUP.Skill_PlayerLVEXPcoef, _units);
@@ -1397,6 +1401,11 @@ namespace A_Game
                 {
                     CORE.A_CORE.STEAM.STATandACHI.SteamStateUpInt(SteamState.STAT_KILL, CORE.A_CORE.STEAM.CreateOrGetAchiStat(SteamState.STAT_KILL)._value, 1);
                 }
+            }
+            if (_s == _skills.Drive)
+            {
+                SKILLS.DriveEXP += _value;
+                CheckSkillLVPosibleUp(_s, SKILLS.Drive_LV, SKILLS.DriveEXP);
             }
         }
 

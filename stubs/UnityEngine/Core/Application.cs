@@ -32,7 +32,17 @@ namespace UnityEngine
         public static string persistentDataPath => Folder;
         public static string dataPath => Folder;
         public static bool isPlaying => true;
-        public static bool isFocused => true;
+        public static bool isFocused { get; private set; } = true;
+        // Stand-in: the game window gains or loses focus; every running script gets OnApplicationFocus(focus).
+        public static void StandInSetFocus(bool focus)
+        {
+            isFocused = focus;
+            foreach (MonoBehaviour mb in Life.Behaviours.ToArray())
+            {
+                var m = Messages.Find(mb.GetType(), "OnApplicationFocus", 1);
+                if (m != null && mb.m_InLoop && !mb.m_Destroyed) Messages.Call(mb, m, focus);
+            }
+        }
         public static bool isEditor => false;
         public static void Quit() => EngineLoop.QuitRequested = true;
         public static void Quit(int exitCode) => EngineLoop.QuitRequested = true;

@@ -109,6 +109,7 @@ namespace UnityEngine
             Time.Reset();
             FrameSeconds = 1f / 60f;
             QuitRequested = false; quitSent = false;
+            Application.StandInSetFocus(true);
             ExceptionCount = 0; LastException = null;
         }
 

@@ -66,7 +66,8 @@ namespace UnityEngine
                 Type ft = f.FieldType;
                 if (v == null)
                 {
-                    v = Make(ft, f.Name, ctx, depth);
+                    // A snapshot that a script lists belongs to the mixer the same script holds (named as its field).
+                    v = ft == typeof(Audio.AudioMixerSnapshot) && MixerOf(target) is Audio.AudioMixer m ? m.FindSnapshot(f.Name) : Make(ft, f.Name, ctx, depth);
                     if (v != null) f.SetValue(target, v);
                 }
                 else if (v is System.Collections.IList list && depth < MaxDepth)
@@ -87,6 +88,13 @@ namespace UnityEngine
                     else FillObject(v, v.GetType(), ctx, depth + 1);
                 }
             }
+        }
+
+        static Audio.AudioMixer MixerOf(object target)
+        {
+            foreach (FieldInfo f in Serialized.Fields(target.GetType()))
+                if (f.FieldType == typeof(Audio.AudioMixer) && f.GetValue(target) is Audio.AudioMixer m) return m;
+            return null;
         }
 
         static object Make(Type t, string fieldName, Ctx ctx, int depth)

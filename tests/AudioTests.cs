@@ -1,0 +1,106 @@
+using System.Linq;
+using A_Core;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Job 11: the master volume, the music and ambience by biome and time of day, the clip players.
+    public class AudioTests : EngineTest
+    {
+        static A_Core_MasterAudio Master => Find<A_Core_MasterAudio>();
+
+        static string[] UnpausedMusic(A_Core_Audio audio) => typeof(A_Core_Audio).GetFields()
+            .Where(f => f.Name.StartsWith("MUSIC_") && !((A_Core_Audio_clips)f.GetValue(audio)).PAUSED).Select(f => f.Name).ToArray();
+
+        [Fact]
+        public void ListenerFollowsTheMasterOptionAndFallsSilentWhenMutedOrOutOfFocus()
+        {
+            A_Core_GameBaseLogic game = NewGame();
+            A_Core_Options o = game.OPTIONS;
+            RunSeconds(3f);
+            Assert.True(Master.ready);
+            Assert.Equal(0.5f, AudioListener.volume, 3);                 // the default master volume, 50
+            Assert.Equal("FOREST_DAY", Master.AUDIO.MIXER.currentSnapshot.name);
+
+            o.UI_MASTER_VOLUME.SLIDER.value = 80;
+            EngineLoop.Step();
+            Assert.Equal(0.8f, AudioListener.volume, 3);
+
+            Application.StandInSetFocus(false);
+            EngineLoop.Run(2);
+            Assert.Equal(0f, AudioListener.volume);
+            Assert.Equal("DISABLE_ALL", Master.AUDIO.MIXER.currentSnapshot.name);
+            Application.StandInSetFocus(true);
+            EngineLoop.Run(2);
+            Assert.Equal(0.8f, AudioListener.volume, 3);
+            Assert.Equal("FOREST_DAY", Master.AUDIO.MIXER.currentSnapshot.name);
+
+            o.UI_GENERAL_MUTE.isOn = true;
+            o.MuteGeneralChanged();
+            EngineLoop.Run(2);
+            Assert.Equal(0f, AudioListener.volume);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Theory]
+        [InlineData(false, 1f, 0.25f, false)]                          // fades up 0.25 a second
+        [InlineData(false, 2.5f, 0.5f, true)]                          // then stops at the master slider
+        [InlineData(true, 0.1f, 0f, true)]                             // muted: silent and ready at once
+        public void ListenerFadesInOnceTheGameIsReady(bool mute, float seconds, float volume, bool ready)
+        {
+            A_Core_GameBaseLogic game = NewGame();
+            RunSeconds(3f);
+            game.OPTIONS.UI_GENERAL_MUTE.isOn = mute;
+            game.OPTIONS.MuteGeneralChanged();
+            Master.ready = false;
+            AudioListener.volume = 0f;
+            RunSeconds(seconds);
+            Assert.Equal(volume, AudioListener.volume, 0.02f);
+            Assert.Equal(ready, Master.ready);
+        }
+
+        [Theory]
+        [InlineData(A_Core_Logic.Biome.DESERT, 12f, "DESERT_DAY", "MUSIC_DESERT", "AMBIENT_DESERT_DAY")]
+        [InlineData(A_Core_Logic.Biome.JUNGLE, 23f, "JUNGLE_NIGHT", "MUSIC_JUNGLE", "AMBIENT_JUNGLE_NIGHT")]
+        [InlineData(A_Core_Logic.Biome.SNOW, 12f, "WINTER_DAY", "MUSIC_WINTER", "AMBIENT_WINTER_DAY")]
+        [InlineData(A_Core_Logic.Biome.DUNGEON, 12f, "DUNGEON", "MUSIC_DUNGEON", "AMBIENT_DUNGEON")]
+        [InlineData(A_Core_Logic.Biome.UNDERWATER, 23f, "UNDERWATER", "MUSIC_UNDERWATER", "AMBIENT_UNDERWATER")]
+        public void BiomeAndTimeOfDayPickTheSnapshotMusicAndAmbience(A_Core_Logic.Biome biome, float hour, string snapshot, string music, string ambient)
+        {
+            A_Core_GameBaseLogic game = NewGame();
+            RunSeconds(3f);                                              // first in the forest by day
+            game.GAME_CORE.BIOME = biome;
+            game.TOD_SKY.Cycle.Hour = hour;
+            RunSeconds(3f);                                              // music and ambience follow 2 s after the snapshot
+            A_Core_Audio audio = Master.AUDIO;
+            Assert.Equal(snapshot, audio.MIXER.currentSnapshot.name);
+            Assert.Equal(new[] { music }, UnpausedMusic(audio));
+            Assert.False(((A_Core_Audio_clips)typeof(A_Core_Audio).GetField(ambient).GetValue(audio)).PAUSED);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void ClipPlayerPlaysAClipAfterItsRandomWaitAndStopsWhenPaused()
+        {
+            A_Core_GameBaseLogic game = NewGame();
+            RunSeconds(3f);
+            A_Core_Audio_clips forest = Master.AUDIO.MUSIC_FOREST;
+            Assert.False(forest.READY);                                   // the scene's players have no clips
+            AudioClip clip = AudioClip.Create("ForestTheme", 44100, 1, 44100, false);
+            forest.CLIP = new[] { clip };
+            forest.READY = true;
+            forest.WaitFrom = forest.WaitTo = 2f;
+            RunSeconds(1f);
+            Assert.False(forest.AS.isPlaying);
+            RunSeconds(1.5f);
+            Assert.True(forest.AS.isPlaying);
+            Assert.Same(clip, forest.AS.clip);
+
+            game.GAME_CORE.BIOME = A_Core_Logic.Biome.DESERT;             // the forest music is paused
+            RunSeconds(3f);
+            Assert.True(forest.PAUSED);
+            Assert.False(forest.AS.isPlaying);
+        }
+    }
+}
