@@ -106,6 +106,10 @@ namespace GameHost
             camera.gameObject.AddComponent<vp_FPInteractManager>();
             core.PLAYER_CAMERA = camera;
             player.AddComponent<CapsuleCollider>();
+            // The player's big trigger, which the spawn triggers, map icons and POIs wait for.
+            var bigTrigger = Add<SphereCollider>("BigTrigger", player.transform);
+            bigTrigger.isTrigger = true;
+            bigTrigger.tag = RenroRix_tool_vars.TAG_BigTrigger;
             core.PlayerStats = player.AddComponent<A_PlayerStats>();
             // A full bar of hunger, thirst and fatigue a game day, and warmth as fast.
             core.PlayerStats.HLAD_perDay = core.PlayerStats.ZIZEN_perDay = core.PlayerStats.UNAVA_perDay = core.PlayerStats.WARM_perDay = 100f;
@@ -186,8 +190,10 @@ namespace GameHost
                 };
                 inventory._myUI = inventory.gameObject.AddComponent<A_UI_Inventory>();
                 inventory._myUI._myInventory = inventory;
-                // The backpack panel's 24 slots, which opening the inventory or the map selects.
-                if (inventory.TYPE == _inventoryType.BackPack)
+                // The backpack panel's 24 slots, which opening the inventory or the map selects, and those of
+                // the storage box, bank and mailbox panels that FinalClick moves items to and from.
+                if (inventory.TYPE == _inventoryType.BackPack || inventory.TYPE == _inventoryType.StorageBox
+                    || inventory.TYPE == _inventoryType.Bank || inventory.TYPE == _inventoryType.MailBox)
                     for (int i = 0; i < 24; i++) inventory._myUI._slots.Add(Add<A_UI_ItemSlot>("Slot" + i, inventory.transform));
             });
             // The craft panel: its blueprints and its rewards are inventories of the craft type.

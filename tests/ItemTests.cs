@@ -460,5 +460,83 @@ namespace Game.Tests
             Assert.False(Shown());
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
+
+        // A storage box, bank or mailbox as the world holds one, opened with the primary action.
+        static A_InteractOpenCloseStorageBox OpenBox(A_GameCore core, _item_subFamily kind, params A_ItemData[] content)
+        {
+            var go = new GameObject("Box");
+            var box = go.AddComponent<A_InteractOpenCloseStorageBox>();
+            box.CORE = core;
+            box.ITEM = go.AddComponent<A_Item>();
+            box.ITEM.ITEM_DATA = Item("Box");
+            box.ITEM.ITEM_DATA._itemSubFamily = kind;
+            box.ITEM.ITEM_DATA.StorageMaxCapacity = 6;
+            box.ITEM.ITEM_DATA.StorageDefaultCapacity = 6;
+            SceneFill.Fill(box);
+            EngineLoop.Step();
+            box.ITEM.DATA.AddRange(content);
+            Input.PressButton("PrimaryAction");
+            Assert.True(box.TryInteract(core.PlayerController.vpPlayer));
+            RunSeconds(0.5f);
+            return box;
+        }
+
+        [Theory]
+        [InlineData(_item_subFamily.storageBox, "ActiveStorageBox")]
+        [InlineData(_item_subFamily.bank, "Bank")]
+        [InlineData(_item_subFamily.mailBox, "MailBox")]
+        public void FinalClickMovesAnItemIntoTheOpenedBoxAndTheStackBack(_item_subFamily kind, string panel)
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            A_Inventory bag = core.UI.PlayerBackpack;
+            bag.DATA.Clear();
+            var wood = Item("Wood", stack: 10);
+            Add(bag, wood, 5);
+            A_InteractOpenCloseStorageBox box = OpenBox(core, kind);
+            var target = (A_Inventory)typeof(A_UI).GetField(panel).GetValue(core.UI);
+            Assert.True(core.PlayerController._input._showUI);
+            Assert.True(target._active);
+            A_UI_ItemSlot mine = bag._myUI._slots[0];
+            Assert.Same(bag.DATA[0], mine.ITEM);
+            Assert.Equal("5", mine._units.text);
+            Assert.False(bag._myUI._slots[bag._curAvailableSlots]._active);
+
+            bag._myUI.FinalClick(mine, _input_key.primary);
+            Assert.Equal(4, bag.GetItemCouns(null, wood));
+            Assert.Equal(1, target.GetItemCouns(null, wood));
+            if (kind == _item_subFamily.storageBox) Assert.Equal(1, box.ITEM.DATA.Count);
+
+            RunSeconds(0.3f);
+            bag._myUI.FinalClick(SlotOf(bag, bag.DATA[0]), _input_key.primary);
+            RunSeconds(0.3f);
+            target._myUI.FinalClick(SlotOf(target, target.DATA[0]), _input_key.secondary);
+            Assert.Equal(5, bag.GetItemCouns(null, wood));
+            Assert.Equal(0, target.GetItemCouns(null, wood));
+            if (kind == _item_subFamily.storageBox) Assert.Empty(box.ITEM.DATA);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void GamepadPrimaryActionTakesAllFromTheOpenedBox()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            core.UI.PlayerBackpack.DATA.Clear();
+            var wood = Item("Wood", stack: 10);
+            var stone = Item("Stone", stack: 10);
+            Input.SetJoystickNames("Controller (Xbox One For Windows)");
+            RunSeconds(0.5f);
+            A_InteractOpenCloseStorageBox box = OpenBox(core, _item_subFamily.storageBox,
+                wood.CreateNewItemDataFromSO(core, _units: 3), stone.CreateNewItemDataFromSO(core, _units: 2));
+            Assert.Equal(2, core.UI.ActiveStorageBox.DATA.Count);
+
+            Input.PressButton("PrimaryAction");
+            EngineLoop.Step();
+            Debug.Log("DBG " + core.A_CORE.OPTIONS.CONTROLLER + " " + core.PlayerController._input._showUI + " " + core.UI.ActiveStorageBox._active + " " + core.UI.ActiveStorageBox.DATA.Count);
+            Assert.Equal(3, core.UI.PlayerBackpack.GetItemCouns(null, wood));
+            Assert.Equal(2, core.UI.PlayerBackpack.GetItemCouns(null, stone));
+            Assert.Empty(core.UI.ActiveStorageBox.DATA);
+            Assert.Empty(box.ITEM.DATA);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
 }
 }

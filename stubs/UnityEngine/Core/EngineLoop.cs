@@ -110,6 +110,7 @@ namespace UnityEngine
             FrameSeconds = 1f / 60f;
             QuitRequested = false; quitSent = false;
             Application.StandInSetFocus(true);
+            Input.Reset(); Screen.Reset();
             ExceptionCount = 0; LastException = null;
         }
 

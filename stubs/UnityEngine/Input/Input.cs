@@ -31,6 +31,12 @@ namespace UnityEngine
         public static void SetAxis(string name, float value) { axes[name] = value; }
         public static void SetJoystickNames(params string[] names) { joysticks = names != null ? (string[])names.Clone() : new string[0]; }
         public static void SetMousePosition(Vector3 position) { mousePosition = position; }
+        // A new run of the player: nothing pressed, no joystick, the mouse at the origin.
+        internal static void Reset()
+        {
+            keysDown.Clear(); keysUp.Clear(); buttonsDown.Clear(); buttonsUp.Clear(); axes.Clear();
+            joysticks = new string[0]; mousePosition = Vector3.zero;
+        }
         public static void EndFrame()
         {
             keysUp.Clear(); keysUp.UnionWith(keysDown); keysDown.Clear();

@@ -37,6 +37,13 @@ namespace UnityEngine
             if (fullscreen) monitor = new Resolution { width = width, height = height, refreshRate = preferredRefreshRate > 0 ? preferredRefreshRate : monitor.refreshRate };
         }
         public static void SetResolution(int width, int height, bool fullscreen) => SetResolution(width, height, fullscreen, 0);
+        // A new run of the player on the same monitor.
+        internal static void Reset()
+        {
+            monitor = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+            SetResolution(1920, 1080, true);
+            Cursor.visible = true; Cursor.lockState = CursorLockMode.None;
+        }
     }
 
     public enum CursorLockMode { None = 0, Locked = 1, Confined = 2 }
