@@ -425,5 +425,38 @@ namespace Game.Tests
             Assert.Equal(toCamera.z, spawned.transform.forward.z, 2);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
+    
+
+        [Fact]
+        public void BasketballIsWonOnlyWhenTriggerAThenBIsHitAndUnlocksItsAchievement()
+        {
+            NewGame();
+            var court = new GameObject("Basketball");
+            var basketball = court.AddComponent<A_MiniGame_Basketball>();
+            basketball.FX = new GameObject("FX");
+            A_MiniGame_Trigger Trigger(string message)
+            {
+                var trigger = new GameObject(message).AddComponent<A_MiniGame_Trigger>();
+                trigger.OnEnterTarget = court;
+                trigger.OnEnterTargetMessage = message;
+                return trigger;
+            }
+            A_MiniGame_Trigger a = Trigger("TriggerAHit"), b = Trigger("TriggerBHit");
+            EngineLoop.Step();
+            var ball = new GameObject("Ball").AddComponent<SphereCollider>();
+            var player = new GameObject("Player") { layer = 10 }.AddComponent<SphereCollider>();
+
+            b.SendMessage("OnTriggerEnter", ball);
+            a.SendMessage("OnTriggerEnter", player);
+            b.SendMessage("OnTriggerEnter", ball);
+            Assert.False(basketball.FX.activeSelf);
+
+            a.SendMessage("OnTriggerEnter", ball);
+            b.SendMessage("OnTriggerEnter", ball);
+            Assert.True(basketball.FX.activeSelf);
+            Steamworks.SteamUserStats.GetAchievement("ACHI_GAME_TRIPLE", out bool unlocked);
+            Assert.True(unlocked);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
     }
 }
