@@ -38,6 +38,10 @@ namespace GameHost
             GameSetup.SAVE_version = 1;
             GameSetup.GameLoadingArts = new List<Sprite> { Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero) };
             GameSetup.GAME_WORLDS.Add(new SO_GameWorlds { DEV_name = "World", WORLD_ID = GameScenes.WorldScene, PLAYER_START_POS = new Vector3(0f, 50f, 0f) });
+            // The craft XP that scrapping an item gives.
+            GameSetup.SCRAP_SkillUp_BASE = ScriptableObject.CreateInstance<SO_SkillUp>();
+            GameSetup.SCRAP_SkillUp_BASE._skill = _skills.Craft;
+            GameSetup.SCRAP_SkillUp_BASE._skillUp = 1;
 
             // The quest list with the intro quest (ID 1) that a new game starts.
             // The factions the backpack's reputation bars ask for (A_UI_Stats.BackPackUIShowed).

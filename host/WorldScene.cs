@@ -207,6 +207,10 @@ namespace GameHost
                 inventory._myUI._myInventory = inventory;
             });
             Each<A_CanvasAlpha>(ui);
+            // The notes panel with its four rows for the items a task needs.
+            ui.UI_NOTES = Add<A_UI_NoteItems>("UI_Notes", ui.transform);
+            for (int i = 0; i < 4; i++)
+                ui.UI_NOTES.DATA.Add(new A_UI_NoteItems.A_UI_NoteItemsData { _UI_text = Add<Text>("Note" + i, ui.UI_NOTES.transform) });
             ui.UI_PlayerCollectiblesBarPrefab = CollectiblesBar();
             core.UI_STATS = ui.gameObject.AddComponent<A_UI_Stats>();
             Each<A_UI_FillBar>(core.UI_STATS);

@@ -122,6 +122,7 @@ namespace Game.Tests
             Assert.Equal(4, core.UI.ActiveStorageBox.GetItemCouns(null, plank));
             Assert.True(input._showUI);
             Assert.False(Primary(core, box));   // still moving: no action
+            RunSeconds(0.25f);
 
             box.CloseBox();                     // closed while the lid moves: shut at once
             Assert.False(box._on || box._running);
@@ -151,6 +152,175 @@ namespace Game.Tests
             Assert.Equal(4, core.UI.PlayerBackpack.GetItemCouns(null, plank));
             Assert.Empty(box.ITEM.DATA);
             Assert.False(box.GetComponent<Collider>().enabled);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+            [Fact]
+        public void GrabPicksUpHoldsPutsDownAndTakesIntoTheBackpack()
+        {
+            A_GameCore core = Game();
+            SO_Item_Data can = Data("can", _item_Family.none, Action(_wo_actionSystemName.Pickup));
+            can.HoldObject_Action = new List<_wo_hold_object_action> {
+                new _wo_hold_object_action { _sysName = _wo_actionSystemName.PutDown, _key = _input_key.primary },
+                new _wo_hold_object_action { _sysName = _wo_actionSystemName.Take, _key = _input_key.secondary } };
+            var shelf = new GameObject("shelf").transform;
+            var grab = Interactable<A_InteractGrab>(can);
+            grab.transform.SetParent(shelf, true);
+            EngineLoop.Step();
+
+            Assert.True(Primary(core, grab));
+            Assert.True(grab.m_IsGrabbed);
+            Assert.Same(core.PLAYER_CAMERA.transform, grab.transform.parent);
+            EngineLoop.Step();
+
+            Assert.True(Primary(core, grab));   // put down where it is held
+            Assert.False(grab.m_IsGrabbed);
+            Assert.Same(shelf, grab.transform.parent);
+            EngineLoop.Step();
+
+            Primary(core, grab);
+            EngineLoop.Step();
+            Input.PressButton("SecondaryAction");
+            Assert.True(grab.TryInteract(null));
+            Assert.False(grab.m_IsGrabbed);
+            RunSeconds(0.5f);
+            Assert.Equal(1, core.UI.PlayerBackpack.GetItemCouns(null, can));
+            Assert.True(grab == null);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void ScrapGivesTheReturnMaterialsAndRemovesTheObject()
+        {
+            A_GameCore core = Game();
+            SO_Item_Data metal = Data("metal", _item_Family.globalResource);
+            SO_Item_Data wreck = Data("wreck", _item_Family.none, Action(_wo_actionSystemName.Scrap));
+            wreck._scrapData = ScriptableObject.CreateInstance<SO_ScrapData>();
+            wreck._scrapData._scrapItems.Add(new _wo_interact_required_item { _item = metal, _units = 7 });
+            var scrap = Interactable<A_Interact>(wreck);
+            EngineLoop.Step();
+
+            Assert.True(Primary(core, scrap));
+            EngineLoop.Step();
+            Assert.Equal(7, core.UI.GlobalResources.GetItemCouns(null, metal));
+            Assert.True(scrap == null);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Theory]
+        [InlineData(4, true)]
+        [InlineData(1, false)]
+        public void AddingFuelBurnsTheFireplaceLongerForItsWood(int wood, bool added)
+        {
+            A_GameCore core = Game();
+            SO_Item_Data log = Data("log", _item_Family.none);
+            core.UI.PlayerBackpack.AddToInventory(true, log.CreateNewItemDataFromSO(core), 0f, wood);
+            var fire = Interactable<A_InteractBuild>(Data("fireplace", _item_Family.none));
+            fire._hideAfterDone = new GameObject("cold");
+            fire._showAfterDone = new GameObject("burning");
+            fire._hideAfterDoneNexts = new List<GameObject>();
+            fire._respawnTicTac = 30;
+            fire.GetComponent<A_Item>()._interactBuild = fire;
+            _wo_interact_action addFuel = Action(_wo_actionSystemName.AddFuel, log, 2);
+            addFuel._key = _input_key.secondary;
+            var slot = Interactable<A_Interact>(Data("fuel slot", _item_Family.none, addFuel));
+            slot.GetComponent<A_Item>().ROOT_ITEM = fire.GetComponent<A_Item>();
+            EngineLoop.Step();
+
+            Input.PressButton("SecondaryAction");
+            Assert.True(slot.TryInteract(null));
+            Assert.Equal(added ? 90 : 30, fire._respawnTicTac, 1);
+            Assert.Equal(added ? wood - 2 : wood, core.UI.PlayerBackpack.GetItemCouns(null, log));
+            Assert.Equal(!added, slot.gameObject.activeSelf);   // hidden a second after a refuel
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+            [Fact]
+        public void PromptsShowTheLookedAtActionsAndTheHeldObjectsActions()
+        {
+            A_GameCore core = Game();
+            A_UI_Interact ui = core.UI_INTERACT;
+            _wo_interact_action scrap = Action(_wo_actionSystemName.Scrap);
+            scrap._key = _input_key.secondary;
+            var bed = Interactable<A_Interact>(Data("bed", _item_Family.Bed, Action(_wo_actionSystemName.Sleep), scrap));
+            SO_Item_Data can = Data("can", _item_Family.none);
+            can.HoldObject_Action = new List<_wo_hold_object_action> {
+                new _wo_hold_object_action { _sysName = _wo_actionSystemName.Throw, _key = _input_key.attack },
+                new _wo_hold_object_action { _sysName = _wo_actionSystemName.Drink, _key = _input_key.secondary } };
+            var held = Interactable<A_InteractGrab>(can);
+            EngineLoop.Step();
+
+            core.PLAYER_INTERACT.ShowUI(bed);
+            Assert.True(ui.InteractMainPanel.activeSelf);
+            Assert.Equal("SLEEP", ui.InteractActions[0]._Label.text);
+            Assert.Equal("SCRAP", ui.InteractActions[1]._Label.text);
+            Assert.True(ui.InteractActions[0].Panel.activeSelf && ui.InteractActions[1].Panel.activeSelf);
+            Assert.Equal(core.PlayerStats._curSleepHours + " hours", ui.InteractSpecialActions[0]._Label.text);
+            core.PLAYER_INTERACT.ShowUI(null);
+            Assert.False(ui.InteractMainPanel.activeSelf);
+
+            core.PLAYER_INTERACT.HideUI(held);
+            Assert.True(ui.InteractBottomPanel.activeSelf);
+            Assert.Equal(new[] { "", "THROW", "DRINK" }, new[] { ui.BottomActions[0]._Label.text, ui.BottomActions[1]._Label.text, ui.BottomActions[2]._Label.text });
+            Assert.False(ui.BottomActions[0].Panel.activeSelf);
+            core.PLAYER_INTERACT.HideUI(null);
+            Assert.False(ui.InteractBottomPanel.activeSelf);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+            [Fact]
+        public void HeldBottleRefillsTheTargetItIsAimedAt()
+        {
+            A_GameCore core = Game();
+            SO_Item_Data bottle = Data("bottle", _item_Family.fluidContainer, Action(_wo_actionSystemName.Pickup));
+            bottle.MaxCapacity = 3;
+            var refill = new _wo_hold_object_action { _sysName = _wo_actionSystemName.ReFill, _key = _input_key.primary, _requiredAny = true, _requiredFamily = _item_Family.canWatering };
+            bottle.HoldObject_Action = new List<_wo_hold_object_action> { refill };
+            SO_Item_Data can = Data("watering can", _item_Family.canWatering);
+            can.MaxCapacity = 5;
+            var held = Interactable<A_InteractGrab>(bottle);
+            var target = Interactable<A_Interact>(can);
+            EngineLoop.Step();
+            held.ITEM._liquid = _liquidType.Water;
+            held.ITEM.CurCapacity = 2;
+
+            Primary(core, held);
+            EngineLoop.Step();
+            core.PLAYER_INTERACT.ShowUIforRequiredGO(held, target, refill, null);   // as the interact manager does when aiming at it
+            Assert.Equal("REFILL", core.UI_INTERACT.InteractActions[0]._Label.text);
+            Assert.True(Primary(core, held));
+            RunSeconds(0.5f);
+
+            Assert.Equal(1.5f, held.ITEM.CurCapacity, 2);
+            Assert.Equal(0.5f, target.ITEM.CurCapacity, 2);
+            Assert.Equal(_liquidType.Water, target.ITEM._liquid);
+            Assert.True(held.m_IsGrabbed);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+            [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void HoldToBuildFinishesOnlyWhileTheButtonIsHeld(bool held)
+        {
+            A_GameCore core = Game();
+            SO_Item_Data plank = Data("plank", _item_Family.none);
+            core.UI.PlayerBackpack.AddToInventory(true, plank.CreateNewItemDataFromSO(core), 0f, 3);
+            _wo_interact_action build = Action(_wo_actionSystemName.Build, plank, 3);
+            build._holdAction = true;
+            var wall = Interactable<A_InteractBuild>(Data("wall", _item_Family.none, build));
+            wall._hideAfterDone = new GameObject("broken");
+            wall._showAfterDone = new GameObject("fixed");
+            wall._hideAfterDoneNexts = new List<GameObject>();
+            wall.AfterDone = new UnityEngine.Events.UnityEvent();
+            EngineLoop.Step();
+
+            Assert.True(Primary(core, wall));
+            for (int f = 0; f < 90; f++)
+            {
+                if (held) Input.PressButton("PrimaryAction");
+                EngineLoop.Step();
+            }
+            RunSeconds(0.2f);
+            Assert.Equal(held, wall._done);
+            Assert.Equal(held ? 0 : 3, core.UI.PlayerBackpack.GetItemCouns(null, plank));
+            Assert.Equal(0f, core.UI_INTERACT.InteractActions[0]._holdProgress.fillAmount);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
     }

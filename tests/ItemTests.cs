@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using A_Game;
 using UnityEngine;
 using UnityEngine.UI;
@@ -523,19 +524,145 @@ namespace Game.Tests
             core.UI.PlayerBackpack.DATA.Clear();
             var wood = Item("Wood", stack: 10);
             var stone = Item("Stone", stack: 10);
-            Input.SetJoystickNames("Controller (Xbox One For Windows)");
-            RunSeconds(0.5f);
             A_InteractOpenCloseStorageBox box = OpenBox(core, _item_subFamily.storageBox,
                 wood.CreateNewItemDataFromSO(core, _units: 3), stone.CreateNewItemDataFromSO(core, _units: 2));
             Assert.Equal(2, core.UI.ActiveStorageBox.DATA.Count);
 
+            // The take-all of A_PlayerInput answers the console's controller, which no joystick name selects.
+            // (The controller's gamepad cursor calls Windows' user32, which this machine lacks: it is held still.)
+            core.A_CORE.OPTIONS.CONTROLLER = A_Core_Logic.Controllers.XBOX_ONE;
+            core.PlayerController.enabled = false;
             Input.PressButton("PrimaryAction");
             EngineLoop.Step();
-            Debug.Log("DBG " + core.A_CORE.OPTIONS.CONTROLLER + " " + core.PlayerController._input._showUI + " " + core.UI.ActiveStorageBox._active + " " + core.UI.ActiveStorageBox.DATA.Count);
             Assert.Equal(3, core.UI.PlayerBackpack.GetItemCouns(null, wood));
             Assert.Equal(2, core.UI.PlayerBackpack.GetItemCouns(null, stone));
             Assert.Empty(core.UI.ActiveStorageBox.DATA);
             Assert.Empty(box.ITEM.DATA);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        static SO_Item_Data WithAction(SO_Item_Data item, _inv_actionSystemName action, _input_key key)
+        {
+            item.Inventory_Action = new List<_inventory_object_action> { new _inventory_object_action { _sysName = action, _key = key } };
+            return item;
+        }
+
+        [Fact]
+        public void BackpackScrapsIntoReturnMaterialsAndDropsIntoTheWorld()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            A_Inventory bag = core.UI.PlayerBackpack;
+            bag.DATA.Clear();
+            var iron = Item("Iron", _item_Family.globalResource, stack: 100);
+            var crate = WithAction(Item("Crate", stack: 5), _inv_actionSystemName.Scrap, _input_key.secondary3);
+            crate._scrapData = ScriptableObject.CreateInstance<SO_ScrapData>();
+            crate._scrapData._scrapItems.Add(new _wo_interact_required_item { _item = iron, _units = 2 });
+            var lamp = WithAction(Item("Lamp"), _inv_actionSystemName.Drop, _input_key.primary);
+            lamp.Prefab = SceneFill.Prefab("LampPrefab");
+            lamp.Prefab.AddComponent<MeshRenderer>();
+            var lampItem = lamp.Prefab.AddComponent<A_Item>();
+            lampItem.ITEM_DATA = lamp;
+            var lampInteract = lamp.Prefab.AddComponent<A_Interact>();
+            lampInteract.ITEM = lampItem;
+            lampInteract._root = lamp.Prefab;
+            Add(bag, crate, 3);
+            Add(bag, lamp, 1);
+            core.UI._activeType = _inventoryType.BackPack;
+            core.PlayerController._input.ShowMasterUI();
+            RunSeconds(0.5f);
+            int ironBefore = core.UI.GlobalResources.GetItemCouns(null, iron);
+
+            bag._myUI.FinalClick(bag._myUI._slots[0], _input_key.secondary3);
+            RunSeconds(1f);
+            Assert.Equal(0, bag.GetItemCouns(null, crate));
+            Assert.Equal(ironBefore + 6, core.UI.GlobalResources.GetItemCouns(null, iron));
+
+            bag._myUI.FinalClick(SlotOf(bag, bag.DATA[0]), _input_key.primary);
+            RunSeconds(0.5f);
+            Assert.Equal(0, bag.GetItemCouns(null, lamp));
+            A_Item dropped = core.WorldObjectHandler.GetComponentsInChildren<A_Item>().Single(i => i.ITEM_DATA == lamp);
+            Assert.Equal(1, dropped.Units);
+            Assert.True((dropped.transform.position - core.PLAYER.transform.position).magnitude < 1.5f);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void ArmourIsEquippedWithItsBonusAndAmmoIsAddedAndRemoved()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            A_InventoryAmmo ammo = core.AMMO;
+            A_UI ui = core.UI;
+            ui.ArmorList.DATA.Clear();
+            var suit = WithAction(Item("DivingSuit", _item_Family.armor, stack: 1), _inv_actionSystemName.Equip, _input_key.primary);
+            suit._itemSpecialFamily = _item_subFamily.underWaterOxygenFree;
+            suit.MAT_Bonus = ScriptableObject.CreateInstance<SO_ItemMaterialBonus>();
+            A_ItemData worn = Add(ui.ArmorList, suit, 1);
+            Assert.Contains(worn, ammo.EquipmentList);
+
+            GiveSlots(ui.ArmorList, 4);
+            GiveSlots(ui.WeaponList, 4);
+            ui._activeType = _inventoryType.BackPack;
+            core.PlayerController._input.ShowMasterUI();
+            RunSeconds(0.5f);
+            ui.ClickArmorListShow();
+            Assert.Same(worn, ui.ArmorList._myUI._slots[0].ITEM);
+            ui.ArmorList._myUI.FinalClick(ui.ArmorList._myUI._slots[0], _input_key.primary);
+            Assert.True(worn.AID_Equiped);
+            core.PlayerStats._underWater = true;
+            EngineLoop.Step();
+            Assert.True(ammo._oxygenFree);
+
+            ui.ArmorList.RemoveItem(false, worn, 0);
+            EngineLoop.Step();
+            Assert.False(ammo._oxygenFree);
+            Assert.DoesNotContain(worn, ammo.EquipmentList);
+
+            SO_Item_Data bullets = ammo._ammoHandgun;
+            bullets._itemFamily = _item_Family.ammo;
+            bullets.StackLimit = 50;
+            bullets.MAT_Bonus._vpItemType = ScriptableObject.CreateInstance<vp_ItemType>();
+            A_ItemData box = Add(ui.WeaponList, bullets, 30);
+            EngineLoop.Step();
+            Assert.Equal(30, ammo._ammoHandgunUnits);
+            ui.WeaponList.RemoveItem(false, box, 0, 10);
+            EngineLoop.Step();
+            Assert.Equal(20, ammo._ammoHandgunUnits);
+            Assert.Equal(20, ui.WeaponList.GetItemCouns(null, bullets));
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void NotesShowTheItemsATaskNeedsAgainstTheBackpack()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            core.UI.PlayerBackpack.DATA.Clear();
+            var wood = Item("Wood", stack: 10);
+            var rope = Item("Rope", stack: 10);
+            Add(core.UI.PlayerBackpack, wood, 4);
+            var task = Item("Shelter");
+            task.InteractObject_Action = new List<_wo_interact_action> { new _wo_interact_action { _sysName = _wo_actionSystemName.NoteItems, _key = _input_key.secondary } };
+            task.InteractObject_Action[0]._requiredItems.Add(new _wo_interact_required_item { _item = wood, _units = 3 });
+            task.InteractObject_Action[0]._requiredItems.Add(new _wo_interact_required_item { _item = rope, _units = 2 });
+            var go = new GameObject("Shelter");
+            go.AddComponent<A_Item>().ITEM_DATA = task;
+            var interact = go.AddComponent<A_Interact>();
+            EngineLoop.Step();
+
+            Input.PressButton("SecondaryAction");
+            core.PLAYER_INTERACT.CompileActions(null, interact);
+            EngineLoop.Step();
+            A_UI_NoteItems notes = core.UI.UI_NOTES;
+            Assert.True(notes._show);
+            Assert.True(notes.ME_Canvas.gameObject.activeSelf);
+            Assert.Contains(">4</color> / 3", notes.DATA[0]._UI_text.text);
+            Assert.Contains(RenroRix_tool_vars.StringColorGREEN, notes.DATA[0]._UI_text.text);
+            Assert.Contains(">0</color> / 2", notes.DATA[1]._UI_text.text);
+            Assert.Contains(RenroRix_tool_vars.StringColorRED, notes.DATA[1]._UI_text.text);
+            Assert.Equal("", notes.DATA[2]._UI_text.text);
+
+            Add(core.UI.PlayerBackpack, rope, 2);
+            EngineLoop.Step();
+            Assert.Contains(">2</color> / 2", notes.DATA[1]._UI_text.text);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 }

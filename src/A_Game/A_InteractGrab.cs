@@ -2,7 +2,8 @@
  * An interactable that the player picks up and holds. Its actions are compiled with itself as the
  * held object; StartPickUp takes it into the player's hands, StopPickUp(true) puts it back into the
  * world where it is held (put down, thrown, dropped), StopPickUp(false) only lets go of it because
- * the action used it up. Its audio source plays the refill sounds while a held container refills.
+ * the action used it up. Its audio source (its own, or one added at Awake) plays the refill sounds
+ * while a held container refills.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,6 +18,11 @@ namespace A_Game
         public Vector2 SoundsPitch = new Vector2(1f, 1.5f);
 
         Transform m_WorldParent;
+
+        void Awake()
+        {
+            if (m_Audio == null) m_Audio = GetComponent<AudioSource>() ?? gameObject.AddComponent<AudioSource>();
+        }
 
         public override bool TryInteract(vp_PlayerEventHandler player)
         {

@@ -215,19 +215,21 @@ namespace A_Game
 
             foreach (A_ItemData item in FROM_ITEM.DATA)
             {
+                // The inventories take the count apart from the item, which goes in empty.
+                int _units = item.AID_Units; item.AID_Units = 0;
                 if (item.AID_ITEM_DATA._itemFamily == _item_Family.weapon || item.AID_ITEM_DATA._itemFamily == _item_Family.ammo || item.AID_ITEM_DATA._itemFamily == _item_Family.armor)
                 {
 
                     if (item.AID_ITEM_DATA._itemFamily == _item_Family.weapon)
                     {
-                        if (CORE.UI.WeaponList.itsFreeSpace(item, item.AID_Units) == false)
+                        if (CORE.UI.WeaponList.itsFreeSpace(item, _units) == false)
                         {
                             CORE.UI.Warning_CraftItemSendToMailbox(_inventoryType.WeaponsList);
                             if (CORE.UI._debugUI == true)
                             {
                                 Debug.Log("ADD TO POSTBOX " + item.AID_sysName);
                             }
-                            CORE.UI.MailBox.AddToInventory(true, item, 0f, item.AID_Units, true);
+                            CORE.UI.MailBox.AddToInventory(true, item, 0f, _units, true);
                         }
                         else
                         {
@@ -236,18 +238,18 @@ namespace A_Game
                     }
                     if (item.AID_ITEM_DATA._itemFamily == _item_Family.ammo)
                     {
-                        if (CORE.UI.WeaponList.itsFreeSpace(item, item.AID_Units) == false)
+                        if (CORE.UI.WeaponList.itsFreeSpace(item, _units) == false)
                         {
                             CORE.UI.Warning_CraftItemSendToMailbox(_inventoryType.WeaponsList);
                             if (CORE.UI._debugUI == true)
                             {
                                 Debug.Log("ADD TO POSTBOX " + item.AID_sysName);
                             }
-                            CORE.UI.MailBox.AddToInventory(true, item, 0f, item.AID_Units, true);
+                            CORE.UI.MailBox.AddToInventory(true, item, 0f, _units, true);
                         }
                         else
                         {
-                            CORE.UI.WeaponList.AddToInventory(true, item, 0f, item.AID_Units, true);
+                            CORE.UI.WeaponList.AddToInventory(true, item, 0f, _units, true);
                         }
                     }
                     if (item.AID_ITEM_DATA._itemFamily == _item_Family.armor)
@@ -259,56 +261,56 @@ namespace A_Game
                             {
                                 Debug.Log("ADD TO POSTBOX " + item.AID_sysName);
                             }
-                            CORE.UI.MailBox.AddToInventory(true, item, 0f, item.AID_Units, true);
+                            CORE.UI.MailBox.AddToInventory(true, item, 0f, _units, true);
                         }
                         else
                         {
-                            CORE.UI.ArmorList.AddToInventory(true, item, 0f, item.AID_Units, true);
+                            CORE.UI.ArmorList.AddToInventory(true, item, 0f, _units, true);
                         }
                     }
 
                 }
                 else if (item.AID_ITEM_DATA._itemFamily == _item_Family.globalResource)
                 {
-                    CORE.UI.GlobalResources.AddToInventory(true, item, 0f, item.AID_Units, true);
+                    CORE.UI.GlobalResources.AddToInventory(true, item, 0f, _units, true);
                 }
                 else
                 {
                     if (item.AID_ITEM_DATA.CanStatck == false)
                     {
-                        if (CORE.UI.PlayerBackpack.itsFreeSpace(item, item.AID_Units) == false)
+                        if (CORE.UI.PlayerBackpack.itsFreeSpace(item, _units) == false)
                         {
                             CORE.UI.Warning_CraftItemSendToMailbox(_inventoryType.BackPack);
                             if (CORE.UI._debugUI == true)
                             {
                                 Debug.Log("ADD TO POSTBOX " + item.AID_sysName);
                             }
-                            CORE.UI.MailBox.AddToInventory(true, item, 0f, item.AID_Units, true);
+                            CORE.UI.MailBox.AddToInventory(true, item, 0f, _units, true);
                         }
                         else
                         {
-                            CORE.UI.PlayerBackpack.AddToInventory(true, item, 0f, item.AID_Units, true);
+                            CORE.UI.PlayerBackpack.AddToInventory(true, item, 0f, _units, true);
 
                         }
                     }
                     else
                     {
-                        if (CORE.UI.PlayerBackpack.itsFreeSpace(item, item.AID_Units) == false)
+                        if (CORE.UI.PlayerBackpack.itsFreeSpace(item, _units) == false)
                         {
                             CORE.UI.Warning_CraftItemSendToMailbox(_inventoryType.BackPack);
                             if (CORE.UI._debugUI == true)
                             {
                                 Debug.Log("ADD TO POSTBOX " + item.AID_sysName);
                             }
-                            CORE.UI.MailBox.AddToInventory(true, item, 0f, item.AID_Units, true);
+                            CORE.UI.MailBox.AddToInventory(true, item, 0f, _units, true);
                         }
                         else
                         {
-                            CORE.UI.PlayerBackpack.AddToInventory(true, item, 0f, item.AID_Units, true);
+                            CORE.UI.PlayerBackpack.AddToInventory(true, item, 0f, _units, true);
                         }
                     }
                 }
-                CORE.GAME_COLLECTIBLES_LIST.CompileGetItemCollectibles(item.AID_ITEM_DATA, item.AID_Units);
+                CORE.GAME_COLLECTIBLES_LIST.CompileGetItemCollectibles(item.AID_ITEM_DATA, _units);
             }
             CORE.GAME_COLLECTIBLES_LIST.CompileLootCollectibles(FROM_ITEM.ITEM_DATA.MAT_Main, FROM_ITEM.ITEM_DATA.MAT_Sub);
             FROM_ITEM.DATA.Clear();

@@ -483,7 +483,7 @@ namespace A_Game
 
 		void FinalCopyData(A_ItemData _item, int _units, vp_Interactable _resultInteract)
 		{
-			_resultInteract.ITEM.Units=_units;
+			_resultInteract.ITEM.Units=_units == 0 ? _item.AID_Units : _units; // 0 drops the whole stack (as RemoveItem takes it)
 			_resultInteract.ITEM.Durability=_item.AID_Durability;
 			_resultInteract.ITEM.CurCapacity=_item.AID_CurCapacity;
 			_resultInteract.ITEM.MaxCapacity=_item.AID_MaxCapacity;
@@ -665,8 +665,10 @@ namespace A_Game
 
 		public bool TakeAll()
 		{
-			foreach (A_UI_ItemSlot SLOT in _myUI._slots)
+			// from the last slot: taking an item refills the slots, moving the later items forward
+			for (int i = _myUI._slots.Count - 1; i >= 0; i--)
 			{
+				A_UI_ItemSlot SLOT = _myUI._slots[i];
 				if (SLOT.ITEM != null)
 				{
 					_myUI.FinalClick(SLOT,_input_key.secondary,true,false);
