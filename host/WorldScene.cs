@@ -105,6 +105,20 @@ namespace GameHost
             camera.gameObject.AddComponent<vp_FPCamera>();
             camera.gameObject.AddComponent<vp_FPInteractManager>();
             core.PLAYER_CAMERA = camera;
+            // The weapons the camera holds, one slot (SetWeapon 1..7) per weapon type: a shooting weapon for
+            // each ammo kind of A_InventoryAmmo (its type a unit bank that holds the loaded rounds), a melee
+            // weapon and a tool. A weapon item equips into the slot of its MAT_Bonus._vpItemType.
+            string[] weapons = { "Handgun", "Rifle", "Shotgun", "AssaultRifle", "Bow", "Melee", "Tool" };
+            for (int i = 0; i < weapons.Length; i++)
+            {
+                var weapon = Add<vp_FPWeapon>(weapons[i], camera.transform);
+                vp_ItemType type = i < 5 ? ScriptableObject.CreateInstance<vp_UnitBankType>() : ScriptableObject.CreateInstance<vp_ItemType>();
+                type.name = type.DisplayName = weapons[i];
+                weapon.gameObject.AddComponent<vp_ItemIdentifier>().Type = type;
+                if (i < 5) weapon.gameObject.AddComponent<vp_FPWeaponShooter>();
+                if (i == 5) weapon.gameObject.AddComponent<vp_FPWeaponMeleeAttack>();
+                weapon.gameObject.AddComponent<A_WeaponData>();
+            }
             player.AddComponent<CapsuleCollider>();
             // The player's big trigger, which the spawn triggers, map icons and POIs wait for.
             var bigTrigger = Add<SphereCollider>("BigTrigger", player.transform);
@@ -211,6 +225,8 @@ namespace GameHost
             ui.UI_NOTES = Add<A_UI_NoteItems>("UI_Notes", ui.transform);
             for (int i = 0; i < 4; i++)
                 ui.UI_NOTES.DATA.Add(new A_UI_NoteItems.A_UI_NoteItemsData { _UI_text = Add<Text>("Note" + i, ui.UI_NOTES.transform) });
+            // The item info panel the inventories show a selected item in, with a fill bar of its own per stat.
+            Each<A_UI_FillBar>(Add<A_UI_ItemInfoPanel>("ItemInfoPanel", ui.transform));
             ui.UI_PlayerCollectiblesBarPrefab = CollectiblesBar();
             core.UI_STATS = ui.gameObject.AddComponent<A_UI_Stats>();
             Each<A_UI_FillBar>(core.UI_STATS);

@@ -665,5 +665,77 @@ namespace Game.Tests
             Assert.Contains(">2</color> / 2", notes.DATA[1]._UI_text.text);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
+
+        [Fact]
+        public void WeaponIsAddedEquippedIntoTheSlotOfItsTypeAndWieldedWithItsBonus()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            A_InventoryAmmo ammo = core.AMMO;
+            A_WeaponSlots slot = ammo.WeaponSlots.Single(s => s._weapon.name == "Rifle");
+            var rifle = Item("HuntingRifle", _item_Family.weapon, stack: 1);
+            rifle._itemSubFamily = _item_subFamily.weapon_shot;
+            rifle.MAT_Bonus = ScriptableObject.CreateInstance<SO_ItemMaterialBonus>();
+            rifle.MAT_Bonus._vpItemType = slot._type;
+            rifle.MAT_Bonus.Ammo = ammo._ammoRifle;
+            rifle.MAT_Bonus.AmmoCapacity = 5;
+            rifle.MAT_Bonus.PocetKulet = 3;
+            rifle.MAT_Bonus.ZimaResist = 4;
+
+            ammo.AddWeapon(rifle, false);
+            A_ItemData held = core.UI.WeaponList.DATA.Single(d => d.AID_ITEM_DATA == rifle);
+            Assert.Same(held.AID_weaponSlotData, slot._WeaponListData);
+            Assert.True(held.AID_weaponSlotData._active);
+            Assert.Equal(5, ((vp_UnitBankType)slot._type).Capacity);
+            RunSeconds(2.5f);
+            Assert.Equal(slot._slotID, core.PlayerController.vpPlayer.CurrentWeaponIndex.Get());
+            Assert.Same(slot, ammo._curActiveWeapon);
+            Assert.Equal(3, slot._weaponShoterData.ProjectileCount);
+            Assert.Equal(4f, ammo._weaponChladResistBonus);
+            Assert.Equal("000 | 005", core.UI.UI_AmmoUnits.text);
+
+            // Put away, the bonus goes; a slot whose weapon the player has not got cannot be wielded.
+            core.PlayerController.vpPlayer.SetWeapon.TryStart(0);
+            EngineLoop.Step();
+            Assert.Null(ammo._curActiveWeapon);
+            Assert.Equal(0f, ammo._weaponChladResistBonus);
+            int other = ammo.WeaponSlots.Single(s => s._weapon.name == "Melee")._slotID;
+            Assert.False(core.PlayerController.vpPlayer.SetWeapon.TryStart(other));
+            Assert.True(core.PlayerController.vpPlayer.SetWeapon.TryStart(slot._slotID));
+            EngineLoop.Step();
+            Assert.Equal(4f, ammo._weaponChladResistBonus);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void InfoPanelShowsTheSelectedItemsNameDescriptionBonusAndValues()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            A_Inventory bag = core.UI.PlayerBackpack;
+            bag.DATA.Clear();
+            var beans = WithAction(Item("Beans", _item_Family.Eatable, stack: 5, price: 40), _inv_actionSystemName.Eat, _input_key.primary);
+            beans._systemDescription = "A can of beans.";
+            beans.MAT_Bonus = ScriptableObject.CreateInstance<SO_ItemMaterialBonus>();
+            beans.MAT_Bonus.HP = 20;
+            Add(bag, beans, 3);
+            core.UI._activeType = _inventoryType.BackPack;
+            core.PlayerController._input.ShowMasterUI();
+            RunSeconds(0.5f);
+
+            bag._myUI._slots[0].Select();
+            A_UI_ItemInfoPanel panel = bag._myUI._myPanel;
+            Assert.True(panel.gameObject.activeSelf);
+            Assert.Equal("BEANS", panel._itemPanel_itemName.text);
+            Assert.Equal("A can of beans.", panel._itemPanel_itemInfo.text);
+            Assert.Equal("STACK LIMIT - 5", panel._itemPanel_stackInfo.text);
+            Assert.True(panel.HP.gameObject.activeSelf);
+            Assert.Contains("+ 20", panel.HP.ValueA.text);
+            int one = Mathf.FloorToInt(40 / core.GAME_SETUP.Trader_priceSellReduce);
+            Assert.Equal(one.ToString(), panel.VALUE_One.text);
+            Assert.Equal((one * 3).ToString(), panel.VALUE_This.text);
+            Assert.True(panel.VALUE.activeSelf);
+            Assert.False(panel.WeaponsStatsContainer.activeSelf);
+            Assert.Equal("EAT", core.UI.UI_PlayerBackpackKeyboardButtons[0]._text.text);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
 }
 }
