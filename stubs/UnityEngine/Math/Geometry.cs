@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's geometric value types (engine, not rebuilt): Ray, Ray2D, Plane, Bounds, Rect,
+// Stand-in for UnityEngine's geometric value types (engine, not rebuilt): Ray, Ray2D, Bounds, Rect,
 // RectOffset, Space and LayerMask (a simple layer name <-> index table seeded with the built-in layer names).
 using System;
 using System.Collections.Generic;
@@ -26,32 +26,6 @@ namespace UnityEngine
         public Vector2 direction { get => d; set => d = value.normalized; }
         public Vector2 GetPoint(float distance) => o + d * distance;
         public override string ToString() => string.Format("Origin: {0}, Dir: {1}", o, d);
-    }
-
-    public struct Plane
-    {
-        Vector3 n; float dist;
-        public Plane(Vector3 inNormal, Vector3 inPoint) { n = inNormal.normalized; dist = -Vector3.Dot(n, inPoint); }
-        public Plane(Vector3 inNormal, float d) { n = inNormal.normalized; dist = d; }
-        public Plane(Vector3 a, Vector3 b, Vector3 c) { n = Vector3.Cross(b - a, c - a).normalized; dist = -Vector3.Dot(n, a); }
-        public Vector3 normal { get => n; set => n = value; }
-        public float distance { get => dist; set => dist = value; }
-        public Plane flipped => new Plane(-n, -dist);
-        public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint) { n = inNormal.normalized; dist = -Vector3.Dot(n, inPoint); }
-        public void Set3Points(Vector3 a, Vector3 b, Vector3 c) { this = new Plane(a, b, c); }
-        public void Flip() { n = -n; dist = -dist; }
-        public float GetDistanceToPoint(Vector3 p) => Vector3.Dot(n, p) + dist;
-        public bool GetSide(Vector3 p) => Vector3.Dot(n, p) + dist > 0f;
-        public bool SameSide(Vector3 a, Vector3 b) { float da = GetDistanceToPoint(a), db = GetDistanceToPoint(b); return (da > 0f && db > 0f) || (da <= 0f && db <= 0f); }
-        public Vector3 ClosestPointOnPlane(Vector3 p) => p - n * (Vector3.Dot(n, p) + dist);
-        public bool Raycast(Ray ray, out float enter)
-        {
-            float vdot = Vector3.Dot(ray.direction, n), ndot = -Vector3.Dot(ray.origin, n) - dist;
-            if (Mathf.Approximately(vdot, 0f)) { enter = 0f; return false; }
-            enter = ndot / vdot;
-            return enter > 0f;
-        }
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "(normal:{0}, distance:{1:F1})", n, dist);
     }
 
     public struct Bounds : IEquatable<Bounds>
