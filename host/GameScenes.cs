@@ -1,8 +1,12 @@
 // The scenes of the game as the start builds them: scene 0 the main menu, the world scenes that
 // A_Core_Loading loads (a world ID, or 3 for the dev zone) and the zone scenes that A_Core_GameBaseLogic
 // adds. The builders list objects and components and set the references a scene file would hold;
-// every other serialized field is filled by the engine stand-in's scene loading (SceneFill).
+// the engine stand-in's scene loading (SceneFill) gives the other serialized fields their blank values
+// and points a field at the scene's one object of a type that the builder links (SceneFill.Link).
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using A_Core;
 using A_Game;
 using UnityEngine;
@@ -37,6 +41,43 @@ namespace GameHost
             return go.AddComponent<T>();
         }
 
+        // The engine elements that a component's own UI and visuals are made of.
+        static readonly Type[] ElementTypes = { typeof(Graphic), typeof(Selectable), typeof(RectTransform), typeof(Canvas), typeof(CanvasGroup),
+            typeof(AudioSource), typeof(Animator), typeof(Animation), typeof(Light), typeof(Renderer), typeof(ParticleSystem) };
+
+        // Gives each null GameObject and element field of the owner (and of the [Serializable] values
+        // and rows it holds) an object of its own under parent, named after the field, as a scene holds
+        // one element per field: a panel, a text, an image, a sound. Fields named in except stay null.
+        static void Elements(object owner, Transform parent, params string[] except)
+        {
+            foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+            {
+                if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || f.IsInitOnly || Array.IndexOf(except, f.Name) >= 0) continue;
+                object v = f.GetValue(owner);
+                Type t = f.FieldType;
+                if (v is UnityEngine.Object o ? o == null : v == null)
+                {
+                    if (t == typeof(GameObject)) f.SetValue(owner, Add<Transform>(f.Name, parent).gameObject);
+                    else if (Array.Exists(ElementTypes, e => e.IsAssignableFrom(t)) && !t.IsAbstract) f.SetValue(owner, new GameObject(f.Name).AddComponent(t).Parent(parent));
+                }
+                else if (v is IList rows && !(v is Array)) { foreach (object row in rows) if (Plain(row)) Elements(row, parent, except); }
+                else if (Plain(v)) Elements(v, parent, except);
+            }
+        }
+        static bool Plain(object v) => v != null && !(v is UnityEngine.Object) && v.GetType().IsClass && v.GetType().IsSerializable && v.GetType().Namespace != "UnityEngine" && !(v is string);
+        static Component Parent(this Component c, Transform parent) { c.transform.SetParent(parent, false); return c; }
+
+        // Gives every game component of the scene being built its own elements (see Elements).
+        static void SceneElements(params string[] except)
+        {
+            Scene building = SceneManager.GetSceneAt(SceneManager.sceneCount - 1);
+            foreach (MonoBehaviour c in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>(true))
+                if (c.gameObject.scene == building && !(c.GetType().Namespace ?? "").StartsWith("UnityEngine")) Elements(c, c.transform, except);
+        }
+
+        // The scene's event system with the game's input module.
+        static CustomStandaloneInputModule EventSystem() => Add<UnityEngine.EventSystems.EventSystem>("EventSystem").gameObject.AddComponent<CustomStandaloneInputModule>();
+
         static A_LoadingScreens LoadingScreens(Transform parent)
         {
             var screens = Add<A_LoadingScreens>("LoadingScreens", parent);
@@ -67,9 +108,10 @@ namespace GameHost
 
         static void BuildMenu()
         {
-            // The menu scene holds no part of a world.
-            SceneFill.CanCreate = t => t != typeof(A_GameCore) && t != typeof(A_Core_GameUI) && t != typeof(A_Core_GameBaseLogic)
-                && t != typeof(A_Core_MasterAudio) && t != typeof(A_Core_Audio);
+            // The menu's systems, each one object that the menu's fields of its type point at.
+            SceneFill.Link = new HashSet<Type> { typeof(A_Core_Options), typeof(A_Core_SavedVars), typeof(A_Core_Loading), typeof(A_Core_Language),
+                typeof(A_KeyRebind), typeof(A_Tutorial), typeof(A_Core_Client), typeof(A_Core_SteamStatsAndAchievements), typeof(A_Core_SteamLeaderboards),
+                typeof(A_Core_SteamAccData), typeof(A_Core_MainMenu), typeof(A_Core_MainMenu_UI) };
             // The core object that lives on through every scene (A_Core_Options keeps its root).
             var options = Add<A_Core_Options>("A_Core");
             Transform core = options.transform;
@@ -148,6 +190,7 @@ namespace GameHost
             menu.STEAM = client;
             menu.UI = menu.gameObject.AddComponent<A_Core_MainMenu_UI>();
             client.MAIN_MENU = menu;
+            menu.InputModule = EventSystem();
             options.MAIN_MENU = menu;
             foreach (int id in new[] { 4, 5, 7 })
             {
@@ -169,6 +212,9 @@ namespace GameHost
             var camera = Add<Camera>("Main Camera");
             camera.tag = "MainCamera";
             options.CAMERA = camera;
+            SceneElements();
+            // The question a new game over a save asks, hidden until then.
+            menu.AnySaveExist_GO.SetActive(false);
         }
     }
 }

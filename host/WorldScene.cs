@@ -1,4 +1,5 @@
 // The world scene (every world ID and the dev zone) and the zone scenes it adds.
+using System.Collections.Generic;
 using System.Reflection;
 using A_Core;
 using A_Game;
@@ -69,7 +70,14 @@ namespace GameHost
         {
             // What the world holds only when spawned or given its data: no enemy, car or event spawner
             // comes into being by being referred to.
-            SceneFill.CanCreate = t => t != typeof(A_AI_Base) && t != typeof(A_AI_DmgHandler) && t != typeof(A_VehicleMain) && t != typeof(A_WorldSectorPOIEventsSpawn);
+            // The world's systems, each one object that the world's fields of its type point at.
+            SceneFill.Link = new HashSet<System.Type> { typeof(A_GameCore), typeof(A_Core_GameBaseLogic), typeof(A_Core_GameUI), typeof(A_UI), typeof(A_Core_MasterAudio),
+                typeof(A_Core_Audio), typeof(A_Weather), typeof(A_BuildingSystem), typeof(A_WorldEnvironment), typeof(A_CORE_CutScene), typeof(A_ConfirmNotify),
+                typeof(A_TravelMap), typeof(A_Crosshair), typeof(A_Quests), typeof(A_WorldMap), typeof(A_Garage), typeof(A_RaftMovement), typeof(A_PlayerStats),
+                typeof(A_PlayerInteract), typeof(A_PlayerController), typeof(A_InventoryAmmo), typeof(A_UI_Stats), typeof(A_UI_Interact), typeof(A_Craft),
+                typeof(TOD_Sky), typeof(TOD_Time), typeof(TOD_WeatherManager), typeof(RCC_Camera), typeof(MapMagic.MapMagic), typeof(Crosstales.Radio.RadioManager),
+                typeof(A_WorldTerrainProccess), typeof(A_WorldWind), typeof(A_WorldSectorsOrganize), typeof(A_ItemNotifyInfo), typeof(A_UI_NoteItems),
+                typeof(vp_FPPlayerEventHandler), typeof(vp_FPController), typeof(vp_FPInput), typeof(vp_FPCamera), typeof(vp_PlayerInventory), typeof(vp_FPInteractManager) };
             var core = Add<A_GameCore>("A_GameCore");
             core.GAME_SETUP = GameData.GameSetup;
             core.ZONE_SETUP = GameData.ZoneSetup;
@@ -78,10 +86,46 @@ namespace GameHost
             var logic = Add<A_Core_GameBaseLogic>("A_Core_GameBaseLogic");
             logic.GAME_CORE = core;
             core.A_CORE = logic;
+            logic.InputModule = EventSystem();
             logic.CORE_UI = Add<A_Core_GameUI>("A_Core_GameUI");
             logic.CORE_UI.GAME_SETUP = GameData.GameSetup;
             logic.CORE_UI.GAME_CORE = logic;
             logic.CORE_UI.Loading_TO_MAIN_MENU = LoadingScreens(logic.CORE_UI.transform);
+
+            // Sky and time of day, weather, the world's records, building, cut scenes, travel and notices.
+            logic.TOD_SKY = Add<TOD_Sky>("Sky");
+            logic.TOD_TIME = logic.TOD_SKY.gameObject.AddComponent<TOD_Time>();
+            logic.TOD_SKY.gameObject.AddComponent<TOD_WeatherManager>();
+            core.AURA_MAIN_Light = logic.TOD_SKY.gameObject.AddComponent<Aura2API.AuraLight>();
+            core.TOD_NonAuraLight = Add<Light>("NonAuraLight", logic.TOD_SKY.transform).gameObject;
+            core.AURA_VOLUME = Add<Aura2API.AuraVolume>("AuraVolume");
+            core.WEATHER = Add<A_Weather>("Weather");
+            core.ENV = Add<A_WorldEnvironment>("WorldEnvironment");
+            core.BUILDING_SYSTEM = Add<A_BuildingSystem>("BuildingSystem");
+            core.CUT_SCENE = Add<A_CORE_CutScene>("CutScene");
+            core.CUT_SCENE.cutSceneCamera = Add<Camera>("CutSceneCamera", core.CUT_SCENE.transform);
+            core.AURA_CutScene_Camera = core.CUT_SCENE.cutSceneCamera.gameObject.AddComponent<Aura2API.AuraCamera>();
+            core.TOD_CAMERA_CutScene_RAYS = core.CUT_SCENE.cutSceneCamera.gameObject.AddComponent<TOD_Rays>();
+            core.TRAVEL = Add<A_TravelMap>("TravelMap");
+            core.CONFIRM_NOTIFY = Add<A_ConfirmNotify>("ConfirmNotify");
+            core.MM = Add<MapMagic.MapMagic>("MapMagic");
+            core.D4SWorld = Add<A_WorldTerrainProccess>("Terrain");
+            core.D4SWorld._terrainsRoot = core.D4SWorld.transform;
+            core._radioManager = Add<Crosstales.Radio.RadioManager>("RadioManager");
+            core.PlayerAI_TAG = Add<MalbersAnimations.Tags>("PlayerAITag");
+            core.PLAYER_START_GO_collider = Add<Transform>("PlayerStart");
+            core.WorldObjectHandler = Add<Transform>("WorldObjects");
+            core.NewGameLoot = Add<Transform>("NewGameLoot").gameObject;
+            // The sea: its surface, collider and the handler of what floats on it.
+            core.WATER = new GameObject("Water");
+            core.WATER_collider = core.WATER.AddComponent<BoxCollider>();
+            core.WATER_ObjectsHandler = Add<Transform>("WaterObjects", core.WATER.transform);
+            // The car camera.
+            core.RCC_CAMERA = Add<Camera>("RCCCamera");
+            core.RCC_Camera = core.RCC_CAMERA.gameObject.AddComponent<RCC_Camera>();
+            core.AURA_RCC_Camera = core.RCC_CAMERA.gameObject.AddComponent<Aura2API.AuraCamera>();
+            core.TOD_CAMERA_RCC_RAYS = core.RCC_CAMERA.gameObject.AddComponent<TOD_Rays>();
+            core.RCC_FixedCamera = Add<Transform>("RCCFixedCamera").gameObject;
 
             // The game's audio: master volume, music and ambience, each clip player with its source.
             var master = Add<A_Core_MasterAudio>("MasterAudio");
@@ -105,6 +149,15 @@ namespace GameHost
             camera.gameObject.AddComponent<vp_FPCamera>();
             camera.gameObject.AddComponent<vp_FPInteractManager>();
             core.PLAYER_CAMERA = camera;
+            core.PPL_main = camera.gameObject.AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessLayer>();
+            core.AURA_MAIN_Camera = camera.gameObject.AddComponent<Aura2API.AuraCamera>();
+            core.TOD_CAMERA_RAYS = camera.gameObject.AddComponent<TOD_Rays>();
+            core.FX_CAMERA_waterDrop = camera.gameObject.AddComponent<CameraFilterPack_AAA_WaterDrop>();
+            core.FX_CAMERA_underWater = camera.gameObject.AddComponent<CameraFilterPack_Distortion_Wave_Horizontal>();
+            core.FPS = camera.gameObject.AddComponent<RenroRix_CameraResolutionScaler>();
+            core.PLAYER_CAMERA_UnderwaterInteriors = Add<Camera>("UnderwaterInteriorsCamera", camera.transform);
+            core.FX_CAMERA_UnderwaterInteriorFog = core.PLAYER_CAMERA_UnderwaterInteriors.gameObject.AddComponent<FlatKit.FogImageEffect>();
+            core.Crosshair = Add<A_Crosshair>("Crosshair", camera.transform);
             // The weapons the camera holds, one slot (SetWeapon 1..7) per weapon type: a shooting weapon for
             // each ammo kind of A_InventoryAmmo (its type a unit bank that holds the loaded rounds), a melee
             // weapon and a tool. A weapon item equips into the slot of its MAT_Bonus._vpItemType.
@@ -135,6 +188,8 @@ namespace GameHost
             // The raft, with the building pieces that its starter raft is made of.
             core.Raft = Add<A_RaftMovement>("Raft");
             core.Raft.CORE = core;
+            core.Raft.Waypoint = Add<Transform>("Waypoint", core.Raft.transform);
+            core.Raft.FUEL = Add<A_Item>("Fuel", core.Raft.transform);
             core.Raft.RAFT_root_prefab = BuildingPrefab("RaftRoot", 1);
             core.Raft.RAFT_start_prefab = BuildingPrefab("RaftFloor", 2);
 
@@ -142,15 +197,13 @@ namespace GameHost
             core.GARAGE = Add<A_Garage>("Garage");
             core.GARAGE.CORE = core;
             A_GarageSlots Slot(string name) => new A_GarageSlots { Slot = new GameObject(name).transform, GO_SignActiveVehicle = new GameObject(name + "Sign"), SAVE_CAR_ID = "", SAVE_STORAGE = new(), SAVE_UPGRADES = new(),
-                VehicleGO = SceneFill.Missing<GameObject>(), VehicleScript = SceneFill.Missing<A_VehicleMain>(), _requiredScript = SceneFill.Missing<A_InteractBuild>() };
+                };
             for (int i = 0; i < 2; i++)
             {
                 core.GARAGE._garageSlots.Add(Slot("GarageSlot" + i));
                 core.GARAGE._garageSlots[i]._unlocked = true;
             }
             core.GARAGE._activeSlotCar = Slot("NoActiveCar");
-            core.GARAGE._activeGarage = SceneFill.Missing<A_Garage_EnterExit>();
-            core.GARAGE._exitJunkyardPoint = SceneFill.Missing<Transform>();
 
             // The world map, with its icon prefabs: each an image with its icon script and marks.
             core.WORLD_MAP = Add<A_WorldMap>("WorldMap");
@@ -181,6 +234,7 @@ namespace GameHost
             // The UI with its inventories and panels.
             var ui = Add<A_UI>("UI");
             core.UI = ui;
+            ui.CompassUI = Add<CompassNavigatorPro.CompassPro>("Compass", ui.transform);
             for (int i = 0; i < 5; i++)
             {
                 ui.UI_BottomGamepadButtons.Add(new UI_BottomActionKey());
@@ -229,7 +283,8 @@ namespace GameHost
             Each<A_UI_FillBar>(Add<A_UI_ItemInfoPanel>("ItemInfoPanel", ui.transform));
             ui.UI_PlayerCollectiblesBarPrefab = CollectiblesBar();
             core.UI_STATS = ui.gameObject.AddComponent<A_UI_Stats>();
-            Each<A_UI_FillBar>(core.UI_STATS);
+            // Each HUD bar fades in and out on its own.
+            Each<A_UI_FillBar>(core.UI_STATS, (name, bar) => bar._group = bar.gameObject.AddComponent<A_CanvasAlpha>());
             core.UI_INTERACT = Add<A_UI_Interact>("UI_Interact", ui.transform);
             for (int i = 0; i < 3; i++)
             {
@@ -253,7 +308,7 @@ namespace GameHost
 
             // The quests with the start's quest list and the quest slot the UI copies for each quest.
             // The world's wind, water-wind sound, a flag and a day/night lamp (job 16).
-            Add<A_WaterWindAudio>("WaterWindAudio"); Add<A_WorldWind>("WorldWind"); Add<A_WindFlag>("WindFlag"); Add<A_DayNightLightProps>("DayNightLamp");
+            Add<A_WaterWindAudio>("WaterWindAudio"); Add<A_WorldWind>("WorldWind"); var flag = Add<A_WindFlag>("WindFlag"); flag._transform = flag.transform; Add<A_DayNightLightProps>("DayNightLamp");
             core.QUESTS = Add<A_Quests>("Quests", ui.transform);
             core.QUESTS.ALL_QUESTS = GameData.Quests;
             var slot = SceneFill.Prefab("QuestSlot").AddComponent<A_QuestUISlot>();
@@ -275,11 +330,12 @@ namespace GameHost
             var category = BuildingUISlot("BuildingCategorySlot", true);
             category.UI_ElementSlotPrefab = element.gameObject;
             ui.UI_Building_CategorySlotPrefab = category.gameObject;
+            SceneElements();
         }
 
         static void BuildZone()
         {
-            SceneFill.CanCreate = null;
+            SceneFill.Link = null;
         }
     }
 }

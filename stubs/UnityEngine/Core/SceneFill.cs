@@ -1,11 +1,12 @@
 // Stand-in for what UnityEngine's scene deserializer leaves in a script's serialized fields (engine,
-// not rebuilt; no scene files exist here). For each serialized field that holds null: a list or array
-// becomes empty, a string "", a [Serializable] class a new instance (filled the same way), a
-// ScriptableObject a blank instance, a listed [Serializable] element is filled like a field, art (Sprite, AudioClip, Material, ...) a blank placeholder, a
-// GameObject a blank prefab-like placeholder, and a component reference the scene's one object of that
-// type (created once when the scene lacks it); a reference to an engine component (Text, Image, Button,
-// AudioSource, a Transform, ...) a new object of its own, as each such field points at its own element in a scene.
-// Engine stand-in components are left as they are.
+// not rebuilt; no scene files exist here). A reference that the scene does not set stays null: a
+// GameObject, a component of the engine or of the game. What is a value gets its blank form: a list
+// or array becomes empty, a string "", a [Serializable] class a new instance (filled the same way), a
+// ScriptableObject a blank instance, a listed [Serializable] element is filled like a field, art
+// (Sprite, AudioClip, Material, ...) a blank placeholder. The fill creates no component. A scene
+// builder may name the game's types of which its scene holds one (Link): a null field of such a type
+// points at that one object when the scene holds exactly one. Engine stand-in components are left as
+// they are.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -17,13 +18,12 @@ namespace UnityEngine
     {
         public static bool Enabled { get; set; } = true;
         static readonly Dictionary<Type, ScriptableObject> blankAssets = new Dictionary<Type, ScriptableObject>();
-        static readonly Dictionary<Type, Component> prefabs = new Dictionary<Type, Component>();
         static readonly HashSet<Type> making = new HashSet<Type>();
         const int MaxDepth = 7;
 
-        // Set by a scene builder: the component types that the fill may create when the scene lacks
-        // them (null: every type). Fields of the others stay null.
-        public static Func<Type, bool> CanCreate { get; set; }
+        // Set by a scene builder: the component types whose one object in its scene the scene's fields
+        // of that type point at. Fields of other component types stay null.
+        public static HashSet<Type> Link { get; set; }
 
         // A prefab-like GameObject: in no scene, never sent messages; Instantiate makes live copies of it.
         public static GameObject Prefab(string name) => new GameObject(name, true);
@@ -36,16 +36,7 @@ namespace UnityEngine
             finally { Life.EndBatch(opened); }
         }
 
-        // A reference a scene leaves unassigned on purpose (a garage slot before a car is stored in
-        // it): null to the game, and left as it is by the fill.
-        public static T Missing<T>() where T : Object
-        {
-            var o = (T)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(T));
-            o.m_NoNative = true;
-            return o;
-        }
-
-        internal static void ResetCaches() { blankAssets.Clear(); prefabs.Clear(); making.Clear(); CanCreate = null; }
+        internal static void ResetCaches() { blankAssets.Clear(); making.Clear(); Link = null; }
 
         internal static void FillInternal(Component c)
         {
@@ -67,7 +58,7 @@ namespace UnityEngine
                 if (v == null)
                 {
                     // A snapshot that a script lists belongs to the mixer the same script holds (named as its field).
-                    v = ft == typeof(Audio.AudioMixerSnapshot) && MixerOf(target) is Audio.AudioMixer m ? m.FindSnapshot(f.Name) : Make(ft, f.Name, ctx, depth);
+                    v = ft == typeof(Audio.AudioMixerSnapshot) && MixerOf(target) is Audio.AudioMixer m ? m.FindSnapshot(f.Name) : Make(ft, ctx, depth);
                     if (v != null) f.SetValue(target, v);
                 }
                 else if (v is System.Collections.IList list && depth < MaxDepth)
@@ -97,15 +88,15 @@ namespace UnityEngine
             return null;
         }
 
-        static object Make(Type t, string fieldName, Ctx ctx, int depth)
+        static object Make(Type t, Ctx ctx, int depth)
         {
             if (t == typeof(string)) return "";
             if (t.IsArray || Serialized.IsList(t)) return Serialized.DefaultFor(t, 0);
-            if (t == typeof(GameObject)) return new GameObject(fieldName, true);
+            if (t == typeof(GameObject)) return null;
             if (typeof(Object).IsAssignableFrom(t))
             {
                 if (t.IsAbstract || t.IsInterface || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) return null;
-                if (typeof(Component).IsAssignableFrom(t)) return MakeComponent(t, fieldName, ctx);
+                if (typeof(Component).IsAssignableFrom(t)) return MakeComponent(t, ctx);
                 if (typeof(ScriptableObject).IsAssignableFrom(t)) return MakeAsset(t);
                 var art = (Object)Life.NewInstance(t);
                 art.m_NoNative = false;
@@ -120,28 +111,18 @@ namespace UnityEngine
             return null;
         }
 
-        static Component MakeComponent(Type t, string fieldName, Ctx ctx)
+        static Component MakeComponent(Type t, Ctx ctx)
         {
-            if (ctx.Asset && typeof(Transform).IsAssignableFrom(t)) return null;
-            if (t == typeof(Transform)) return new GameObject(fieldName).transform;
-            if (!ctx.Asset && Serialized.IsEngineType(t)) return new GameObject(fieldName).AddComponent(t);
-            if (ctx.Asset)
-            {
-                // An asset can only point at another prefab: one blank prefab per type.
-                if (prefabs.TryGetValue(t, out var p) && !Object.IsNull(p)) return p;
-                var go = new GameObject(t.Name, true);
-                return prefabs[t] = go.AddComponent(t);
-            }
-            Component found = null;
+            if (ctx.Asset || Link == null || !Link.Contains(t)) return null;
+            Component one = null;
             foreach (Object o in Life.FindAll(t, true))
             {
                 var c = (Component)o;
-                if (c.m_GameObject.m_Transform.root.gameObject.m_Scene == ctx.Scene) return c;
-                if (found == null) found = c;
+                if (c.m_GameObject.m_Transform.root.gameObject.m_Scene != ctx.Scene) continue;
+                if (one != null) return null;
+                one = c;
             }
-            if (found != null) return found;
-            if (CanCreate != null && !CanCreate(t)) return null;
-            return new GameObject(t.Name).AddComponent(t);
+            return one;
         }
 
         static ScriptableObject MakeAsset(Type t)
