@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace GameHost
 {
-    public static class GameData
+    public static partial class GameData
     {
         public static SO_GameSetup GameSetup;
         public static SO_ZoneSetting ZoneSetup;
@@ -22,6 +22,12 @@ namespace GameHost
             { "MAIN_MENU", 14 }, { "SETTINGS", 27 }, { "LEADERBOARDS", 18 }, { "LOADING", 7 },
             { "ENUMS", 20 }, { "GLOBALS", 61 }, { "MAIN_GAME", 3 },
         };
+
+        // The assets of each part of the game (host/Items.cs, Building.cs, Vehicles.cs, Enemies.cs).
+        static partial void RegisterItems();
+        static partial void RegisterBuilding();
+        static partial void RegisterVehicles();
+        static partial void RegisterEnemies();
 
         public static void Register()
         {
@@ -65,6 +71,11 @@ namespace GameHost
             ZoneSetup = ScriptableObject.CreateInstance<SO_ZoneSetting>();
             ZoneSetup.WORLD_ID = GameScenes.WorldScene;
             ZoneSetup.ZONE_SCENES_ASYNCH_LOADING.Add(GameScenes.ZoneScene);
+
+            RegisterItems();
+            RegisterBuilding();
+            RegisterVehicles();
+            RegisterEnemies();
         }
 
         // A quest asset with one task row and its (empty) events.

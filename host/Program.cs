@@ -1,10 +1,18 @@
 // The start: does the engine's part for the game's scripts. It registers the scene builders, loads
 // scene 0 and runs the player loop, reading a user's actions from standard input, one a line:
-//   call <Class>.<Method> [args]   invoke a public method on the scene's object of that class
+//   call [<object>] <Class>.<Method> [args]   invoke a public method on that object's component of the
+//                                  class (without an object: the scene's first object of the class)
+//   set <object> <value>           drag a slider, click a toggle (true/false) or pick a dropdown option
 //   key <KeyCode> | button <name>  press for one frame
+//   hold <button name> <N>         hold an input button for N frames
+//   axis <axis name> <value>       hold an input axis (0 lets go)
+//   look <object> | look           the player steps up to the object and looks at it | looks away
+//   enter <object> | leave <object>  the player walks into | out of the object's trigger
+//   show <object>                  print what the screen shows of the object and its children
 //   joystick [name]                connect a joystick of that name (none: unplug)
 //   frames <N>                     run N frames
 //   quit                           stop reading input
+// Objects are named by their name, or by the end of their path in the hierarchy (Parent/Child).
 // At the end of input it runs until Application.Quit or the frame limit.
 // Usage: dotnet run --project host [-- --data <folder>] [--frames <limit>]
 using System;

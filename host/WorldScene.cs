@@ -47,6 +47,7 @@ namespace GameHost
             slot._lem.transform.SetParent(slot.transform, false);
             slot.ElementsHandler = new GameObject("Elements");
             slot.ElementsHandler.transform.SetParent(slot.transform, false);
+            Elements(slot, slot.transform);
             return slot;
         }
 
@@ -63,10 +64,20 @@ namespace GameHost
             bar.FillBar.ValueB = Add<Text>("ValueB", bar.FillBar.transform);
             bar.FillBar.wholeBar = Add<Transform>("WholeBar", bar.FillBar.transform).gameObject;
             bar.FillBar._specialObject = Add<Transform>("Done", bar.FillBar.transform).gameObject;
+            Elements(bar, bar.transform);
+            Elements(bar.FillBar, bar.FillBar.transform);
             return bar;
         }
 
-        static void BuildWorld()
+        // What each part of the world adds to its scene (host/Items.cs, Building.cs, Vehicles.cs, Enemies.cs).
+        static partial void WorldItems(A_GameCore core, int scene);
+        static partial void WorldBuilding(A_GameCore core, int scene);
+        static partial void WorldVehicles(A_GameCore core, int scene);
+        static partial void WorldEnemies(A_GameCore core, int scene);
+        static partial void ZoneVehicles();
+        static partial void ZoneEnemies();
+
+        static void BuildWorld(int scene)
         {
             // What the world holds only when spawned or given its data: no enemy, car or event spawner
             // comes into being by being referred to.
@@ -218,6 +229,7 @@ namespace GameHost
                 iconUI.OK = Add<RectTransform>("OK", icon.transform).gameObject;
                 iconUI.BAD = Add<RectTransform>("BAD", icon.transform).gameObject;
                 iconUI.ATK_Container = Add<RectTransform>("Attack", icon.transform).gameObject;
+                Elements(iconUI, icon.transform);
             }
 
             // The world's sectors: a 3 x 3 grid of 500 m squares centred on the origin, shown near the camera.
@@ -285,11 +297,14 @@ namespace GameHost
             core.UI_STATS = ui.gameObject.AddComponent<A_UI_Stats>();
             // Each HUD bar fades in and out on its own.
             Each<A_UI_FillBar>(core.UI_STATS, (name, bar) => bar._group = bar.gameObject.AddComponent<A_CanvasAlpha>());
+            // The interaction prompt: the focused object's name and its actions, in one panel.
             core.UI_INTERACT = Add<A_UI_Interact>("UI_Interact", ui.transform);
+            core.UI_INTERACT.InteractMainPanel = Add<RectTransform>("InteractMainPanel", core.UI_INTERACT.transform).gameObject;
+            Elements(core.UI_INTERACT, core.UI_INTERACT.InteractMainPanel.transform, "InteractBottomPanel", "InteractBuildPanel");
             for (int i = 0; i < 3; i++)
             {
-                core.UI_INTERACT.InteractActions.Add(new A_UI_Interact._a_ui_interact_ui());
-                core.UI_INTERACT.InteractSpecialActions.Add(new A_UI_Interact._a_ui_interact_ui());
+                core.UI_INTERACT.InteractActions.Add(new A_UI_Interact._a_ui_interact_ui { Panel = Add<RectTransform>("Action" + i, core.UI_INTERACT.InteractMainPanel.transform).gameObject });
+                core.UI_INTERACT.InteractSpecialActions.Add(new A_UI_Interact._a_ui_interact_ui { Panel = Add<RectTransform>("SpecialAction" + i, core.UI_INTERACT.InteractMainPanel.transform).gameObject });
                 core.UI_INTERACT.BottomActions.Add(new A_UI_Interact._a_ui_interact_ui());
             }
 
@@ -302,7 +317,9 @@ namespace GameHost
                 note.gameObject.AddComponent<RectTransform>();
                 note._ico = Add<Image>("Ico", note.transform);
                 note._name = Add<Text>("Name", note.transform);
-                SceneFill.Fill(note);
+                note._group = note.gameObject.AddComponent<A_CanvasAlpha>();
+                note._group._this = note.gameObject.AddComponent<CanvasGroup>();
+                Elements(note, note.transform);
                 if (side == "") ui.UI_ItemNotify.UI_Notify_prefab = note.gameObject; else ui.UI_ItemNotify.UI_Notify_prefabLEFT = note.gameObject;
             }
 
@@ -323,6 +340,7 @@ namespace GameHost
                 row.Q_Text = Add<Text>("Text", row.Q_Slot.transform);
                 slot.UI_Q_List.Add(row);
             }
+            Elements(slot, slot.transform);
             core.QUESTS.UI_Q_SLOT_TEMPLATE = slot.gameObject;
 
             // The building tool's category slot, with the element slot it copies for each piece.
@@ -330,12 +348,21 @@ namespace GameHost
             var category = BuildingUISlot("BuildingCategorySlot", true);
             category.UI_ElementSlotPrefab = element.gameObject;
             ui.UI_Building_CategorySlotPrefab = category.gameObject;
+
+            // The UI, the player and the systems hold their own elements; the parts of the world below
+            // set what their objects hold.
             SceneElements();
+            WorldItems(core, scene);
+            WorldBuilding(core, scene);
+            WorldVehicles(core, scene);
+            WorldEnemies(core, scene);
         }
 
         static void BuildZone()
         {
-            SceneFill.Link = null;
+            SceneFill.Link = new HashSet<System.Type>();
+            ZoneVehicles();
+            ZoneEnemies();
         }
     }
 }

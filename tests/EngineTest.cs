@@ -32,6 +32,14 @@ namespace Game.Tests
             return Find<A_Core.A_Core_GameBaseLogic>();
         }
 
+        // Runs lines of the start's commands, as a user types them.
+        protected static void Do(params string[] lines)
+        {
+            foreach (string line in lines) GameHost.Commands.Run(line);
+        }
+
+        protected static string Show(string objectName) => GameHost.Commands.Show(objectName);
+
         protected static void RunSeconds(float seconds)
         {
             EngineLoop.Run((int)Math.Ceiling(seconds / EngineLoop.FrameSeconds));

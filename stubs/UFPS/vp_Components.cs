@@ -2,7 +2,7 @@
 // vp_Component with its named states, the FP controller (motor settings, grounded test), camera,
 // input (feeds move/look vectors, run/crouch/zoom and weapon picks from vp_Input to the player
 // events) and the interact manager (finds the interactable in front of the camera and calls
-// TryInteract on the Interact button). Nothing is simulated beyond that.
+// TryInteract on the Interact button, unless the game's half handles it). Nothing is simulated beyond that.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -98,6 +98,7 @@ public partial class vp_FPInteractManager : MonoBehaviour
     {
         var cam = GetComponentInChildren<vp_FPCamera>();
         Transform from = cam != null ? cam.transform : transform;
+        vp_Interactable last = m_Focused;
         m_Focused = null;
         if (Physics.Raycast(from.position, from.forward, out RaycastHit hit, InteractDistance) && hit.collider != null)
         {
@@ -107,6 +108,11 @@ public partial class vp_FPInteractManager : MonoBehaviour
         m_CanInteract = m_Focused != null;
         if (m_Player == null) return;
         m_Player.CanInteract.Set(m_CanInteract);
-        if (m_Focused != null && vp_Input.GetButtonDown("Interact")) m_Focused.TryInteract(m_Player);
+        bool handled = false;
+        Interact(last != m_Focused, ref handled);
+        if (!handled && m_Focused != null && vp_Input.GetButtonDown("Interact")) m_Focused.TryInteract(m_Player);
     }
+
+    // The game's half may take over what the player does with the focused interactable.
+    partial void Interact(bool focusChanged, ref bool handled);
 }

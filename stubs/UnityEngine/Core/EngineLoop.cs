@@ -128,6 +128,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> AllGameObjects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
+        internal static readonly List<Collider> Colliders = new List<Collider>();
         static readonly List<(Object obj, double time)> destroyQueue = new List<(Object, double)>();
         static List<Component> batch;           // components waiting for the end of a build
         static bool dirty;
@@ -210,6 +211,7 @@ namespace UnityEngine
             c.m_GameObject = go;
             go.m_Components.Add(c);
             if (c is MonoBehaviour mb) Behaviours.Add(mb);
+            if (c is Collider col) Colliders.Add(col);
             c.m_Pending = pending;
             batch?.Add(c);
             return c;
@@ -363,6 +365,7 @@ namespace UnityEngine
             dirty = false;
             AllGameObjects.RemoveAll(g => g.m_Destroyed);
             Behaviours.RemoveAll(b => b.m_Destroyed);
+            Colliders.RemoveAll(b => b.m_Destroyed);
         }
 
         internal static void DestroyAll()
@@ -371,6 +374,7 @@ namespace UnityEngine
                 if (!go.m_Destroyed && go.m_Transform.m_Parent == null) DestroyNow(go);
             AllGameObjects.Clear();
             Behaviours.Clear();
+            Colliders.Clear();
             destroyQueue.Clear();
             batch = null;
             dirty = false;

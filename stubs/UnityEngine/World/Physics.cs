@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine's physics (engine, not rebuilt): Physics queries hit nothing; colliders, rigidbodies
-// and character controllers keep what is set on them and simulate nothing (Move/MovePosition only move the transform).
+// Stand-in for UnityEngine's physics (engine, not rebuilt): rays and spheres test the active colliders of the
+// loaded scenes by their bounding boxes (a ray that starts inside a collider does not hit it, as in Unity);
+// colliders, rigidbodies and character controllers keep what is set on them and simulate nothing
+// (Move/MovePosition only move the transform); contacts and trigger messages are not computed.
 namespace UnityEngine
 {
     public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
@@ -18,17 +20,59 @@ namespace UnityEngine
         public const int AllLayers = -1;
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => false;
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hitInfo = default; return false; }
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => false;
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hitInfo = default; return false; }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => false;
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hitInfo = default; return false; }
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hitInfo = default; return false; }
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hitInfo = default; return false; }
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new Collider[0];
+        public static bool queriesHitTriggers { get; set; } = true;
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(origin, direction, out _, maxDistance, layerMask, q);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            RaycastHit[] hits = RaycastAll(origin, direction, maxDistance, layerMask, q);
+            hitInfo = default;
+            foreach (RaycastHit h in hits) if (hitInfo.collider == null || h.distance < hitInfo.distance) hitInfo = h;
+            return hitInfo.collider != null;
+        }
+        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out _, maxDistance, layerMask, q);
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, q);
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => RaycastAll(ray.origin, ray.direction, maxDistance, layerMask, q);
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            var hits = new System.Collections.Generic.List<RaycastHit>();
+            if (direction == Vector3.zero) return hits.ToArray();
+            var ray = new Ray(origin, direction);
+            foreach (Collider c in Colliders(layerMask, q))
+            {
+                Bounds b = c.bounds;
+                if (b.Contains(origin) || !b.IntersectRay(ray, out float d) || d > maxDistance) continue;
+                Vector3 p = ray.GetPoint(d);
+                hits.Add(new RaycastHit { collider = c, distance = d, point = p, normal = Normal(b, p) });
+            }
+            return hits.ToArray();
+        }
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Linecast(start, end, out _, layerMask, q);
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask, q);
+        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(origin, direction, out hitInfo, maxDistance + radius, layerMask, q);
+        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => SphereCast(ray.origin, radius, ray.direction, out hitInfo, maxDistance, layerMask, q);
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            var found = new System.Collections.Generic.List<Collider>();
+            foreach (Collider c in Colliders(layerMask, q)) if (c.bounds.SqrDistance(position) <= radius * radius) found.Add(c);
+            return found.ToArray();
+        }
+
+        static System.Collections.Generic.IEnumerable<Collider> Colliders(int layerMask, QueryTriggerInteraction q)
+        {
+            bool triggers = q == QueryTriggerInteraction.Collide || q == QueryTriggerInteraction.UseGlobal && queriesHitTriggers;
+            foreach (Collider c in Life.Colliders.ToArray())
+                if (!c.m_Destroyed && c.m_GameObject.m_ActiveH && !c.m_GameObject.IsAsset && c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && (triggers || !c.isTrigger)) yield return c;
+        }
+
+        // The face of the box that the point lies on.
+        static Vector3 Normal(Bounds b, Vector3 p)
+        {
+            Vector3 d = p - b.center, e = b.extents;
+            float x = e.x > 0f ? Mathf.Abs(d.x) / e.x : 0f, y = e.y > 0f ? Mathf.Abs(d.y) / e.y : 0f, z = e.z > 0f ? Mathf.Abs(d.z) / e.z : 0f;
+            if (x >= y && x >= z) return new Vector3(Mathf.Sign(d.x), 0f, 0f);
+            return y >= z ? new Vector3(0f, Mathf.Sign(d.y), 0f) : new Vector3(0f, 0f, Mathf.Sign(d.z));
+        }
         public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
     }
@@ -79,6 +123,15 @@ namespace UnityEngine
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
         public Vector3 ClosestPoint(Vector3 position) => bounds.ClosestPoint(position);
+
+        internal static float MaxScale(Transform t) { Vector3 s = t.lossyScale; return Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); }
+        internal static Bounds Capsule(Transform t, Vector3 center, float radius, float height, int direction)
+        {
+            float r = radius * MaxScale(t);
+            Vector3 size = Vector3.one * (2f * r);
+            size[direction] = Mathf.Max(2f * r, height * MaxScale(t));
+            return new Bounds(t.TransformPoint(center), size);
+        }
     }
 
     public class BoxCollider : Collider
@@ -92,6 +145,7 @@ namespace UnityEngine
     {
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
+        public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.one * (2f * radius * MaxScale(transform)));
     }
 
     public class CapsuleCollider : Collider
@@ -100,6 +154,7 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public int direction { get; set; } = 1;
+        public override Bounds bounds => Capsule(transform, center, radius, height, direction);
     }
 
     public class MeshCollider : Collider
@@ -118,6 +173,7 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public Vector3 center { get; set; }
+        public override Bounds bounds => Capsule(transform, center, radius, height, 1);
         public float slopeLimit { get; set; } = 45f;
         public float stepOffset { get; set; } = 0.3f;
         public bool isGrounded { get; set; }

@@ -1,0 +1,149 @@
+// The menu scene (scene 0): the core object that lives on through every scene (options, saved vars,
+// loading, language, key rebinding, Steam client, settings sliders, leaderboard panels, tutorial) and
+// the menu with its scenario cards.
+using System;
+using System.Collections.Generic;
+using A_Core;
+using A_Game;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GameHost
+{
+    public static partial class GameScenes
+    {
+        // A settings slider named as the options' field that holds it, its changes wired to A_UI_Slider.Change.
+        static A_UI_Slider Slider(A_Core_Options options, string name, A_UI_SliderType type, int max)
+        {
+            var s = Add<A_UI_Slider>(name, options.transform);
+            s.TYPE = type;
+            s.MaxValue = max;
+            s.WholeNumber = type != A_UI_SliderType.FOG_DISTANCE && type != A_UI_SliderType.MOUSE_SENSITIVITY;
+            s.OPTIONS = options;
+            s.SLIDER = s.gameObject.AddComponent<Slider>();
+            s.SLIDER.maxValue = max;
+            s.SLIDER.onValueChanged.AddListener(v => s.Change());
+            return s;
+        }
+
+        static A_Core_LB_Data Board(A_Core_Options options, SteamLeaderBoard type, bool week)
+        {
+            var d = Add<A_Core_LB_Data>("Leaderboard" + type, options.transform);
+            d.LB_WEEK_TYPE = type;
+            d.itsWeekTOP = week;
+            for (int i = 0; i < 10; i++) d.VALUES.Add(new A_Core_LB_Vars());
+            return d;
+        }
+
+        static void BuildMenu()
+        {
+            // The menu's systems, each one object that the menu's fields of its type point at.
+            SceneFill.Link = new HashSet<Type> { typeof(A_Core_Options), typeof(A_Core_SavedVars), typeof(A_Core_Loading), typeof(A_Core_Language),
+                typeof(A_KeyRebind), typeof(A_Tutorial), typeof(A_Core_Client), typeof(A_Core_SteamStatsAndAchievements), typeof(A_Core_SteamLeaderboards),
+                typeof(A_Core_SteamAccData), typeof(A_Core_MainMenu), typeof(A_Core_MainMenu_UI) };
+            // The core object that lives on through every scene (A_Core_Options keeps its root).
+            var options = Add<A_Core_Options>("A_Core");
+            Transform core = options.transform;
+            options.GAME_SETUP = GameData.GameSetup;
+            options.SAVED_VARS = Add<A_Core_SavedVars>("SavedVars", core);
+            options.SAVED_VARS.OPTIONS = options;
+            options.LOADING = Add<A_Core_Loading>("Loading", core);
+            options.LOADING.OPTIONS = options;
+            options.LOADING.LOADING_SCREENS = LoadingScreens(options.LOADING.transform);
+            options.LANGUAGE = Add<A_Core_Language>("Language", core);
+            options.LANGUAGE.DATA = GameData.Translate;
+            options.LANGUAGE.DATA_ITEMS = GameData.TranslateItems;
+            options.KEY_REBIND = Add<A_KeyRebind>("KeyRebind", core);
+            options.KEY_REBIND.SAVE = options.SAVED_VARS;
+            foreach (string button in new[] { "Attack", "Jump", "Crouch", "Run", "Interact", "PrimaryAction", "SecondaryAction", "Inventory", "Map", "Pause" })
+            {
+                var row = Add<A_KeyBindButton>("Rebind" + button, options.KEY_REBIND.transform);
+                row.KEY_REBIND = options.KEY_REBIND;
+                row.KeyName = button;
+                row.DefaultKey = vp_Input.Buttons[button];
+                options.KEY_REBIND.UI_REBINDS_BUTTONS.Add(row);
+            }
+            // The tutorial pop-up, with its panel, lives on the core object too.
+            options.TUTORIAL = Add<A_Tutorial>("Tutorial", core);
+            options.TUTORIAL.OPTIONS = options;
+            options.TUTORIAL.CONTAINER = Add<RectTransform>("TutorialPanel", options.TUTORIAL.transform).gameObject;
+            options.TUTORIAL.CONTAINER.SetActive(false);
+            options.TUTORIAL.TutorialTitle = Add<Text>("Title", options.TUTORIAL.CONTAINER.transform);
+            options.TUTORIAL.TutorialDescription = Add<Text>("Description", options.TUTORIAL.CONTAINER.transform);
+            var client = Add<A_Core_Client>("SteamClient", core);
+            client.STATandACHI = client.gameObject.AddComponent<A_Core_SteamStatsAndAchievements>();
+            client.STEM_LB = client.gameObject.AddComponent<A_Core_SteamLeaderboards>();
+            client.gameObject.AddComponent<A_Core_SteamAccData>();
+            client.gameObject.AddComponent<SteamScript>();
+            // Ticked in the scene: the boards are found and downloaded on the first frame, so their
+            // handles are known to the uploads.
+            client.STEM_LB.Load = true;
+
+            options.UI_MASTER_VOLUME = Slider(options, "UI_MASTER_VOLUME", A_UI_SliderType.MASTER_VOLUME, 100);
+            options.UI_MUSIC_VOLUME = Slider(options, "UI_MUSIC_VOLUME", A_UI_SliderType.MUSIC_VOLUME, 100);
+            options.UI_AMBIENT_VOLUME = Slider(options, "UI_AMBIENT_VOLUME", A_UI_SliderType.AMBIENT_VOLUME, 100);
+            options.UI_MouseSensitivity = Slider(options, "UI_MouseSensitivity", A_UI_SliderType.MOUSE_SENSITIVITY, 10);
+            options.UI_MouseSensitivityZOOM = Slider(options, "UI_MouseSensitivityZOOM", A_UI_SliderType.MOUSE_SENSITIVITY, 10);
+            options.UI_LANGUAGE = Slider(options, "UI_LANGUAGE", A_UI_SliderType.LANGUAGE, (int)A_Core_LNG.NONE - 1);
+            options.UI_HOURS_FORMAT = Slider(options, "UI_HOURS_FORMAT", A_UI_SliderType.HOURS_FORMAT, 1);
+            options.UI_ModifyFOV = Slider(options, "UI_ModifyFOV", A_UI_SliderType.FOV, 25);
+            options.UI_GRAPHIC = Slider(options, "UI_GRAPHIC", A_UI_SliderType.GRAPHIC, 3);
+            options.UI_SHADOWS = Slider(options, "UI_SHADOWS", A_UI_SliderType.SHADOWS, 2);
+            options.UI_WATER = Slider(options, "UI_WATER", A_UI_SliderType.WATER, 1);
+            options.UI_UNDERWATER = Slider(options, "UI_UNDERWATER", A_UI_SliderType.WATER, 1);
+            options.UI_ANTIALIASING = Slider(options, "UI_ANTIALIASING", A_UI_SliderType.ANTIALIAING, 2);
+            options.UI_FogDistance = Slider(options, "UI_FogDistance", A_UI_SliderType.FOG_DISTANCE, 1);
+            options.UI_CONTROLS = Slider(options, "UI_CONTROLS", A_UI_SliderType.CONTROL_METHOD, 5);
+            // The settings open on their first page.
+            options.LAST_SELECTED = options.ST_GENERAL = new GameObject("SettingsGeneral");
+            options.UI_CONTROLS_CONTAINERS = new List<GameObject>();
+            options.UI_CONTROLS_CONTAINERS_NORMAL_HAND = new List<GameObject>();
+            for (int i = 0; i < (int)A_Core_Logic.Controllers.NumberOfTypes; i++)
+            {
+                options.UI_CONTROLS_CONTAINERS.Add(new GameObject("Controls" + (A_Core_Logic.Controllers)i));
+                options.UI_CONTROLS_CONTAINERS_NORMAL_HAND.Add(new GameObject("ControlsRightHand" + (A_Core_Logic.Controllers)i));
+            }
+
+            options.LB_SURVIVE_Data_Week = Board(options, SteamLeaderBoard.STAT_WEEK_SURVIVE_DAYS, true);
+            options.LB_SURVIVE_Data = Board(options, SteamLeaderBoard.STAT_SURVIVE_DAYS_GLOBAL, false);
+            options.LB_COINS_Data_Week = Board(options, SteamLeaderBoard.STAT_WEEK_GET_COINS, true);
+            options.LB_COINS_Data = Board(options, SteamLeaderBoard.STAT_GET_COINS_GLOBAL, false);
+            options.LB_ANIMALS_Data_Week = Board(options, SteamLeaderBoard.STAT_WEEK_KILL_ANIMALS, true);
+            options.LB_ANIMALS_Data = Board(options, SteamLeaderBoard.STAT_KILL_ANIMALS_GLOBAL, false);
+            options.LB_TREE_Data_Week = Board(options, SteamLeaderBoard.STAT_WEEK_CUT_TREES, true);
+            options.LB_TREE_Data = Board(options, SteamLeaderBoard.STAT_CUT_TREES_GLOBAL, false);
+
+            // The menu itself, left behind when a world loads.
+            var menu = Add<A_Core_MainMenu>("MainMenu");
+            menu.OPTIONS = options;
+            menu.STEAM = client;
+            menu.UI = menu.gameObject.AddComponent<A_Core_MainMenu_UI>();
+            client.MAIN_MENU = menu;
+            menu.InputModule = EventSystem();
+            options.MAIN_MENU = menu;
+            foreach (int id in new[] { 4, 5, 7 })
+            {
+                var card = Add<A_Core_ScenarioPanel>("Scenario" + id, menu.transform);
+                card.ScenarioID = id;
+                card.MAIN_MENU = menu;
+            }
+            // A button prompt (the action key, with its rebound name for the keyboard).
+            var prompt = Add<A_Core_InpurGetControllerIcon>("PromptAction", menu.transform);
+            prompt.OPTIONS = options;
+            prompt.BUTTON_TYPE = A_Core_Logic.ControllersIcons.ACTION;
+            prompt._checkCustomKeys = true;
+            prompt._customNamespace = "PrimaryAction";
+            // The translation tool, writing and reading its CSV files in a folder of the save folder.
+            var translate = Add<A_Core_TranslateExportImport>("TranslateExportImport", core);
+            translate.DATA = GameData.Translate;
+            translate._path = System.IO.Path.Combine(Application.persistentDataPath, "Translate").TrimStart('/');
+            System.IO.Directory.CreateDirectory("/" + translate._path);
+            var camera = Add<Camera>("Main Camera");
+            camera.tag = "MainCamera";
+            options.CAMERA = camera;
+            SceneElements();
+            // The question a new game over a save asks, hidden until then.
+            menu.AnySaveExist_GO.SetActive(false);
+        }
+    }
+}
