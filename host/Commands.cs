@@ -50,7 +50,7 @@ namespace GameHost
             GameObject found = null;
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
             {
-                if (t.name != name && !PathOf(t).EndsWith("/" + name)) continue;
+                if (t.name != name && !("/" + PathOf(t)).EndsWith("/" + name)) continue;
                 if (t.gameObject.activeInHierarchy) return t.gameObject;
                 if (found == null) found = t.gameObject;
             }

@@ -1,21 +1,26 @@
 // The game's items in their plainest form, where A_WorldEnvironment loads them (Resources
 // "ItemData/Items/"): two resources and the material crafted from them, a food, a drink with its empty
 // and full bottle, a medical item, a weapon with its ammo, an armour piece, the building tool and two seeds.
+// The workbench's blueprint of the material, and the world's objects that the player, item, trading
+// and crafting jobs reach (jobs 15-20).
 using System.Collections.Generic;
 using A_Game;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace GameHost
 {
     public static partial class GameData
     {
         public static SO_Item_Data Wood, Stone, Plank, Food, EmptyBottle, WaterBottle, Medkit, Pistol, PistolAmmo, Vest, BuildingTool, CarrotSeed, PotatoSeed;
+        public static SO_Item_Data PlankBlueprint, Bed, StorageBox, Bank, MailBox, Workbench, Shop;
 
         // An item asset as the saves know it (by ID), with its family, stack limit and price.
         public static SO_Item_Data Item(string name, string id, _item_Family family, _item_subFamily sub = _item_subFamily.none, int stack = 20, int price = 10)
         {
             var item = ScriptableObject.CreateInstance<SO_Item_Data>();
             item.name = item._systemName = name;
+            item._systemDescription = item._systemNextValueName = "";
             item.ID = item.SystemID = id;
             item._itemFamily = family;
             item._itemSubFamily = sub;
@@ -23,25 +28,163 @@ namespace GameHost
             item.PriceBuy = price;
             item.MAT_Bonus = ScriptableObject.CreateInstance<SO_ItemMaterialBonus>();
             item.InteractObject_Action = new List<_wo_interact_action>();
+            item.HoldObject_Action = new List<_wo_hold_object_action>();
+            item.Inventory_Action = new List<_inventory_object_action>();
             Resources.Register("ItemData/Items/" + name, item);
             return item;
         }
 
+        // What the player does with an item in the world, on the primary or secondary action.
+        static void InWorld(SO_Item_Data item, _wo_actionSystemName action, _input_key key = _input_key.primary)
+            => item.InteractObject_Action.Add(new _wo_interact_action { _sysName = action, _key = key });
+
+        // What the player does with an item in the inventory, and the items (from the backpack, or the
+        // global resources for a resource) that it takes.
+        static _inventory_object_action InInventory(SO_Item_Data item, _inv_actionSystemName action, _input_key key, params (SO_Item_Data item, int units)[] needs)
+        {
+            var a = new _inventory_object_action { _sysName = action, _key = key, _anyRequire = needs.Length > 0 };
+            foreach (var need in needs) a._requiredItems.Add(new _wo_interact_required_item { _item = need.item, _units = need.units });
+            item.Inventory_Action.Add(a);
+            return a;
+        }
+
         static partial void RegisterItems()
         {
+            // Wood goes into the backpack, stone into the global resources; both are picked up.
             Wood = Item("Wood", "1", _item_Family.none);
-            Stone = Item("Stone", "2", _item_Family.none);
-            Plank = Item("Plank", "3", _item_Family.none);
-            Food = Item("Food", "4", _item_Family.Eatable);
-            EmptyBottle = Item("EmptyBottle", "5", _item_Family.fluidContainer);
-            WaterBottle = Item("WaterBottle", "6", _item_Family.Drinkable);
-            Medkit = Item("Medkit", "7", _item_Family.firstAid);
-            Pistol = Item("Pistol", "8", _item_Family.weapon, _item_subFamily.pistol, 1, 100);
-            PistolAmmo = Item("PistolAmmo", "9", _item_Family.ammo);
+            InWorld(Wood, _wo_actionSystemName.Take);
+            Stone = Item("Stone", "2", _item_Family.globalResource, price: 5);
+            Stone.unlimitedStack = true;
+            InWorld(Stone, _wo_actionSystemName.Take);
+            Plank = Item("Plank", "3", _item_Family.none, price: 30);
+            // Food is taken or eaten where it lies, and eaten from the backpack.
+            Food = Item("Food", "4", _item_Family.Eatable, stack: 10, price: 5);
+            Food.MAT_Bonus.Hlad = 30;
+            InWorld(Food, _wo_actionSystemName.Take);
+            InWorld(Food, _wo_actionSystemName.Eat, _input_key.secondary);
+            InInventory(Food, _inv_actionSystemName.Eat, _input_key.primary);
+            // The empty bottle holds a litre of what it is filled with, and is drunk from by its liquid.
+            EmptyBottle = Item("EmptyBottle", "5", _item_Family.fluidContainer, stack: 1, price: 5);
+            EmptyBottle.MaxCapacity = 1;
+            EmptyBottle.MAT_Bonus = null;
+            InInventory(EmptyBottle, _inv_actionSystemName.Drink, _input_key.primary);
+            WaterBottle = Item("WaterBottle", "6", _item_Family.Drinkable, stack: 10);
+            WaterBottle.MAT_Bonus.Zizen = 30;
+            InInventory(WaterBottle, _inv_actionSystemName.Drink, _input_key.primary);
+            Medkit = Item("Medkit", "7", _item_Family.firstAid, stack: 5, price: 40);
+            Medkit.MAT_Bonus.HP = 25;
+            InInventory(Medkit, _inv_actionSystemName.Use, _input_key.primary);
+            // The pistol shoots its ammo in the player's handgun slot (its weapon type is the scene's,
+            // set by WorldItems); pistol and vest are equipped, put away and repaired with stone.
+            PistolAmmo = Item("PistolAmmo", "9", _item_Family.ammo, stack: 50, price: 2);
+            PistolAmmo.MAT_Bonus._vpItemType = ScriptableObject.CreateInstance<vp_ItemType>();
+            Pistol = Item("Pistol", "8", _item_Family.weapon, _item_subFamily.weapon_shot, 1, 100);
+            Pistol._itemSpecialFamily = _item_subFamily.pistol;
+            Pistol.MAT_Bonus.Ammo = PistolAmmo;
+            Pistol.MAT_Bonus.AmmoCapacity = 8;
+            Pistol.MAT_Bonus.Damage = 10;
             Vest = Item("Vest", "10", _item_Family.armor, _item_subFamily.armorUpper, 1, 50);
+            Vest.MAT_Bonus.Armor = 10;
+            Vest.MAT_Bonus.ZimaResist = 5;
+            foreach (SO_Item_Data worn in new[] { Pistol, Vest })
+            {
+                InInventory(worn, _inv_actionSystemName.Equip, _input_key.primary);
+                InInventory(worn, _inv_actionSystemName.UnEquip, _input_key.primary);
+                InInventory(worn, _inv_actionSystemName.Repair, _input_key.secondary, (Stone, 1));
+            }
             BuildingTool = Item("BuildingTool", "11", _item_Family.weapon, _item_subFamily.buildingTool, 1);
             CarrotSeed = Item("CarrotSeed", "12", _item_Family.seed);
             PotatoSeed = Item("PotatoSeed", "13", _item_Family.seed);
+
+            // The workbench's blueprint: a plank from wood (backpack) and stone (global resources).
+            PlankBlueprint = Item("PlankBlueprint", "20", _item_Family.blueprint);
+            PlankBlueprint._globalResources = Plank;
+            InInventory(PlankBlueprint, _inv_actionSystemName.Craft, _input_key.secondary, (Wood, 2), (Stone, 1));
+            Blueprints.Blueprints_WorkBench.Add(PlankBlueprint);
+
+            // The world's furniture: a bed, a storage box, the bank and mailbox, a workbench and a shop.
+            Bed = Item("Bed", "30", _item_Family.Bed);
+            InWorld(Bed, _wo_actionSystemName.Sleep);
+            StorageBox = Item("StorageBox", "31", _item_Family.none, _item_subFamily.storageBox);
+            StorageBox.StorageDefaultCapacity = StorageBox.StorageMaxCapacity = 8;
+            Bank = Item("Bank", "32", _item_Family.none, _item_subFamily.bank);
+            Bank.StorageDefaultCapacity = Bank.StorageMaxCapacity = 8;
+            MailBox = Item("MailBox", "33", _item_Family.none, _item_subFamily.mailBox);
+            Workbench = Item("Workbench", "34", _item_Family.none, _item_subFamily.workbenchBase);
+            InWorld(Workbench, _wo_actionSystemName.Craft);
+            Shop = Item("Shop", "35", _item_Family.none, _item_subFamily.trader);
+
+            // Body warmth with its cold and heat penalties.
+            GameSetup.GAME_useBodyWarm = GameSetup.GAME_useChladPostih = GameSetup.GAME_useHorkoPostih = true;
+        }
+    }
+
+    public static partial class GameScenes
+    {
+        // An object of the world that the player looks at or walks into: its collider, and its item.
+        static A_Item WorldObject(string name, SO_Item_Data data, Vector3 position, int units = 1)
+        {
+            var item = Add<A_Item>(name);
+            item.transform.position = position;
+            item.gameObject.AddComponent<BoxCollider>();
+            item.ITEM_DATA = data;
+            item.Units = units;
+            return item;
+        }
+
+        static A_ItemData Holds(SO_Item_Data data, int units, float durability = 100f)
+        {
+            A_ItemData held = data.CreateNewItemDataFromSO(null, _units: units);
+            held.AID_Durability = durability;
+            return held;
+        }
+
+        static partial void WorldItems(A_GameCore core, int scene)
+        {
+            // The pistol is held in the player's handgun slot, and its ammo counted there.
+            GameData.Pistol.MAT_Bonus._vpItemType = core.PLAYER_CAMERA.transform.Find("Handgun").GetComponent<vp_ItemIdentifier>().Type;
+            core.AMMO._ammoHandgun = GameData.PistolAmmo;
+
+            // Pick-ups a few steps from the start: two piles of wood and a can of food.
+            var at = new Vector3(0f, 50f, 10f);
+            Vector3 Next() => at += new Vector3(4f, 0f, 0f);
+            foreach (var (name, data) in new[] { ("WoodPile", GameData.Wood), ("WoodPile2", GameData.Wood), ("FoodCan", GameData.Food) })
+                WorldObject(name, data, Next()).gameObject.AddComponent<A_Interact>();
+
+            // The bed, and the workbench with its blueprints.
+            WorldObject("Bed", GameData.Bed, Next()).gameObject.AddComponent<A_Interact>();
+            WorldObject("Workbench", GameData.Workbench, Next()).gameObject.AddComponent<A_Interact>();
+
+            // A storage box with bottles, stone and a worn pistol and vest; the bank and the mailbox.
+            A_InteractOpenCloseStorageBox Box(string name, SO_Item_Data data) => WorldObject(name, data, Next()).gameObject.AddComponent<A_InteractOpenCloseStorageBox>();
+            Box("StorageBox", GameData.StorageBox).GetComponent<A_Item>().DATA.AddRange(new[] {
+                Holds(GameData.WaterBottle, 2), Holds(GameData.EmptyBottle, 1), Holds(GameData.Stone, 20),
+                Holds(GameData.Pistol, 1, 50f), Holds(GameData.PistolAmmo, 16), Holds(GameData.Vest, 1, 50f) });
+            Box("Bank", GameData.Bank);
+            Box("MailBox", GameData.MailBox);
+
+            // The trader of the forest faction, who sells food and medkits.
+            var shop = Box("Trader", GameData.Shop);
+            var trader = shop.TRADER = shop.gameObject.AddComponent<A_Trader>();
+            shop.GetComponent<A_Item>()._Trader = trader;
+            trader._interact = shop;
+            trader.FACTION = GameData.Factions.FactionList.Find(f => f.FACTION == _faction.Forest);
+            trader.ReputationValue = _reputation.Unfriendly;
+            trader.COMODITIES.AddRange(new[] { GameData.Food, GameData.Medkit });
+
+            // The biomes the player walks into, and a warm zone by a fire.
+            foreach (var (name, biome) in new[] { ("ForestBiome", A_Core_Logic.Biome.FOREST), ("SnowBiome", A_Core_Logic.Biome.SNOW), ("DesertBiome", A_Core_Logic.Biome.DESERT) })
+            {
+                var trigger = Add<A_BiomeChangeTrigger>(name);
+                trigger.transform.position = Next();
+                trigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+                trigger.ENTERED_BIOME = biome;
+            }
+            var warm = Add<A_TeplotaTriggerBonus>("WarmZone");
+            warm.transform.position = Next();
+            warm.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            warm._warmZone = true;
+            warm.TEPLOTA_Bonus = 15;
         }
     }
 }

@@ -270,29 +270,51 @@ namespace GameHost
                 };
                 inventory._myUI = inventory.gameObject.AddComponent<A_UI_Inventory>();
                 inventory._myUI._myInventory = inventory;
-                // The backpack panel's 24 slots, which opening the inventory or the map selects, and those of
-                // the storage box, bank and mailbox panels that FinalClick moves items to and from.
-                if (inventory.TYPE == _inventoryType.BackPack || inventory.TYPE == _inventoryType.StorageBox
-                    || inventory.TYPE == _inventoryType.Bank || inventory.TYPE == _inventoryType.MailBox)
-                    for (int i = 0; i < 24; i++) inventory._myUI._slots.Add(Add<A_UI_ItemSlot>("Slot" + i, inventory.transform));
+                // Each inventory panel's 24 slots, which opening it selects and FinalClick moves items to and from.
+                for (int i = 0; i < 24; i++) inventory._myUI._slots.Add(Add<A_UI_ItemSlot>("Slot" + i, inventory.transform));
             });
-            // The craft panel: its blueprints and its rewards are inventories of the craft type.
+            // The craft panel: its blueprints and its rewards are inventories of the craft type; its
+            // reputation bar.
             ui.Craft = Add<A_Craft>("Craft", ui.transform);
             ui.Craft.CORE = core;
+            Each<A_UI_FillBar>(ui.Craft);
             Each<A_Inventory>(ui.Craft, (name, inventory) =>
             {
                 inventory.CORE = core;
                 inventory.TYPE = _inventoryType.Craft;
                 inventory._myUI = inventory.gameObject.AddComponent<A_UI_Inventory>();
                 inventory._myUI._myInventory = inventory;
+                for (int i = 0; i < 24; i++) inventory._myUI._slots.Add(Add<A_UI_ItemSlot>("Slot" + i, inventory.transform));
             });
             Each<A_CanvasAlpha>(ui);
             // The notes panel with its four rows for the items a task needs.
             ui.UI_NOTES = Add<A_UI_NoteItems>("UI_Notes", ui.transform);
             for (int i = 0; i < 4; i++)
                 ui.UI_NOTES.DATA.Add(new A_UI_NoteItems.A_UI_NoteItemsData { _UI_text = Add<Text>("Note" + i, ui.UI_NOTES.transform) });
-            // The item info panel the inventories show a selected item in, with a fill bar of its own per stat.
-            Each<A_UI_FillBar>(Add<A_UI_ItemInfoPanel>("ItemInfoPanel", ui.transform));
+            // The item info panel the inventories show a selected item in, with a fill bar of its own per stat;
+            // the craft panel shows a blueprint in one of its own, with a row per resource that it takes.
+            A_UI_ItemInfoPanel InfoPanel(string name, Transform parent)
+            {
+                var panel = Add<A_UI_ItemInfoPanel>(name, parent);
+                Each<A_UI_FillBar>(panel);
+                panel.VALUE = Add<RectTransform>("Value", panel.transform).gameObject;
+                return panel;
+            }
+            var info = InfoPanel("ItemInfoPanel", ui.transform);
+            var craftInfo = InfoPanel("CraftInfoPanel", ui.Craft.transform);
+            craftInfo._itsCraft = true;
+            for (int i = 0; i < 4; i++)
+                craftInfo._craftResources.Add(new A_UI_ItemInfoPanel.A_UI_ItemInfoPanelCraftResources { _panel = Add<RectTransform>("Resource" + i, craftInfo.transform).gameObject });
+            foreach (A_UI_Inventory inventory in ui.GetComponentsInChildren<A_UI_Inventory>(true)) inventory._myPanel = inventory == ui.Craft._myInventory._myUI ? craftInfo : info;
+            // The global resources' one page, and the backpack's stats panel with a row per stat.
+            ui.UI_GlobalResourcesPages.Add(new UI_ScrollPages());
+            ui.UI_PlayerStats_Container = Add<RectTransform>("UI_PlayerStats_Container", ui.transform).gameObject;
+            for (var stat = A_BackPackPlayerStatsElement.A_PlayerStatsValue.HP; stat <= A_BackPackPlayerStatsElement.A_PlayerStatsValue.WARM; stat++)
+            {
+                var row = Add<A_BackPackPlayerStatsElement>(stat + "Row", ui.UI_PlayerStats_Container.transform);
+                row.TYPE = stat;
+                row.NAME = stat.ToString();
+            }
             ui.UI_PlayerCollectiblesBarPrefab = CollectiblesBar();
             core.UI_STATS = ui.gameObject.AddComponent<A_UI_Stats>();
             // Each HUD bar fades in and out on its own.
@@ -325,7 +347,7 @@ namespace GameHost
 
             // The quests with the start's quest list and the quest slot the UI copies for each quest.
             // The world's wind, water-wind sound, a flag and a day/night lamp (job 16).
-            Add<A_WaterWindAudio>("WaterWindAudio"); Add<A_WorldWind>("WorldWind"); var flag = Add<A_WindFlag>("WindFlag"); flag._transform = flag.transform; Add<A_DayNightLightProps>("DayNightLamp");
+            Add<A_WaterWindAudio>("WaterWindAudio"); Add<A_WorldWind>("WorldWind")._use = true; var flag = Add<A_WindFlag>("WindFlag"); flag._transform = flag.transform; Add<A_DayNightLightProps>("DayNightLamp");
             core.QUESTS = Add<A_Quests>("Quests", ui.transform);
             core.QUESTS.ALL_QUESTS = GameData.Quests;
             var slot = SceneFill.Prefab("QuestSlot").AddComponent<A_QuestUISlot>();

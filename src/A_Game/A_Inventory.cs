@@ -653,7 +653,7 @@ namespace A_Game
 			yield return RenroRix_tool_vars.WAIT_0_75_SEC;
 
 			_item.AID_Durability = 100;
-			_item.AID_weaponSlotData._durability = 100;
+			if (_item.AID_weaponSlotData != null) _item.AID_weaponSlotData._durability = 100;
 			
 			RenroRix_tool_vars.GetCore().UI._craftClickInProgress = false;
 			RenroRix_tool_vars.GetCore().UI.Craft.UI_CraftProgressGO.SetActive(false);
