@@ -160,8 +160,8 @@ namespace GameHost
             Box("StorageBox", GameData.StorageBox).GetComponent<A_Item>().DATA.AddRange(new[] {
                 Holds(GameData.WaterBottle, 2), Holds(GameData.EmptyBottle, 1), Holds(GameData.Stone, 20),
                 Holds(GameData.Pistol, 1, 50f), Holds(GameData.PistolAmmo, 16), Holds(GameData.Vest, 1, 50f) });
-            Box("Bank", GameData.Bank);
-            Box("MailBox", GameData.MailBox);
+            Box("BankBox", GameData.Bank);
+            Box("PostBox", GameData.MailBox);
 
             // The trader of the forest faction, who sells food and medkits.
             var shop = Box("Trader", GameData.Shop);

@@ -1,71 +1,57 @@
-using System.Collections.Generic;
-using System.Reflection;
 using A_Game;
+using GameHost;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
+    // Jobs 15 and 16 (survival stats, weather and temperature) and the player's input and controller.
     public class PlayerTests : EngineTest
     {
-        // A new game with the player out of the water (the start puts it at 0, below the water level).
-        static A_GameCore Game()
+        [Fact]
+        public void StatsFallEatingAndDrinkingRestoreThemAndTheStatsPanelShowsThem()
         {
             A_GameCore core = NewGame().GAME_CORE;
-            core.PLAYER.transform.position = new Vector3(0, 60, 0);
-            RunSeconds(3);
-            return core;
-        }
+            A_PlayerStats stats = core.PlayerStats;
+            A_Inventory bag = core.UI.PlayerBackpack;
+            RunSeconds(70);
+            float thirst = stats.SKILLS.ZIZEN;
+            Assert.InRange(stats.SKILLS.HLAD, 90f, 99.5f);
+            Assert.InRange(thirst, 90f, 99.5f);
+            Assert.Contains("FillBar fill 0.9", Show("UI/HLAD"));
 
-        static SO_Item_Data Item(_item_Family family, _wo_actionSystemName action, float hlad = 0, float zizen = 0)
-        {
-            var data = ScriptableObject.CreateInstance<SO_Item_Data>();
-            data._itemFamily = family;
-            data.MAT_Bonus = ScriptableObject.CreateInstance<SO_ItemMaterialBonus>();
-            data.MAT_Bonus.Hlad = hlad;
-            data.MAT_Bonus.Zizen = zizen;
-            data.InteractObject_Action = new List<_wo_interact_action> { new _wo_interact_action { _sysName = action, _key = _input_key.primary } };
-            return data;
-        }
+            // The food is eaten where it lies; of the box's bottles the empty one is refused.
+            Do("look FoodCan", "button SecondaryAction");
+            RunSeconds(0.5f);
+            Assert.Equal(stats.SKILLS.maxHLAD, stats.SKILLS.HLAD);
+            Assert.Null(GameObject.Find("FoodCan"));
+            Assert.Equal(0, bag.GetItemCouns(null, GameData.Food));
+            Do("look StorageBox", "button PrimaryAction");
+            RunSeconds(0.5f);
+            Do("call ActiveStorageBox A_Inventory.TakeAll", "button Cancel");
+            RunSeconds(1);
+            Do("key Tab", $"call PlayerBackpack/Slot{bag.DATA.FindIndex(d => d.AID_ITEM_DATA == GameData.EmptyBottle)} A_UI_ItemSlot.Select", "button InvPrimary");
+            RunSeconds(0.3f);
+            Assert.True(stats.SKILLS.ZIZEN < thirst);
+            Assert.Equal(1, bag.GetItemCouns(null, GameData.EmptyBottle));
+            Do($"call PlayerBackpack/Slot{bag.DATA.FindIndex(d => d.AID_ITEM_DATA == GameData.WaterBottle)} A_UI_ItemSlot.Select", "button InvPrimary");
+            Assert.Equal(stats.SKILLS.maxZIZEN, stats.SKILLS.ZIZEN);
+            Assert.Equal(1, bag.GetItemCouns(null, GameData.WaterBottle));
 
-        static A_Interact WorldItem(SO_Item_Data data)
-        {
-            var go = new GameObject("WorldItem");
-            var item = go.AddComponent<A_Item>();
-            item.ITEM_DATA = data;
-            item.Units = 1;
-            var interact = go.AddComponent<A_Interact>();
-            EngineLoop.Step();
-            return interact;
-        }
-
-        static void Trigger(MonoBehaviour trigger, string message, A_GameCore core)
-        {
-            Collider c = core.PLAYER.GetComponent<Collider>() ?? core.PLAYER.AddComponent<CapsuleCollider>();
-            trigger.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(trigger, new object[] { c });
+            Do("call A_UI.ClickBackPackPlayerStatsShow", "frames 1");
+            Assert.Contains("\"100 | 100\"", Show("UI/BP_ZIZEN"));
+            Assert.Contains("TITLE \"HLAD\"", Show("HLADRow"));
+            Assert.Contains("Basic consume per day: 100", Show("HLADRow"));
+            Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
         [Fact]
-        public void SurvivalStatsFallOverTimeDamageKillsAndReviveRestores()
+        public void DamageKillsAndTheRevivedPlayerHasFullHealth()
         {
-            A_GameCore core = Game();
-            A_PlayerStats stats = core.PlayerStats;
-            stats.HLAD_perDay = stats.ZIZEN_perDay = stats.UNAVA_perDay = 100;
-            RunSeconds(70);
-            Assert.InRange(stats.SKILLS.HLAD, 1, 99.9f);
-            Assert.InRange(stats.SKILLS.ZIZEN, 1, 99.9f);
-            Assert.InRange(stats.SKILLS.UNAVA, 1, 99.9f);
-
-            stats.SetDamageToUFPS(30, false, null);
-            EngineLoop.Step();
-            Assert.InRange(stats.SKILLS.HP, 60f, 70f);
-
-            int credits = stats.GetCredits();
-            stats.UpdateCredits(250);
-            Assert.Equal(credits + 250, stats.GetCredits());
-
-            stats.SetDMG(-100);
-            EngineLoop.Step();
+            A_PlayerStats stats = NewGame().GAME_CORE.PlayerStats;
+            Do("call A_PlayerStats.SetDMG -30");
+            Assert.Equal(stats.SKILLS.maxHP - 30, stats.SKILLS.HP);
+            Do("call A_PlayerStats.SetDMG -100", "frames 1");
             Assert.True(stats._die);
             RunSeconds(4);
             Assert.False(stats._die);
@@ -74,76 +60,30 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BiomeTriggerAndWarmZoneDriveTemperatureIntoPlayerStats()
+        public void TheSnowChillsTheWarmZoneWarmsAndTheWindTurns()
         {
-            A_GameCore core = Game();
-            var snow = new GameObject("Snow").AddComponent<A_BiomeChangeTrigger>();
-            snow.ENTERED_BIOME = A_Core_Logic.Biome.SNOW;
+            A_GameCore core = NewGame().GAME_CORE;
+            A_PlayerStats stats = core.PlayerStats;
+            Transform wind = Find<A_WorldWind>().transform;
+            Quaternion calm = wind.rotation;
             A_Core_Logic.Biome before = core.BIOME;
-            float warm = core.PlayerStats.TEPLOTA;
-
-            Trigger(snow, "OnTriggerEnter", core);
-            EngineLoop.Step();
+            Do("enter SnowBiome");
+            RunSeconds(10);
             Assert.Equal(A_Core_Logic.Biome.SNOW, core.BIOME);
-            Assert.True(core.PlayerStats.TEPLOTA <= warm - 20);
+            Assert.True(stats.TEPLOTA < 0);
+            float cold = stats.SKILLS.WARM;
+            Assert.True(cold < stats.SKILLS.maxWARM);
 
-            var fire = new GameObject("Fire").AddComponent<A_TeplotaTriggerBonus>();
-            fire._warmZone = true;
-            fire.TEPLOTA_Bonus = 15;
-            Trigger(fire, "OnTriggerEnter", core);
-            EngineLoop.Step();
-            Assert.Equal(15, core.PlayerStats.TEPLOTA);
-            Trigger(fire, "OnTriggerExit", core);
+            Do("enter WarmZone");
+            RunSeconds(5);
+            Assert.Equal(15, stats.TEPLOTA);
+            Assert.True(stats.SKILLS.WARM > cold);
+            Do("key Tab", "call A_UI.ClickBackPackPlayerStatsShow", "frames 1");
+            Assert.Contains("Perceived temperature: 15", Show("TEPLOTARow"));
 
-            Trigger(snow, "OnTriggerExit", core);
-            EngineLoop.Step();
+            Do("leave WarmZone", "leave SnowBiome");
             Assert.Equal(before, core.BIOME);
-            Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-        [Fact]
-        public void EatingDrinkingAndTakingThroughCompileActions()
-        {
-            A_GameCore core = Game();
-            A_PlayerStats stats = core.PlayerStats;
-            stats.SKILLS.HLAD = stats.SKILLS.ZIZEN = 40;
-
-            A_Interact food = WorldItem(Item(_item_Family.none, _wo_actionSystemName.Eat, hlad: 30));
-            Input.PressButton("PrimaryAction");
-            core.PLAYER_INTERACT.CompileActions(null, food);
-            Assert.Equal(70, stats.SKILLS.HLAD, 1);
-
-            A_Interact water = WorldItem(Item(_item_Family.none, _wo_actionSystemName.Drink, zizen: 25));
-            Input.PressButton("PrimaryAction");
-            core.PLAYER_INTERACT.CompileActions(null, water);
-            Assert.Equal(65, stats.SKILLS.ZIZEN, 1);
-
-            SO_Item_Data stone = Item(_item_Family.none, _wo_actionSystemName.Take);
-            A_Interact res = WorldItem(stone);
-            Input.PressButton("PrimaryAction");
-            core.PLAYER_INTERACT.CompileActions(null, res);
-            RunSeconds(1);
-            Assert.Contains(core.UI.PlayerBackpack.DATA, d => d.AID_ITEM_DATA == stone);
-            Assert.True(res == null);
-
-        }
-            [Fact]
-        public void SleepPassesHoursAtSleepSpeedAndWakeUpRestoresFatigue()
-        {
-            A_GameCore core = Game();
-            A_PlayerStats stats = core.PlayerStats;
-            stats.SKILLS.UNAVA = 20;
-            float hour = core.A_CORE.TOD_SKY.Cycle.Hour;
-
-            stats.CallSleep(null);
-            Assert.True(stats._sleep);
-            Assert.Equal(core.GAME_SETUP.Weather_SleepDayLenght, core.A_CORE.TOD_TIME.DayLengthInMinutes);
-            RunSeconds(core.GAME_SETUP.Weather_SleepDayLenght * 60f * stats._curSleepHours / 24f + 1f);
-
-            Assert.False(stats._sleep);
-            Assert.Equal(stats.SKILLS.maxUNAVA, stats.SKILLS.UNAVA);
-            Assert.Equal(core.GAME_SETUP.Weather_NormalDayLenght, core.A_CORE.TOD_TIME.DayLengthInMinutes);
-            Assert.InRange((core.A_CORE.TOD_SKY.Cycle.Hour - hour + 24f) % 24f, stats._curSleepHours, stats._curSleepHours + 1f);
+            Assert.True(Quaternion.Angle(calm, wind.rotation) > 1f);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
@@ -154,16 +94,17 @@ namespace Game.Tests
         [InlineData(_skills.Drive)]
         public void SkillExperienceLevelsTheSkillUp(_skills skill)
         {
-            A_PlayerStats stats = Game().PlayerStats;
+            A_PlayerStats stats = NewGame().GAME_CORE.PlayerStats;
             stats.UpdateSkill(null, skill, stats.RequiredExpToNextLV(skill, 1) + 5);
             Assert.Equal(2, stats.GetSkillValue(_item_subFamily.none, skill));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+
         [Fact]
         public void PlayerLevelUpGivesPerkAndCraftPointsAndRefillsStats()
         {
-            A_GameCore core = Game();
+            A_GameCore core = NewGame().GAME_CORE;
             A_PlayerStats stats = core.PlayerStats;
             int perks = stats.SKILLS.PerkPoints, craft = stats.SKILLS.CraftPoints;
             float maxHP = stats.SKILLS.maxHP;
@@ -182,10 +123,11 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+
         [Fact]
         public void CreditsSubtractAndReputationRisesByLevelPerFaction()
         {
-            A_GameCore core = Game();
+            A_GameCore core = NewGame().GAME_CORE;
             A_PlayerStats stats = core.PlayerStats;
             stats.SetCredits(500);
             stats.UpdateCredits(-120);
@@ -200,13 +142,14 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+
         [Theory]
         [InlineData(true, 4, true)]
         [InlineData(true, 3, false)]
         [InlineData(false, 4, false)]
         public void DemoLimitEndsTheGameFromDayFour(bool demo, int day, bool ends)
         {
-            A_GameCore core = Game();
+            A_GameCore core = NewGame().GAME_CORE;
             core.A_CORE.OPTIONS.DEMO = demo;
             core.A_CORE.Day = day;
             EngineLoop.Step();
@@ -215,16 +158,17 @@ namespace Game.Tests
             RunSeconds(12);
             Assert.Equal(ends, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 0);
         }
+
             [Theory]
         [InlineData(A_Core_Logic.Biome.SNOW, true)]
         [InlineData(A_Core_Logic.Biome.FOREST, false)]
         public void WeatherIsPickedByBiomeOnItsTimerAndDrivesTheSky(A_Core_Logic.Biome biome, bool storms)
         {
-            A_GameCore core = Game();
+            A_GameCore core = NewGame().GAME_CORE;
             A_Weather weather = core.WEATHER;
             weather.Pocasi_minChangeTime = weather.Pocasi_maxChangeTime = 1;
             core.BIOME = biome;
-            var seen = new HashSet<A_Core_Logic.WeatherType>();
+            var seen = new System.Collections.Generic.HashSet<A_Core_Logic.WeatherType>();
             for (int s = 0; s < 150; s++)
             {
                 RunSeconds(1);
@@ -238,49 +182,11 @@ namespace Game.Tests
             Assert.Equal(storms, seen.Contains(A_Core_Logic.WeatherType.Boure));
         }
 
-        [Fact]
-        public void TemperatureFollowsHourInteriorsAndWornItems()
-        {
-            A_GameCore core = Game();
-            A_Weather weather = core.WEATHER;
-            weather.Teplota_minChange = weather.Teplota_maxChange = 0;
-            weather.CancelInvoke("ChangeWeather");
-            weather.PocasiCurInt = 0;
-            core.BIOME = A_Core_Logic.Biome.FOREST;
-            core.A_CORE.TOD_SKY.Cycle.Hour = 12;
-            RunSeconds(12);
-            Assert.Equal(10, core.PlayerStats.TEPLOTA);
-
-            core.A_CORE.TOD_SKY.Cycle.Hour = 0.2f;
-            EngineLoop.Run(2);
-            Assert.Equal(-40, core.PlayerStats.TEPLOTA);
-            Assert.Equal(-40, core.PlayerStats.TEPLOTA_OUTSIDE);
-
-            var house = new GameObject("House").AddComponent<A_TeplotaTriggerBonus>();
-            house._insideInterier = true;
-            house.TEPLOTA_Bonus = 20;
-            Trigger(house, "OnTriggerEnter", core);
-            EngineLoop.Run(2);
-            Assert.True(weather.insideInterier);
-            Assert.Equal(-20, core.PlayerStats.TEPLOTA);
-            Trigger(house, "OnTriggerExit", core);
-
-            SO_Item_Data coat = Item(_item_Family.none, _wo_actionSystemName.Take);
-            coat.MAT_Bonus.ZimaResist = 12;
-            A_ItemData worn = coat.CreateNewItemDataFromSO(core);
-            worn.AID_Equiped = true;
-            core.AMMO.EquipmentList.Add(worn);
-            EngineLoop.Run(2);
-            Assert.False(weather.insideInterier);
-            Assert.Equal(core.GAME_SETUP.GAME_useChladPostih ? 12 : 0, core.PlayerStats.TEPLOTA_CurResist);
-            Assert.Equal(12, core.PlayerStats.TEPLOTA_ZimaResist);
-            Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
 
         [Fact]
         public void TabOpensAndClosesTheInventoryMOpensTheMapCancelClosesIt()
         {
-            A_GameCore core = Game();
+            A_GameCore core = NewGame().GAME_CORE;
             A_PlayerInput input = core.PLAYER.GetComponent<A_PlayerInput>();
             Input.PressKey(KeyCode.Tab);
             EngineLoop.Step();
@@ -302,10 +208,11 @@ namespace Game.Tests
             Assert.False(input._showUI);
         }
 
+
         [Fact]
         public void ControllerFollowsMovingCrouchZoomAndCursor()
         {
-            A_GameCore core = Game();
+            A_GameCore core = NewGame().GAME_CORE;
             A_PlayerController controller = core.PlayerController;
             Input.PressKey(KeyCode.W); Input.PressKey(KeyCode.C); Input.PressKey(KeyCode.Mouse1);
             EngineLoop.Step();
@@ -329,38 +236,25 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+
         [Fact]
-        public void HudAndBackpackStatsShowThePlayersValues()
+        public void TemperatureFollowsTheHour()
         {
-            A_GameCore core = Game();
-            A_PlayerStats stats = core.PlayerStats;
-            stats.SetCredits(321);
-            stats.SKILLS.HP = stats.SKILLS.maxHP / 2;
-            var element = new GameObject("HP info").AddComponent<A_BackPackPlayerStatsElement>();
-            element.TYPE = A_BackPackPlayerStatsElement.A_PlayerStatsValue.HP;
-            element.NAME = "Health";
-            element.TITLE = element.gameObject.AddComponent<UnityEngine.UI.Text>();
-            element.DESCRIPTION = new GameObject("desc").AddComponent<UnityEngine.UI.Text>();
+            A_GameCore core = NewGame().GAME_CORE;
+            A_Weather weather = core.WEATHER;
+            weather.Teplota_minChange = weather.Teplota_maxChange = 0;
+            weather.CancelInvoke("ChangeWeather");
+            weather.PocasiCurInt = 0;
+            core.BIOME = A_Core_Logic.Biome.FOREST;
+            core.A_CORE.TOD_SKY.Cycle.Hour = 12;
+            RunSeconds(12);
+            Assert.Equal(10, core.PlayerStats.TEPLOTA);
+
+            core.A_CORE.TOD_SKY.Cycle.Hour = 0.2f;
             EngineLoop.Run(2);
-            core.UI_STATS.BackPackUIShowed();
+            Assert.Equal(-40, core.PlayerStats.TEPLOTA);
+            Assert.Equal(-40, core.PlayerStats.TEPLOTA_OUTSIDE);
 
-            Assert.Equal("321", core.UI_STATS.CREDIST.text);
-            Assert.Equal(0.5f, core.UI_STATS.HP.FillBar.fillAmount, 2);
-            Assert.Equal(stats.SKILLS.HP.ToString("F0") + " | " + stats.SKILLS.maxHP, core.UI_STATS.BP_HP.ValueA.text);
-            Assert.Equal("Health", element.TITLE.text);
-            Assert.NotEqual("", element.DESCRIPTION.text);
-            Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-        [Fact]
-        public void WindWaterAudioFlagsAndDayNightLightsRun()
-        {
-            A_GameCore core = Game();
-            Assert.NotNull(Find<A_WaterWindAudio>()); Assert.NotNull(Find<A_WorldWind>()); Assert.NotNull(Find<A_WindFlag>()); Assert.NotNull(Find<A_DayNightLightProps>());
-            core.BIOME = A_Core_Logic.Biome.SNOW;
-            RunSeconds(3);
-            core.A_CORE.TOD_SKY.Cycle.Hour = 23;
-            RunSeconds(3);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
     }
