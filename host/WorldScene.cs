@@ -270,8 +270,9 @@ namespace GameHost
                 };
                 inventory._myUI = inventory.gameObject.AddComponent<A_UI_Inventory>();
                 inventory._myUI._myInventory = inventory;
-                // Each inventory panel's 24 slots, which opening it selects and FinalClick moves items to and from.
-                for (int i = 0; i < 24; i++) inventory._myUI._slots.Add(Add<A_UI_ItemSlot>("Slot" + i, inventory.transform));
+                // The backpack panel's 24 slots and every other panel's 10 (as many as a trader opens), which
+                // opening a panel selects and FinalClick moves items to and from.
+                for (int i = 0; i < (inventory.TYPE == _inventoryType.BackPack ? 24 : 10); i++) inventory._myUI._slots.Add(Add<A_UI_ItemSlot>("Slot" + i, inventory.transform));
             });
             // The craft panel: its blueprints and its rewards are inventories of the craft type; its
             // reputation bar.
@@ -284,7 +285,7 @@ namespace GameHost
                 inventory.TYPE = _inventoryType.Craft;
                 inventory._myUI = inventory.gameObject.AddComponent<A_UI_Inventory>();
                 inventory._myUI._myInventory = inventory;
-                for (int i = 0; i < 24; i++) inventory._myUI._slots.Add(Add<A_UI_ItemSlot>("Slot" + i, inventory.transform));
+                for (int i = 0; i < 10; i++) inventory._myUI._slots.Add(Add<A_UI_ItemSlot>("Slot" + i, inventory.transform));
             });
             Each<A_CanvasAlpha>(ui);
             // The notes panel with its four rows for the items a task needs.
