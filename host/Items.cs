@@ -6,7 +6,6 @@
 using System.Collections.Generic;
 using A_Game;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace GameHost
 {
@@ -40,22 +39,20 @@ namespace GameHost
 
         // What the player does with an item in the inventory, and the items (from the backpack, or the
         // global resources for a resource) that it takes.
-        static _inventory_object_action InInventory(SO_Item_Data item, _inv_actionSystemName action, _input_key key, params (SO_Item_Data item, int units)[] needs)
+        static void InInventory(SO_Item_Data item, _inv_actionSystemName action, _input_key key, params (SO_Item_Data item, int units)[] needs)
         {
             var a = new _inventory_object_action { _sysName = action, _key = key, _anyRequire = needs.Length > 0 };
             foreach (var need in needs) a._requiredItems.Add(new _wo_interact_required_item { _item = need.item, _units = need.units });
             item.Inventory_Action.Add(a);
-            return a;
         }
 
         static partial void RegisterItems()
         {
-            // Wood goes into the backpack, stone into the global resources; both are picked up.
+            // Wood is picked up into the backpack; stone is counted in the global resources.
             Wood = Item("Wood", "1", _item_Family.none);
             InWorld(Wood, _wo_actionSystemName.Take);
             Stone = Item("Stone", "2", _item_Family.globalResource, price: 5);
             Stone.unlimitedStack = true;
-            InWorld(Stone, _wo_actionSystemName.Take);
             Plank = Item("Plank", "3", _item_Family.none, price: 30);
             // Food is taken or eaten where it lies, and eaten from the backpack.
             Food = Item("Food", "4", _item_Family.Eatable, stack: 10, price: 5);
@@ -122,16 +119,16 @@ namespace GameHost
     public static partial class GameScenes
     {
         // An object of the world that the player looks at or walks into: its collider, and its item.
-        static A_Item WorldObject(string name, SO_Item_Data data, Vector3 position, int units = 1)
+        static A_Item WorldObject(string name, SO_Item_Data data, Vector3 position)
         {
             var item = Add<A_Item>(name);
             item.transform.position = position;
             item.gameObject.AddComponent<BoxCollider>();
             item.ITEM_DATA = data;
-            item.Units = units;
             return item;
         }
 
+        // Units of an item as a box holds them, worn down to the durability.
         static A_ItemData Holds(SO_Item_Data data, int units, float durability = 100f)
         {
             A_ItemData held = data.CreateNewItemDataFromSO(null, _units: units);
@@ -163,7 +160,7 @@ namespace GameHost
             Box("BankBox", GameData.Bank);
             Box("PostBox", GameData.MailBox);
 
-            // The trader of the forest faction, who sells food and medkits.
+            // The trader of the forest faction, who sells food and medkits to a player of its first reputation level.
             var shop = Box("Trader", GameData.Shop);
             var trader = shop.TRADER = shop.gameObject.AddComponent<A_Trader>();
             shop.GetComponent<A_Item>()._Trader = trader;
@@ -172,7 +169,7 @@ namespace GameHost
             trader.ReputationValue = _reputation.Unfriendly;
             trader.COMODITIES.AddRange(new[] { GameData.Food, GameData.Medkit });
 
-            // The biomes the player walks into, and a warm zone by a fire.
+            // The biomes the player walks into, and a warm zone.
             foreach (var (name, biome) in new[] { ("ForestBiome", A_Core_Logic.Biome.FOREST), ("SnowBiome", A_Core_Logic.Biome.SNOW), ("DesertBiome", A_Core_Logic.Biome.DESERT) })
             {
                 var trigger = Add<A_BiomeChangeTrigger>(name);
