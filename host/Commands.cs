@@ -25,7 +25,7 @@ namespace GameHost
                     if (words.Length > 2 && !words[1].Contains('.')) CallOn(words[1], words[2], words.Skip(3).ToArray());
                     else Call(words[1], words.Skip(2).ToArray());
                     break;
-                case "set": Set(words[1], rest.Substring(words[1].Length).Trim()); EngineLoop.Step(); break;
+                case "set": Set(LastWordOff(rest), words[words.Length - 1]); EngineLoop.Step(); break;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); EngineLoop.Step(); break;
                 case "button": Input.PressButton(rest); EngineLoop.Step(); break;
                 case "hold":

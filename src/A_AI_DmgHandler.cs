@@ -39,6 +39,20 @@ public class A_AI_DmgHandler : vp_DamageHandler
         base.Awake();
     }
 
+    /// <summary>
+    /// A hit from the player's weapon counts for the player: the AI's hit and, when it is fatal,
+    /// its kill (skill up, quests, collectibles and reward).
+    /// </summary>
+    public override void Damage(vp_DamageInfo damageInfo)
+    {
+        if (damageInfo != null && damageInfo.OriginalSource != null && damageInfo.OriginalSource.CompareTag(RenroRix_tool_vars.TAG_Player) && CurrentHealth > 0f)
+        {
+            AI._fromPlayerHit = true;
+            if (CurrentHealth - damageInfo.Damage <= 0f) AI._fromPlayerKill = true;
+        }
+        base.Damage(damageInfo);
+    }
+
     public override void Die()
     {
         if (dieDone) return;

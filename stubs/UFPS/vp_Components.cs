@@ -1,6 +1,6 @@
 // Stand-in for the UFPS asset's first-person components (third-party, not in this repository):
 // vp_Component with its named states, the FP controller (motor settings, grounded test), camera,
-// input (feeds move/look vectors, run/crouch/zoom and weapon picks from vp_Input to the player
+// input (feeds move/look vectors, run/crouch/zoom/attack and weapon picks from vp_Input to the player
 // events) and the interact manager (finds the interactable in front of the camera and calls
 // TryInteract on the Interact button, unless the game's half handles it). Nothing is simulated beyond that.
 using System;
@@ -72,6 +72,7 @@ public class vp_FPInput : vp_Component
         Hold(m_Player.Run, !frozen && vp_Input.GetButton("Run"));
         Hold(m_Player.Crouch, !frozen && vp_Input.GetButton("Crouch"));
         Hold(m_Player.Zoom, !frozen && vp_Input.GetButton("Zoom"));
+        Hold(m_Player.Attack, !frozen && vp_Input.GetButton("Attack"));
         if (frozen) return;
         if (vp_Input.GetButtonDown("ClearWeapon")) m_Player.SetWeapon.TryStart(0);
         for (int i = 1; i <= 10; i++)
