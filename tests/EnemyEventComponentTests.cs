@@ -98,7 +98,7 @@ namespace Game.Tests
             Assert.Equal(perks + 3, core.PlayerStats.SKILLS.PerkPoints);
 
             var attack = Find<A_OutpostAttackEvent>();
-            for (int i = 0; i < 200 && attack._poiUnderAttack == null; i++) RunSeconds(1);
+            for (int i = 0; i < 200 && !outpost.ME_SAVE_DATA.underAttack; i++) RunSeconds(1);
             Assert.Same(outpost.ME_SAVE_DATA, attack._poiUnderAttack);
             Assert.True(outpost.NOTDONE_GO.activeSelf);
             RunSeconds(core.GAME_SETUP.POIAttackTime + 1);

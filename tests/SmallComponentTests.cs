@@ -95,7 +95,7 @@ namespace Game.Tests
             // Props: the fan turns, the spawn point and the pick hold one of their two, the axis stays locked.
             float fan = GameObject.Find("Fan").transform.eulerAngles.y;
             RunSeconds(0.5f);
-            Assert.Equal((fan + 45f) % 360f, GameObject.Find("Fan").transform.eulerAngles.y, 1);
+            Assert.Equal(45f, Mathf.DeltaAngle(fan, GameObject.Find("Fan").transform.eulerAngles.y), 1);
             Assert.Equal(1, GameObject.Find("PropSpawn").transform.childCount);
             Assert.Null(GameObject.Find("PropSpawn").GetComponent<RenroRix_SpawnPrefab>());
             Assert.True(GameObject.Find("PropA") == null ^ GameObject.Find("PropB") == null);
