@@ -50,7 +50,7 @@ namespace GameHost
             GameObject found = null;
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
             {
-                if (t.name != name && !PathOf(t).EndsWith("/" + name)) continue;
+                if (t.name != name && !("/" + PathOf(t)).EndsWith("/" + name)) continue;
                 if (t.gameObject.activeInHierarchy) return t.gameObject;
                 if (found == null) found = t.gameObject;
             }
@@ -126,7 +126,7 @@ namespace GameHost
                 Vector3 away = from - b.center;
                 away.y = 0f;
                 if (away.sqrMagnitude < 0.0001f) away = Vector3.back;
-                Vector3 stand = b.center + away.normalized * (new Vector2(b.extents.x, b.extents.z).magnitude + 1f);
+                Vector3 stand = b.ClosestPoint(b.center + away.normalized * 1000f) + away.normalized;
                 Transform body = camera.transform.root;
                 body.position += stand - from;
             }
@@ -135,14 +135,20 @@ namespace GameHost
 
         // The player walks into or out of the object's trigger: the message goes to the trigger's object
         // with each of the player's colliders, and to each of those with the trigger, as physics sends it.
-        public static void Trigger(string objectName, string message)
+        // With a second object ("enter SellZone FoundCar", "enter Hull TerrainChunk") that object's
+        // collider meets the trigger instead: a car the player drives, the raft's hull on the ground.
+        public static void Trigger(string names, string message)
         {
+            string[] both = names.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            string objectName = both[0];
             GameObject go = Find(objectName);
             Collider trigger = go == null ? null : go.GetComponentInChildren<Collider>();
-            GameObject player = GameObject.FindGameObjectWithTag("Player");
-            if (trigger == null || player == null) { Console.WriteLine(go == null ? "" : objectName + " has no trigger"); return; }
-            foreach (Collider own in player.GetComponentsInChildren<Collider>())
+            GameObject other = both.Length > 1 ? Find(both[1]) : GameObject.FindGameObjectWithTag("Player");
+            if (trigger == null || other == null) { Console.WriteLine(go == null ? "" : objectName + " has no trigger"); return; }
+            Collider[] touching = both.Length > 1 ? new[] { other.GetComponentInChildren<Collider>() } : other.GetComponentsInChildren<Collider>();
+            foreach (Collider own in touching)
             {
+                if (own == null) continue;
                 trigger.gameObject.SendMessage(message, own, SendMessageOptions.DontRequireReceiver);
                 own.gameObject.SendMessage(message, trigger, SendMessageOptions.DontRequireReceiver);
             }

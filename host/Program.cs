@@ -7,7 +7,8 @@
 //   hold <button name> <N>         hold an input button for N frames
 //   axis <axis name> <value>       hold an input axis (0 lets go)
 //   look <object> | look           the player steps up to the object and looks at it | looks away
-//   enter <object> | leave <object>  the player walks into | out of the object's trigger
+//   enter <object> [<other>] | leave <object> [<other>]  the player (or the other object) comes
+//                                  into | goes out of the object's trigger
 //   show <object>                  print what the screen shows of the object and its children
 //   joystick [name]                connect a joystick of that name (none: unplug)
 //   frames <N>                     run N frames

@@ -191,30 +191,12 @@ namespace GameHost
             core.PlayerStats = player.AddComponent<A_PlayerStats>();
             // A full bar of hunger, thirst and fatigue a game day, and warmth as fast.
             core.PlayerStats.HLAD_perDay = core.PlayerStats.ZIZEN_perDay = core.PlayerStats.UNAVA_perDay = core.PlayerStats.WARM_perDay = 100f;
-            core.PLAYER_INTERACT = player.AddComponent<A_PlayerInteract>();
+            // The player's interaction (with getting out of a car) on its own object, which the core
+            // keeps at the player or the car the player drives.
+            core.PLAYER_INTERACT = Add<A_PlayerInteract>("PlayerInteract");
             player.AddComponent<A_PlayerInput>();
             core.PlayerController = player.AddComponent<A_PlayerController>();
             core.AMMO = player.AddComponent<A_InventoryAmmo>();
-
-            // The raft, with the building pieces that its starter raft is made of.
-            core.Raft = Add<A_RaftMovement>("Raft");
-            core.Raft.CORE = core;
-            core.Raft.Waypoint = Add<Transform>("Waypoint", core.Raft.transform);
-            core.Raft.FUEL = Add<A_Item>("Fuel", core.Raft.transform);
-            core.Raft.RAFT_root_prefab = BuildingPrefab("RaftRoot", 1);
-            core.Raft.RAFT_start_prefab = BuildingPrefab("RaftFloor", 2);
-
-            // The garage and its two open slots (used where the game setup has cars).
-            core.GARAGE = Add<A_Garage>("Garage");
-            core.GARAGE.CORE = core;
-            A_GarageSlots Slot(string name) => new A_GarageSlots { Slot = new GameObject(name).transform, GO_SignActiveVehicle = new GameObject(name + "Sign"), SAVE_CAR_ID = "", SAVE_STORAGE = new(), SAVE_UPGRADES = new(),
-                };
-            for (int i = 0; i < 2; i++)
-            {
-                core.GARAGE._garageSlots.Add(Slot("GarageSlot" + i));
-                core.GARAGE._garageSlots[i]._unlocked = true;
-            }
-            core.GARAGE._activeSlotCar = Slot("NoActiveCar");
 
             // The world map, with its icon prefabs: each an image with its icon script and marks.
             core.WORLD_MAP = Add<A_WorldMap>("WorldMap");
