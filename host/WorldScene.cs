@@ -87,7 +87,7 @@ namespace GameHost
                 typeof(A_TravelMap), typeof(A_Crosshair), typeof(A_Quests), typeof(A_WorldMap), typeof(A_Garage), typeof(A_RaftMovement), typeof(A_PlayerStats),
                 typeof(A_PlayerInteract), typeof(A_PlayerController), typeof(A_InventoryAmmo), typeof(A_UI_Stats), typeof(A_UI_Interact), typeof(A_Craft),
                 typeof(TOD_Sky), typeof(TOD_Time), typeof(TOD_WeatherManager), typeof(RCC_Camera), typeof(MapMagic.MapMagic), typeof(Crosstales.Radio.RadioManager),
-                typeof(A_WorldTerrainProccess), typeof(A_WorldWind), typeof(A_WorldSectorsOrganize), typeof(A_ItemNotifyInfo), typeof(A_UI_NoteItems),
+                typeof(A_WorldTerrainProccess), typeof(A_UI_ItemInfoPanel), typeof(A_WorldWind), typeof(A_WorldSectorsOrganize), typeof(A_ItemNotifyInfo), typeof(A_UI_NoteItems),
                 typeof(vp_FPPlayerEventHandler), typeof(vp_FPController), typeof(vp_FPInput), typeof(vp_FPCamera), typeof(vp_PlayerInventory), typeof(vp_FPInteractManager) };
             var core = Add<A_GameCore>("A_GameCore");
             core.GAME_SETUP = GameData.GameSetup;
