@@ -16,7 +16,7 @@ namespace GameHost
         public static SO_POIs GasStation, Outpost;
         public static SO_SpawnAnimal CarDrivers;
 
-        static _wo_interact_action Action(_wo_actionSystemName name, _input_key key = _input_key.primary) => new _wo_interact_action { _sysName = name, _key = key };
+        static _wo_interact_action WorldAction(_wo_actionSystemName name, _input_key key = _input_key.primary) => new _wo_interact_action { _sysName = name, _key = key };
 
         static partial void RegisterVehicles()
         {
@@ -28,35 +28,35 @@ namespace GameHost
             // its parts; the delivery truck that a liberated outpost gives; the car dealer's offer of a
             // car; the colour upgrade a stored car gets.
             CarParts = Item("CarParts", "203", _item_Family.none);
-            CarParts.InteractObject_Action.Add(Action(_wo_actionSystemName.Take));
+            CarParts.InteractObject_Action.Add(WorldAction(_wo_actionSystemName.Take));
             Car = Item("Car", "200", _item_Family.playerCar, _item_subFamily.canSell, 1, 1000);
             Car.FuelMaxCapacity = 60;
             Car._globalResources = Car;
-            Car.InteractObject_Action.AddRange(new[] { Action(_wo_actionSystemName.EnterVehicle), Action(_wo_actionSystemName.Drive),
-                Action(_wo_actionSystemName.StoreTheCarToMyGarage, _input_key.secondary) });
+            Car.InteractObject_Action.AddRange(new[] { WorldAction(_wo_actionSystemName.EnterVehicle), WorldAction(_wo_actionSystemName.Drive),
+                WorldAction(_wo_actionSystemName.StoreTheCarToMyGarage, _input_key.secondary) });
             Car._scrapData = ScriptableObject.CreateInstance<SO_ScrapData>();
             Car._scrapData._scrapItems.Add(new _wo_interact_required_item { _item = CarParts, _units = 4 });
             Truck = Item("Truck", "201", _item_Family.playerCar, _item_subFamily.DeliveryCarTruck, 1, 1000);
             Truck.FuelMaxCapacity = 80;
             Truck._globalResources = Truck;
-            Truck.InteractObject_Action.Add(Action(_wo_actionSystemName.EnterVehicle));
+            Truck.InteractObject_Action.Add(WorldAction(_wo_actionSystemName.EnterVehicle));
             Truck._scrapData = Car._scrapData;
             CarShop = Item("CarShop", "202", _item_Family.carbuy, _item_subFamily.none, 1, 300);
             CarShop._globalResources = Car;
-            CarShop.InteractObject_Action.AddRange(new[] { Action(_wo_actionSystemName.BuyAndDrive), Action(_wo_actionSystemName.BuyAndMoveToGarage, _input_key.secondary) });
+            CarShop.InteractObject_Action.AddRange(new[] { WorldAction(_wo_actionSystemName.BuyAndDrive), WorldAction(_wo_actionSystemName.BuyAndMoveToGarage, _input_key.secondary) });
             CarColor = Item("CarColor", "205", _item_Family.upgrade_car, _item_subFamily.upgrade_color, 1);
             GameSetup.UPGRADE_CAR_COLOR_ITEM = CarColor;
             Credits = Item("Credits", "204", _item_Family.credits);
             // The raft's helm, engine and sail; the garage's doors; a helipad.
             Helm = Item("Helm", "206", _item_Family.playerRaft);
-            Helm.InteractObject_Action.AddRange(new[] { Action(_wo_actionSystemName.Drive), Action(_wo_actionSystemName.Stop, _input_key.secondary) });
+            Helm.InteractObject_Action.AddRange(new[] { WorldAction(_wo_actionSystemName.Drive), WorldAction(_wo_actionSystemName.Stop, _input_key.secondary) });
             RaftEngine = Item("RaftEngine", "207", _item_Family.engineRaft);
-            RaftEngine.InteractObject_Action.AddRange(new[] { Action(_wo_actionSystemName.Start), Action(_wo_actionSystemName.Stop, _input_key.secondary) });
+            RaftEngine.InteractObject_Action.AddRange(new[] { WorldAction(_wo_actionSystemName.Start), WorldAction(_wo_actionSystemName.Stop, _input_key.secondary) });
             Sail = Item("Sail", "208", _item_Family.Sail);
-            Sail.InteractObject_Action.AddRange(new[] { Action(_wo_actionSystemName.Up), Action(_wo_actionSystemName.Down, _input_key.secondary) });
+            Sail.InteractObject_Action.AddRange(new[] { WorldAction(_wo_actionSystemName.Up), WorldAction(_wo_actionSystemName.Down, _input_key.secondary) });
             GarageDoor = Item("GarageDoor", "209", _item_Family.none);
             Helipad = Item("Helipad", "210", _item_Family.none);
-            Helipad.InteractObject_Action.Add(Action(_wo_actionSystemName.Travel));
+            Helipad.InteractObject_Action.Add(WorldAction(_wo_actionSystemName.Travel));
 
             // The prefabs the garage makes its cars from and a dropped part is made from.
             Car.Prefab = GameScenes.CarPrefab(Car);
@@ -94,7 +94,7 @@ namespace GameHost
     public static partial class GameScenes
     {
         // The land of the world lies at 50 m, above the sea (42 m).
-        const float Land = 50f;
+        const float LandHeight = 50f;
 
         // A car as a scene or the garage's prefab holds it: the car controller on four wheels, the
         // game's vehicle script with its items (the car, its fuel, storage and upgrades), its damage
@@ -135,7 +135,7 @@ namespace GameHost
         }
 
         // The prefabs (assets): as the scene loader leaves them, their game scripts filled.
-        static GameObject Filled(GameObject prefab)
+        static GameObject FilledPrefab(GameObject prefab)
         {
             foreach (MonoBehaviour c in prefab.GetComponentsInChildren<MonoBehaviour>(true)) SceneFill.Fill(c);
             return prefab;
@@ -145,11 +145,11 @@ namespace GameHost
         {
             GameObject prefab = SceneFill.Prefab(item.name);
             Car(prefab, item);
-            return Filled(prefab);
+            return FilledPrefab(prefab);
         }
 
         // An item lying in the world that the player takes.
-        static A_Interact PickUp(GameObject go, SO_Item_Data item)
+        static A_Interact ItemObject(GameObject go, SO_Item_Data item)
         {
             go.AddComponent<BoxCollider>();
             go.AddComponent<A_Item>().ITEM_DATA = item;
@@ -159,8 +159,8 @@ namespace GameHost
         public static GameObject PickUpPrefab(SO_Item_Data item)
         {
             GameObject prefab = SceneFill.Prefab(item.name);
-            PickUp(prefab, item);
-            return Filled(prefab);
+            ItemObject(prefab, item);
+            return FilledPrefab(prefab);
         }
 
         // An enemy car's driver: an animal-type enemy with its damage handler and the animal's
@@ -181,20 +181,20 @@ namespace GameHost
             ai._rb = prefab.AddComponent<Rigidbody>();
             ai._meStats = prefab.AddComponent<MalbersAnimations.Stats>();
             ai._meStats.stats.Add(new MalbersAnimations.Stat { Name = "Health" });
-            return Filled(prefab);
+            return FilledPrefab(prefab);
         }
 
         // An object the player interacts with: its collider, item and interactable.
-        static A_Interact Interactable(string name, SO_Item_Data item, Vector3 position, Transform parent = null)
+        static A_Interact WorldObject(string name, SO_Item_Data item, Vector3 position, Transform parent = null)
         {
             var go = new GameObject(name);
             if (parent != null) go.transform.SetParent(parent, false);
             go.transform.position = position;
-            return PickUp(go, item);
+            return ItemObject(go, item);
         }
 
         // A trigger box of the given size.
-        static T Trigger<T>(string name, Vector3 position, Vector3 size, Transform parent = null) where T : Component
+        static T TriggerBox<T>(string name, Vector3 position, Vector3 size, Transform parent = null) where T : Component
         {
             T c = Add<T>(name, parent);
             c.transform.position = position;
@@ -208,7 +208,7 @@ namespace GameHost
         // delivered; driven out, the offer goes.
         static A_ZoneTrigger CarZone(string name, A_ZoneTriggerMessageType type, Vector3 position)
         {
-            var zone = Trigger<A_ZoneTrigger>(name, position, new Vector3(8f, 4f, 8f));
+            var zone = TriggerBox<A_ZoneTrigger>(name, position, new Vector3(8f, 4f, 8f));
             zone._messageType = type;
             zone._Awake = new UnityEngine.Events.UnityEvent();
             zone._Start = new UnityEngine.Events.UnityEvent();
@@ -238,39 +238,39 @@ namespace GameHost
             core.Raft.fuel = 0.5f;
             core.Raft.RAFT_root_prefab = BuildingPrefab("RaftRoot", 1);
             core.Raft.RAFT_start_prefab = BuildingPrefab("RaftFloor", 2);
-            A_Interact helm = Interactable("Helm", GameData.Helm, core.Raft.transform.position + new Vector3(2.5f, 1f, 2.5f), core.Raft.transform);
+            A_Interact helm = WorldObject("Helm", GameData.Helm, core.Raft.transform.position + new Vector3(2.5f, 1f, 2.5f), core.Raft.transform);
             var drive = helm.gameObject.AddComponent<A_RaftDriveProp>();
             drive.DRIVE_pos = Add<Transform>("Seat", helm.transform);
             drive.DRIVE_pos.localPosition = new Vector3(0f, 0f, -1f);
             drive.SteeringWheel = Add<Transform>("Wheel", helm.transform);
-            Interactable("RaftEngine", GameData.RaftEngine, drive.DRIVE_pos.position + new Vector3(1f, 0f, 0f), core.Raft.transform);
-            A_Interact sail = Interactable("Sail", GameData.Sail, drive.DRIVE_pos.position + new Vector3(-1f, 0f, 0f), core.Raft.transform);
+            WorldObject("RaftEngine", GameData.RaftEngine, drive.DRIVE_pos.position + new Vector3(1f, 0f, 0f), core.Raft.transform);
+            A_Interact sail = WorldObject("Sail", GameData.Sail, drive.DRIVE_pos.position + new Vector3(-1f, 0f, 0f), core.Raft.transform);
             var sails = sail.gameObject.AddComponent<A_RaftSail>();
             sails.SailOn = Add<Transform>("SailOn", sail.transform).gameObject;
             sails.SailOn.SetActive(false);
             sails.SailOff = Add<Transform>("SailOff", sail.transform).gameObject;
-            Trigger<A_RaftColliderTrigger>("Hull", core.Raft.transform.position + new Vector3(2.5f, 0f, 2.5f), new Vector3(8f, 2f, 8f), core.Raft.transform);
+            TriggerBox<A_RaftColliderTrigger>("Hull", core.Raft.transform.position + new Vector3(2.5f, 0f, 2.5f), new Vector3(8f, 2f, 8f), core.Raft.transform);
             Elements(core.Raft, core.Raft.transform, SetWhilePlaying);
 
             // The garage: its way in from the world, its inside (away, hidden until entered)
             // with the player's place, its two open slots and the door out.
             core.GARAGE = Add<A_Garage>("Garage");
             core.GARAGE.CORE = core;
-            A_Interact door = Interactable("GarageDoor", GameData.GarageDoor, new Vector3(0f, Land + 1f, 40f));
+            A_Interact door = WorldObject("GarageDoor", GameData.GarageDoor, new Vector3(0f, LandHeight + 1f, 40f));
             var entrance = door.gameObject.AddComponent<A_Garage_EnterExit>();
             entrance.CORE = core;
             door.PrimaryTarget = door.gameObject;
             door.PrimaryTargetMessage = "Enter";
             entrance.ExitPoint = Add<Transform>("ExitPoint", door.transform);
-            entrance.ExitPoint.position = new Vector3(0f, Land + 1f, 37f);
+            entrance.ExitPoint.position = new Vector3(0f, LandHeight + 1f, 37f);
             entrance.ExitCarPoint = Add<Transform>("ExitCarPoint", door.transform);
-            entrance.ExitCarPoint.position = new Vector3(6f, Land, 37f);
+            entrance.ExitCarPoint.position = new Vector3(6f, LandHeight, 37f);
             core.GARAGE.GarageModels = Add<Transform>("GarageInside", core.GARAGE.transform).gameObject;
             Transform inside = core.GARAGE.GarageModels.transform;
-            inside.position = new Vector3(0f, Land, 300f);
+            inside.position = new Vector3(0f, LandHeight, 300f);
             core.GARAGE.GarageEnterPoint = Add<Transform>("GarageEnterPoint", inside);
             core.GARAGE.GarageEnterPoint.localPosition = Vector3.zero;
-            A_Interact way = Interactable("GarageExit", GameData.GarageDoor, inside.position + new Vector3(0f, 1f, -3f), inside);
+            A_Interact way = WorldObject("GarageExit", GameData.GarageDoor, inside.position + new Vector3(0f, 1f, -3f), inside);
             way.PrimaryTarget = core.GARAGE.gameObject;
             way.PrimaryTargetMessage = "ExitGarage";
             A_GarageSlots Slot(string name, Transform parent)
@@ -331,20 +331,20 @@ namespace GameHost
             // The cars of world 1: the starting car (the garage's first car from a new game on), a
             // car found by the road, the car dealer's offer and the zones of the junkyard and the depot.
             var startCar = new GameObject("StartCar");
-            startCar.transform.position = new Vector3(20f, Land, 0f);
+            startCar.transform.position = new Vector3(20f, LandHeight, 0f);
             core.StartingVehicle = Car(startCar, GameData.Car);
             var found = new GameObject("FoundCar");
-            found.transform.position = new Vector3(30f, Land, 0f);
+            found.transform.position = new Vector3(30f, LandHeight, 0f);
             Car(found, GameData.Car);
-            Interactable("CarShop", GameData.CarShop, new Vector3(40f, Land + 1f, 0f));
-            CarZone("SellZone", A_ZoneTriggerMessageType.SellCar, new Vector3(60f, Land, 0f));
-            CarZone("ScrapZone", A_ZoneTriggerMessageType.ScrapCar, new Vector3(70f, Land, 0f));
-            CarZone("DeliveryZone", A_ZoneTriggerMessageType.DeliveryCarTruck, new Vector3(80f, Land, 0f));
+            WorldObject("CarShop", GameData.CarShop, new Vector3(40f, LandHeight + 1f, 0f));
+            CarZone("SellZone", A_ZoneTriggerMessageType.SellCar, new Vector3(60f, LandHeight, 0f));
+            CarZone("ScrapZone", A_ZoneTriggerMessageType.ScrapCar, new Vector3(70f, LandHeight, 0f));
+            CarZone("DeliveryZone", A_ZoneTriggerMessageType.DeliveryCarTruck, new Vector3(80f, LandHeight, 0f));
 
             // An enemy car chasing toward its target, with its enemy zone and the spawner of its
             // drivers (woken near the target) at one point beside it.
             var enemyCar = new GameObject("EnemyCar");
-            enemyCar.transform.position = new Vector3(-60f, Land, -20f);
+            enemyCar.transform.position = new Vector3(-60f, LandHeight, -20f);
             A_VehicleMain enemy = Car(enemyCar, GameData.Car);
             var ai = enemyCar.AddComponent<A_VehicleAI>();
             enemy.AI = ai;
@@ -352,8 +352,8 @@ namespace GameHost
             ai._ai = enemyCar.AddComponent<RCC_AICarController>();
             ai._ai._AIType = RCC_AICarController.AIType.ChaseTarget;
             ai._ai.targetChase = Add<Transform>("EnemyCarTarget");
-            ai._ai.targetChase.position = new Vector3(-60f, Land, 0f);
-            ai.TriggerZoneEnemy = Trigger<A_ZoneTrigger>("EnemyZone", enemyCar.transform.position, new Vector3(20f, 4f, 20f), enemyCar.transform).gameObject;
+            ai._ai.targetChase.position = new Vector3(-60f, LandHeight, 0f);
+            ai.TriggerZoneEnemy = TriggerBox<A_ZoneTrigger>("EnemyZone", enemyCar.transform.position, new Vector3(20f, 4f, 20f), enemyCar.transform).gameObject;
             ai._spawnEnemy = Add<A_SpawnEnemy>("Drivers", enemyCar.transform);
             ai._spawnEnemy.gameObject.SetActive(false);
             ai._spawnEnemy._drivers = true;
@@ -367,27 +367,27 @@ namespace GameHost
             // liberated outpost has a delivery truck. Its board shows what it needs each day.
             A_WorldPOIProgress Place(string name, SO_POIs poi, Vector3 position)
             {
-                var place = Trigger<A_WorldPOIProgress>(name, position, new Vector3(20f, 10f, 20f));
+                var place = TriggerBox<A_WorldPOIProgress>(name, position, new Vector3(20f, 10f, 20f));
                 place.POI = poi;
                 place.NOTDONE_GO = Add<Transform>("Held", place.transform).gameObject;
                 place.DONE_GO = Add<Transform>("Cleared", place.transform).gameObject;
                 place.DONE_GO.SetActive(false);
                 return place;
             }
-            Place("GasStation", GameData.GasStation, new Vector3(-100f, Land, 100f));
-            A_WorldPOIProgress outpost = Place("Outpost", GameData.Outpost, new Vector3(100f, Land, 100f));
+            Place("GasStation", GameData.GasStation, new Vector3(-100f, LandHeight, 100f));
+            A_WorldPOIProgress outpost = Place("Outpost", GameData.Outpost, new Vector3(100f, LandHeight, 100f));
             var truck = new GameObject("Truck");
             truck.transform.SetParent(outpost.DONE_GO.transform, false);
-            truck.transform.position = new Vector3(115f, Land, 100f);
+            truck.transform.position = new Vector3(115f, LandHeight, 100f);
             Car(truck, GameData.Truck);
             var board = Add<A_OutpostTabuleInfo>("OutpostBoard");
-            board.transform.position = new Vector3(95f, Land + 1f, 88f);
+            board.transform.position = new Vector3(95f, LandHeight + 1f, 88f);
             board.DATA = outpost;
             Elements(board, board.transform);
 
             // The map's icons of the garage and the junkyard, found when the player comes by.
-            Trigger<A_WorldMapIcons>("GarageIcon", new Vector3(0f, Land, 45f), new Vector3(10f, 4f, 10f)).TYPE = _worldMapIconType.Garage;
-            Trigger<A_WorldMapIcons>("JunkyardIcon", new Vector3(65f, Land, 10f), new Vector3(10f, 4f, 10f)).TYPE = _worldMapIconType.Junkyard;
+            TriggerBox<A_WorldMapIcons>("GarageIcon", new Vector3(0f, LandHeight, 45f), new Vector3(10f, 4f, 10f)).TYPE = _worldMapIconType.Garage;
+            TriggerBox<A_WorldMapIcons>("JunkyardIcon", new Vector3(65f, LandHeight, 10f), new Vector3(10f, 4f, 10f)).TYPE = _worldMapIconType.Junkyard;
 
             // The travel map's places: the helipads of the gas station and the outpost.
             for (int i = 0; i < 2; i++)
@@ -396,11 +396,11 @@ namespace GameHost
 
             // The props the saves keep: car parts lying by the road, and a set of them the
             // scenario counts as taken.
-            A_Interact parts = Interactable("Prop", GameData.CarParts, new Vector3(10f, Land + 1f, 20f));
+            A_Interact parts = WorldObject("Prop", GameData.CarParts, new Vector3(10f, LandHeight + 1f, 20f));
             var prop = parts.gameObject.AddComponent<A_SaveWorldProps>();
             prop._item = parts.GetComponent<A_Item>();
             prop._interactable = parts;
-            Interactable("ScenarioItem", GameData.CarParts, new Vector3(14f, Land + 1f, 20f)).gameObject.AddComponent<A_ScenarioItemTake>();
+            WorldObject("ScenarioItem", GameData.CarParts, new Vector3(14f, LandHeight + 1f, 20f)).gameObject.AddComponent<A_ScenarioItemTake>();
         }
 
         // The zone scene's own script: the helipads of world 1 (at the gas station and the outpost,
@@ -412,7 +412,7 @@ namespace GameHost
             SO_POIs[] places = { GameData.GasStation, GameData.Outpost };
             for (int i = 0; i < 2; i++)
             {
-                A_Interact pad = Interactable("Helipad" + i, GameData.Helipad, new Vector3(i == 0 ? -100f : 100f, Land + 1f, 80f));
+                A_Interact pad = WorldObject("Helipad" + i, GameData.Helipad, new Vector3(i == 0 ? -100f : 100f, LandHeight + 1f, 80f));
                 zone.HELIPADs.Add(new A_Helipads { helipadExitPoint = pad.transform, POI = places[i] });
             }
             zone.LogoNormal = zone.LogoSmall = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);

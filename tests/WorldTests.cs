@@ -59,6 +59,18 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+        [Fact]
+        public void CarIsNotLeftWhileItsExitPointIsBlocked()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            Do("look FoundCar/EnterInteract", "button PrimaryAction", "frames 60", "enter FoundCar/ExitPoint Car(Clone)", "button SecondaryAction", "frames 5");
+            Assert.Equal("FoundCar", core.CurVehicle.name);
+            Assert.Contains("LEAVE THE CAR", Show("WarningGO_text"));
+            Do("leave FoundCar/ExitPoint Car(Clone)", "button SecondaryAction", "frames 5");
+            Assert.Null(core.CurVehicle);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
         [Theory]
         [InlineData("ScrapZone", "Car(Clone)", "DISASSEMBLE THIS VEHICLE?", 4, 0)]   // the broken starting car taken apart
         [InlineData("SellZone", "Truck", "SELL THIS VEHICLE?", 0, 0)]             // a delivery truck cannot be sold: it stays
