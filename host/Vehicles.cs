@@ -185,7 +185,7 @@ namespace GameHost
         }
 
         // An object the player interacts with: its collider, item and interactable.
-        static A_Interact WorldObject(string name, SO_Item_Data item, Vector3 position, Transform parent = null)
+        static A_Interact WorldInteract(string name, SO_Item_Data item, Vector3 position, Transform parent = null)
         {
             var go = new GameObject(name);
             if (parent != null) go.transform.SetParent(parent, false);
@@ -238,13 +238,13 @@ namespace GameHost
             core.Raft.fuel = 0.5f;
             core.Raft.RAFT_root_prefab = BuildingPrefab("RaftRoot", 1);
             core.Raft.RAFT_start_prefab = BuildingPrefab("RaftFloor", 2);
-            A_Interact helm = WorldObject("Helm", GameData.Helm, core.Raft.transform.position + new Vector3(2.5f, 1f, 2.5f), core.Raft.transform);
+            A_Interact helm = WorldInteract("Helm", GameData.Helm, core.Raft.transform.position + new Vector3(2.5f, 1f, 2.5f), core.Raft.transform);
             var drive = helm.gameObject.AddComponent<A_RaftDriveProp>();
             drive.DRIVE_pos = Add<Transform>("Seat", helm.transform);
             drive.DRIVE_pos.localPosition = new Vector3(0f, 0f, -1f);
             drive.SteeringWheel = Add<Transform>("Wheel", helm.transform);
-            WorldObject("RaftEngine", GameData.RaftEngine, drive.DRIVE_pos.position + new Vector3(1f, 0f, 0f), core.Raft.transform);
-            A_Interact sail = WorldObject("Sail", GameData.Sail, drive.DRIVE_pos.position + new Vector3(-1f, 0f, 0f), core.Raft.transform);
+            WorldInteract("RaftEngine", GameData.RaftEngine, drive.DRIVE_pos.position + new Vector3(1f, 0f, 0f), core.Raft.transform);
+            A_Interact sail = WorldInteract("Sail", GameData.Sail, drive.DRIVE_pos.position + new Vector3(-1f, 0f, 0f), core.Raft.transform);
             var sails = sail.gameObject.AddComponent<A_RaftSail>();
             sails.SailOn = Add<Transform>("SailOn", sail.transform).gameObject;
             sails.SailOn.SetActive(false);
@@ -256,7 +256,7 @@ namespace GameHost
             // with the player's place, its two open slots and the door out.
             core.GARAGE = Add<A_Garage>("Garage");
             core.GARAGE.CORE = core;
-            A_Interact door = WorldObject("GarageDoor", GameData.GarageDoor, new Vector3(0f, LandHeight + 1f, 40f));
+            A_Interact door = WorldInteract("GarageDoor", GameData.GarageDoor, new Vector3(0f, LandHeight + 1f, 40f));
             var entrance = door.gameObject.AddComponent<A_Garage_EnterExit>();
             entrance.CORE = core;
             door.PrimaryTarget = door.gameObject;
@@ -270,7 +270,7 @@ namespace GameHost
             inside.position = new Vector3(0f, LandHeight, 300f);
             core.GARAGE.GarageEnterPoint = Add<Transform>("GarageEnterPoint", inside);
             core.GARAGE.GarageEnterPoint.localPosition = Vector3.zero;
-            A_Interact way = WorldObject("GarageExit", GameData.GarageDoor, inside.position + new Vector3(0f, 1f, -3f), inside);
+            A_Interact way = WorldInteract("GarageExit", GameData.GarageDoor, inside.position + new Vector3(0f, 1f, -3f), inside);
             way.PrimaryTarget = core.GARAGE.gameObject;
             way.PrimaryTargetMessage = "ExitGarage";
             A_GarageSlots Slot(string name, Transform parent)
@@ -336,7 +336,7 @@ namespace GameHost
             var found = new GameObject("FoundCar");
             found.transform.position = new Vector3(30f, LandHeight, 0f);
             Car(found, GameData.Car);
-            WorldObject("CarShop", GameData.CarShop, new Vector3(40f, LandHeight + 1f, 0f));
+            WorldInteract("CarShop", GameData.CarShop, new Vector3(40f, LandHeight + 1f, 0f));
             CarZone("SellZone", A_ZoneTriggerMessageType.SellCar, new Vector3(60f, LandHeight, 0f));
             CarZone("ScrapZone", A_ZoneTriggerMessageType.ScrapCar, new Vector3(70f, LandHeight, 0f));
             CarZone("DeliveryZone", A_ZoneTriggerMessageType.DeliveryCarTruck, new Vector3(80f, LandHeight, 0f));
@@ -396,11 +396,11 @@ namespace GameHost
 
             // The props the saves keep: car parts lying by the road, and a set of them the
             // scenario counts as taken.
-            A_Interact parts = WorldObject("Prop", GameData.CarParts, new Vector3(10f, LandHeight + 1f, 20f));
+            A_Interact parts = WorldInteract("Prop", GameData.CarParts, new Vector3(10f, LandHeight + 1f, 20f));
             var prop = parts.gameObject.AddComponent<A_SaveWorldProps>();
             prop._item = parts.GetComponent<A_Item>();
             prop._interactable = parts;
-            WorldObject("ScenarioItem", GameData.CarParts, new Vector3(14f, LandHeight + 1f, 20f)).gameObject.AddComponent<A_ScenarioItemTake>();
+            WorldInteract("ScenarioItem", GameData.CarParts, new Vector3(14f, LandHeight + 1f, 20f)).gameObject.AddComponent<A_ScenarioItemTake>();
         }
 
         // The zone scene's own script: the helipads of world 1 (at the gas station and the outpost,
@@ -412,7 +412,7 @@ namespace GameHost
             SO_POIs[] places = { GameData.GasStation, GameData.Outpost };
             for (int i = 0; i < 2; i++)
             {
-                A_Interact pad = WorldObject("Helipad" + i, GameData.Helipad, new Vector3(i == 0 ? -100f : 100f, LandHeight + 1f, 80f));
+                A_Interact pad = WorldInteract("Helipad" + i, GameData.Helipad, new Vector3(i == 0 ? -100f : 100f, LandHeight + 1f, 80f));
                 zone.HELIPADs.Add(new A_Helipads { helipadExitPoint = pad.transform, POI = places[i] });
             }
             zone.LogoNormal = zone.LogoSmall = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
