@@ -63,9 +63,10 @@ namespace GameHost
                 row.DefaultKey = vp_Input.Buttons[button];
                 options.KEY_REBIND.UI_REBINDS_BUTTONS.Add(row);
             }
-            // The tutorial pop-up, with its panel, lives on the core object too.
+            // The tutorial pop-up, with its panel and the game's tutorials, lives on the core object too.
             options.TUTORIAL = Add<A_Tutorial>("Tutorial", core);
             options.TUTORIAL.OPTIONS = options;
+            options.TUTORIAL._allTutorials.AddRange(GameData.Tutorials);
             options.TUTORIAL.CONTAINER = Add<RectTransform>("TutorialPanel", options.TUTORIAL.transform).gameObject;
             options.TUTORIAL.CONTAINER.SetActive(false);
             options.TUTORIAL.TutorialTitle = Add<Text>("Title", options.TUTORIAL.CONTAINER.transform);

@@ -84,7 +84,7 @@ namespace GameHost
             // The world's systems, each one object that the world's fields of its type point at.
             SceneFill.Link = new HashSet<System.Type> { typeof(A_GameCore), typeof(A_Core_GameBaseLogic), typeof(A_Core_GameUI), typeof(A_UI), typeof(A_Core_MasterAudio),
                 typeof(A_Core_Audio), typeof(A_Weather), typeof(A_BuildingSystem), typeof(A_WorldEnvironment), typeof(A_CORE_CutScene), typeof(A_ConfirmNotify),
-                typeof(A_TravelMap), typeof(A_Crosshair), typeof(A_Quests), typeof(A_WorldMap), typeof(A_Garage), typeof(A_RaftMovement), typeof(A_PlayerStats),
+                typeof(A_TravelMap), typeof(A_Crosshair), typeof(A_Quests), typeof(A_WorldMap), typeof(A_Garage), typeof(A_PlayerStats),
                 typeof(A_PlayerInteract), typeof(A_PlayerController), typeof(A_InventoryAmmo), typeof(A_UI_Stats), typeof(A_UI_Interact), typeof(A_Craft),
                 typeof(TOD_Sky), typeof(TOD_Time), typeof(TOD_WeatherManager), typeof(RCC_Camera), typeof(MapMagic.MapMagic), typeof(Crosstales.Radio.RadioManager),
                 typeof(A_WorldTerrainProccess), typeof(A_WorldWind), typeof(A_WorldSectorsOrganize), typeof(A_ItemNotifyInfo), typeof(A_UI_NoteItems),
@@ -169,10 +169,11 @@ namespace GameHost
             core.PLAYER_CAMERA_UnderwaterInteriors = Add<Camera>("UnderwaterInteriorsCamera", camera.transform);
             core.FX_CAMERA_UnderwaterInteriorFog = core.PLAYER_CAMERA_UnderwaterInteriors.gameObject.AddComponent<FlatKit.FogImageEffect>();
             core.Crosshair = Add<A_Crosshair>("Crosshair", camera.transform);
-            // The weapons the camera holds, one slot (SetWeapon 1..7) per weapon type: a shooting weapon for
+            // The weapons the camera holds, one slot (SetWeapon 1..8) per weapon type: a shooting weapon for
             // each ammo kind of A_InventoryAmmo (its type a unit bank that holds the loaded rounds), a melee
-            // weapon and a tool. A weapon item equips into the slot of its MAT_Bonus._vpItemType.
-            string[] weapons = { "Handgun", "Rifle", "Shotgun", "AssaultRifle", "Bow", "Melee", "Tool" };
+            // weapon, a tool and the building tool (the building system runs while a weapon of the type named
+            // "BuildingTool" is held). A weapon item equips into the slot of its MAT_Bonus._vpItemType.
+            string[] weapons = { "Handgun", "Rifle", "Shotgun", "AssaultRifle", "Bow", "Melee", "Tool", "BuildingTool" };
             for (int i = 0; i < weapons.Length; i++)
             {
                 var weapon = Add<vp_FPWeapon>(weapons[i], camera.transform);
@@ -201,6 +202,8 @@ namespace GameHost
             core.Raft.CORE = core;
             core.Raft.Waypoint = Add<Transform>("Waypoint", core.Raft.transform);
             core.Raft.FUEL = Add<A_Item>("Fuel", core.Raft.transform);
+            // Only the raft's own item refills the raft (an item's _Raft); the world's other items hold none.
+            core.Raft.FUEL._Raft = core.Raft;
             core.Raft.RAFT_root_prefab = BuildingPrefab("RaftRoot", 1);
             core.Raft.RAFT_start_prefab = BuildingPrefab("RaftFloor", 2);
 
@@ -271,9 +274,10 @@ namespace GameHost
                 inventory._myUI = inventory.gameObject.AddComponent<A_UI_Inventory>();
                 inventory._myUI._myInventory = inventory;
                 // The backpack panel's 24 slots, which opening the inventory or the map selects, and those of
-                // the storage box, bank and mailbox panels that FinalClick moves items to and from.
+                // the storage box, bank and mailbox panels that FinalClick moves items to and from, and of the
+                // perks panel that shows each perk to buy.
                 if (inventory.TYPE == _inventoryType.BackPack || inventory.TYPE == _inventoryType.StorageBox
-                    || inventory.TYPE == _inventoryType.Bank || inventory.TYPE == _inventoryType.MailBox)
+                    || inventory.TYPE == _inventoryType.Bank || inventory.TYPE == _inventoryType.MailBox || inventory.TYPE == _inventoryType.PlayerPerks)
                     for (int i = 0; i < 24; i++) inventory._myUI._slots.Add(Add<A_UI_ItemSlot>("Slot" + i, inventory.transform));
             });
             // The craft panel: its blueprints and its rewards are inventories of the craft type.

@@ -2,9 +2,9 @@
 // added to the asset's interactable. At Start the interactable finds its core, its root (itself or
 // a parent) and its item (under that root) and, unless _createDynamicData is off (a dropped item
 // keeps the values copied from the backpack), sets the item's world values from its SO data. Wait
-// finishes a take: after the delay it puts the item into the player's backpack (when asked) and
-// removes the object from the world, keeping the save record in step. Build marks the interaction
-// done; A_InteractBuild does the real building.
+// finishes a take: after the delay it puts the item into the player's backpack (a global resource into
+// the global resources) when asked, and removes the object from the world, keeping the save record in
+// step. Build marks the interaction done; A_InteractBuild does the real building.
 using System.Collections;
 using UnityEngine;
 using A_Game;
@@ -44,7 +44,7 @@ public partial class vp_Interactable
 
     // _time: delay before finishing (none after an instant interact, as when picking up from the
     // inventory); _remove: take the object out of the world; _addToInventory: put ITEM (x Units)
-    // into the player's backpack first (credits and blueprints are counted by the caller).
+    // into the player's backpack or global resources first (credits and blueprints are counted by the caller).
     public void Wait(float _time, bool _remove, bool _addToInventory)
     {
         if (_finishing) return;
@@ -60,8 +60,9 @@ public partial class vp_Interactable
         if (_time > 0f) yield return new WaitForSeconds(_time);
         if (CORE == null) CORE = RenroRix_tool_vars.GetCore();
 
+        // A global resource has its own store (Take leaves it out of the backpack's room check).
         if (_addToInventory && ITEM != null && CORE != null)
-            CORE.UI.PlayerBackpack.AddToInventory(true, ITEM.CreateNewItemData(CORE), 0f, ITEM.Units);
+            (ITEM.ITEM_DATA._itemFamily == _item_Family.globalResource ? CORE.UI.GlobalResources : CORE.UI.PlayerBackpack).AddToInventory(true, ITEM.CreateNewItemData(CORE), 0f, ITEM.Units);
 
         if (!_remove) yield break;
 
