@@ -24,8 +24,9 @@ namespace GameHost
         static _wo_interact_action Action(_wo_actionSystemName name, _input_key key, params _wo_interact_required_item[] needs) =>
             new _wo_interact_action { _sysName = name, _key = key, _anyRequire = needs.Length > 0, _requiredItems = new List<_wo_interact_required_item>(needs) };
 
-        static _wo_hold_object_action HoldAction(_wo_actionSystemName name, _item_Family target) =>
-            new _wo_hold_object_action { _sysName = name, _key = _input_key.primary, _requiredAny = true, _requiredFamily = target };
+        // An action of a held object on what the player looks at (of the target family), or on its own.
+        static _wo_hold_object_action HoldAction(_wo_actionSystemName name, _item_Family? target = null) =>
+            new _wo_hold_object_action { _sysName = name, _key = _input_key.primary, _requiredAny = target != null, _requiredFamily = target ?? _item_Family.none };
 
         public static _wo_interact_required_item Needs(SO_Item_Data item, int units) => new _wo_interact_required_item { _item = item, _units = units };
 
@@ -84,12 +85,13 @@ namespace GameHost
             foreach (var seed in new[] { CarrotSeed, PotatoSeed })
             {
                 seed.InteractObject_Action.Add(Action(_wo_actionSystemName.Pickup, _input_key.secondary));
-                seed.HoldObject_Action = new List<_wo_hold_object_action> { HoldAction(_wo_actionSystemName.Plant, _item_Family.canPlantHere) };
+                seed.HoldObject_Action = new List<_wo_hold_object_action> { HoldAction(_wo_actionSystemName.Plant, _item_Family.canPlantHere), HoldAction(_wo_actionSystemName.PutDown) };
             }
-            // A bottle held in the hand pours into the purifier, fills up from it and waters a plant.
+            // A bottle held in the hand pours into the purifier, fills up from it and waters a plant; held things are put down.
             EmptyBottle.InteractObject_Action.Add(Action(_wo_actionSystemName.Pickup, _input_key.secondary));
             EmptyBottle.HoldObject_Action = new List<_wo_hold_object_action> { HoldAction(_wo_actionSystemName.ReFill, _item_Family.PurifierIn),
-                HoldAction(_wo_actionSystemName.FillUp, _item_Family.PurifierOut), HoldAction(_wo_actionSystemName.Watering, _item_Family.canWatering) };
+                HoldAction(_wo_actionSystemName.FillUp, _item_Family.PurifierOut), HoldAction(_wo_actionSystemName.Watering, _item_Family.canWatering),
+                HoldAction(_wo_actionSystemName.PutDown) };
             EmptyBottle.MaxCapacity = 1;
 
             // The purifier with its tank in and out, and the campfire lit with a piece of wood that it needs.
@@ -258,7 +260,8 @@ namespace GameHost
             core.GAME_BUILDING_CATEGORIES.buildingsCategoriesRaft = new[] { Category("Raft", raftFloor) };
 
             // The field box with two slots, each showing a carrot's or a potato's small, medium and large model.
-            var fieldBox = Solid<A_FieldBox>("FieldBox", new Vector3(-6f, 50f, 0f), new Vector3(2f, 0.4f, 1f));
+            var fieldBox = Add<A_FieldBox>("FieldBox");
+            fieldBox.transform.position = new Vector3(-6f, 50f, 0f);
             fieldBox.ITEM = fieldBox.gameObject.AddComponent<A_Item>();
             fieldBox.ITEM.ITEM_DATA = GameData.FieldBox;
             fieldBox.SAVE_B = PlacedInWorld(fieldBox.gameObject, 20, fieldBox.ITEM);
@@ -266,7 +269,7 @@ namespace GameHost
             fieldBox.GROW_perDay = 100;
             for (int i = 0; i < 2; i++)
             {
-                var slot = Solid<A_Interact>("FieldSlot" + i, new Vector3(-6.5f + i, 50.3f, 0f), new Vector3(0.8f, 0.2f, 0.8f), fieldBox.transform);
+                var slot = Solid<A_Interact>("FieldSlot" + i, new Vector3(-7.25f + 2.5f * i, 50.3f, 0f), new Vector3(0.8f, 0.2f, 0.8f), fieldBox.transform);
                 WorldItem(slot, GameData.FieldSlot)._FieldBox = fieldBox;
                 var props = slot.gameObject.AddComponent<A_FieldPropsData>();
                 foreach (var plant in new[] { GameData.CarrotPlant, GameData.PotatoPlant })
@@ -304,6 +307,10 @@ namespace GameHost
             campfire._showAfterDone = Child("Fire", campfire.transform);
             campfire._respawn = true;
             campfire._meBuildCollider = campfire.GetComponent<BoxCollider>();
+            // Set so that the scene's blank assets do not stand in: the item it burns, and the quest it
+            // belongs to, the intro quest (always active, so the fire can be lit at any time).
+            campfire.OverideBuildItem = GameData.Wood;
+            campfire.DoneAffectQuest = GameData.Quests.TutorialQuests[0];
             purifier._requireAny = true;
             purifier._requireGO = campfire._showAfterDone;
 

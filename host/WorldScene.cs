@@ -311,6 +311,8 @@ namespace GameHost
                 core.UI_INTERACT.InteractSpecialActions.Add(new A_UI_Interact._a_ui_interact_ui { Panel = Add<RectTransform>("SpecialAction" + i, core.UI_INTERACT.InteractMainPanel.transform).gameObject });
                 core.UI_INTERACT.BottomActions.Add(new A_UI_Interact._a_ui_interact_ui());
             }
+            // A row for each item (up to four) that a build, repair, craft or fire action needs.
+            for (int i = 0; i < 4; i++) core.UI_INTERACT.BuildSlots.Add(new A_UI_Interact._a_ui_interact_ui());
 
             // The item notices with the notice prefab that AddToNotify copies, right and left.
             ui.UI_ItemNotify = Add<A_ItemNotifyInfo>("ItemNotify", ui.transform);
