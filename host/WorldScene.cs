@@ -296,7 +296,11 @@ namespace GameHost
             for (int i = 0; i < 4; i++)
                 ui.UI_NOTES.DATA.Add(new A_UI_NoteItems.A_UI_NoteItemsData { _UI_text = Add<Text>("Note" + i, ui.UI_NOTES.transform) });
             // The item info panel the inventories show a selected item in, with a fill bar of its own per stat.
-            Each<A_UI_FillBar>(Add<A_UI_ItemInfoPanel>("ItemInfoPanel", ui.transform));
+            var infoPanel = Add<A_UI_ItemInfoPanel>("ItemInfoPanel", ui.transform);
+            Each<A_UI_FillBar>(infoPanel);
+            infoPanel.VALUE = Add<RectTransform>("VALUE", infoPanel.transform).gameObject;
+            foreach (A_UI_Inventory inventoryUI in ui.GetComponentsInChildren<A_UI_Inventory>(true)) inventoryUI._myPanel = infoPanel;
+            ui.UI_PlayerCollectibles_PanelInfo = infoPanel;
             ui.UI_PlayerCollectiblesBarPrefab = CollectiblesBar();
             core.UI_STATS = ui.gameObject.AddComponent<A_UI_Stats>();
             // Each HUD bar fades in and out on its own.
