@@ -61,7 +61,6 @@ namespace GameHost
             StonePile = Item("StonePile", "105", _item_Family.globalResource);
             foreach (var pile in new[] { WoodPile, StonePile })
             {
-                pile._wo_units = 5;
                 pile.InteractObject_Action.Add(Action(_wo_actionSystemName.Take, _input_key.primary));
                 pile.InteractObject_Action[0]._skillUpData = gather;
             }
@@ -92,7 +91,6 @@ namespace GameHost
             EmptyBottle.HoldObject_Action = new List<_wo_hold_object_action> { HoldAction(_wo_actionSystemName.ReFill, _item_Family.PurifierIn),
                 HoldAction(_wo_actionSystemName.FillUp, _item_Family.PurifierOut), HoldAction(_wo_actionSystemName.Watering, _item_Family.canWatering),
                 HoldAction(_wo_actionSystemName.PutDown) };
-            EmptyBottle.MaxCapacity = 1;
 
             // The purifier with its tank in and out, and the campfire lit with a piece of wood that it needs.
             Purifier = Item("Purifier", "120", _item_Family.PurifierMain);
@@ -279,12 +277,13 @@ namespace GameHost
                 }
                 fieldBox.PLANTS_SLOTS.Add(new A_FieldBox.A_FieldBoxSlots { INTERACT = slot, PROPS = props });
             }
-            // The seeds and the bottle (half a litre of salt water) lie on the ground to be picked up.
+            // The seeds and the bottle (of a litre, half full of salt water) lie on the ground to be picked up.
             WorldItem(Solid<A_InteractGrab>("CarrotSeed", new Vector3(-6f, 50f, 4f), new Vector3(0.3f, 0.3f, 0.3f)), GameData.CarrotSeed);
             WorldItem(Solid<A_InteractGrab>("PotatoSeed", new Vector3(-6f, 50f, 8f), new Vector3(0.3f, 0.3f, 0.3f)), GameData.PotatoSeed);
             A_Item bottle = WorldItem(Solid<A_InteractGrab>("Bottle", new Vector3(-6f, 50f, 12f), new Vector3(0.3f, 0.3f, 0.3f)), GameData.EmptyBottle);
             bottle._liquid = _liquidType.SaltWater;
             bottle.CurCapacity = 0.5f;
+            bottle.MaxCapacity = 1f;
 
             // The purifier: salt water poured into its tank comes out fresh while the campfire beside it burns.
             var purifier = Add<A_Purifier>("Purifier");

@@ -295,7 +295,8 @@ namespace GameHost
             ui.UI_NOTES = Add<A_UI_NoteItems>("UI_Notes", ui.transform);
             for (int i = 0; i < 4; i++)
                 ui.UI_NOTES.DATA.Add(new A_UI_NoteItems.A_UI_NoteItemsData { _UI_text = Add<Text>("Note" + i, ui.UI_NOTES.transform) });
-            // The item info panel the inventories show a selected item in, with a fill bar of its own per stat.
+            // The item info panel the inventories and the collectibles show a selected entry in, with a fill
+            // bar of its own per stat and its value panel (named VALUE, which SceneElements leaves out).
             var infoPanel = Add<A_UI_ItemInfoPanel>("ItemInfoPanel", ui.transform);
             Each<A_UI_FillBar>(infoPanel);
             infoPanel.VALUE = Add<RectTransform>("VALUE", infoPanel.transform).gameObject;
