@@ -17,7 +17,7 @@ namespace GameHost
     public static partial class GameData
     {
         public static SO_Item_Data AnimalTag, Radio, TV, SupplyDrop, WinterZone, Machete;
-        public static GameObject Enemy, WoodPile, SupplyCrate, Arrow;
+        public static GameObject Enemy, ResourcePile, SupplyCrate, Arrow;
         // What the resource trigger spawns (a wood pile), what the outpost's trigger spawns (an enemy).
         public static SO_RandomStorage WoodSpawn, EnemySpawn;
 
@@ -67,11 +67,11 @@ namespace GameHost
             ai.SkillUpKill = SkillUp(10f);
 
             // A wood pile, the resource that a spawn trigger lays out.
-            WoodPile = SceneFill.Prefab("WoodPile");
-            WoodPile.AddComponent<BoxCollider>();
-            WoodPile.AddComponent<A_Item>().ITEM_DATA = Wood;
-            WoodPile.AddComponent<A_Interact>();
-            WoodSpawn = Storage(false, WoodPile);
+            ResourcePile = SceneFill.Prefab("ResourcePile");
+            ResourcePile.AddComponent<BoxCollider>();
+            ResourcePile.AddComponent<A_Item>().ITEM_DATA = Wood;
+            ResourcePile.AddComponent<A_Interact>();
+            WoodSpawn = Storage(false, ResourcePile);
             WoodSpawn.name = "WoodSpawn";
             EnemySpawn = Storage(true, Enemy);
 

@@ -84,7 +84,7 @@ namespace GameHost
             // The world's systems, each one object that the world's fields of its type point at.
             SceneFill.Link = new HashSet<System.Type> { typeof(A_GameCore), typeof(A_Core_GameBaseLogic), typeof(A_Core_GameUI), typeof(A_UI), typeof(A_Core_MasterAudio),
                 typeof(A_Core_Audio), typeof(A_Weather), typeof(A_BuildingSystem), typeof(A_WorldEnvironment), typeof(A_CORE_CutScene), typeof(A_ConfirmNotify),
-                typeof(A_TravelMap), typeof(A_Crosshair), typeof(A_Quests), typeof(A_WorldMap), typeof(A_Garage), typeof(A_RaftMovement), typeof(A_PlayerStats),
+                typeof(A_TravelMap), typeof(A_Crosshair), typeof(A_Quests), typeof(A_WorldMap), typeof(A_Garage), typeof(A_PlayerStats),
                 typeof(A_PlayerInteract), typeof(A_PlayerController), typeof(A_InventoryAmmo), typeof(A_UI_Stats), typeof(A_UI_Interact), typeof(A_Craft),
                 typeof(TOD_Sky), typeof(TOD_Time), typeof(TOD_WeatherManager), typeof(RCC_Camera), typeof(MapMagic.MapMagic), typeof(Crosstales.Radio.RadioManager),
                 typeof(A_WorldTerrainProccess), typeof(A_UI_ItemInfoPanel), typeof(A_WorldWind), typeof(A_WorldSectorsOrganize), typeof(A_ItemNotifyInfo), typeof(A_UI_NoteItems),
@@ -169,10 +169,11 @@ namespace GameHost
             core.PLAYER_CAMERA_UnderwaterInteriors = Add<Camera>("UnderwaterInteriorsCamera", camera.transform);
             core.FX_CAMERA_UnderwaterInteriorFog = core.PLAYER_CAMERA_UnderwaterInteriors.gameObject.AddComponent<FlatKit.FogImageEffect>();
             core.Crosshair = Add<A_Crosshair>("Crosshair", camera.transform);
-            // The weapons the camera holds, one slot (SetWeapon 1..7) per weapon type: a shooting weapon for
+            // The weapons the camera holds, one slot (SetWeapon 1..8) per weapon type: a shooting weapon for
             // each ammo kind of A_InventoryAmmo (its type a unit bank that holds the loaded rounds), a melee
-            // weapon and a tool. A weapon item equips into the slot of its MAT_Bonus._vpItemType.
-            string[] weapons = { "Handgun", "Rifle", "Shotgun", "AssaultRifle", "Bow", "Melee", "Tool" };
+            // weapon, a tool and the building tool (the building system runs while a weapon of the type named
+            // "BuildingTool" is held). A weapon item equips into the slot of its MAT_Bonus._vpItemType.
+            string[] weapons = { "Handgun", "Rifle", "Shotgun", "AssaultRifle", "Bow", "Melee", "Tool", "BuildingTool" };
             for (int i = 0; i < weapons.Length; i++)
             {
                 var weapon = Add<vp_FPWeapon>(weapons[i], camera.transform);
@@ -289,6 +290,7 @@ namespace GameHost
             for (int i = 0; i < 4; i++)
                 craftInfo._craftResources.Add(new A_UI_ItemInfoPanel.A_UI_ItemInfoPanelCraftResources { _panel = Add<RectTransform>("Resource" + i, craftInfo.transform).gameObject });
             foreach (A_UI_Inventory inventory in ui.GetComponentsInChildren<A_UI_Inventory>(true)) inventory._myPanel = inventory == ui.Craft._myInventory._myUI ? craftInfo : info;
+            ui.UI_PlayerCollectibles_PanelInfo = info;
             // The global resources' one page, and the backpack's stats panel with a row per stat.
             ui.UI_GlobalResourcesPages.Add(new UI_ScrollPages());
             ui.UI_PlayerStats_Container = Add<RectTransform>("UI_PlayerStats_Container", ui.transform).gameObject;
@@ -312,6 +314,8 @@ namespace GameHost
                 core.UI_INTERACT.InteractSpecialActions.Add(new A_UI_Interact._a_ui_interact_ui { Panel = Add<RectTransform>("SpecialAction" + i, core.UI_INTERACT.InteractMainPanel.transform).gameObject });
                 core.UI_INTERACT.BottomActions.Add(new A_UI_Interact._a_ui_interact_ui());
             }
+            // A row for each item (up to four) that a build, repair, craft or fire action needs.
+            for (int i = 0; i < 4; i++) core.UI_INTERACT.BuildSlots.Add(new A_UI_Interact._a_ui_interact_ui());
 
             // The item notices with the notice prefab that AddToNotify copies, right and left.
             ui.UI_ItemNotify = Add<A_ItemNotifyInfo>("ItemNotify", ui.transform);

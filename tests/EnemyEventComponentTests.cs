@@ -50,7 +50,7 @@ namespace Game.Tests
             Transform trigger = GameObject.Find("ResourceTrigger").transform;
             Do("enter ResourceTrigger");
             GameObject pile = trigger.GetChild(0).gameObject;
-            Assert.Equal("WoodPile(Clone)", pile.name);
+            Assert.Equal("ResourcePile(Clone)", pile.name);
             Assert.True(pile.activeSelf);
             Do("leave ResourceTrigger");
             Assert.False(pile.activeSelf);

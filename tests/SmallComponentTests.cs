@@ -201,7 +201,7 @@ namespace Game.Tests
             finally { System.Console.SetOut(console); }
             string log = output.ToString();
             Assert.Contains("-- FIND IN 10 WoodSpawn", log);
-            Assert.Contains("WoodPile 10", log);
+            Assert.Contains("ResourcePile 10", log);
             Assert.Contains("-- FIND IN 10 SupplyDropContent", log);
             Assert.Contains("Machete 10", log);
             Assert.Contains("Error: ?", log);
