@@ -362,8 +362,8 @@ namespace GameHost
             // set what their objects hold.
             SceneElements();
             WorldItems(core, scene);
-            WorldBuilding(core, scene);
             WorldVehicles(core, scene);
+            WorldBuilding(core, scene);
             WorldEnemies(core, scene);
         }
 
