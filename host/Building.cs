@@ -39,8 +39,6 @@ namespace GameHost
 
         static partial void RegisterBuilding()
         {
-            // Wood and stone are global resources: building costs are counted in that store.
-            Wood._itemFamily = Stone._itemFamily = _item_Family.globalResource;
             // The building tool is picked up as the camera's BuildingTool weapon; its tutorial shows once.
             BuildingTool._itemSpecialFamily = _item_subFamily.buildingTool;
             Tutorials = new List<SO_TutorialEnumStates> { ScriptableObject.CreateInstance<SO_TutorialEnumStates>() };

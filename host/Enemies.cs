@@ -152,25 +152,20 @@ namespace GameHost
             Trigger(wood);
             wood.RESOURCES_NEW = wood.RESOURCES_NEW_NIGHT = GameData.WoodSpawn;
 
-            // The outpost: a POI with management, its enemy trigger in a group; killing them all liberates it.
-            var outpost = At<A_WorldPOIProgress>("Outpost", -6f, 0f);
-            Trigger(outpost);
-            outpost.POI = ScriptableObject.CreateInstance<SO_POIs>();
-            outpost.POI.ID = 300;
-            outpost.POI.Name = outpost.POI.ShortName = outpost.POI.Description = "";
-            outpost.POI.MAIN = _worldPOIMainType.Outpost_Raiders;
-            outpost.POI.haveManagment = true;
-            outpost.NOTDONE_GO = Add<Transform>("OutpostEnemies", outpost.transform).gameObject;
-            outpost.DONE_GO = Add<Transform>("OutpostLiberated", outpost.transform).gameObject;
-            outpost.MAIN_GO = outpost.gameObject;
-            var group = Add<A_SpawnResourcesTriggerGroup>("OutpostGroup", outpost.NOTDONE_GO.transform);
-            group._itsOutpost = true;
-            group.OnAllEnemyDeath = new UnityEvent();
-            group.OnAllEnemyDeath.AddListener(outpost.SetMainDone);
-            var guard = At<A_SpawnResourcesTrigger>("OutpostEnemyTrigger", -7f, 1f, group.transform);
-            Trigger(guard);
-            guard.RESOURCES_NEW = guard.RESOURCES_NEW_NIGHT = GameData.EnemySpawn;
-            // Attacks on liberated POIs, every 10 to 20 s.
+            // The outpost's guard (the outpost is host/Vehicles.cs's, in world 1): its enemy trigger in a group
+            // among the outpost's held parts; killing them all liberates it.
+            A_WorldPOIProgress outpost = System.Array.Find(Object.FindObjectsOfType<A_WorldPOIProgress>(), p => p.POI == GameData.Outpost);
+            if (outpost != null)
+            {
+                var group = Add<A_SpawnResourcesTriggerGroup>("OutpostGroup", outpost.NOTDONE_GO.transform);
+                group._itsOutpost = true;
+                group.OnAllEnemyDeath = new UnityEvent();
+                group.OnAllEnemyDeath.AddListener(outpost.SetMainDone);
+                var guard = At<A_SpawnResourcesTrigger>("OutpostEnemyTrigger", 100f, 104f, group.transform);
+                Trigger(guard);
+                guard.RESOURCES_NEW = guard.RESOURCES_NEW_NIGHT = GameData.EnemySpawn;
+            }
+            // Attacks on liberated POIs with management (not on an outpost), every 10 to 20 s.
             var attack = Add<A_OutpostAttackEvent>("OutpostAttack");
             attack.useWaitTimeFromSetup = false;
             attack.WaitFrom = 10f;
@@ -341,9 +336,9 @@ namespace GameHost
             arrows.ArrowFire = Add<Transform>("ArrowFire", bow).gameObject;
             bow.gameObject.AddComponent<A_BulletArrowDrop>().Arrow = GameData.Arrow;
 
-            // The player and its camera: the player's parts, the depth texture, and the 720p/900p downscale
-            // with its two toggles in the UI.
-            core.PLAYER.AddComponent<Player>();
+            // The player and its camera: the player's parts (with its controller, above its camera), the depth
+            // texture, and the 720p/900p downscale with its two toggles in the UI.
+            core.PlayerController.gameObject.AddComponent<Player>();
             core.PLAYER_CAMERA.gameObject.AddComponent<EnableCameraDepthInForward>();
             var downscale = core.PLAYER_CAMERA.gameObject.AddComponent<RenroRix_720pDownscalling>();
             downscale.MAIN_CAMERA = core.PLAYER_CAMERA;

@@ -48,11 +48,12 @@ namespace GameHost
 
         static partial void RegisterItems()
         {
-            // Wood is picked up into the backpack; stone is counted in the global resources.
-            Wood = Item("Wood", "1", _item_Family.none);
+            // Wood and stone are global resources, counted in their own store (where the building costs,
+            // the workbench and the campfire take them from); a world object of wood is taken.
+            Wood = Item("Wood", "1", _item_Family.globalResource);
             InWorld(Wood, _wo_actionSystemName.Take);
             Stone = Item("Stone", "2", _item_Family.globalResource, price: 5);
-            Stone.unlimitedStack = true;
+            Wood.unlimitedStack = Stone.unlimitedStack = true;
             Plank = Item("Plank", "3", _item_Family.none, price: 30);
             // Food is taken or eaten where it lies, and eaten from the backpack.
             Food = Item("Food", "4", _item_Family.Eatable, stack: 10, price: 5);
@@ -93,10 +94,10 @@ namespace GameHost
             CarrotSeed = Item("CarrotSeed", "12", _item_Family.seed);
             PotatoSeed = Item("PotatoSeed", "13", _item_Family.seed);
 
-            // The workbench's blueprint: a plank from wood (backpack) and stone (global resources).
+            // The workbench's blueprint: a plank from wood and stone.
             PlankBlueprint = Item("PlankBlueprint", "20", _item_Family.blueprint);
             PlankBlueprint._globalResources = Plank;
-            InInventory(PlankBlueprint, _inv_actionSystemName.Craft, _input_key.secondary, (Wood, 2), (Stone, 1));
+            InInventory(PlankBlueprint, _inv_actionSystemName.Craft, _input_key.secondary, (Wood, 3), (Stone, 1));
             Blueprints.Blueprints_WorkBench.Add(PlankBlueprint);
 
             // The world's furniture: a bed, a storage box, the bank and mailbox, a workbench and a shop.
@@ -142,11 +143,11 @@ namespace GameHost
             GameData.Pistol.MAT_Bonus._vpItemType = core.PLAYER_CAMERA.transform.Find("Handgun").GetComponent<vp_ItemIdentifier>().Type;
             core.AMMO._ammoHandgun = GameData.PistolAmmo;
 
-            // Pick-ups a few steps from the start: two piles of wood and a can of food.
+            // Pick-ups a few steps from the start: two cans of food (the wood and stone piles are host/Building.cs's).
             var at = new Vector3(0f, 50f, 10f);
             Vector3 Next() => at += new Vector3(4f, 0f, 0f);
-            foreach (var (name, data) in new[] { ("WoodPile", GameData.Wood), ("WoodPile2", GameData.Wood), ("FoodCan", GameData.Food) })
-                WorldObject(name, data, Next()).gameObject.AddComponent<A_Interact>();
+            foreach (string name in new[] { "FoodCan", "FoodCan2" })
+                WorldObject(name, GameData.Food, Next()).gameObject.AddComponent<A_Interact>();
 
             // The bed, and the workbench with its blueprints.
             WorldObject("Bed", GameData.Bed, Next()).gameObject.AddComponent<A_Interact>();

@@ -129,7 +129,7 @@ namespace GameHost
             exit.transform.localPosition = new Vector3(-2.5f, 0f, 0f);
             exit.gameObject.AddComponent<BoxCollider>().isTrigger = true;
             car.ExitPoint.Add(exit);
-            car._radioPlayer = Add<AudioSource>("Radio", go.transform).gameObject.AddComponent<Crosstales.Radio.RadioPlayer>();
+            car._radioPlayer = Add<AudioSource>("CarRadio", go.transform).gameObject.AddComponent<Crosstales.Radio.RadioPlayer>();
             Elements(car, go.transform);
             return car;
         }

@@ -147,8 +147,12 @@ namespace GameHost
             // The wind is played from its list whenever it blows: a blank placeholder clip.
             master.AUDIO.WIND.CLIP = new[] { AudioClip.Create("Wind", 1, 1, 44100, false) };
 
-            // The player: the first-person controller with the game's player scripts.
+            // The player: the first-person controller with its camera, under the object of the game's player
+            // scripts (stats, input, controller, ammo), which reach it through the core and run on while it
+            // is off (in a car, in a cut scene).
+            var root = new GameObject("PlayerRoot");
             var player = new GameObject("Player") { tag = "Player" };
+            player.transform.SetParent(root.transform, false);
             core.PLAYER = player;
             player.AddComponent<vp_FPPlayerEventHandler>();
             player.AddComponent<vp_FPController>();
@@ -189,15 +193,15 @@ namespace GameHost
             var bigTrigger = Add<SphereCollider>("BigTrigger", player.transform);
             bigTrigger.isTrigger = true;
             bigTrigger.tag = RenroRix_tool_vars.TAG_BigTrigger;
-            core.PlayerStats = player.AddComponent<A_PlayerStats>();
+            core.PlayerStats = root.AddComponent<A_PlayerStats>();
             // A full bar of hunger, thirst and fatigue a game day, and warmth as fast.
             core.PlayerStats.HLAD_perDay = core.PlayerStats.ZIZEN_perDay = core.PlayerStats.UNAVA_perDay = core.PlayerStats.WARM_perDay = 100f;
             // The player's interaction (with getting out of a car) on its own object, which the core
             // keeps at the player or the car the player drives.
             core.PLAYER_INTERACT = Add<A_PlayerInteract>("PlayerInteract");
-            player.AddComponent<A_PlayerInput>();
-            core.PlayerController = player.AddComponent<A_PlayerController>();
-            core.AMMO = player.AddComponent<A_InventoryAmmo>();
+            root.AddComponent<A_PlayerInput>();
+            core.PlayerController = root.AddComponent<A_PlayerController>();
+            core.AMMO = root.AddComponent<A_InventoryAmmo>();
 
             // The world map, with its icon prefabs: each an image with its icon script and marks.
             core.WORLD_MAP = Add<A_WorldMap>("WorldMap");

@@ -27,7 +27,7 @@ namespace Game.Tests
             A_GameCore core = NewGame().GAME_CORE;
             Do("enter SpawnZone", "enter EventZone");
             RunSeconds(1);
-            var spawner = Find<A_SpawnEnemy>();
+            var spawner = Commands.Find("AnimalSpawner").GetComponent<A_SpawnEnemy>();
             Assert.InRange(spawner._spawned.Count, 2, 3);
             Assert.All(spawner._spawned, s => Assert.Contains(s.transform.position, spawner._AnimalWP.Select(w => w.position)));
             var events = Find<A_WorldSectorPOIEventsSpawn>();
@@ -69,7 +69,7 @@ namespace Game.Tests
 
             Do("enter SpawnZone");
             RunSeconds(1);
-            var spawner = Find<A_SpawnEnemy>();
+            var spawner = Commands.Find("AnimalSpawner").GetComponent<A_SpawnEnemy>();
             int animals = spawner._spawned.Count;
             float xp = core.PlayerStats.SKILLS.PlayerEXP;
             Do("look Animal(Clone)", "hold Attack 90");
@@ -85,25 +85,29 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OutpostIsLiberatedByKillingItsGuardThenAttackedAndLostWhenTheAttackRunsOut()
+        public void OutpostIsLiberatedByKillingItsGuardThenTheLiberatedGasStationIsAttackedAndLostWhenTheAttackRunsOut()
         {
             A_GameCore core = Armed();
-            var outpost = Find<A_WorldPOIProgress>();
+            var outpost = Commands.Find("Outpost").GetComponent<A_WorldPOIProgress>();
             int perks = core.PlayerStats.SKILLS.PerkPoints;
-            Do("enter OutpostEnemyTrigger");
+            Do("look OutpostEnemyTrigger", "enter OutpostEnemyTrigger");
             RunSeconds(1);
             Do("look Animal(Clone)", "hold Attack 90");
             RunSeconds(1);
             Assert.True(outpost.DONE);
-            Assert.Equal(perks + 3, core.PlayerStats.SKILLS.PerkPoints);
+            Assert.Equal(perks + 3 + 1, core.PlayerStats.SKILLS.PerkPoints);   // its liberation's and the first kill's milestone's
 
+            // An attack falls on a liberated place with management that is not an outpost.
+            var gasStation = Commands.Find("GasStation").GetComponent<A_WorldPOIProgress>();
+            Do("call GasStation A_WorldPOIProgress.SetMainDone");
             var attack = Find<A_OutpostAttackEvent>();
-            for (int i = 0; i < 200 && !outpost.ME_SAVE_DATA.underAttack; i++) RunSeconds(1);
-            Assert.Same(outpost.ME_SAVE_DATA, attack._poiUnderAttack);
-            Assert.True(outpost.NOTDONE_GO.activeSelf);
+            for (int i = 0; i < 200 && !gasStation.ME_SAVE_DATA.underAttack; i++) RunSeconds(1);
+            Assert.Same(gasStation.ME_SAVE_DATA, attack._poiUnderAttack);
+            Assert.True(gasStation.NOTDONE_GO.activeSelf);
             RunSeconds(core.GAME_SETUP.POIAttackTime + 1);
             Assert.Null(attack._poiUnderAttack);
-            Assert.False(outpost.DONE || outpost.ME_SAVE_DATA.DONE || outpost.ME_SAVE_DATA.underAttack);
+            Assert.False(gasStation.DONE || gasStation.ME_SAVE_DATA.DONE || gasStation.ME_SAVE_DATA.underAttack);
+            Assert.True(outpost.DONE);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 

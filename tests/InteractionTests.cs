@@ -10,23 +10,23 @@ namespace Game.Tests
     public class InteractionTests : EngineTest
     {
         [Fact]
-        public void PickUpsOfTwoKindsAreTakenTheWoodIntoOneStackAndTheBedSleeps()
+        public void PickUpsOfTwoKindsAreTakenTheFoodIntoOneStackAndTheBedSleeps()
         {
             A_GameCore core = NewGame().GAME_CORE;
             A_Inventory bag = core.UI.PlayerBackpack;
-            Do("look WoodPile");
-            Assert.Contains("_Name \"WOOD\"", Show("InteractMainPanel"));
+            Do("look FoodCan");
+            Assert.Contains("_Name \"FOOD\"", Show("InteractMainPanel"));
             Assert.Contains("_Label \"TAKE\"", Show("InteractMainPanel"));
             Do("button PrimaryAction");
             RunSeconds(0.5f);
-            Do("look WoodPile2", "button PrimaryAction");
+            Do("look FoodCan2", "button PrimaryAction");
             RunSeconds(0.5f);
-            Do("look FoodCan", "button PrimaryAction");
+            Do("look WoodPile", "button PrimaryAction");
             RunSeconds(0.5f);
-            Assert.Equal(2, bag.DATA.Count);
-            Assert.Equal(2, bag.GetItemCouns(null, GameData.Wood));
-            Assert.Equal(1, bag.GetItemCouns(null, GameData.Food));
-            Assert.Null(GameObject.Find("WoodPile"));
+            Assert.Single(bag.DATA);
+            Assert.Equal(2, bag.GetItemCouns(null, GameData.Food));
+            Assert.Equal(5, core.UI.GlobalResources.GetItemCouns(null, GameData.Wood));
+            Assert.Null(GameObject.Find("FoodCan"));
             Do("look");
             Assert.False(core.UI_INTERACT.InteractMainPanel.activeSelf);
 

@@ -22,12 +22,20 @@ namespace Game.Tests
             RunSeconds(0.3f);
         }
 
-        static void TakeBothWoodPiles()
+        static void TakeBothFoodCans()
         {
-            Do("look WoodPile", "button PrimaryAction");
+            Do("look FoodCan", "button PrimaryAction");
             RunSeconds(0.5f);
-            Do("look WoodPile2", "button PrimaryAction");
+            Do("look FoodCan2", "button PrimaryAction");
             RunSeconds(0.5f);
+        }
+
+        static void TakeAllFromTheStorageBox()
+        {
+            Do("look StorageBox", "button PrimaryAction");
+            RunSeconds(0.5f);
+            Do("call ActiveStorageBox A_Inventory.TakeAll", "button Cancel");
+            RunSeconds(1);
         }
 
         [Fact]
@@ -90,48 +98,48 @@ namespace Game.Tests
             A_GameCore core = NewGame().GAME_CORE;
             A_Inventory bag = core.UI.PlayerBackpack;
             var target = (A_Inventory)typeof(A_UI).GetField(panel).GetValue(core.UI);
-            TakeBothWoodPiles();
+            TakeBothFoodCans();
             Do($"look {box}", "button PrimaryAction");
             RunSeconds(0.5f);
             Assert.True(target._active);
 
-            Click(bag, GameData.Wood, "InvSecondary");
-            Assert.Equal(0, bag.GetItemCouns(null, GameData.Wood));
-            Assert.Equal(2, target.GetItemCouns(null, GameData.Wood));
-            Click(target, GameData.Wood, "InvPrimary");
-            Assert.Equal(1, bag.GetItemCouns(null, GameData.Wood));
-            Assert.Equal(1, target.GetItemCouns(null, GameData.Wood));
-            if (box == "StorageBox") Assert.Contains(core.UI.ActiveStorageBoxInteractGO.ITEM.DATA, d => d.AID_ITEM_DATA == GameData.Wood);
+            Click(bag, GameData.Food, "InvSecondary");
+            Assert.Equal(0, bag.GetItemCouns(null, GameData.Food));
+            Assert.Equal(2, target.GetItemCouns(null, GameData.Food));
+            Click(target, GameData.Food, "InvPrimary");
+            Assert.Equal(1, bag.GetItemCouns(null, GameData.Food));
+            Assert.Equal(1, target.GetItemCouns(null, GameData.Food));
+            if (box == "StorageBox") Assert.Contains(core.UI.ActiveStorageBoxInteractGO.ITEM.DATA, d => d.AID_ITEM_DATA == GameData.Food);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
         [Fact]
-        public void TheTraderBuysWoodSellsFoodForCreditsAndRefusesWithoutThem()
+        public void TheTraderBuysTheBottlesSellsFoodForCreditsAndRefusesWithoutThem()
         {
             A_GameCore core = NewGame().GAME_CORE;
             A_UI ui = core.UI;
             A_PlayerStats stats = core.PlayerStats;
-            TakeBothWoodPiles();
+            TakeAllFromTheStorageBox();
             Do("look Trader", "button PrimaryAction");
             RunSeconds(0.5f);
             Assert.Equal(_inventoryType.Trader, ui._activeType);
             Assert.Contains("(Unfriendly)", ui.UI_ActiveTraderTitle.text);
             Assert.Equal(new[] { GameData.Food, GameData.Medkit }, ui.ActiveTrader.DATA.Select(d => d.AID_ITEM_DATA));
 
-            // Wood sells at a third of its price times the trader's rate, 3 a piece; one is bought back.
-            Click(ui.PlayerBackpack, GameData.Wood, "InvSecondary");
+            // A water bottle sells at a third of its price times the trader's rate, 3 a piece; one is bought back.
+            Click(ui.PlayerBackpack, GameData.WaterBottle, "InvSecondary");
             Assert.Equal(6, stats.GetCredits());
-            Assert.Equal(2, ui.ActiveTraderBuyBack.GetItemCouns(null, GameData.Wood));
-            Click(ui.ActiveTraderBuyBack, GameData.Wood, "InvPrimary");
+            Assert.Equal(2, ui.ActiveTraderBuyBack.GetItemCouns(null, GameData.WaterBottle));
+            Click(ui.ActiveTraderBuyBack, GameData.WaterBottle, "InvPrimary");
             Assert.Equal(3, stats.GetCredits());
-            Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.Wood));
+            Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.WaterBottle));
 
             // Food costs its price times the rate, 6: refused for 3 credits, bought for 6.
             Click(ui.ActiveTrader, GameData.Food, "InvPrimary");
             Assert.Equal(3, stats.GetCredits());
             Assert.Equal(0, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
             Assert.Contains("CREDITS", ui.WarningGO_text.text);
-            Click(ui.PlayerBackpack, GameData.Wood, "InvPrimary");
+            Click(ui.PlayerBackpack, GameData.WaterBottle, "InvPrimary");
             Click(ui.ActiveTrader, GameData.Food, "InvPrimary");
             Assert.Equal(0, stats.GetCredits());
             Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
@@ -143,11 +151,8 @@ namespace Game.Tests
         {
             A_GameCore core = NewGame().GAME_CORE;
             A_UI ui = core.UI;
-            TakeBothWoodPiles();
-            Do("look StorageBox", "button PrimaryAction");
-            RunSeconds(0.5f);
-            Do("call ActiveStorageBox A_Inventory.TakeAll", "button Cancel");
-            RunSeconds(1);
+            Do("look WoodPile", "button PrimaryAction");
+            TakeAllFromTheStorageBox();
             Do("look Workbench", "button PrimaryAction");
             RunSeconds(0.5f);
             A_Inventory blueprints = ui.Craft._myInventory;
@@ -157,16 +162,16 @@ namespace Game.Tests
             Click(blueprints, GameData.PlankBlueprint, "InvPrimary");
             string info = Show("CraftInfoPanel");
             Assert.Contains("_name \"WOOD\"", info);
-            Assert.Contains(">2</color> / 2", info);
+            Assert.Contains(">5</color> / 3", info);
             Assert.Contains(">20</color> / 1", info);
             Assert.True(ui.UI_NOTES._show);
-            Assert.Contains(">2</color> / 2", ui.UI_NOTES.DATA[0]._UI_text.text);
+            Assert.Contains(">5</color> / 3", ui.UI_NOTES.DATA[0]._UI_text.text);
 
             RunSeconds(0.5f);
             Click(blueprints, GameData.PlankBlueprint, "InvSecondary");
             RunSeconds(0.5f);
             Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.Plank));
-            Assert.Equal(0, ui.PlayerBackpack.GetItemCouns(null, GameData.Wood));
+            Assert.Equal(2, ui.GlobalResources.GetItemCouns(null, GameData.Wood));
             Assert.Equal(19, ui.GlobalResources.GetItemCouns(null, GameData.Stone));
             Click(blueprints, GameData.PlankBlueprint, "InvSecondary");
             RunSeconds(0.5f);

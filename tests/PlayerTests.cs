@@ -187,7 +187,7 @@ namespace Game.Tests
         public void TabOpensAndClosesTheInventoryMOpensTheMapCancelClosesIt()
         {
             A_GameCore core = NewGame().GAME_CORE;
-            A_PlayerInput input = core.PLAYER.GetComponent<A_PlayerInput>();
+            A_PlayerInput input = core.PlayerController._input;
             Input.PressKey(KeyCode.Tab);
             EngineLoop.Step();
             Assert.True(input._showUI);

@@ -111,8 +111,8 @@ namespace Game.Tests
             Assert.Contains(probe, core.A_CORE.OPTIONS.GAME_ReflectionProbes);
             Assert.Same(core._PROBES_render, probe._probe.customBakedTexture);
             Assert.Equal(DepthTextureMode.Depth, core.PLAYER_CAMERA.depthTextureMode);
-            Assert.Same(core.PLAYER_CAMERA, core.PLAYER.GetComponent<Player>().camera);
-            Assert.Same(core.PlayerController, core.PLAYER.GetComponent<Player>().playerController);
+            Assert.Same(core.PLAYER_CAMERA, core.PlayerController.GetComponent<Player>().camera);
+            Assert.Same(core.PlayerController, core.PlayerController.GetComponent<Player>().playerController);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
