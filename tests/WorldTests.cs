@@ -35,6 +35,9 @@ namespace Game.Tests
             Assert.True(car.transform.position.z > 20f, "driven to " + car.transform.position);
             Assert.True(car._controller.fuelTank < fuel);
             Assert.Contains("CAR_FUEL", Show("CAR_UI_CANVAS"));
+            Do("key M", "frames 60");   // the player's scripts run on while it drives: the map opens
+            Assert.True(core.WORLD_MAP._active);
+            Do("button Cancel", "frames 60");
 
             Do("button SecondaryAction", "frames 5");
             Assert.Null(core.CurVehicle);
