@@ -47,22 +47,11 @@ namespace GameHost
             WinterZone = Item("WinterZone", "305", _item_Family.activateZone, _item_subFamily.zoneWinter, 1);
             WinterZone.InteractObject_Action.Add(new _wo_interact_action { _sysName = _wo_actionSystemName.Activate, _key = _input_key.primary });
 
-            // The enemy: an animal with its AI, damage handler and health; a kill gives the player XP.
-            Enemy = SceneFill.Prefab("Animal");
+            // The enemy: an animal (tagged, with its body's collider); a hit and a kill give the player XP.
+            Enemy = GameScenes.EnemyPrefab("Animal");
             Enemy.tag = RenroRix_tool_vars.TAG_Enemy;
             Enemy.AddComponent<BoxCollider>();
-            Enemy.AddComponent<AudioSource>();
-            var ai = Enemy.AddComponent<A_AI_Base>();
-            ai.AI_TYPE = A_EnemyAiType.Animal;
-            ai._dmgHandler = Enemy.AddComponent<A_AI_DmgHandler>();
-            ((A_AI_DmgHandler)ai._dmgHandler).AI = ai;
-            ai.ANIMAL = Enemy.AddComponent<MAnimal>();
-            ai.ANIMAL_AI = Enemy.AddComponent<MAnimalAIControl>();
-            ai.ANIMAL_BRAIN = Enemy.AddComponent<MAnimalBrain>();
-            ai._agent = Enemy.AddComponent<NavMeshAgent>();
-            ai._rb = Enemy.AddComponent<Rigidbody>();
-            ai._meStats = Enemy.AddComponent<Stats>();
-            ai._meStats.stats.Add(new Stat { Name = "Health" });
+            var ai = Enemy.GetComponent<A_AI_Base>();
             ai.SkillUpHit = SkillUp(1f);
             ai.SkillUpKill = SkillUp(10f);
 
@@ -113,6 +102,27 @@ namespace GameHost
 
     public static partial class GameScenes
     {
+        // An animal-type enemy: its AI with its damage handler and the animal's controller, AI, brain, agent,
+        // body and health.
+        public static GameObject EnemyPrefab(string name)
+        {
+            GameObject prefab = SceneFill.Prefab(name);
+            prefab.AddComponent<AudioSource>();
+            var ai = prefab.AddComponent<A_AI_Base>();
+            var damage = prefab.AddComponent<A_AI_DmgHandler>();
+            damage.AI = ai;
+            ai.AI_TYPE = A_EnemyAiType.Animal;
+            ai._dmgHandler = damage;
+            ai.ANIMAL = prefab.AddComponent<MAnimal>();
+            ai.ANIMAL_AI = prefab.AddComponent<MAnimalAIControl>();
+            ai.ANIMAL_BRAIN = prefab.AddComponent<MAnimalBrain>();
+            ai._agent = prefab.AddComponent<NavMeshAgent>();
+            ai._rb = prefab.AddComponent<Rigidbody>();
+            ai._meStats = prefab.AddComponent<Stats>();
+            ai._meStats.stats.Add(new Stat { Name = "Health" });
+            return prefab;
+        }
+
         static T At<T>(string name, float x, float z, Transform parent = null) where T : Component
         {
             T c = Add<T>(name, parent);
@@ -184,7 +194,6 @@ namespace GameHost
 
             // The radio, its own interactable sending to it, and the two stations it tunes to in turn.
             var radio = At<A_Radio>("Radio", 2f, -4f);
-            radio.gameObject.AddComponent<BoxCollider>();
             radio._radioPlayer = radio.gameObject.AddComponent<Crosstales.Radio.RadioPlayer>();
             radio._interact = Interactable(radio, GameData.Radio, "Play", "ReTune");
             radio._interact.ITEM._Radio = radio;
@@ -192,9 +201,8 @@ namespace GameHost
             core._radioManager.Stations.Add(new Crosstales.Radio.Model.RadioStation { Name = "Station2" });
             // The TV with its video, its screens on and off, and the trigger that stops it when the player leaves.
             var tv = At<A_TV>("TV", -2f, -4f);
-            tv.gameObject.AddComponent<BoxCollider>();
-            tv._triggerStopTV = Trigger(tv);
             tv._interact = Interactable(tv, GameData.TV, "Play", "");
+            tv._triggerStopTV = Trigger(tv);
             tv._interact.ITEM._TV = tv;
             tv._player = tv.gameObject.AddComponent<UnityEngine.Video.VideoPlayer>();
             tv._player.clip = (UnityEngine.Video.VideoClip)System.Activator.CreateInstance(typeof(UnityEngine.Video.VideoClip), true);
@@ -218,13 +226,11 @@ namespace GameHost
             zone.Exit.AddListener(() => sleeper.SetActive(false));
         }
 
-        // An interactable with its item, sending its primary and secondary actions to the owner.
+        // An interactable with its collider and item, sending its primary and secondary actions to the owner.
         static A_Interact Interactable(Component owner, SO_Item_Data data, string primary, string secondary)
         {
-            var item = owner.gameObject.AddComponent<A_Item>();
-            item.ITEM_DATA = data;
-            var interact = owner.gameObject.AddComponent<A_Interact>();
-            interact.ITEM = item;
+            var interact = ItemObject<A_Interact>(owner.gameObject, data);
+            interact.ITEM = interact.GetComponent<A_Item>();
             interact.PrimaryTarget = owner.gameObject;
             interact.PrimaryTargetMessage = primary;
             if (secondary != "") interact.SecondaryTarget = owner.gameObject;
@@ -275,10 +281,7 @@ namespace GameHost
             zones.FOREST_trigger = ZoneTrigger("ForestTrigger");
             zones.WINTER_trigger = ZoneTrigger("WinterTrigger");
             zones.DESERT_trigger = ZoneTrigger("DesertTrigger");
-            var winter = At<A_Interact>("WinterSwitch", -8f, -4f);
-            winter.gameObject.AddComponent<BoxCollider>();
-            winter.ITEM = winter.gameObject.AddComponent<A_Item>();
-            winter.ITEM.ITEM_DATA = GameData.WinterZone;
+            WorldObject<A_Interact>("WinterSwitch", GameData.WinterZone, new Vector3(-8f, 50f, -4f));
 
             // A reflection probe, shown or hidden with the water quality.
             var probe = At<A_ReflectionProbe>("ReflectionProbe", 0f, 0f);

@@ -119,14 +119,20 @@ namespace GameHost
 
     public static partial class GameScenes
     {
-        // An object of the world that the player looks at or walks into: its collider, and its item.
-        static A_Item WorldObject(string name, SO_Item_Data data, Vector3 position)
+        // An item that the player looks at and interacts with: its collider, its item and its interactable,
+        // on a prefab's object or on a new object of the world.
+        static T ItemObject<T>(GameObject go, SO_Item_Data data) where T : vp_Interactable
         {
-            var item = Add<A_Item>(name);
-            item.transform.position = position;
-            item.gameObject.AddComponent<BoxCollider>();
-            item.ITEM_DATA = data;
-            return item;
+            go.AddComponent<BoxCollider>();
+            go.AddComponent<A_Item>().ITEM_DATA = data;
+            return go.AddComponent<T>();
+        }
+
+        static T WorldObject<T>(string name, SO_Item_Data data, Vector3 position, Transform parent = null) where T : vp_Interactable
+        {
+            GameObject go = Add<Transform>(name, parent).gameObject;
+            go.transform.position = position;
+            return ItemObject<T>(go, data);
         }
 
         // Units of an item as a box holds them, worn down to the durability.
@@ -147,14 +153,14 @@ namespace GameHost
             var at = new Vector3(0f, 50f, 10f);
             Vector3 Next() => at += new Vector3(4f, 0f, 0f);
             foreach (string name in new[] { "FoodCan", "FoodCan2" })
-                WorldObject(name, GameData.Food, Next()).gameObject.AddComponent<A_Interact>();
+                WorldObject<A_Interact>(name, GameData.Food, Next());
 
             // The bed, and the workbench with its blueprints.
-            WorldObject("Bed", GameData.Bed, Next()).gameObject.AddComponent<A_Interact>();
-            WorldObject("Workbench", GameData.Workbench, Next()).gameObject.AddComponent<A_Interact>();
+            WorldObject<A_Interact>("Bed", GameData.Bed, Next());
+            WorldObject<A_Interact>("Workbench", GameData.Workbench, Next());
 
             // A storage box with bottles, stone and a worn pistol and vest; the bank and the mailbox.
-            A_InteractOpenCloseStorageBox Box(string name, SO_Item_Data data) => WorldObject(name, data, Next()).gameObject.AddComponent<A_InteractOpenCloseStorageBox>();
+            A_InteractOpenCloseStorageBox Box(string name, SO_Item_Data data) => WorldObject<A_InteractOpenCloseStorageBox>(name, data, Next());
             Box("StorageBox", GameData.StorageBox).GetComponent<A_Item>().DATA.AddRange(new[] {
                 Holds(GameData.WaterBottle, 2), Holds(GameData.EmptyBottle, 1), Holds(GameData.Stone, 20),
                 Holds(GameData.Pistol, 1, 50f), Holds(GameData.PistolAmmo, 16), Holds(GameData.Vest, 1, 50f) });

@@ -149,58 +149,21 @@ namespace GameHost
         }
 
         // An item lying in the world that the player takes.
-        static A_Interact ItemObject(GameObject go, SO_Item_Data item)
-        {
-            go.AddComponent<BoxCollider>();
-            go.AddComponent<A_Item>().ITEM_DATA = item;
-            return go.AddComponent<A_Interact>();
-        }
-
         public static GameObject PickUpPrefab(SO_Item_Data item)
         {
             GameObject prefab = SceneFill.Prefab(item.name);
-            ItemObject(prefab, item);
+            ItemObject<A_Interact>(prefab, item);
             return FilledPrefab(prefab);
         }
 
-        // An enemy car's driver: an animal-type enemy with its damage handler and the animal's
-        // controller, AI, brain, agent, body and health.
-        public static GameObject DriverPrefab()
-        {
-            GameObject prefab = SceneFill.Prefab("Driver");
-            prefab.AddComponent<AudioSource>();
-            var ai = prefab.AddComponent<A_AI_Base>();
-            var damage = prefab.AddComponent<A_AI_DmgHandler>();
-            damage.AI = ai;
-            ai.AI_TYPE = A_EnemyAiType.Animal;
-            ai._dmgHandler = damage;
-            ai.ANIMAL = prefab.AddComponent<MalbersAnimations.Controller.MAnimal>();
-            ai.ANIMAL_AI = prefab.AddComponent<MalbersAnimations.Controller.AI.MAnimalAIControl>();
-            ai.ANIMAL_BRAIN = prefab.AddComponent<MalbersAnimations.Controller.AI.MAnimalBrain>();
-            ai._agent = prefab.AddComponent<UnityEngine.AI.NavMeshAgent>();
-            ai._rb = prefab.AddComponent<Rigidbody>();
-            ai._meStats = prefab.AddComponent<MalbersAnimations.Stats>();
-            ai._meStats.stats.Add(new MalbersAnimations.Stat { Name = "Health" });
-            return FilledPrefab(prefab);
-        }
-
-        // An object the player interacts with: its collider, item and interactable.
-        static A_Interact WorldInteract(string name, SO_Item_Data item, Vector3 position, Transform parent = null)
-        {
-            var go = new GameObject(name);
-            if (parent != null) go.transform.SetParent(parent, false);
-            go.transform.position = position;
-            return ItemObject(go, item);
-        }
+        // An enemy car's driver: an animal-type enemy (host/Enemies.cs).
+        public static GameObject DriverPrefab() => FilledPrefab(EnemyPrefab("Driver"));
 
         // A trigger box of the given size.
         static T TriggerBox<T>(string name, Vector3 position, Vector3 size, Transform parent = null) where T : Component
         {
-            T c = Add<T>(name, parent);
-            c.transform.position = position;
-            var box = c.gameObject.AddComponent<BoxCollider>();
-            box.isTrigger = true;
-            box.size = size;
+            T c = Solid<T>(name, position, size, parent);
+            c.GetComponent<BoxCollider>().isTrigger = true;
             return c;
         }
 
@@ -238,13 +201,13 @@ namespace GameHost
             core.Raft.fuel = 0.5f;
             core.Raft.RAFT_root_prefab = BuildingPrefab("RaftRoot", 1);
             core.Raft.RAFT_start_prefab = BuildingPrefab("RaftFloor", 2);
-            A_Interact helm = WorldInteract("Helm", GameData.Helm, core.Raft.transform.position + new Vector3(2.5f, 1f, 2.5f), core.Raft.transform);
+            A_Interact helm = WorldObject<A_Interact>("Helm", GameData.Helm, core.Raft.transform.position + new Vector3(2.5f, 1f, 2.5f), core.Raft.transform);
             var drive = helm.gameObject.AddComponent<A_RaftDriveProp>();
             drive.DRIVE_pos = Add<Transform>("Seat", helm.transform);
             drive.DRIVE_pos.localPosition = new Vector3(0f, 0f, -1f);
             drive.SteeringWheel = Add<Transform>("Wheel", helm.transform);
-            WorldInteract("RaftEngine", GameData.RaftEngine, drive.DRIVE_pos.position + new Vector3(1f, 0f, 0f), core.Raft.transform);
-            A_Interact sail = WorldInteract("Sail", GameData.Sail, drive.DRIVE_pos.position + new Vector3(-1f, 0f, 0f), core.Raft.transform);
+            WorldObject<A_Interact>("RaftEngine", GameData.RaftEngine, drive.DRIVE_pos.position + new Vector3(1f, 0f, 0f), core.Raft.transform);
+            A_Interact sail = WorldObject<A_Interact>("Sail", GameData.Sail, drive.DRIVE_pos.position + new Vector3(-1f, 0f, 0f), core.Raft.transform);
             var sails = sail.gameObject.AddComponent<A_RaftSail>();
             sails.SailOn = Add<Transform>("SailOn", sail.transform).gameObject;
             sails.SailOn.SetActive(false);
@@ -256,7 +219,7 @@ namespace GameHost
             // with the player's place, its two open slots and the door out.
             core.GARAGE = Add<A_Garage>("Garage");
             core.GARAGE.CORE = core;
-            A_Interact door = WorldInteract("GarageDoor", GameData.GarageDoor, new Vector3(0f, LandHeight + 1f, 40f));
+            A_Interact door = WorldObject<A_Interact>("GarageDoor", GameData.GarageDoor, new Vector3(0f, LandHeight + 1f, 40f));
             var entrance = door.gameObject.AddComponent<A_Garage_EnterExit>();
             entrance.CORE = core;
             door.PrimaryTarget = door.gameObject;
@@ -270,7 +233,7 @@ namespace GameHost
             inside.position = new Vector3(0f, LandHeight, 300f);
             core.GARAGE.GarageEnterPoint = Add<Transform>("GarageEnterPoint", inside);
             core.GARAGE.GarageEnterPoint.localPosition = Vector3.zero;
-            A_Interact way = WorldInteract("GarageExit", GameData.GarageDoor, inside.position + new Vector3(0f, 1f, -3f), inside);
+            A_Interact way = WorldObject<A_Interact>("GarageExit", GameData.GarageDoor, inside.position + new Vector3(0f, 1f, -3f), inside);
             way.PrimaryTarget = core.GARAGE.gameObject;
             way.PrimaryTargetMessage = "ExitGarage";
             A_GarageSlots Slot(string name, Transform parent)
@@ -336,7 +299,7 @@ namespace GameHost
             var found = new GameObject("FoundCar");
             found.transform.position = new Vector3(30f, LandHeight, 0f);
             Car(found, GameData.Car);
-            WorldInteract("CarShop", GameData.CarShop, new Vector3(40f, LandHeight + 1f, 0f));
+            WorldObject<A_Interact>("CarShop", GameData.CarShop, new Vector3(40f, LandHeight + 1f, 0f));
             CarZone("SellZone", A_ZoneTriggerMessageType.SellCar, new Vector3(60f, LandHeight, 0f));
             CarZone("ScrapZone", A_ZoneTriggerMessageType.ScrapCar, new Vector3(70f, LandHeight, 0f));
             CarZone("DeliveryZone", A_ZoneTriggerMessageType.DeliveryCarTruck, new Vector3(80f, LandHeight, 0f));
@@ -396,11 +359,11 @@ namespace GameHost
 
             // The props the saves keep: car parts lying by the road, and a set of them the
             // scenario counts as taken.
-            A_Interact parts = WorldInteract("Prop", GameData.CarParts, new Vector3(10f, LandHeight + 1f, 20f));
+            A_Interact parts = WorldObject<A_Interact>("Prop", GameData.CarParts, new Vector3(10f, LandHeight + 1f, 20f));
             var prop = parts.gameObject.AddComponent<A_SaveWorldProps>();
             prop._item = parts.GetComponent<A_Item>();
             prop._interactable = parts;
-            WorldInteract("ScenarioItem", GameData.CarParts, new Vector3(14f, LandHeight + 1f, 20f)).gameObject.AddComponent<A_ScenarioItemTake>();
+            WorldObject<A_Interact>("ScenarioItem", GameData.CarParts, new Vector3(14f, LandHeight + 1f, 20f)).gameObject.AddComponent<A_ScenarioItemTake>();
         }
 
         // The zone scene's own script: the helipads of world 1 (at the gas station and the outpost,
@@ -412,7 +375,7 @@ namespace GameHost
             SO_POIs[] places = { GameData.GasStation, GameData.Outpost };
             for (int i = 0; i < 2; i++)
             {
-                A_Interact pad = WorldInteract("Helipad" + i, GameData.Helipad, new Vector3(i == 0 ? -100f : 100f, LandHeight + 1f, 80f));
+                A_Interact pad = WorldObject<A_Interact>("Helipad" + i, GameData.Helipad, new Vector3(i == 0 ? -100f : 100f, LandHeight + 1f, 80f));
                 zone.HELIPADs.Add(new A_Helipads { helipadExitPoint = pad.transform, POI = places[i] });
             }
             zone.LogoNormal = zone.LogoSmall = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
