@@ -383,10 +383,10 @@ namespace GameHost
         }
 
         // The zone's cut scene: the camera flies a path of two points over 3 s, then the player is back.
-        // The zone's script is host/Vehicles.cs's; it is added here only where that builds none.
+        // The zone's script is host/Vehicles.cs's.
         static partial void ZoneEnemies()
         {
-            var zone = Object.FindObjectOfType<A_ZoneSpecificScript>() ?? Add<A_ZoneSpecificScript>("ZoneScript");
+            var zone = Object.FindObjectOfType<A_ZoneSpecificScript>();
             var path = Add<A_CutScenePathSetting>("CutScenePath");
             path.PATH = path.gameObject.AddComponent<CPC_CameraPath>();
             path.PATH.points.Add(At<Transform>("CutScenePoint0", 0f, -20f, path.transform));
