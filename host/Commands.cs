@@ -1,4 +1,4 @@
-// Turns one line of input into what the engine would deliver: a button's inspector call, a UI control
+// Turns one line of input into what the engine would deliver: a button's inspector call, a UI control or an inspector field
 // changed, a key or input button pressed, an axis held, the player's view and walk (the start's part of
 // physics), what the screen shows of an object (the start's part of rendering), joystick names, or frames.
 // Objects are named by their name or by the end of their path in the hierarchy ("Backpack/Slot0").
@@ -25,7 +25,11 @@ namespace GameHost
                     if (words.Length > 2 && !words[1].Contains('.')) CallOn(words[1], words[2], words.Skip(3).ToArray());
                     else Call(words[1], words.Skip(2).ToArray());
                     break;
-                case "set": Set(words[1], rest.Substring(words[1].Length).Trim()); EngineLoop.Step(); break;
+                case "set":
+                    if (words.Length > 3 && words[2].Contains('.')) SetField(words[1], words[2], words[3]);
+                    else Set(words[1], rest.Substring(words[1].Length).Trim());
+                    EngineLoop.Step();
+                    break;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); EngineLoop.Step(); break;
                 case "button": Input.PressButton(rest); EngineLoop.Step(); break;
                 case "hold":
@@ -106,6 +110,18 @@ namespace GameHost
             else if (go.GetComponent<Toggle>() is Toggle toggle) toggle.isOn = bool.Parse(value);
             else if (go.GetComponent<Dropdown>() is Dropdown dropdown) dropdown.value = int.Parse(value);
             else Console.WriteLine(objectName + " has no slider, toggle or dropdown");
+        }
+
+        // A developer's change of an inspector field of that component of the object while the game runs:
+        // a flag ticked or a value picked, for the tools that read their flags in Update.
+        public static void SetField(string objectName, string target, string value)
+        {
+            GameObject go = Find(objectName);
+            int dot = target.LastIndexOf('.');
+            Component c = go == null ? null : Array.Find(go.GetComponents<Component>(), x => x.GetType().Name == target.Substring(0, dot));
+            FieldInfo f = c == null ? null : c.GetType().GetField(target.Substring(dot + 1));
+            if (f == null) { Console.WriteLine("No field " + target + " on " + objectName); return; }
+            f.SetValue(c, Parse(value, f.FieldType));
         }
 
         // The player's view rests on the object: the player steps up to it (within reach of the interact

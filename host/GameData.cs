@@ -24,6 +24,7 @@ namespace GameHost
         };
 
         // The assets of each part of the game (host/Items.cs, Building.cs, Vehicles.cs, Enemies.cs).
+        static partial void RegisterScenarios();
         static partial void RegisterItems();
         static partial void RegisterBuilding();
         static partial void RegisterVehicles();
@@ -72,6 +73,7 @@ namespace GameHost
             ZoneSetup.WORLD_ID = GameScenes.WorldScene;
             ZoneSetup.ZONE_SCENES_ASYNCH_LOADING.Add(GameScenes.ZoneScene);
 
+            RegisterScenarios();
             RegisterItems();
             RegisterBuilding();
             RegisterVehicles();

@@ -55,12 +55,14 @@ namespace GameHost
             options.LANGUAGE.DATA_ITEMS = GameData.TranslateItems;
             options.KEY_REBIND = Add<A_KeyRebind>("KeyRebind", core);
             options.KEY_REBIND.SAVE = options.SAVED_VARS;
-            foreach (string button in new[] { "Attack", "Jump", "Crouch", "Run", "Interact", "PrimaryAction", "SecondaryAction", "Inventory", "Map", "Pause" })
+            // Its rows: buttons of the game's saved bindings, each showing its stock key.
+            foreach (var (button, key) in new[] { ("Attack", KeyCode.Mouse0), ("Jump", KeyCode.Space), ("Crouch", KeyCode.C), ("Run", KeyCode.LeftShift),
+                ("PrimaryAction", KeyCode.E), ("SecondaryAction", KeyCode.F), ("Inventory", KeyCode.Tab), ("Map", KeyCode.M), ("Pause", KeyCode.Escape) })
             {
                 var row = Add<A_KeyBindButton>("Rebind" + button, options.KEY_REBIND.transform);
                 row.KEY_REBIND = options.KEY_REBIND;
                 row.KeyName = button;
-                row.DefaultKey = vp_Input.Buttons[button];
+                row.DefaultKey = key;
                 options.KEY_REBIND.UI_REBINDS_BUTTONS.Add(row);
             }
             // The tutorial pop-up, with its panel, lives on the core object too.
@@ -121,6 +123,15 @@ namespace GameHost
             client.MAIN_MENU = menu;
             menu.InputModule = EventSystem();
             options.MAIN_MENU = menu;
+            // The question a new game over a save asks: its texts, and its yes (a new game) and no (back to the menu).
+            menu.AnySaveExist_GO = Add<RectTransform>("AnySaveExist_GO", menu.transform).gameObject;
+            menu.UI.LNG_ANY_SAVE_EXIST = Add<Text>("LNG_ANY_SAVE_EXIST", menu.AnySaveExist_GO.transform);
+            menu.UI.LNG_ANY_SAVE_EXIST_DES = Add<Text>("LNG_ANY_SAVE_EXIST_DES", menu.AnySaveExist_GO.transform);
+            Add<Button>("Yes", menu.AnySaveExist_GO.transform).onClick.AddListener(menu.RealyStartNewGame);
+            var no = Add<Button>("No", menu.AnySaveExist_GO.transform);
+            no.onClick.AddListener(() => { menu.AnySaveExist_GO.SetActive(false); menu.UI.MM_MAIN_BTN.Select(); });
+            menu.ClickStartGameButtonWhenAnySaveGameExist = new A_Game_UIEvent();
+            menu.ClickStartGameButtonWhenAnySaveGameExist.AddListener(() => { menu.AnySaveExist_GO.SetActive(true); no.Select(); });
             foreach (int id in new[] { 4, 5, 7 })
             {
                 var card = Add<A_Core_ScenarioPanel>("Scenario" + id, menu.transform);
@@ -142,7 +153,17 @@ namespace GameHost
             camera.tag = "MainCamera";
             options.CAMERA = camera;
             SceneElements();
-            // The question a new game over a save asks, hidden until then.
+            // The back button, and each settings toggle and the resolution list, wired to their methods.
+            menu.UI.BACK_BTN.onClick.AddListener(menu.BTN_BackGlobalBtnClick);
+            foreach (var (toggle, changed) in new (Toggle, Action)[] { (options.UI_INVERT_MOUSE, options.INVERT_MOUSEChanged),
+                (options.UI_GENERAL_MUTE, options.MuteGeneralChanged), (options.UI_PAUSE_MUTE, options.MutePauseChanged), (options.UI_VOICE, options.VoiceChanged),
+                (options.UI_SHOW_FPS, options.ShowFPSChanged), (options.UI_HIDE_UI, options.HideUIChanged), (options.UI_PAUSE_HIDE_UI, options.HideUIPauseChanged),
+                (options.UI_MuteHeadBob, options.MuteHeadBobChanged), (options.UI_VSYNC, options.VsyncChanged), (options.UI_HDR, options.HDRChanged),
+                (options.UI_BLOOM, options.BLOOMChanged), (options.UI_HW_CURSOR, options.HW_CURSORChanged), (options.UI_FULL_SCREEN, options.FULL_SCREENChanged),
+                (options.LB_ONLY_FRIEND, options.ToogleOnlyAroundMeChange) })
+                toggle.onValueChanged.AddListener(on => changed());
+            options.UI_RESOLUTION.onValueChanged.AddListener(i => options.RESOLUTIONChanged());
+            // The question is hidden until a new game over a save asks it.
             menu.AnySaveExist_GO.SetActive(false);
         }
     }

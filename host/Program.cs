@@ -3,6 +3,7 @@
 //   call [<object>] <Class>.<Method> [args]   invoke a public method on that object's component of the
 //                                  class (without an object: the scene's first object of the class)
 //   set <object> <value>           drag a slider, click a toggle (true/false) or pick a dropdown option
+//   set <object> <Class>.<field> <value>  tick or type an inspector field of that component
 //   key <KeyCode> | button <name>  press for one frame
 //   hold <button name> <N>         hold an input button for N frames
 //   axis <axis name> <value>       hold an input axis (0 lets go)

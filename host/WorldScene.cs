@@ -70,6 +70,7 @@ namespace GameHost
         }
 
         // What each part of the world adds to its scene (host/Items.cs, Building.cs, Vehicles.cs, Enemies.cs).
+        static partial void WorldScenario(A_GameCore core, int scene);
         static partial void WorldItems(A_GameCore core, int scene);
         static partial void WorldBuilding(A_GameCore core, int scene);
         static partial void WorldVehicles(A_GameCore core, int scene);
@@ -352,6 +353,7 @@ namespace GameHost
             // The UI, the player and the systems hold their own elements; the parts of the world below
             // set what their objects hold.
             SceneElements();
+            WorldScenario(core, scene);
             WorldItems(core, scene);
             WorldBuilding(core, scene);
             WorldVehicles(core, scene);
