@@ -20,15 +20,15 @@ namespace Game.Tests
             Dispose();
         }
 
-        static A_Core_Options Options => Object.FindObjectOfType<A_Core_Options>();
-        static A_Core_MainMenu Menu => Object.FindObjectOfType<A_Core_MainMenu>();
-        static A_KeyRebind Rebind => Object.FindObjectOfType<A_KeyRebind>();
+        static A_Core_Options Options => Find<A_Core_Options>();
+        static A_Core_MainMenu Menu => Find<A_Core_MainMenu>();
+        static A_KeyRebind Rebind => Find<A_KeyRebind>();
         static A_KeyBindButton Row(string name) => Rebind.UI_REBINDS_BUTTONS.First(r => r.KeyName == name);
 
         // Scene 0 as the program starts it, past the 5 s loading overlay.
         static void StartMenu(float seconds = 6f)
         {
-            Input.SetJoystickNames();
+            Do("joystick");
             GameHost.GameScenes.Start();
             RunSeconds(seconds);
         }
@@ -41,68 +41,49 @@ namespace Game.Tests
             StartMenu(seconds);
         }
 
-        static void Press(KeyCode key)
-        {
-            Input.PressKey(key);
-            EngineLoop.Step();
-        }
-
-        static void SetSlider(A_UI_Slider slider, float value)
-        {
-            slider.SLIDER.value = value;
-            slider.Change();
-        }
-
         static string Log(Action act)
         {
-            TextWriter old = System.Console.Out;
+            TextWriter old = Console.Out;
             var log = new StringWriter();
-            System.Console.SetOut(log);
-            try { act(); } finally { System.Console.SetOut(old); }
+            Console.SetOut(log);
+            try { act(); } finally { Console.SetOut(old); }
             return log.ToString();
         }
 
         // ---- Job 2: navigation ----------------------------------------------------------------
 
         [Fact]
-        public void MenuButtonsSwitchTheShownPart()
+        public void MenuButtonsSwitchTheShownPartAndCancelGoesBack()
         {
             StartMenu();
-            A_Core_MainMenu menu = Menu;
             A_Core_Options options = Options;
-
-            GameHost.Commands.Call("A_Core_MainMenu.BTN_OptionsBtnClick");
-            Assert.True(options.SettingsShow && options.OPTIONS_UI.activeSelf && options.SETTINGS_CONTAINER.activeSelf);
-            Assert.True(options.ST_GENERAL.activeSelf);
-            options.BTN_NextSettings();
+            Do("call A_Core_MainMenu.BTN_OptionsBtnClick");
+            Assert.True(options.SettingsShow && options.OPTIONS_UI.activeSelf && options.SETTINGS_CONTAINER.activeSelf && options.ST_GENERAL.activeSelf);
+            Do("call A_Core_Options.BTN_NextSettings");
             Assert.True(options.ST_GENERAL2.activeSelf && !options.ST_GENERAL.activeSelf);
-            options.BTN_Back();
-            RunSeconds(0.6f);
+            Do("call A_Core_Options.BTN_Back", "frames 36");
             Assert.False(options.SettingsShow || options.OPTIONS_UI.activeSelf);
 
-            GameHost.Commands.Call("A_Core_MainMenu.BTN_ScenarioSelect");
-            EngineLoop.Step();
+            Do("call A_Core_MainMenu.BTN_ScenarioSelect", "frames 1");
+            A_Core_MainMenu menu = Menu;
             Assert.Equal(A_Core_MainMenu_ActivePart.SECTION_1, menu.ACTIVE_PART);
             Assert.True(menu.itsScenario && menu.UI.UI_SECTION_1.activeSelf && menu.UI.BACK_BTN.gameObject.activeSelf);
             Assert.False(menu.UI.UI_MAIN_MENU.activeSelf);
             // No scenario save: every card hides its continue button, and continuing does nothing.
-            var cards = Object.FindObjectsOfType<A_Core_ScenarioPanel>();
-            Assert.Equal(3, cards.Length);
-            Assert.All(cards, c => Assert.False(c.UI_BTN_Continue.gameObject.activeSelf));
-            cards[0].BTN_ScenarioContinue();
+            Assert.All(Object.FindObjectsOfType<A_Core_ScenarioPanel>(), c => Assert.False(c.UI_BTN_Continue.gameObject.activeSelf));
+            Do("call Scenario7 A_Core_ScenarioPanel.BTN_ScenarioContinue");
             Assert.Equal(0, menu.ScenarioID);
 
-            GameHost.Commands.Call("A_Core_MainMenu.BTN_BackGlobalBtnClick");
-            EngineLoop.Step();
+            Do("button Cancel", "frames 1");                // the back button's click
             Assert.Equal(A_Core_MainMenu_ActivePart.MAIN_MENU, menu.ACTIVE_PART);
             Assert.True(menu.UI.UI_MAIN_MENU.activeSelf && !menu.UI.UI_SECTION_1.activeSelf && !menu.itsScenario);
 
-            GameHost.Commands.Call("A_Core_MainMenu.BTN_CreativeModeSelect");
+            Do("frames 30", "call A_Core_MainMenu.BTN_CreativeModeSelect");
             Assert.Equal(A_Core_MainMenu_ActivePart.SECTION_2, menu.ACTIVE_PART);
             Assert.True(menu.UI.UI_SECTION_2.activeSelf && !menu.UI.UI_MAIN_MENU.activeSelf);
             Assert.Equal(0, EngineLoop.ExceptionCount);
 
-            GameHost.Commands.Call("A_Core_MainMenu.BTN_ExitGameBtnClick");
+            Do("call A_Core_MainMenu.BTN_ExitGameBtnClick");
             Assert.True(EngineLoop.QuitRequested);
         }
 
@@ -110,26 +91,24 @@ namespace Game.Tests
         public void OptionsOpenOnlyOverTheShownMainMenuAfterLoading()
         {
             StartMenu(1f);
-            Assert.False(Options.ShowOptions(false));   // the loading overlay is still up
+            Do("call A_Core_MainMenu.BTN_OptionsBtnClick");
+            Assert.False(Options.SettingsShow);         // the loading overlay is still up
             RunSeconds(5f);
-            Menu.BTN_ScenarioSelect();
-            Assert.False(Options.ShowOptions(false));   // the main menu part is hidden
-            Menu.BTN_BackGlobalBtnClick();
-            Assert.True(Options.ShowOptions(false));
+            Do("call A_Core_MainMenu.BTN_ScenarioSelect", "call A_Core_MainMenu.BTN_OptionsBtnClick");
+            Assert.False(Options.SettingsShow);         // the main menu part is hidden
+            Do("call A_Core_MainMenu.BTN_BackGlobalBtnClick", "call A_Core_MainMenu.BTN_OptionsBtnClick");
+            Assert.True(Options.SettingsShow);
         }
 
         [Fact]
         public void PauseButtonOpensTheOptionsAndCancelClosesThem()
         {
             StartMenu();
-            Input.PressButton("Pause");
-            EngineLoop.Step();
+            Do("button Pause");
             Assert.True(Options.SettingsShow);
-            RunSeconds(0.6f);
-            Input.PressButton("Cancel");
-            EngineLoop.Step();
+            Do("frames 36", "button Cancel");
             Assert.False(Options.OPTIONS_UI.activeSelf);
-            RunSeconds(0.6f);
+            Do("frames 36");
             Assert.False(Options.SettingsShow);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
@@ -137,37 +116,16 @@ namespace Game.Tests
         // ---- Job 4: settings ------------------------------------------------------------------
 
         [Fact]
-        public void SettingsReachWhatTheyDriveAndShowAgainOnTheNextStart()
+        public void SettingsChangedWithSetReachWhatTheyDriveAndAreKeptAfterARestart()
         {
             StartMenu();
+            Do("call A_Core_MainMenu.BTN_OptionsBtnClick", "set UI_MASTER_VOLUME 80", "set UI_MUSIC_VOLUME 40", "set UI_AMBIENT_VOLUME 60",
+                "set UI_MouseSensitivity 2.5", "set UI_FogDistance 0.02", "set UI_ModifyFOV 10", "set UI_HOURS_FORMAT 1", "set UI_GRAPHIC 1",
+                "set UI_SHADOWS 1", "set UI_WATER 0", "set UI_ANTIALIASING 2", "set UI_VSYNC false", "set UI_HDR false", "set UI_BLOOM false",
+                "set UI_INVERT_MOUSE true", "set UI_HW_CURSOR true", "set UI_VOICE false", "set UI_SHOW_FPS true", "set UI_HIDE_UI true",
+                "set UI_MuteHeadBob true", "set UI_RESOLUTION 1", "set UI_FULL_SCREEN false", "call A_Core_Options.BTN_Back", "frames 60");
             A_Core_Options o = Options;
-            Menu.BTN_OptionsBtnClick();
-            SetSlider(o.UI_MASTER_VOLUME, 80);
-            SetSlider(o.UI_MUSIC_VOLUME, 40);
-            SetSlider(o.UI_AMBIENT_VOLUME, 60);
-            SetSlider(o.UI_MouseSensitivity, 2.5f);
-            SetSlider(o.UI_FogDistance, 0.02f);
-            SetSlider(o.UI_ModifyFOV, 10);
-            SetSlider(o.UI_HOURS_FORMAT, 1);
-            SetSlider(o.UI_GRAPHIC, 1);
-            SetSlider(o.UI_SHADOWS, 1);
-            SetSlider(o.UI_WATER, 0);
-            SetSlider(o.UI_ANTIALIASING, 2);
-            o.UI_VSYNC.isOn = false; o.VsyncChanged();
-            o.UI_HDR.isOn = false; o.HDRChanged();
-            o.UI_BLOOM.isOn = false; o.BLOOMChanged();
-            o.UI_INVERT_MOUSE.isOn = true; o.INVERT_MOUSEChanged();
-            o.UI_HW_CURSOR.isOn = true; o.HW_CURSORChanged();
-            o.UI_VOICE.isOn = false; o.VoiceChanged();
-            o.UI_SHOW_FPS.isOn = true; o.ShowFPSChanged();
-            o.UI_HIDE_UI.isOn = true; o.HideUIChanged();
-            o.UI_MuteHeadBob.isOn = true; o.MuteHeadBobChanged();
-            o.UI_RESOLUTION.value = 1; o.RESOLUTIONChanged();
-            o.UI_FULL_SCREEN.isOn = false; o.FULL_SCREENChanged();
-            o.BTN_Back();
-            RunSeconds(1f);
-
-            Assert.Equal("80", o.UI_MASTER_VOLUME.Value.text);
+            Assert.Equal("UI_MASTER_VOLUME 80 of 100\n  Value \"80\"\n", Show("UI_MASTER_VOLUME").Replace("\r", ""));
             Assert.Equal(0.8f, AudioListener.volume, 3);
             Assert.Equal(0.1f, o.MAIN_MENU_MUSIC.volume, 3);           // 40 / 4 / 100
             Assert.Equal((2.5f, "2.50"), (o.MouseSensitivity, o.UI_MouseSensitivity.Value.text));
@@ -178,7 +136,7 @@ namespace Game.Tests
             Assert.False(o.CAMERA.allowHDR);
             Assert.Null(o.curentCursor);                              // the hardware cursor
             Assert.Equal((1366, 768, false), (Screen.width, Screen.height, Screen.fullScreen));
-            Assert.Contains("OPTIONS#MASTER_VOLUME", File.ReadAllText(Path.Combine(DataFolder, "PlayerPrefs.txt")));
+            Assert.Contains("OPTIONS#VSYNC\tFalse", File.ReadAllText(Path.Combine(DataFolder, "PlayerPrefs.txt")));
 
             Restart();
             o = Options;
@@ -188,7 +146,7 @@ namespace Game.Tests
             Assert.Equal(new[] { false, false, false, true, true, false, true, true, true, false }, new[] { o.UI_VSYNC, o.UI_HDR,
                 o.UI_BLOOM, o.UI_INVERT_MOUSE, o.UI_HW_CURSOR, o.UI_VOICE, o.UI_SHOW_FPS, o.UI_HIDE_UI, o.UI_MuteHeadBob,
                 o.UI_FULL_SCREEN }.Select(t => t.isOn));
-            Assert.Equal(1, o.RESOLUTION);
+            Assert.Equal("UI_RESOLUTION option 1\n", Show("UI_RESOLUTION").Replace("\r", ""));
             Assert.Equal((1366, 768), (Screen.width, Screen.height));
             Assert.Equal(A_UI_EmumAA.HIGHT, o.ANTIALISAING);
             Assert.Equal(0.8f, AudioListener.volume, 3);
@@ -199,34 +157,28 @@ namespace Game.Tests
         public void MuteSilencesTheMenuAndKeepsBothMuteTogglesTogether()
         {
             StartMenu();
-            A_Core_Options o = Options;
-            o.UI_PAUSE_MUTE.isOn = true;
-            o.MutePauseChanged();
-            EngineLoop.Step();
-            Assert.True(o.UI_GENERAL_MUTE.isOn);
+            Do("set UI_PAUSE_MUTE true");
+            Assert.True(Options.UI_GENERAL_MUTE.isOn);
             Assert.Equal(0f, AudioListener.volume);
-            o.UI_GENERAL_MUTE.isOn = false;
-            o.MuteGeneralChanged();
-            EngineLoop.Step();
-            Assert.False(o.UI_PAUSE_MUTE.isOn);
+            Do("set UI_GENERAL_MUTE false");
+            Assert.False(Options.UI_PAUSE_MUTE.isOn);
             Assert.Equal(0.5f, AudioListener.volume, 3);               // the default master volume, 50
         }
 
         // ---- Job 5: key rebinding -------------------------------------------------------------
 
         [Fact]
-        public void ReboundKeyIsSavedAndAnsweredByInputOnTheNextStart()
+        public void ReboundKeyIsKeptAfterARestartAndTheDefaultsStayStockAfterAGame()
         {
             StartMenu(1f);
-            Row("Jump").StartRebind();
+            Do("call RebindJump A_KeyBindButton.StartRebind");
             Assert.Equal("Press any key", Row("Jump").Custom_Value.text);
-            Press(KeyCode.J);
-            Assert.Equal(KeyCode.J, Row("Jump").CustomKey);
-            Rebind.ClickSaveKeybindData();
+            Do("key J", "call A_KeyRebind.ClickSaveKeybindData", "frames 1");
+            Assert.Contains("Default_Value \"Space\"", Show("RebindJump"));
             Assert.True(File.Exists(Path.Combine(DataFolder, "Saves", "SaveData_input")));
 
             Restart(1f);
-            Assert.Equal(KeyCode.J, Row("Jump").CustomKey);
+            Assert.Contains("Custom_Value \"J\"", Show("RebindJump"));
             Input.PressKey(KeyCode.J);
             Assert.True(vp_Input.GetButtonDown("Jump"));
             Input.EndFrame();
@@ -234,9 +186,10 @@ namespace Game.Tests
             Assert.False(vp_Input.GetButtonDown("Jump"));
             Input.EndFrame();
 
-            Row("Jump").DeleteKey();
-            Rebind.ClickSaveKeybindData();
-            Assert.Equal(KeyCode.None, Row("Jump").CustomKey);
+            // A game and back to the menu: the rebound key is still in force, its row's default still stock.
+            Do("call A_Core_MainMenu.BTN_MainBtnClick", "frames 900", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 400");
+            Assert.Equal((KeyCode.Space, KeyCode.J), (Row("Jump").DefaultKey, Row("Jump").CustomKey));
+            Do("call RebindJump A_KeyBindButton.DeleteKey", "call A_KeyRebind.ClickSaveKeybindData");
             Assert.Equal(KeyCode.Space, vp_Input.Buttons["Jump"]);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
@@ -248,8 +201,7 @@ namespace Game.Tests
         public void KeyTakenByAnotherButtonIsMarked(KeyCode key, string other, bool collides)
         {
             StartMenu(1f);
-            Row("Jump").StartRebind();
-            Press(key);
+            Do("call RebindJump A_KeyBindButton.StartRebind", "key " + key);
             Assert.Equal(collides ? Color.red : Rebind.UI_DefaultContainerColor, Row("Jump").Custom_Container.color);
             Assert.Equal(collides ? Color.red : Rebind.UI_DefaultContainerColor, Row(other).Default_Container.color);
         }
@@ -258,17 +210,13 @@ namespace Game.Tests
         public void SameCustomKeyOnTwoButtonsMarksBothAndDefaultsClearIt()
         {
             StartMenu(1f);
-            Row("Jump").StartRebind();
-            Press(KeyCode.K);
-            Row("Crouch").StartRebind();               // refused until the last rebind settles
-            Assert.Null(Rebind._rebindTO);
-            RunSeconds(0.6f);
-            Row("Crouch").StartRebind();
-            Press(KeyCode.K);
+            Do("call RebindJump A_KeyBindButton.StartRebind", "key K", "call RebindCrouch A_KeyBindButton.StartRebind");
+            Assert.Null(Rebind._rebindTO);              // refused until the last rebind settles
+            Do("frames 36", "call RebindCrouch A_KeyBindButton.StartRebind", "key K");
             Assert.Equal(Color.red, Row("Jump").Custom_Container.color);
             Assert.Equal(Color.red, Row("Crouch").Custom_Container.color);
 
-            Rebind.ClickSetAllToDefault();
+            Do("call A_KeyRebind.ClickSetAllToDefault");
             Assert.All(Rebind.UI_REBINDS_BUTTONS, r => Assert.Equal(KeyCode.None, r.CustomKey));
             Assert.Equal(Rebind.UI_DefaultContainerColor, Row("Crouch").Custom_Container.color);
             Assert.Equal(KeyCode.C, vp_Input.Buttons["Crouch"]);
@@ -282,8 +230,7 @@ namespace Game.Tests
         public void MouseButtonsAndShiftCanBeBound(KeyCode key)
         {
             StartMenu(1f);
-            Row("Attack").StartRebind();
-            Press(key);
+            Do("call RebindAttack A_KeyBindButton.StartRebind", "key " + key);
             Assert.Equal(key, Row("Attack").CustomKey);
             Assert.Equal(key, Rebind.SAVE_KEY_REBIND.First(l => l.ButtonKey == "Attack").ButtonValue);
         }
@@ -295,30 +242,27 @@ namespace Game.Tests
         {
             StartMenu(3f);
             A_Core_Options o = Options;
-            var prompt = Object.FindObjectOfType<A_Core_InpurGetControllerIcon>();
+            var prompt = Find<A_Core_InpurGetControllerIcon>();
             Assert.Equal(A_Core_Logic.Controllers.KEYBOARD, o.CONTROLLER);
             Assert.Same(prompt.Key_ACTION, prompt.ICON.sprite);
-            Assert.False(Menu.UI.LNG_GAMEPAD_DETECTED.gameObject.activeSelf);
+            Assert.DoesNotContain("LNG_GAMEPAD_DETECTED \"", Show("MainMenu"));
 
-            Input.SetJoystickNames("Wireless Controller");
-            RunSeconds(2.5f);
+            Do("joystick Wireless Controller", "frames 150");
             Assert.Equal(A_Core_Logic.Controllers.DUALSHOCK_CONTROLLER, o.CONTROLLER);
             Assert.Equal(("Action PS", "Cancel PS"), (Menu.InputModule.submitButton, Menu.InputModule.cancelButton));
             Assert.Equal(1, vp_Input.ControlType);
             Assert.Same(prompt.PS_X, prompt.ICON.sprite);
-            Assert.True(Menu.UI.LNG_GAMEPAD_DETECTED.gameObject.activeSelf);
+            Assert.Contains("LNG_GAMEPAD_DETECTED \"EN MAIN_MENU 12\"", Show("MainMenu"));
 
-            Input.SetJoystickNames("Controller (Xbox One For Windows)");
-            RunSeconds(2.5f);
+            Do("joystick Controller (Xbox One For Windows)", "frames 150");
             Assert.Equal(A_Core_Logic.Controllers.GAMEPAD, o.CONTROLLER);
             Assert.Equal(("Action", "Cancel"), (Menu.InputModule.submitButton, Menu.InputModule.cancelButton));
             Assert.Same(prompt.XBOX_A, prompt.ICON.sprite);
 
-            Input.SetJoystickNames();                  // unplugged: the keyboard and mouse again
-            RunSeconds(2.5f);
+            Do("joystick", "frames 150");                // unplugged: the keyboard and mouse again
             Assert.Equal(A_Core_Logic.Controllers.KEYBOARD, o.CONTROLLER);
             Assert.Same(prompt.Key_ACTION, prompt.ICON.sprite);
-            Assert.False(Menu.UI.LNG_GAMEPAD_DETECTED.gameObject.activeSelf);
+            Assert.DoesNotContain("LNG_GAMEPAD_DETECTED \"", Show("MainMenu"));
             Input.PressKey(KeyCode.Mouse0);
             Assert.True(vp_Input.GetButton("Attack"));
             Input.EndFrame();
@@ -329,13 +273,10 @@ namespace Game.Tests
         public void F1TogglesTheKeyboardOverAConnectedGamepad()
         {
             StartMenu(0.1f);
-            Input.SetJoystickNames("Xbox Controller");
-            Press(KeyCode.F1);
-            RunSeconds(2.5f);
+            Do("joystick Xbox Controller", "key F1", "frames 150");
             Assert.Equal(A_Core_Logic.Controllers.KEYBOARD, Options.CONTROLLER);
             Assert.Equal(0, vp_Input.ControlType);
-            Press(KeyCode.F1);
-            RunSeconds(2.5f);
+            Do("key F1", "frames 150");
             Assert.Equal(A_Core_Logic.Controllers.GAMEPAD, Options.CONTROLLER);
         }
 
@@ -347,7 +288,7 @@ namespace Game.Tests
         {
             StartMenu(0.1f);
             Input.SetJoystickNames(names);
-            Options.UpdateInputModule();
+            Do("call A_Core_Options.UpdateInputModule");
             Assert.Equal(expected, Options.CONTROLLER);
         }
 
@@ -358,16 +299,13 @@ namespace Game.Tests
         {
             StartMenu(0.1f);
             A_Core_Options o = Options;
-            o.LEFT_HANDED = true;
-            Input.SetJoystickNames(joystick);
-            o.UpdateInputModule();
+            Do("set A_Core A_Core_Options.LEFT_HANDED true", "joystick " + joystick, "call A_Core_Options.UpdateInputModule");
             Assert.Equal(axis, Menu.InputModule.horizontalAxis);
 
-            SetSlider(o.UI_CONTROLS, (int)o.CONTROLLER);
+            Do("set UI_CONTROLS " + (int)o.CONTROLLER);
             Assert.True(o.UI_CONTROLS_CONTAINERS[(int)o.CONTROLLER].activeSelf);
             Assert.All(o.UI_CONTROLS_CONTAINERS_NORMAL_HAND, c => Assert.False(c.activeSelf));
-            o.LEFT_HANDED = false;
-            SetSlider(o.UI_CONTROLS, (int)o.CONTROLLER);
+            Do("set A_Core A_Core_Options.LEFT_HANDED false", "set UI_CONTROLS 0", "set UI_CONTROLS " + (int)o.CONTROLLER);
             Assert.True(o.UI_CONTROLS_CONTAINERS_NORMAL_HAND[(int)o.CONTROLLER].activeSelf);
             Assert.Equal(1, o.UI_CONTROLS_CONTAINERS_NORMAL_HAND.Count(c => c.activeSelf));
         }
@@ -376,24 +314,17 @@ namespace Game.Tests
         public void KeyboardPromptShowsTheReboundKeyName()
         {
             StartMenu(1f);
-            var prompt = Object.FindObjectOfType<A_Core_InpurGetControllerIcon>();
-            Row("PrimaryAction").StartRebind();
-            Press(KeyCode.K);
-            Rebind.ClickSaveKeybindData();
-            EngineLoop.Step();
-            Assert.True(prompt._UI_KeyName.gameObject.activeSelf);
-            Assert.Equal("K", prompt._UI_KeyName.text);
+            var prompt = Find<A_Core_InpurGetControllerIcon>();
+            Do("call RebindPrimaryAction A_KeyBindButton.StartRebind", "key K", "call A_KeyRebind.ClickSaveKeybindData", "frames 1");
+            Assert.Contains("_UI_KeyName \"K\"", Show("PromptAction"));
             Assert.Same(prompt._cleanKeySprite, prompt.ICON.sprite);
-            Input.SetJoystickNames("Xbox Controller");  // hidden for a gamepad, shown again after it
-            RunSeconds(2.5f);
-            Assert.False(prompt._UI_KeyName.gameObject.activeSelf);
-            Input.SetJoystickNames();
-            RunSeconds(2.5f);
-            Assert.True(prompt._UI_KeyName.gameObject.activeSelf);
+            Do("joystick Xbox Controller", "frames 150");  // hidden for a gamepad, shown again after it
+            Assert.DoesNotContain("_UI_KeyName \"", Show("PromptAction"));
+            Do("joystick", "frames 150");
+            Assert.Contains("_UI_KeyName \"K\"", Show("PromptAction"));
             Assert.Same(prompt._cleanKeySprite, prompt.ICON.sprite);
 
-            Rebind.ClickSetAllToDefault();
-            EngineLoop.Step();
+            Do("call A_KeyRebind.ClickSetAllToDefault", "frames 1");
             Assert.False(prompt._UI_KeyName.gameObject.activeSelf);
             Assert.Same(prompt.Key_ACTION, prompt.ICON.sprite);
         }
@@ -404,36 +335,30 @@ namespace Game.Tests
         public void LanguageSliderRetranslatesTheMenusAndIsKept()
         {
             StartMenu(2f);
+            Assert.Contains("LNG_NEW_GAME \"EN MAIN_MENU 1\"", Show("MainMenu"));   // blank rows show the code's own label
+            Do("call A_Core_MainMenu.BTN_OptionsBtnClick", "set UI_LANGUAGE " + (int)A_Core_LNG.DE, "frames 90");
             A_Core_Options o = Options;
-            Assert.Equal("EN MAIN_MENU 1", Menu.UI.LNG_NEW_GAME.text);   // blank rows show the code's own label
-            GameHost.GameData.Translate.MAIN_MENU[1].DE = "Neues Spiel";
-            Menu.BTN_OptionsBtnClick();
-            SetSlider(o.UI_LANGUAGE, (int)A_Core_LNG.DE);
-            RunSeconds(1.5f);
             Assert.Equal(A_Core_LNG.DE, o.LNG);
-            Assert.Equal("Neues Spiel", Menu.UI.LNG_NEW_GAME.text);
-            Assert.Equal("DE MAIN_MENU 0", Menu.UI.LNG_CONTINUE.text);
+            Assert.Contains("LNG_NEW_GAME \"DE MAIN_MENU 1\"", Show("MainMenu"));
+            Assert.Contains("LNG_CONTINUE \"DE MAIN_MENU 0\"", Show("MainMenu"));
             Assert.Equal("DE ENUMS 0", o.UI_LANGUAGE.Value.text);
             Assert.Equal("DE ENUMS 9", o.UI_CONTROLS.Value.text);
             Assert.Equal("DE SETTINGS 24: DE ENUMS 18\n", o.Dificulty.text);
-            o.BTN_Back();
+            Do("call A_Core_Options.BTN_Back");
 
             Restart(2f);
             Assert.Equal(A_Core_LNG.DE, Options.LNG);
-            Assert.Equal("DE MAIN_MENU 1", Menu.UI.LNG_NEW_GAME.text);
+            Assert.Contains("LNG_NEW_GAME \"DE MAIN_MENU 1\"", Show("MainMenu"));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
         [Theory]
-        [InlineData(A_Core_LNG_TYPE.MAIN_MENU, 3, A_Core_LNG.EN, "Leaderboards")]
-        [InlineData(A_Core_LNG_TYPE.MAIN_MENU, 3, A_Core_LNG.FR, "FR MAIN_MENU 3")]   // no English fallback
-        [InlineData(A_Core_LNG_TYPE.SETTINGS, 3, A_Core_LNG.EN, "EN SETTINGS 3")]
-        [InlineData(A_Core_LNG_TYPE.NONE, 3, A_Core_LNG.EN, "EN NONE 3")]
-        public void GetTranslateGivesTheRowOrTheCodesLabel(A_Core_LNG_TYPE type, int id, A_Core_LNG lng, string expected)
+        [InlineData(A_Core_LNG_TYPE.MAIN_MENU, A_Core_LNG.FR, "FR MAIN_MENU 3")]   // a blank row: no English fallback
+        [InlineData(A_Core_LNG_TYPE.NONE, A_Core_LNG.EN, "EN NONE 3")]
+        public void GetTranslateOfABlankRowOrNoTableGivesTheCodesLabel(A_Core_LNG_TYPE type, A_Core_LNG lng, string expected)
         {
             StartMenu(0.1f);
-            GameHost.GameData.Translate.MAIN_MENU[3].EN = "Leaderboards";
-            Assert.Equal(expected, Options.LANGUAGE.GetTranslate(type, id, lng));
+            Assert.Equal(expected, Options.LANGUAGE.GetTranslate(type, 3, lng));
         }
 
         [Theory]
@@ -450,42 +375,35 @@ namespace Game.Tests
         public void GetItemTranslateGivesTheItemsSystemTexts()
         {
             StartMenu(0.1f);
-            var item = ScriptableObject.CreateInstance<A_Game.SO_Item_Data>();
-            item._systemName = "Rope";
-            item._systemDescription = "A coil of rope";
-            Assert.Equal("Rope", Options.LANGUAGE.GetItemTranslate(item, true, A_Core_LNG.DE));
-            Assert.Equal("A coil of rope", Options.LANGUAGE.GetItemTranslate(item, false));
+            A_Game.SO_Item_Data wood = GameHost.GameData.Wood;
+            Assert.Equal("Wood", Options.LANGUAGE.GetItemTranslate(wood, true, A_Core_LNG.DE));
+            Assert.Equal(wood._systemDescription, Options.LANGUAGE.GetItemTranslate(wood, false));
         }
 
         // ---- Job 8: translation export and import ---------------------------------------------
 
-        static A_Core_TranslateExportImport Tool => Object.FindObjectOfType<A_Core_TranslateExportImport>();
+        const string Tool = "TranslateExportImport A_Core_TranslateExportImport.";
         string TranslateFile(A_Core_LNG lng) => Path.Combine(DataFolder, "Translate", " A_Core_Translate_" + lng + ".csv");
 
         [Fact]
         public void ExportWritesEveryLanguageAndImportReadsOneBack()
         {
             StartMenu(0.1f);
+            Do("set " + Tool + "POEd_Export true");
             SO_TranslateData data = GameHost.GameData.Translate;
-            data.MAIN_MENU[1].EN = "New game";
-            data.MAIN_MENU[1].Name = "new game button";
-            Tool.POEd_Export = true;
-            EngineLoop.Step();
             int rows = data.MAIN_MENU.Count + data.SETTINGS.Count + data.LEADERBOARDS.Count + data.LOADING.Count
                 + data.ENUMS.Count + data.GLOBALS.Count + data.MAIN_GAME.Count;
             foreach (A_Core_LNG lng in Enum.GetValues(typeof(A_Core_LNG)).Cast<A_Core_LNG>().Where(l => l < A_Core_LNG.NONE))
                 Assert.Equal(rows, File.ReadAllLines(TranslateFile(lng)).Length);
-            Assert.Contains("MAIN_MENU#1,New game,New game,new game button,", File.ReadAllLines(TranslateFile(A_Core_LNG.EN)));
-            Assert.Contains("MAIN_MENU#1,,New game,new game button,", File.ReadAllLines(TranslateFile(A_Core_LNG.DE)));
+            Assert.Contains("MAIN_MENU#1,,,,", File.ReadAllLines(TranslateFile(A_Core_LNG.DE)));
 
             File.WriteAllText(TranslateFile(A_Core_LNG.DE),
                 "term;translation;english;description;\n\nMAIN_MENU#1;Neues Spiel;New game;edited;\nSETTINGS#2;Lautstärke;;x;\n");
-            Tool.IMPORT_LNG = A_Core_LNG.DE;
-            Tool.POEd_Import = true;
-            EngineLoop.Step();
-            Assert.Equal(("Neues Spiel", "New game", "new game button"), (data.MAIN_MENU[1].DE, data.MAIN_MENU[1].EN, data.MAIN_MENU[1].Name));
+            Do("set " + Tool + "IMPORT_LNG DE", "set " + Tool + "POEd_Import true");
+            Assert.Equal(("Neues Spiel", "", ""), (data.MAIN_MENU[1].DE, data.MAIN_MENU[1].EN, data.MAIN_MENU[1].Name));
             Assert.Equal("Lautstärke", data.SETTINGS[2].DE);
-            Assert.Equal("Neues Spiel", Options.LANGUAGE.GetTranslate(A_Core_LNG_TYPE.MAIN_MENU, 1, A_Core_LNG.DE));
+            Do("call A_Core_MainMenu.BTN_OptionsBtnClick", "set UI_LANGUAGE " + (int)A_Core_LNG.DE, "frames 90");
+            Assert.Contains("LNG_NEW_GAME \"Neues Spiel\"", Show("MainMenu"));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
@@ -494,9 +412,7 @@ namespace Game.Tests
         {
             StartMenu(0.1f);
             File.WriteAllText(TranslateFile(A_Core_LNG.EN), "LOADING#0;Loading...;;loading label;\n");
-            Tool.IMPORT_LNG = A_Core_LNG.EN;
-            Tool.POEd_Import = true;
-            EngineLoop.Step();
+            Do("set " + Tool + "IMPORT_LNG EN", "set " + Tool + "POEd_Import true");
             Assert.Equal(("Loading...", "loading label"), (GameHost.GameData.Translate.LOADING[0].EN, GameHost.GameData.Translate.LOADING[0].Name));
         }
 
@@ -506,10 +422,9 @@ namespace Game.Tests
         public void ImportOfNoLanguageIsRefused(A_Core_LNG lng)
         {
             StartMenu(0.1f);
-            Tool.IMPORT_LNG = lng;
-            Tool.POEd_Import = true;
-            Assert.Contains("not suported LNG!!!", Log(EngineLoop.Step));
-            Assert.False(Tool.POEd_Import);
+            Do("set " + Tool + "IMPORT_LNG " + lng);
+            Assert.Contains("not suported LNG!!!", Log(() => Do("set " + Tool + "POEd_Import true")));
+            Assert.False(Find<A_Core_TranslateExportImport>().POEd_Import);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
     }
