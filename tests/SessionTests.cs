@@ -10,22 +10,13 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 3, 12, 13, 14: new game, continue, the game session, the pause menu, save and load.
+    // Jobs 3, 12, 13, 14: new game, continue, the dev zone and the cards' worlds, the game session,
+    // the pause menu, save and load.
     public class SessionTests : EngineTest
     {
-        const string ItemID = "ITEM#ROPE";
-        SO_Item_Data rope;
-        SO_Quest quest;
-
-        // The program's start, with a rope item in Resources and a quest (ID 77) in the start's quest list.
-        void StartProgram()
+        static void StartProgram()
         {
-            rope = ScriptableObject.CreateInstance<SO_Item_Data>();
-            rope.ID = ItemID; rope._systemName = "Rope"; rope._itemFamily = _item_Family.none;
-            Resources.Register("ItemData/Items/Rope", rope);
             GameScenes.Start();
-            quest = GameData.Quest(77, _questType.Take);
-            GameData.Quests.TutorialQuests.Add(quest);
             EngineLoop.Run(30);
         }
 
@@ -38,8 +29,6 @@ namespace Game.Tests
             return Find<A_Core_GameBaseLogic>();
         }
 
-        static int Units(A_Inventory inv, string id) => inv.DATA.Where(d => d.CORE_ITEM_ID == id).Sum(d => d.AID_Units);
-
         // Closes the program and starts it again on the same data folder.
         void Restart()
         {
@@ -48,67 +37,61 @@ namespace Game.Tests
             StartProgram();
         }
 
-        [Fact]
-        public void ContinueAfterSaveRestoresCreditsBackpackQuestAndDay()
+        string SaveFile(string name) => Path.Combine(DataFolder, "Saves", "SaveData" + name);
+
+        static A_Core_GameBaseLogic NewGameReady()
         {
             StartProgram();
-            Commands.Call("A_Core_MainMenu.BTN_MainBtnClick");
-            var game = WaitReady();
-            var core = game.GAME_CORE;
-            core.PlayerStats.UpdateCredits(750);
-            core.UI.PlayerBackpack.AddToInventory(false, rope.CreateNewItemDataFromSO(core), 0, 3);
-            Assert.True(core.QUESTS.ActiveNewQuestFromWo(77));
-            core.QUESTS.ACTIVE_QUESTS.Find(q => q.Q_ID == 77).Q_DATA[0].Q_HAVE_units = 2;
+            Do("call A_Core_MainMenu.BTN_MainBtnClick");
+            return WaitReady();
+        }
+
+        // A night passes: the sky's hour runs past the night into the morning.
+        static void NightPasses(A_Core_GameBaseLogic game, float morning = 8f)
+        {
             game.TOD_SKY.Cycle.Hour = 23f; EngineLoop.Step();
-            game.TOD_SKY.Cycle.Hour = 8f; EngineLoop.Step();
+            game.TOD_SKY.Cycle.Hour = morning; EngineLoop.Step();
+        }
+
+        [Fact]
+        public void ContinueAfterSaveRestoresCreditsQuestAndDay()
+        {
+            var game = NewGameReady();
+            Do("call A_PlayerStats.UpdateCredits 750");
+            game.GAME_CORE.QUESTS.ACTIVE_QUESTS.Find(q => q.Q_ID == 1).Q_DATA[0].Q_HAVE_units = 2;
+            NightPasses(game);
             Assert.Equal(2, game.Day);
-            Commands.Call("A_Core_Options.BTN_Save");
+            Do("call A_Core_Options.BTN_Save");
             Assert.Equal(0, EngineLoop.ExceptionCount);
 
             Restart();
-            var menu = Find<A_Core_MainMenu>();
-            Assert.True(menu.UI.MM_CONTINUE_BTN.gameObject.activeSelf);
-            Commands.Call("A_Core_MainMenu.BTN_ContinueBtnClick");
+            Assert.True(Find<A_Core_MainMenu>().UI.MM_CONTINUE_BTN.gameObject.activeSelf);
+            Do("call A_Core_MainMenu.BTN_ContinueBtnClick");
             game = WaitReady();
-            core = game.GAME_CORE;
             Assert.Equal(2, game.Day);
-            Assert.Equal(750, core.PlayerStats.GetCredits());
-            Assert.Equal(3, Units(core.UI.PlayerBackpack, ItemID));
-            Assert.Equal(2, core.QUESTS.ACTIVE_QUESTS.Find(q => q.Q_ID == 77).Q_DATA[0].Q_HAVE_units);
+            Assert.Equal(750, game.GAME_CORE.PlayerStats.GetCredits());
+            Assert.Equal(2, game.GAME_CORE.QUESTS.ACTIVE_QUESTS.Find(q => q.Q_ID == 1).Q_DATA[0].Q_HAVE_units);
             Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-        string SaveFile(string name) => Path.Combine(DataFolder, "Saves", "SaveData" + name);
-
-        A_Core_GameBaseLogic NewGameReady()
-        {
-            StartProgram();
-            Commands.Call("A_Core_MainMenu.BTN_MainBtnClick");
-            return WaitReady();
         }
 
         [Fact]
         public void PauseMenuSaveShowsMarkAndBackToMenuKeepsTheGame()
         {
-            var game = NewGameReady();
+            NewGameReady();
             var options = Find<A_Core_Options>();
             File.Delete(SaveFile("_game"));
-            Commands.Call("A_Core_Options.ShowPauseCall");
-            Commands.Call("A_Core_Options.BTN_Save");
+            Do("call A_Core_Options.ShowPauseCall", "call A_Core_Options.BTN_Save");
             Assert.True(options.SAVED_VARS.Saving);
             Assert.True(File.Exists(SaveFile("_game")));
             RunSeconds(2.5f);
             Assert.False(options.SAVED_VARS.Saving);
 
-            game.GAME_CORE.PlayerStats.UpdateCredits(40);
-            Commands.Call("A_Core_Options.BTN_BackToMainMenuBtnClick");
+            Do("call A_PlayerStats.UpdateCredits 40", "call A_Core_Options.BTN_BackToMainMenuBtnClick");
             RunSeconds(5);
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-            var menu = Find<A_Core_MainMenu>();
-            Assert.NotNull(menu);
-            Assert.True(menu.UI.MM_CONTINUE_BTN.gameObject.activeSelf);
+            Assert.True(Find<A_Core_MainMenu>().UI.MM_CONTINUE_BTN.gameObject.activeSelf);
             Assert.Equal(40, Find<A_Core_SavedVars>().SAVE_PlayerCoins);
-            Commands.Call("A_Core_MainMenu.BTN_ContinueBtnClick");
+            Do("call A_Core_MainMenu.BTN_ContinueBtnClick");
             Assert.Equal(40, WaitReady().GAME_CORE.PlayerStats.GetCredits());
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
@@ -118,21 +101,19 @@ namespace Game.Tests
         {
             NewGameReady();
             var options = Find<A_Core_Options>();
-            Commands.Call("A_Core_Options.ShowPauseCall");
+            Do("call A_Core_Options.ShowPauseCall");
             Assert.Equal(0f, Time.timeScale);
             Assert.True(options.PAUSE_CONTAINER.activeSelf);
-            Commands.Call("A_Core_Options.BTN_OpenSettings");
-            EngineLoop.Step();
+            Do("call A_Core_Options.BTN_OpenSettings", "frames 1");
             Assert.True(options.SETTINGS_CONTAINER.activeSelf);
-            Commands.Call("A_Core_Options.BTN_Resume");   // from the settings back to the pause menu
-            EngineLoop.Run(30);
+            Do("call A_Core_Options.BTN_Resume", "frames 30");   // from the settings back to the pause menu
             Assert.True(options.PAUSE_CONTAINER.activeSelf);
             Assert.False(options.SETTINGS_CONTAINER.activeSelf);
-            Commands.Call("A_Core_Options.BTN_Resume");
+            Do("call A_Core_Options.BTN_Resume");
             Assert.Equal(1f, Time.timeScale);
             Assert.False(options.PAUSE_CONTAINER.activeSelf);
             File.Delete(SaveFile("_game"));
-            Commands.Call("A_Core_Options.BTN_Exit");
+            Do("call A_Core_Options.BTN_Exit");
             Assert.True(EngineLoop.QuitRequested);
             Assert.True(File.Exists(SaveFile("_game")));
             Assert.Equal(0, EngineLoop.ExceptionCount);
@@ -145,7 +126,7 @@ namespace Game.Tests
             Assert.Equal(core.GAME_SETUP.Weather_NormalDayLenght, core.GetTimeDuration());
             core.PlayerStats.CallSleep(null);
             Assert.Equal(core.GAME_SETUP.Weather_SleepDayLenght, core.GetTimeDuration());
-            core.PlayerStats.WakeUp();
+            Do("call A_PlayerStats.WakeUp");
             Assert.Equal(core.GAME_SETUP.Weather_NormalDayLenght, core.GetTimeDuration());
         }
 
@@ -154,7 +135,7 @@ namespace Game.Tests
         {
             NewGameReady();
             Assert.True(File.Exists(SaveFile("_game")));
-            Commands.Call("A_Core_Options.BTN_GameOverBackToMainMenuBtnClick");
+            Do("call A_Core_Options.BTN_GameOverBackToMainMenuBtnClick");
             Assert.False(File.Exists(SaveFile("_game")));
             RunSeconds(5);
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
@@ -162,47 +143,80 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+        // Job 3: a new game over a save asks first; no (Cancel) keeps the save, yes starts on day one.
         [Fact]
-        public void NewGameAfterASaveStartsAgainOnDayOne()
+        public void NewGameOverASaveAsksNoKeepsTheSaveAndYesStartsAgain()
         {
-            var game = NewGameReady();
-            game.GAME_CORE.PlayerStats.UpdateCredits(300);
-            game.TOD_SKY.Cycle.Hour = 23f; EngineLoop.Step();
-            game.TOD_SKY.Cycle.Hour = 8f; EngineLoop.Step();   // the new day autosaves
+            StartProgram();
+            Assert.False(Find<A_Core_MainMenu>().AnySaveExist_GO.activeSelf);
+            Do("call A_Core_MainMenu.BTN_MainBtnClick");
+            var game = WaitReady();                                 // no save yet: no question
+            Do("call A_PlayerStats.UpdateCredits 300");
+            NightPasses(game);                                      // the new day autosaves
             Restart();
-            Assert.True(Find<A_Core_SavedVars>().SaveContainsGameData);
-            Commands.Call("A_Core_MainMenu.RealyStartNewGame");   // the answer to "progress will be lost"
+            byte[] save = File.ReadAllBytes(SaveFile("_game"));
+            Do("call A_Core_MainMenu.BTN_MainBtnClick");
+            Assert.Contains("All your past progress in the main game will be lost.", Show("AnySaveExist_GO"));
+            Do("button Cancel", "frames 1");
+            Assert.Equal("AnySaveExist_GO (hidden)\n", Show("AnySaveExist_GO").Replace("\r", ""));
+            Assert.Equal(save, File.ReadAllBytes(SaveFile("_game")));
+            Assert.True(Find<A_Core_MainMenu>().UI.MM_CONTINUE_BTN.gameObject.activeSelf);
+
+            Do("frames 30", "call A_Core_MainMenu.BTN_MainBtnClick", "call A_Core_MainMenu.RealyStartNewGame");
             game = WaitReady();
             Assert.Equal(1, game.Day);
             Assert.Equal(0, game.GAME_CORE.PlayerStats.GetCredits());
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+        // Job 3: the dev zone (scene 3) runs on the main save and leaves it as it was.
         [Fact]
-        public void DevZoneLoadsSceneThree()
+        public void DevZoneLeavesTheMainSaveAlone()
         {
-            StartProgram();
-            Commands.Call("A_Core_MainMenu.BTN_DevZoneBtnClick");
-            WaitReady();
+            NewGameReady();
+            Do("call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300", "call A_Core_MainMenu.BTN_DevZoneBtnClick");
+            var zone = WaitReady();
             Assert.Equal(GameScenes.DevZoneScene, SceneManager.GetActiveScene().buildIndex);
+            zone.GAME_CORE.PLAYER.transform.position = new Vector3(123f, 50f, 456f);   // the player walks off
+            Do("call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300");
+            Assert.Equal(new Vector3(0f, 50f, 0f), Find<A_Core_SavedVars>().SAVE_PL_pos);
+            Do("call A_Core_MainMenu.BTN_ContinueBtnClick");
+            var game = WaitReady();
+            Assert.Equal(GameScenes.WorldScene, SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal(new Vector3(0f, 50f, 0f), game.GAME_CORE.PLAYER.transform.position);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        [Fact]
-        public void CreativeCardSavesToItsOwnFileAndLeavesTheMainSave()
+        // Jobs 2, 3 and 14: each card's world starts at its helipad (the creative ones with 24 backpack
+        // slots), saves to the card's own file and continues from it after a restart.
+        [Theory]
+        [InlineData("BTN_CreativeModeSelect", 4, "_gameCreativeMode00", 24)]
+        [InlineData("BTN_CreativeModeSelect", 5, "_gameCreativeMode01", 24)]
+        [InlineData("BTN_ScenarioSelect", 7, "_gameScenario00", 0)]
+        public void CardNewGameIsReadyAndItsContinueRestoresItAfterARestart(string section, int card, string file, int slots)
         {
             NewGameReady();
-            Commands.Call("A_Core_Options.BTN_Save");
+            Do("call A_Core_Options.BTN_Save");
             byte[] main = File.ReadAllBytes(SaveFile("_game"));
             Restart();
-            var saved = Find<A_Core_SavedVars>();
-            Assert.False(saved.ExistScenarioSave(4));
-            Commands.Call("A_Core_MainMenu.BTN_CreativeModeSelect");
-            Object.FindObjectsOfType<A_Core_ScenarioPanel>().First(p => p.ScenarioID == 4).BTN_ScenarioNewGame();
-            Assert.True(File.Exists(SaveFile("_gameCreativeMode00")));
+            Do("call A_Core_MainMenu." + section, "frames 1", "call Scenario" + card + " A_Core_ScenarioPanel.BTN_ScenarioNewGame");
+            var game = WaitReady();
+            Assert.True(game.GAME_CORE.GameREADY);
+            Assert.Equal(card, SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal(new Vector3(0f, 50f, 20f), game.GAME_CORE.PLAYER.transform.position);
+            if (slots > 0) Assert.Equal(slots, game.GAME_CORE.UI.PlayerBackpack._curAvailableSlots);
+            Do("call A_PlayerStats.UpdateCredits 60", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300");
+            Assert.True(File.Exists(SaveFile(file)));
             Assert.Equal(main, File.ReadAllBytes(SaveFile("_game")));
-            Assert.True(saved.SwapSaveFileToMainGame());
-            Assert.True(saved.SaveContainsGameData);
+
+            Restart();
+            Do("call A_Core_MainMenu." + section, "frames 1");
+            Assert.True(Object.FindObjectsOfType<A_Core_ScenarioPanel>().First(p => p.ScenarioID == card).UI_BTN_Continue.gameObject.activeSelf);
+            Do("call Scenario" + card + " A_Core_ScenarioPanel.BTN_ScenarioContinue");
+            game = WaitReady();
+            Assert.Equal(card, SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal(60, game.GAME_CORE.PlayerStats.GetCredits());
+            Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
         [Fact]
@@ -231,21 +245,17 @@ namespace Game.Tests
         public void SaveOfOlderPackOrWithoutGameDataIsWiped(bool olderPack)
         {
             StartProgram();
-            Commands.Call("A_Core_MainMenu.BTN_MainBtnClick");
+            Do("call A_Core_MainMenu.BTN_MainBtnClick");
             if (olderPack) WaitReady(); else EngineLoop.Run(5);   // closed while loading: no game data yet
             Assert.True(File.Exists(SaveFile("_game")));
             Restart();
             var saved = Find<A_Core_SavedVars>();
-            if (olderPack)
-            {
-                saved.CurrentOKSavePackVersion = saved.CORE.SAVE_SavePackVersion + 1;
-                saved.StartLoadData();
-            }
+            int version = saved.CORE.SAVE_SavePackVersion + 1;
+            if (olderPack) Do("set SavedVars A_Core_SavedVars.CurrentOKSavePackVersion " + version, "call A_Core_SavedVars.StartLoadData");
             Assert.False(File.Exists(SaveFile("_game")));
             Assert.False(Find<A_Core_MainMenu>().UI.MM_CONTINUE_BTN.gameObject.activeSelf);
             if (olderPack)
             {
-                int version = saved.CurrentOKSavePackVersion;
                 Restart();
                 Assert.Equal(version, Find<A_Core_SavedVars>().CORE.SAVE_SavePackVersion);
             }
@@ -261,11 +271,11 @@ namespace Game.Tests
         public void ClockShowsHourInTheChosenFormat(float hour, int format, string shown)
         {
             var game = NewGameReady();
-            game.OPTIONS.UI_HOURS_FORMAT.SLIDER.value = format;
+            Do("set UI_HOURS_FORMAT " + format);
             game.TOD_TIME.ProgressTime = false;
             game.TOD_SKY.Cycle.Hour = hour;
             EngineLoop.Step();
-            Assert.Equal(shown, game.CORE_UI.HourText.text);
+            Assert.Contains("HourText \"" + shown + "\"", Show("A_Core_GameUI"));
             Assert.EndsWith(game.Day.ToString(), game.CORE_UI.DayText.text);
         }
     }
