@@ -139,14 +139,17 @@ namespace GameHost
             core.TOD_CAMERA_RCC_RAYS = core.RCC_CAMERA.gameObject.AddComponent<TOD_Rays>();
             core.RCC_FixedCamera = Add<Transform>("RCCFixedCamera").gameObject;
 
-            // The game's audio: master volume, music and ambience, each clip player with its source.
+            // The game's audio: master volume, music and ambience, each clip player with its source and a
+            // blank placeholder clip (the wind's is played from its list whenever it blows).
             var master = Add<A_Core_MasterAudio>("MasterAudio");
             master.GAME_CORE = logic;
             master.AUDIO = Add<A_Core_Audio>("Audio", master.transform);
             master.AUDIO.NI_MA = master;
-            Each<A_Core_Audio_clips>(master.AUDIO, (name, clips) => clips.gameObject.AddComponent<AudioSource>());
-            // The wind is played from its list whenever it blows: a blank placeholder clip.
-            master.AUDIO.WIND.CLIP = new[] { AudioClip.Create("Wind", 1, 1, 44100, false) };
+            Each<A_Core_Audio_clips>(master.AUDIO, (name, clips) =>
+            {
+                clips.gameObject.AddComponent<AudioSource>();
+                clips.CLIP = new[] { AudioClip.Create(name, 1, 1, 44100, false) };
+            });
 
             // The player: the first-person controller with the game's player scripts.
             var player = new GameObject("Player") { tag = "Player" };

@@ -16,15 +16,13 @@ namespace Game.Tests
         [Fact]
         public void ListenerFollowsTheMasterOptionAndFallsSilentWhenMutedOrOutOfFocus()
         {
-            A_Core_GameBaseLogic game = NewGame();
-            A_Core_Options o = game.OPTIONS;
+            NewGame();
             RunSeconds(3f);
             Assert.True(Master.ready);
             Assert.Equal(0.5f, AudioListener.volume, 3);                 // the default master volume, 50
             Assert.Equal("FOREST_DAY", Master.AUDIO.MIXER.currentSnapshot.name);
 
-            o.UI_MASTER_VOLUME.SLIDER.value = 80;
-            EngineLoop.Step();
+            Do("set UI_MASTER_VOLUME 80");
             Assert.Equal(0.8f, AudioListener.volume, 3);
 
             Application.StandInSetFocus(false);
@@ -36,9 +34,7 @@ namespace Game.Tests
             Assert.Equal(0.8f, AudioListener.volume, 3);
             Assert.Equal("FOREST_DAY", Master.AUDIO.MIXER.currentSnapshot.name);
 
-            o.UI_GENERAL_MUTE.isOn = true;
-            o.MuteGeneralChanged();
-            EngineLoop.Run(2);
+            Do("set UI_GENERAL_MUTE true", "frames 2");
             Assert.Equal(0f, AudioListener.volume);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
@@ -49,12 +45,11 @@ namespace Game.Tests
         [InlineData(true, 0.1f, 0f, true)]                             // muted: silent and ready at once
         public void ListenerFadesInOnceTheGameIsReady(bool mute, float seconds, float volume, bool ready)
         {
-            A_Core_GameBaseLogic game = NewGame();
+            NewGame();
             RunSeconds(3f);
-            game.OPTIONS.UI_GENERAL_MUTE.isOn = mute;
-            game.OPTIONS.MuteGeneralChanged();
-            Master.ready = false;
+            Do("set UI_GENERAL_MUTE " + mute);
             AudioListener.volume = 0f;
+            Do("set MasterAudio A_Core_MasterAudio.ready false");
             RunSeconds(seconds);
             Assert.Equal(volume, AudioListener.volume, 0.02f);
             Assert.Equal(ready, Master.ready);
@@ -86,16 +81,12 @@ namespace Game.Tests
             A_Core_GameBaseLogic game = NewGame();
             RunSeconds(3f);
             A_Core_Audio_clips forest = Master.AUDIO.MUSIC_FOREST;
-            Assert.False(forest.READY);                                   // the scene's players have no clips
-            AudioClip clip = AudioClip.Create("ForestTheme", 44100, 1, 44100, false);
-            forest.CLIP = new[] { clip };
-            forest.READY = true;
-            forest.WaitFrom = forest.WaitTo = 2f;
-            RunSeconds(1f);
+            Assert.True(forest.READY);                                    // the scene's player has its clip
+            RunSeconds(55f);                                              // the wait is 60 to 120 s
             Assert.False(forest.AS.isPlaying);
-            RunSeconds(1.5f);
+            RunSeconds(65f);
             Assert.True(forest.AS.isPlaying);
-            Assert.Same(clip, forest.AS.clip);
+            Assert.Same(forest.CLIP[0], forest.AS.clip);
 
             game.GAME_CORE.BIOME = A_Core_Logic.Biome.DESERT;             // the forest music is paused
             RunSeconds(3f);

@@ -23,16 +23,12 @@ namespace Game.Tests
             EngineLoop.Run(30);
         }
 
-        static void OpenBoards()
-        {
-            GameHost.Commands.Call("A_Core_MainMenu.BTN_LeaderbosradsBtnClick");
-            EngineLoop.Run(30);
-        }
+        static void OpenBoards() => Do("call A_Core_MainMenu.BTN_LeaderbosradsBtnClick", "frames 30");
 
         static A_Core_GameBaseLogic StartWorld()
         {
             StartMenu();
-            GameHost.Commands.Call("A_Core_MainMenu.RealyStartNewGame");
+            Do("call A_Core_MainMenu.RealyStartNewGame");
             for (int i = 0; i < 1500; i++)
             {
                 EngineLoop.Step();
@@ -90,7 +86,6 @@ namespace Game.Tests
             if (othersAbove >= 0) SteamUserStats.StandInAddEntry("STAT_KILL_ANIMALS_GLOBAL", Me, "", 10);
             StartMenu();
             A_Core_LB_Data panel = Options.LB_ANIMALS_Data;
-            panel.HIGHLIGHT = new Color32(255, 0, 0, 255);
             OpenBoards();
 
             Assert.Equal(highlighted, panel.VALUES.Any(v => v.UI_Player.text == SteamFriends.GetPersonaName() && v.UI_Player.color == (Color)panel.HIGHLIGHT));
@@ -108,19 +103,16 @@ namespace Game.Tests
             A_Core_LB_Data panel = Options.LB_COINS_Data_Week;
             Assert.Equal("Stranger", panel.VALUES[0].UI_Player.text);
 
-            Options.LB_ONLY_FRIEND.isOn = true;
-            Options.ToogleOnlyAroundMeChange();
+            Do("set LB_ONLY_FRIEND true");
             Assert.True(Options.LB_LOADING.activeSelf);
             Assert.False(Options.LB_ONLY_FRIEND.interactable);
-            EngineLoop.Run(30);
+            Do("frames 30");
             Assert.Equal(new[] { "Friend", "" }, panel.VALUES.Take(2).Select(v => v.UI_Player.text));
             Assert.Equal("", panel.VALUES[0].UI_Bonus.text);
             Assert.False(Options.LB_LOADING.activeSelf);
             Assert.True(Options.LB_ONLY_FRIEND.interactable);
 
-            Options.LB_ONLY_FRIEND.isOn = false;
-            Options.ToogleOnlyAroundMeChange();
-            EngineLoop.Run(30);
+            Do("set LB_ONLY_FRIEND false", "frames 30");
             Assert.Equal("Stranger", panel.VALUES[0].UI_Player.text);
             Assert.Equal(A_Core_Logic.LB_WeekBonusGetAsString(SteamLeaderBoard.STAT_WEEK_GET_COINS, 1), panel.VALUES[0].UI_Bonus.text);
             Assert.Equal(0, EngineLoop.ExceptionCount);
@@ -136,12 +128,12 @@ namespace Game.Tests
             Assert.True(o.LB_PERSONAL.activeSelf);
             foreach (GameObject page in order)
             {
-                o.BTN_NextLeaderboards();
+                Do("call A_Core_Options.BTN_NextLeaderboards");
                 Assert.Equal(new[] { page }, order.Where(p => p.activeSelf));
             }
-            o.BTN_PrevLeaderboards();
+            Do("call A_Core_Options.BTN_PrevLeaderboards");
             Assert.True(o.LB_TREE.activeSelf);
-            o.BTN_CloseLeaderboards();
+            Do("call A_Core_Options.BTN_CloseLeaderboards");
             Assert.False(o.LB_CONTAINER.activeSelf);
             Assert.DoesNotContain(order, p => p.activeSelf);
         }
@@ -152,16 +144,10 @@ namespace Game.Tests
         public void AutoSaveUploadsProgressToTheBoards()
         {
             A_Core_GameBaseLogic logic = StartWorld();
-            logic.DaySurvive = 1;
-            logic.GAME_CORE.PlayerStats.UpdateCredits(250);
-            logic.AutoSave();
-            EngineLoop.Run(5);
-            logic.GAME_CORE.PlayerStats.UpdateCredits(-200);
-            logic.AutoSave();
-            EngineLoop.Run(5);
+            Do("set A_Core_GameBaseLogic A_Core_GameBaseLogic.DaySurvive 1", "call A_PlayerStats.UpdateCredits 250",
+                "call A_Core_GameBaseLogic.AutoSave", "frames 5", "call A_PlayerStats.UpdateCredits -200", "call A_Core_GameBaseLogic.AutoSave", "frames 5");
 
-            Options.BTN_Leaderboards();
-            EngineLoop.Run(30);
+            Do("call A_Core_Options.BTN_Leaderboards", "frames 30");
             Assert.Equal(SteamFriends.GetPersonaName(), Options.LB_SURVIVE_Data.VALUES[0].UI_Player.text);
             Assert.Equal(N(1), Options.LB_SURVIVE_Data.VALUES[0].UI_Score.text);
             Assert.Equal(N(1), Options.LB_SURVIVE_Data_Week.VALUES[0].UI_Score.text);
@@ -174,10 +160,9 @@ namespace Game.Tests
         {
             StartMenu();
             A_Core_Client client = Client;
-            client.STATandACHI.SteamStaticAchiActive(SteamAchi.ACHI_FIRST_IGNITE);
-            client.STATandACHI.SteamStateUpInt(SteamState.STAT_CRAFT, client.CreateOrGetAchiStat(SteamState.STAT_CRAFT)._value, 1);
-            client.STATandACHI.SteamStateUpInt(SteamState.STAT_CRAFT, client.CreateOrGetAchiStat(SteamState.STAT_CRAFT)._value, 1);
-            client.STATandACHI.SteamStateUpFloat(SteamState.STAT_TRAVEL_CAR, 1.25f, 1.5f);
+            Do("call A_Core_SteamStatsAndAchievements.SteamStaticAchiActive ACHI_FIRST_IGNITE",
+                "call A_Core_SteamStatsAndAchievements.SteamStateUpInt STAT_CRAFT 0 1", "call A_Core_SteamStatsAndAchievements.SteamStateUpInt STAT_CRAFT 1 1",
+                "call A_Core_SteamStatsAndAchievements.SteamStateUpFloat STAT_TRAVEL_CAR 1.25 1.5");
 
             SteamUserStats.GetAchievement("ACHI_FIRST_IGNITE", out bool achieved);
             SteamUserStats.GetStat("STAT_CRAFT", out int craft);
@@ -188,8 +173,7 @@ namespace Game.Tests
             Assert.Equal(2.75f, car);
             Assert.Equal(2, client.CreateOrGetAchiStat(SteamState.STAT_TRAVEL_CAR)._value);
 
-            client.resetStats = true;
-            EngineLoop.Run(2);
+            Do("set SteamClient A_Core_Client.resetStats true", "frames 1");
             SteamUserStats.GetAchievement("ACHI_FIRST_IGNITE", out achieved);
             SteamUserStats.GetStat("STAT_CRAFT", out craft);
             Assert.False(achieved);
@@ -204,10 +188,8 @@ namespace Game.Tests
         public void SecondStartSeesStatsAchievementsAndBoards()
         {
             StartMenu();
-            Client.STATandACHI.SteamStaticAchiActive(SteamAchi.ACHI_FIRST_DIE);
-            Client.STATandACHI.SteamStateUpInt(SteamState.STAT_KILL, 0, 7);
-            Client.STEM_LB.Save = true;
-            EngineLoop.Run(2);
+            Do("call A_Core_SteamStatsAndAchievements.SteamStaticAchiActive ACHI_FIRST_DIE", "call A_Core_SteamStatsAndAchievements.SteamStateUpInt STAT_KILL 0 7",
+                "set SteamClient A_Core_SteamLeaderboards.Save true", "frames 1");
 
             EngineLoop.Reset();
             Application.SetDataFolder(DataFolder);
