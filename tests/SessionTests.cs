@@ -169,21 +169,23 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // Job 3: the dev zone (scene 3) runs on the main save and leaves it as it was.
-        [Fact]
-        public void DevZoneLeavesTheMainSaveAlone()
+        // Job 3: the dev zone (scene 3) runs on the main save and leaves its world and place as they were;
+        // without a main save, the one it writes continues in the first world.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void DevZoneLeavesTheMainSaveAlone(bool mainSave)
         {
-            NewGameReady();
-            Do("call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300", "call A_Core_MainMenu.BTN_DevZoneBtnClick");
+            if (mainSave) NewGameReady(); else StartProgram();
+            if (mainSave) Do("call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300");
+            Do("call A_Core_MainMenu.BTN_DevZoneBtnClick");
             var zone = WaitReady();
             Assert.Equal(GameScenes.DevZoneScene, SceneManager.GetActiveScene().buildIndex);
             zone.GAME_CORE.PLAYER.transform.position = new Vector3(123f, 50f, 456f);   // the player walks off
-            Do("call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300");
-            Assert.Equal(new Vector3(0f, 50f, 0f), Find<A_Core_SavedVars>().SAVE_PL_pos);
-            Do("call A_Core_MainMenu.BTN_ContinueBtnClick");
+            Do("call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300", "call A_Core_MainMenu.BTN_ContinueBtnClick");
             var game = WaitReady();
             Assert.Equal(GameScenes.WorldScene, SceneManager.GetActiveScene().buildIndex);
-            Assert.Equal(new Vector3(0f, 50f, 0f), game.GAME_CORE.PLAYER.transform.position);
+            Assert.Equal(mainSave ? new Vector3(0f, 50f, 0f) : Vector3.zero, game.GAME_CORE.PLAYER.transform.position);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 

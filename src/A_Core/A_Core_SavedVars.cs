@@ -434,7 +434,9 @@ namespace A_Core
 
 
 
-					SAVE_WORLD_ID =  reader.Read<int>("SAVE_WORLD_ID");
+					if(reader.TagExists("SAVE_WORLD_ID")){	// a save from the dev zone or a long trip keeps the world it had
+						SAVE_WORLD_ID =  reader.Read<int>("SAVE_WORLD_ID");
+					}
 
 
 				SAVE_PL_BackPack = reader.ReadList<A_ItemData>("SAVE_PL_BackPack");
