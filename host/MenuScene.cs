@@ -96,6 +96,12 @@ namespace GameHost
             options.UI_ANTIALIASING = Slider(options, "UI_ANTIALIASING", A_UI_SliderType.ANTIALIAING, 2);
             options.UI_FogDistance = Slider(options, "UI_FogDistance", A_UI_SliderType.FOG_DISTANCE, 1);
             options.UI_CONTROLS = Slider(options, "UI_CONTROLS", A_UI_SliderType.CONTROL_METHOD, 5);
+            // Each settings page selects its first slider, the leaderboards their friends toggle.
+            options.SETTINGS_DEFAULT_SELECTED = options.ST_GENERAL_DEFAULT_SELECT = options.UI_MASTER_VOLUME.SLIDER;
+            options.ST_GENERAL2_DEFAULT_SELECT = options.UI_LANGUAGE.SLIDER;
+            options.ST_GRAPHICS_DEFAULT_SELECT = options.UI_GRAPHIC.SLIDER;
+            options.ST_CONTROLS_DEFAULT_SELECT = options.UI_CONTROLS.SLIDER;
+            options.LB_DEFAULT_SELECTED = options.LB_ONLY_FRIEND = Add<Toggle>("LB_ONLY_FRIEND", core);
             // The settings open on their first page.
             options.LAST_SELECTED = options.ST_GENERAL = new GameObject("SettingsGeneral");
             options.UI_CONTROLS_CONTAINERS = new List<GameObject>();

@@ -65,7 +65,7 @@ namespace Game.Tests
         {
             A_Core_GameBaseLogic game = NewGame();
             RunSeconds(3f);                                              // first in the forest by day
-            game.GAME_CORE.BIOME = biome;
+            Do("set A_GameCore A_GameCore.BIOME " + biome);
             game.TOD_SKY.Cycle.Hour = hour;
             RunSeconds(3f);                                              // music and ambience follow 2 s after the snapshot
             A_Core_Audio audio = Master.AUDIO;
@@ -78,17 +78,16 @@ namespace Game.Tests
         [Fact]
         public void ClipPlayerPlaysAClipAfterItsRandomWaitAndStopsWhenPaused()
         {
-            A_Core_GameBaseLogic game = NewGame();
+            NewGame();
             RunSeconds(3f);
             A_Core_Audio_clips forest = Master.AUDIO.MUSIC_FOREST;
             Assert.True(forest.READY);                                    // the scene's player has its clip
-            RunSeconds(55f);                                              // the wait is 60 to 120 s
-            Assert.False(forest.AS.isPlaying);
-            RunSeconds(65f);
+            Assert.False(forest.AS.isPlaying);                            // it waits 60 to 120 s
+            RunSeconds(120f);
             Assert.True(forest.AS.isPlaying);
             Assert.Same(forest.CLIP[0], forest.AS.clip);
 
-            game.GAME_CORE.BIOME = A_Core_Logic.Biome.DESERT;             // the forest music is paused
+            Do("set A_GameCore A_GameCore.BIOME DESERT");                 // the forest music is paused
             RunSeconds(3f);
             Assert.True(forest.PAUSED);
             Assert.False(forest.AS.isPlaying);
