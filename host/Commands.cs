@@ -1,6 +1,7 @@
-// Turns one line of input into what the engine would deliver: a button's inspector call, a UI control or an inspector field
-// changed, a key or input button pressed, an axis held, the player's view and walk (the start's part of
-// physics), what the screen shows of an object (the start's part of rendering), joystick names, or frames.
+// Turns one line of input into what the engine would deliver: a button's inspector call, a UI control
+// or an inspector field changed, a key or input button pressed, an axis held, the player's view and walk
+// (the start's part of physics), what the screen shows of an object (the start's part of rendering),
+// joystick names, or frames.
 // Objects are named by their name or by the end of their path in the hierarchy ("Backpack/Slot0").
 using System;
 using System.Globalization;
