@@ -70,6 +70,7 @@ namespace GameHost
         }
 
         // What each part of the world adds to its scene (host/Items.cs, Building.cs, Vehicles.cs, Enemies.cs).
+        static partial void WorldScenario(A_GameCore core, int scene);
         static partial void WorldItems(A_GameCore core, int scene);
         static partial void WorldBuilding(A_GameCore core, int scene);
         static partial void WorldVehicles(A_GameCore core, int scene);
@@ -138,14 +139,17 @@ namespace GameHost
             core.TOD_CAMERA_RCC_RAYS = core.RCC_CAMERA.gameObject.AddComponent<TOD_Rays>();
             core.RCC_FixedCamera = Add<Transform>("RCCFixedCamera").gameObject;
 
-            // The game's audio: master volume, music and ambience, each clip player with its source.
+            // The game's audio: master volume, music and ambience, each clip player with its source and a
+            // blank placeholder clip (the wind's is played from its list whenever it blows).
             var master = Add<A_Core_MasterAudio>("MasterAudio");
             master.GAME_CORE = logic;
             master.AUDIO = Add<A_Core_Audio>("Audio", master.transform);
             master.AUDIO.NI_MA = master;
-            Each<A_Core_Audio_clips>(master.AUDIO, (name, clips) => clips.gameObject.AddComponent<AudioSource>());
-            // The wind is played from its list whenever it blows: a blank placeholder clip.
-            master.AUDIO.WIND.CLIP = new[] { AudioClip.Create("Wind", 1, 1, 44100, false) };
+            Each<A_Core_Audio_clips>(master.AUDIO, (name, clips) =>
+            {
+                clips.gameObject.AddComponent<AudioSource>();
+                clips.CLIP = new[] { AudioClip.Create(name, 1, 1, 44100, false) };
+            });
 
             // The player: the first-person controller with its camera, under the object of the game's player
             // scripts (stats, input, controller, ammo), which reach it through the core and run on while it
@@ -365,6 +369,7 @@ namespace GameHost
             // The UI, the player and the systems hold their own elements; the parts of the world below
             // set what their objects hold.
             SceneElements();
+            WorldScenario(core, scene);
             WorldItems(core, scene);
             WorldVehicles(core, scene);
             WorldBuilding(core, scene);
