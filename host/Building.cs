@@ -284,32 +284,36 @@ namespace GameHost
             bottle.MaxCapacity = 1f;
 
             // The purifier: salt water poured into its tank comes out fresh while the campfire beside it burns.
-            var purifier = Add<A_Purifier>("Purifier");
-            purifier.transform.position = new Vector3(-12f, 50f, 0f);
-            purifier.MAIN = purifier.gameObject.AddComponent<A_Item>();
-            purifier.MAIN.ITEM_DATA = GameData.Purifier;
-            purifier.MAIN.DATA.Add(new A_ItemData { AID_ITEM_DATA = GameData.PurifierIn, CORE_ITEM_ID = GameData.PurifierIn.ID, AID_sysName = "PurifierIn" });
-            purifier.MAIN.DATA.Add(new A_ItemData { AID_ITEM_DATA = GameData.PurifierOut, CORE_ITEM_ID = GameData.PurifierOut.ID, AID_sysName = "PurifierOut" });
-            purifier.SAVE_B = PlacedInWorld(purifier.gameObject, 21, purifier.MAIN);
-            var tankIn = Solid<A_Interact>("PurifierIn", new Vector3(-12f, 50f, -1f), new Vector3(0.6f, 0.6f, 0.6f), purifier.transform);
-            purifier.IN = WorldItem(tankIn, GameData.PurifierIn);
-            var tankOut = Solid<A_Interact>("PurifierOut", new Vector3(-12f, 50f, 1f), new Vector3(0.6f, 0.6f, 0.6f), purifier.transform);
-            purifier.OUT = WorldItem(tankOut, GameData.PurifierOut);
-            purifier.IN._Purifier = purifier.OUT._Purifier = purifier;
-            purifier.WORK_GO = Child("Working", purifier.transform);
-            var campfire = Solid<A_InteractBuild>("Campfire", new Vector3(-12f, 50f, 5f), new Vector3(1f, 0.5f, 1f));
-            WorldItem(campfire, GameData.Campfire);
-            campfire._hideAfterDone = Child("Unlit", campfire.transform);
-            campfire._hideAfterDoneNexts = new List<GameObject>();
-            campfire._showAfterDone = Child("Fire", campfire.transform);
-            campfire._respawn = true;
-            campfire._meBuildCollider = campfire.GetComponent<BoxCollider>();
-            // Set so that the scene's blank assets do not stand in: the item it burns, and the quest it
-            // belongs to, the intro quest (always active, so the fire can be lit at any time).
-            campfire.OverideBuildItem = GameData.Wood;
-            campfire.DoneAffectQuest = GameData.Quests.TutorialQuests[0];
-            purifier._requireAny = true;
-            purifier._requireGO = campfire._showAfterDone;
+            // A placed prop whose saved tanks it reads, so it stands where props are saved: not in the dev zone.
+            if (scene != DevZoneScene)
+            {
+                var purifier = Add<A_Purifier>("Purifier");
+                purifier.transform.position = new Vector3(-12f, 50f, 0f);
+                purifier.MAIN = purifier.gameObject.AddComponent<A_Item>();
+                purifier.MAIN.ITEM_DATA = GameData.Purifier;
+                purifier.MAIN.DATA.Add(new A_ItemData { AID_ITEM_DATA = GameData.PurifierIn, CORE_ITEM_ID = GameData.PurifierIn.ID, AID_sysName = "PurifierIn" });
+                purifier.MAIN.DATA.Add(new A_ItemData { AID_ITEM_DATA = GameData.PurifierOut, CORE_ITEM_ID = GameData.PurifierOut.ID, AID_sysName = "PurifierOut" });
+                purifier.SAVE_B = PlacedInWorld(purifier.gameObject, 21, purifier.MAIN);
+                var tankIn = Solid<A_Interact>("PurifierIn", new Vector3(-12f, 50f, -1f), new Vector3(0.6f, 0.6f, 0.6f), purifier.transform);
+                purifier.IN = WorldItem(tankIn, GameData.PurifierIn);
+                var tankOut = Solid<A_Interact>("PurifierOut", new Vector3(-12f, 50f, 1f), new Vector3(0.6f, 0.6f, 0.6f), purifier.transform);
+                purifier.OUT = WorldItem(tankOut, GameData.PurifierOut);
+                purifier.IN._Purifier = purifier.OUT._Purifier = purifier;
+                purifier.WORK_GO = Child("Working", purifier.transform);
+                var campfire = Solid<A_InteractBuild>("Campfire", new Vector3(-12f, 50f, 5f), new Vector3(1f, 0.5f, 1f));
+                WorldItem(campfire, GameData.Campfire);
+                campfire._hideAfterDone = Child("Unlit", campfire.transform);
+                campfire._hideAfterDoneNexts = new List<GameObject>();
+                campfire._showAfterDone = Child("Fire", campfire.transform);
+                campfire._respawn = true;
+                campfire._meBuildCollider = campfire.GetComponent<BoxCollider>();
+                // Set so that the scene's blank assets do not stand in: the item it burns, and the quest it
+                // belongs to, the intro quest (always active, so the fire can be lit at any time).
+                campfire.OverideBuildItem = GameData.Wood;
+                campfire.DoneAffectQuest = GameData.Quests.TutorialQuests[0];
+                purifier._requireAny = true;
+                purifier._requireGO = campfire._showAfterDone;
+            }
 
             // The quest board with its three notices.
             var board = Add<A_QuestGiver>("QuestBoard");

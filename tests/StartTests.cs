@@ -67,14 +67,14 @@ namespace Game.Tests
             Do("frames 30", "set UI_MASTER_VOLUME 40", "set UI_VSYNC false");
             Assert.Contains("Value \"40\"", Show("UI_MASTER_VOLUME"));
             Assert.Equal("False", PlayerPrefs.GetString("OPTIONS#VSYNC"));
-            Do("call Scenario7 A_Core_ScenarioPanel.BTN_ScenarioNewGame");
+            Do("call A_Core_MainMenu.BTN_ScenarioSelect", "frames 1", "call Scenario7 A_Core_ScenarioPanel.BTN_ScenarioNewGame");
             A_Game.A_GameCore core = null;
             for (int i = 0; i < 6000 && (core == null || !core.GameREADY); i++) { EngineLoop.Step(); core = Find<A_Game.A_GameCore>(); }
             Assert.Equal(7, SceneManager.GetActiveScene().buildIndex);
             Do("look WoodPile");
             Assert.Contains("\"TAKE\"", Show("InteractMainPanel"));
             Do("enter SnowBiome");
-            Assert.NotNull(core.ACTIVE_BIOME_TRIGGER);
+            Assert.Equal(A_Core_Logic.Biome.SNOW, core.BIOME);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
