@@ -17,7 +17,7 @@ namespace GameHost
     public static partial class GameData
     {
         public static SO_Item_Data AnimalTag, Radio, TV, SupplyDrop, WinterZone, Machete;
-        public static GameObject Enemy, ResourcePile, SupplyCrate, Arrow;
+        public static GameObject Enemy, ResourcePile, SupplyCrate, Arrow, OutpostGuard;
         // What the resource trigger spawns (a wood pile), what the outpost's trigger spawns (an enemy).
         public static SO_RandomStorage WoodSpawn, EnemySpawn;
 
@@ -63,19 +63,28 @@ namespace GameHost
             WoodSpawn = Storage(false, ResourcePile);
             WoodSpawn.name = "WoodSpawn";
             EnemySpawn = Storage(true, Enemy);
+            // An outpost's guard post: a trigger that sets an enemy there. Its quest is left unset, as a guard
+            // of no quest's (a scene's copy of it keeps it unset): its kill counts for any kill quest.
+            OutpostGuard = SceneFill.Prefab("OutpostEnemyTrigger");
+            OutpostGuard.AddComponent<BoxCollider>().isTrigger = true;
+            var post = OutpostGuard.AddComponent<A_SpawnResourcesTrigger>();
+            post.RESOURCES_NEW = post.RESOURCES_NEW_NIGHT = EnemySpawn;
 
             // An arrow as it lies where it landed.
             Arrow = SceneFill.Prefab("Arrow");
             Arrow.AddComponent<A_Item>();
 
-            // The supply drop's crate, with its parachute.
+            // The supply drop's crate, with its parachute; opening it closes the drop (its own CloseSupplyDrop,
+            // wired as the inspector does, so each copy calls its own).
             SupplyCrate = SceneFill.Prefab("SupplyCrate");
             SupplyCrate.AddComponent<BoxCollider>();
             var padak = SupplyCrate.AddComponent<RenroRix_PadakDrop>();
             padak.rb = SupplyCrate.AddComponent<Rigidbody>();
             padak.coll = SupplyCrate.GetComponent<BoxCollider>();
             SupplyCrate.AddComponent<A_Item>().ITEM_DATA = SupplyDrop;
-            SupplyCrate.AddComponent<A_InteractOpenCloseStorageBox>();
+            var crate = SupplyCrate.AddComponent<A_InteractOpenCloseStorageBox>();
+            crate.onOpen = new A_Game_UIEvent();
+            UnityEditor.Events.UnityEventTools.AddPersistentListener(crate.onOpen, crate.CloseSupplyDrop);
         }
 
         static SO_SkillUp SkillUp(float xp)
@@ -162,8 +171,8 @@ namespace GameHost
             Trigger(wood);
             wood.RESOURCES_NEW = wood.RESOURCES_NEW_NIGHT = GameData.WoodSpawn;
 
-            // The outpost's guard (the outpost is host/Vehicles.cs's, in world 1): its enemy trigger in a group
-            // among the outpost's held parts; killing them all liberates it.
+            // The outpost's guard (the outpost is host/Vehicles.cs's, in world 1): its enemy trigger (the guard
+            // post's prefab) in a group among the outpost's held parts; killing them all liberates it.
             A_WorldPOIProgress outpost = System.Array.Find(Object.FindObjectsOfType<A_WorldPOIProgress>(), p => p.POI == GameData.Outpost);
             if (outpost != null)
             {
@@ -171,9 +180,9 @@ namespace GameHost
                 group._itsOutpost = true;
                 group.OnAllEnemyDeath = new UnityEvent();
                 group.OnAllEnemyDeath.AddListener(outpost.SetMainDone);
-                var guard = At<A_SpawnResourcesTrigger>("OutpostEnemyTrigger", 100f, 104f, group.transform);
-                Trigger(guard);
-                guard.RESOURCES_NEW = guard.RESOURCES_NEW_NIGHT = GameData.EnemySpawn;
+                GameObject guard = Object.Instantiate(GameData.OutpostGuard, group.transform);
+                guard.name = GameData.OutpostGuard.name;
+                guard.transform.position = new Vector3(100f, 50f, 104f);
             }
             // Attacks on liberated POIs with management (not on an outpost), every 10 to 20 s.
             var attack = Add<A_OutpostAttackEvent>("OutpostAttack");

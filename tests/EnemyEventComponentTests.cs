@@ -61,20 +61,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SupplyDropIsLootedAndItsMacheteKillsAnAnimalForItsRewardAndTheKillStaysGone()
+        public void SupplyDropIsLootedAndItsMacheteKillsAnAnimalForItsRewardKillQuestAndMilestoneAndTheKillStaysGone()
         {
             A_GameCore core = Armed();
             Assert.Contains(core.UI.PlayerBackpack.DATA, d => d.AID_ITEM_DATA == GameData.Food);
             Assert.Same(GameData.Machete, core.AMMO._curActiveWeapon._WeaponListData._data);
+            Assert.Equal(3 + 1, core.PlayerStats.SKILLS.PerkPoints);   // the collect goal's (two things taken) and the drop's
 
-            Do("enter SpawnZone");
+            Do("look KillNotice", "button PrimaryAction", "frames 70", "enter SpawnZone");
+            Assert.Contains("Kill", Show("Quests"));
             RunSeconds(1);
             var spawner = Commands.Find("AnimalSpawner").GetComponent<A_SpawnEnemy>();
             int animals = spawner._spawned.Count;
             float xp = core.PlayerStats.SKILLS.PlayerEXP;
             Do("look Animal(Clone)", "hold Attack 90");
             RunSeconds(1);
-            Assert.Equal(xp + 1 + 10, core.PlayerStats.SKILLS.PlayerEXP);
+            Assert.Equal(xp + 1 + 10 + 50, core.PlayerStats.SKILLS.PlayerEXP);   // the hit's, the kill's and the kill quest's
+            Assert.Contains(GameData.KillQuest.Q_ID, core.A_CORE.OPTIONS.SAVED_VARS.SAVE_QUESTS_DATA_DONE);
+            Assert.Equal(3 + 1 + 1, core.PlayerStats.SKILLS.PerkPoints);   // the first kill's milestone
             Assert.Contains(core.UI.MailBox.DATA, d => d.AID_ITEM_DATA == GameData.AnimalTag);
             Assert.Single(spawner._spawned, s => !s.gameObject.activeSelf);
 
@@ -85,17 +89,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OutpostIsLiberatedByKillingItsGuardThenTheLiberatedGasStationIsAttackedAndLostWhenTheAttackRunsOut()
+        public void OutpostIsLiberatedByKillingItsGuardForTheKillQuestThenTheLiberatedGasStationIsAttackedAndLostWhenTheAttackRunsOut()
         {
             A_GameCore core = Armed();
             var outpost = Commands.Find("Outpost").GetComponent<A_WorldPOIProgress>();
             int perks = core.PlayerStats.SKILLS.PerkPoints;
-            Do("look OutpostEnemyTrigger", "enter OutpostEnemyTrigger");
+            Do("look KillNotice", "button PrimaryAction", "frames 70", "look OutpostEnemyTrigger", "enter OutpostEnemyTrigger");
             RunSeconds(1);
             Do("look Animal(Clone)", "hold Attack 90");
             RunSeconds(1);
             Assert.True(outpost.DONE);
             Assert.Equal(perks + 3 + 1, core.PlayerStats.SKILLS.PerkPoints);   // its liberation's and the first kill's milestone's
+            Assert.Contains(GameData.KillQuest.Q_ID, core.A_CORE.OPTIONS.SAVED_VARS.SAVE_QUESTS_DATA_DONE);   // a guard of no quest's
 
             // An attack falls on a liberated place with management that is not an outpost.
             var gasStation = Commands.Find("GasStation").GetComponent<A_WorldPOIProgress>();
