@@ -1,6 +1,6 @@
 // The vehicles, the raft, the world map's places, travel and the world's props (jobs 25-28): the
 // cars, the garage and its zones, the raft's helm, sail, engine and hull, the places of interest
-// with their map icons and the outpost's board, the helipads of world 1, the props that the saves
+// with their map icons, the outpost's board and the gas station's pump, the helipads of world 1, the props that the saves
 // keep, the terrain chunk and the zone scene's own script.
 using System.Collections.Generic;
 using A_Game;
@@ -11,7 +11,7 @@ namespace GameHost
 {
     public static partial class GameData
     {
-        public static SO_Item_Data Car, Truck, CarShop, CarColor, CarParts, Credits, Helm, RaftEngine, Sail, GarageDoor, Helipad;
+        public static SO_Item_Data Car, Truck, CarShop, CarColor, CarParts, Credits, Helm, RaftEngine, Sail, GarageDoor, Helipad, GasPump, CarTank;
         public static SO_AllPOIs POIs;
         public static SO_POIs GasStation, Outpost;
         public static SO_SpawnAnimal CarDrivers;
@@ -57,6 +57,12 @@ namespace GameHost
             GarageDoor = Item("GarageDoor", "209", _item_Family.none);
             Helipad = Item("Helipad", "210", _item_Family.none);
             Helipad.InteractObject_Action.Add(WorldAction(_wo_actionSystemName.Travel));
+            // The gas station's pump of 100 litres (found holding a tenth to a fifth of it), where a fuel can
+            // gets the fuel that it pours into a car's tank (a part of the car).
+            GasPump = Item("GasPump", "211", _item_Family.gasPump);
+            GasPump.MaxCapacity = 100;
+            GasPump._liquid = _liquidType.Gas;
+            CarTank = Item("CarTank", "212", _item_Family.car);
 
             // The prefabs the garage makes its cars from and a dropped part is made from.
             Car.Prefab = GameScenes.CarPrefab(Car);
@@ -114,7 +120,14 @@ namespace GameHost
             car.CAR_ITEM = go.AddComponent<A_Item>();
             car.CAR_ITEM.ITEM_DATA = item;
             car.CAR_ITEM._vehicle = car;
-            car.FUEL = Add<A_Item>("Fuel", go.transform);
+            // The tank's cap at the back of its left side: the car's fuel, which a fuel can is poured into.
+            var tank = Add<A_Interact>("Fuel", go.transform);
+            tank.transform.localPosition = new Vector3(-1.5f, 0.5f, -1.5f);
+            tank.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
+            car.FUEL = tank.ITEM = tank.gameObject.AddComponent<A_Item>();
+            car.FUEL.ITEM_DATA = GameData.CarTank;
+            car.FUEL._vehicle = car;
+            tank._createDynamicData = false;
             car.STORAGE_ITEM = Add<A_Item>("Storage", go.transform);
             car.UPGRADE_ITEM = Add<A_Item>("Upgrades", go.transform);
             car._damageHandler = go.AddComponent<vp_DamageHandler>();
@@ -338,6 +351,7 @@ namespace GameHost
                 return place;
             }
             Place("GasStation", GameData.GasStation, new Vector3(-100f, LandHeight, 100f));
+            WorldObject<A_Interact>("GasPump", GameData.GasPump, new Vector3(-96f, LandHeight + 1f, 100f));
             A_WorldPOIProgress outpost = Place("Outpost", GameData.Outpost, new Vector3(100f, LandHeight, 100f));
             var truck = new GameObject("Truck");
             truck.transform.SetParent(outpost.DONE_GO.transform, false);

@@ -57,7 +57,7 @@ namespace Game.Tests
 
             slot = SaveAndContinue().GARAGE._garageSlots[1];
             Assert.True((at - slot.VehicleGO.transform.position).magnitude < 0.01f);
-            Assert.Equal(gas, slot.VehicleScript._controller.fuelTank, 2);
+            Assert.Equal(gas, slot.VehicleScript._controller.fuelTank, 0.01f);
             Assert.True(slot.Active);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
