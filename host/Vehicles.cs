@@ -1,7 +1,7 @@
 // The vehicles, the raft, the world map's places, travel and the world's props (jobs 25-28): the
 // cars, the garage and its zones, the raft's helm, sail, engine and hull, the places of interest
-// with their map icons, the outpost's board and the gas station's pump, the helipads of world 1, the props that the saves
-// keep, the terrain chunk and the zone scene's own script.
+// with their map icons, the outpost's board and the gas station's pump, the helipads of world 1,
+// the props that the saves keep, the terrain chunk and the zone scene's own script.
 using System.Collections.Generic;
 using A_Game;
 using UnityEngine;
