@@ -170,6 +170,8 @@ namespace GameHost
                 (options.LB_ONLY_FRIEND, options.ToogleOnlyAroundMeChange) })
                 toggle.onValueChanged.AddListener(on => changed());
             options.UI_RESOLUTION.onValueChanged.AddListener(i => options.RESOLUTIONChanged());
+            // The resolution list puts its opened list on the UI's sorting layer when clicked.
+            options.UI_RESOLUTION.gameObject.AddComponent<DropDownFix>();
             // The question is hidden until a new game over a save asks it.
             menu.AnySaveExist_GO.SetActive(false);
         }

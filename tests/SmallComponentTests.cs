@@ -92,12 +92,14 @@ namespace Game.Tests
         public void WorldPartsDoTheirPartAtStart()
         {
             A_GameCore core = NewGame().GAME_CORE;
-            // Props: the fan turns, the spawn point and the pick hold one of their two, the axis stays locked.
+            // Props: the fan turns, the rock is turned at random, the spawn point and the pick hold one of
+            // their two, the axis stays locked.
             float fan = GameObject.Find("Fan").transform.eulerAngles.y;
             RunSeconds(0.5f);
             Assert.Equal(45f, Mathf.DeltaAngle(fan, GameObject.Find("Fan").transform.eulerAngles.y), 1);
             Assert.Equal(1, GameObject.Find("PropSpawn").transform.childCount);
             Assert.Null(GameObject.Find("PropSpawn").GetComponent<RenroRix_SpawnPrefab>());
+            Assert.NotEqual(0f, GameObject.Find("Rock").transform.eulerAngles.y);
             Assert.True(GameObject.Find("PropA") == null ^ GameObject.Find("PropB") == null);
             Assert.Equal(0f, GameObject.Find("LockAxis").transform.position.x);
             // The NPC sits in an outfit of its two, the stand shows the wanderer with the pistol.
