@@ -31,7 +31,7 @@ namespace GameHost
                     else Set(LastWordOff(rest), words[words.Length - 1]);
                     EngineLoop.Step();
                     break;
-                case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); EngineLoop.Step(); break;
+                case "key": foreach (string key in words.Skip(1)) Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key)); EngineLoop.Step(); break;
                 case "button": Input.PressButton(rest); EngineLoop.Step(); break;
                 case "hold":
                     for (int f = int.Parse(words[words.Length - 1]); f > 0; f--) { Input.PressButton(LastWordOff(rest)); EngineLoop.Step(); }

@@ -1,8 +1,8 @@
 // The game's items in their plainest form, where A_WorldEnvironment loads them (Resources
 // "ItemData/Items/"): two resources and the material crafted from them, a food, a drink with its empty
 // and full bottle, a medical item, a weapon with its ammo, an armour piece, the building tool and two seeds.
-// The workbench's blueprint of the material, and the world's objects that the player, item, trading
-// and crafting jobs reach (jobs 15-20).
+// The workbench's blueprints of the material and the armour piece, and the world's objects that the
+// player, interaction, item, trading and crafting jobs reach (jobs 15-20).
 using System.Collections.Generic;
 using A_Game;
 using UnityEngine;
@@ -12,7 +12,8 @@ namespace GameHost
     public static partial class GameData
     {
         public static SO_Item_Data Wood, Stone, Plank, Food, EmptyBottle, WaterBottle, Medkit, Pistol, PistolAmmo, Vest, BuildingTool, CarrotSeed, PotatoSeed;
-        public static SO_Item_Data PlankBlueprint, Bed, StorageBox, Bank, MailBox, Workbench, Shop;
+        public static SO_Item_Data PlankBlueprint, VestBlueprint, Bed, StorageBox, Bank, MailBox, Workbench, Shop;
+        public static SO_Item_Data Key, FuelCan, Shelter, BrokenFence, LockedDoor, Junk;
 
         // An item asset as the saves know it (by ID), with its family, stack limit and price.
         public static SO_Item_Data Item(string name, string id, _item_Family family, _item_subFamily sub = _item_subFamily.none, int stack = 20, int price = 10)
@@ -46,6 +47,14 @@ namespace GameHost
             item.Inventory_Action.Add(a);
         }
 
+        // What an item is scrapped into.
+        static SO_ScrapData Scrap(SO_Item_Data item, int units)
+        {
+            var scrap = ScriptableObject.CreateInstance<SO_ScrapData>();
+            scrap._scrapItems.Add(Needs(item, units));
+            return scrap;
+        }
+
         static partial void RegisterItems()
         {
             // Wood and stone are global resources, counted in their own store (where the building costs,
@@ -55,12 +64,18 @@ namespace GameHost
             Stone = Item("Stone", "2", _item_Family.globalResource, price: 5);
             Wood.unlimitedStack = Stone.unlimitedStack = true;
             Plank = Item("Plank", "3", _item_Family.none, price: 30);
+            // A plank is scrapped (with the run key) for 2 wood.
+            Plank._scrapData = Scrap(Wood, 2);
+            InInventory(Plank, _inv_actionSystemName.Scrap, _input_key.secondary3);
             // Food is taken or eaten where it lies, and eaten from the backpack.
             Food = Item("Food", "4", _item_Family.Eatable, stack: 10, price: 5);
             Food.MAT_Bonus.Hlad = 30;
             InWorld(Food, _wo_actionSystemName.Take);
             InWorld(Food, _wo_actionSystemName.Eat, _input_key.secondary);
             InInventory(Food, _inv_actionSystemName.Eat, _input_key.primary);
+            // Dropped from the backpack, food lies in the world as a pick-up.
+            InInventory(Food, _inv_actionSystemName.Drop, _input_key.secondary);
+            Food.Prefab = GameScenes.PickUpPrefab(Food);
             // The empty bottle holds a litre of what it is filled with, and is drunk from by its liquid.
             EmptyBottle = Item("EmptyBottle", "5", _item_Family.fluidContainer, stack: 1, price: 5);
             EmptyBottle.MaxCapacity = 1;
@@ -99,6 +114,13 @@ namespace GameHost
             PlankBlueprint._globalResources = Plank;
             InInventory(PlankBlueprint, _inv_actionSystemName.Craft, _input_key.secondary, (Wood, 3), (Stone, 1));
             Blueprints.Blueprints_WorkBench.Add(PlankBlueprint);
+            // ... and the vest from a plank in the backpack and stone, learned first for 2 craft points.
+            VestBlueprint = Item("VestBlueprint", "21", _item_Family.blueprint);
+            VestBlueprint._globalResources = Vest;
+            VestBlueprint.requireLearn = true;
+            VestBlueprint.requireLearnCost = 2;
+            InInventory(VestBlueprint, _inv_actionSystemName.Craft, _input_key.secondary, (Plank, 1), (Stone, 2));
+            Blueprints.Blueprints_WorkBench.Add(VestBlueprint);
 
             // The world's furniture: a bed, a storage box, the bank and mailbox, a workbench and a shop.
             Bed = Item("Bed", "30", _item_Family.Bed);
@@ -112,6 +134,27 @@ namespace GameHost
             InWorld(Workbench, _wo_actionSystemName.Craft);
             Shop = Item("Shop", "35", _item_Family.none, _item_subFamily.trader);
 
+            // The world's places that the player builds (2 wood), repairs (holding the action, 1 wood) and
+            // unlocks (with a key, which is taken); junk scrapped for 2 wood.
+            Key = Item("Key", "14", _item_Family.none, stack: 1);
+            InWorld(Key, _wo_actionSystemName.Take);
+            Shelter = Item("Shelter", "36", _item_Family.build);
+            Shelter.InteractObject_Action.Add(Action(_wo_actionSystemName.Build, _input_key.primary, Needs(Wood, 2)));
+            BrokenFence = Item("BrokenFence", "37", _item_Family.repair);
+            BrokenFence.InteractObject_Action.Add(Action(_wo_actionSystemName.Repair, _input_key.primary, Needs(Wood, 1)));
+            BrokenFence.InteractObject_Action[0]._holdAction = true;
+            LockedDoor = Item("LockedDoor", "38", _item_Family.build);
+            LockedDoor.InteractObject_Action.Add(Action(_wo_actionSystemName.Unlock, _input_key.primary, Needs(Key, 1)));
+            Junk = Item("Junk", "39", _item_Family.junk);
+            Junk._scrapData = Scrap(Wood, 2);
+            InWorld(Junk, _wo_actionSystemName.Scrap);
+            // A can of 5 litres of fuel, picked up and poured into the raft's engine.
+            FuelCan = Item("FuelCan", "15", _item_Family.fuelContainer, stack: 1);
+            FuelCan.MaxCapacity = 5;
+            FuelCan._liquid = _liquidType.Gas;
+            FuelCan.InteractObject_Action.Add(Action(_wo_actionSystemName.Pickup, _input_key.secondary));
+            FuelCan.HoldObject_Action = new List<_wo_hold_object_action> { HoldAction(_wo_actionSystemName.ReFill, _item_Family.engineRaft), HoldAction(_wo_actionSystemName.PutDown) };
+
             // Body warmth with its cold and heat penalties.
             GameSetup.GAME_useBodyWarm = GameSetup.GAME_useChladPostih = GameSetup.GAME_useHorkoPostih = true;
         }
@@ -119,13 +162,18 @@ namespace GameHost
 
     public static partial class GameScenes
     {
-        // An item that the player looks at and interacts with: its collider, its item and its interactable,
-        // on a prefab's object or on a new object of the world.
+        // An item that the player looks at and interacts with: its collider, its item and its interactable
+        // (whose root and item are set, as a copy of a prefab is used before it starts), on a prefab's
+        // object or on a new object of the world.
         static T ItemObject<T>(GameObject go, SO_Item_Data data) where T : vp_Interactable
         {
             go.AddComponent<BoxCollider>();
-            go.AddComponent<A_Item>().ITEM_DATA = data;
-            return go.AddComponent<T>();
+            var item = go.AddComponent<A_Item>();
+            item.ITEM_DATA = data;
+            T interact = go.AddComponent<T>();
+            interact._root = go;
+            interact.ITEM = item;
+            return interact;
         }
 
         static T WorldObject<T>(string name, SO_Item_Data data, Vector3 position, Transform parent = null) where T : vp_Interactable
@@ -145,7 +193,9 @@ namespace GameHost
 
         static partial void WorldItems(A_GameCore core, int scene)
         {
-            // The pistol is held in the player's handgun slot, and its ammo counted there.
+            // The pistol is held in the player's handgun slot, and its ammo counted there. The armour list
+            // has one open slot.
+            core.UI.ArmorList._curAvailableSlots = 1;
             GameData.Pistol.MAT_Bonus._vpItemType = core.PLAYER_CAMERA.transform.Find("Handgun").GetComponent<vp_ItemIdentifier>().Type;
             core.AMMO._ammoHandgun = GameData.PistolAmmo;
 
@@ -189,6 +239,25 @@ namespace GameHost
             warm.gameObject.AddComponent<BoxCollider>().isTrigger = true;
             warm._warmZone = true;
             warm.TEPLOTA_Bonus = 15;
+
+            // A row behind: the key and the door it unlocks, the shelter to build, the fence to repair,
+            // the junk to scrap and the can of fuel for the raft's engine.
+            at = new Vector3(0f, 50f, 16f);
+            WorldObject<A_Interact>("Key", GameData.Key, Next());
+            foreach (var (name, data) in new[] { ("LockedDoor", GameData.LockedDoor), ("Shelter", GameData.Shelter), ("BrokenFence", GameData.BrokenFence) })
+            {
+                var place = WorldObject<A_InteractBuild>(name, data, Next());
+                place._hideAfterDone = Child("NotDone", place.transform);
+                place._showAfterDone = Child("Done", place.transform);
+                place._hideAfterDoneNexts = new List<GameObject>();
+                // Set so that the scene's blank assets do not stand in: the item it takes, and the intro quest.
+                place.OverideBuildItem = data.InteractObject_Action[0]._requiredItems[0]._item;
+                place.DoneAffectQuest = GameData.Quests.TutorialQuests[0];
+            }
+            WorldObject<A_Interact>("Junk", GameData.Junk, Next());
+            A_Item can = WorldItem(Solid<A_InteractGrab>("FuelCan", Next(), new Vector3(0.4f, 0.5f, 0.3f)), GameData.FuelCan);
+            can._liquid = _liquidType.Gas;
+            can.CurCapacity = can.MaxCapacity;
         }
     }
 }

@@ -4,7 +4,7 @@
 //                                  class (without an object: the scene's first object of the class)
 //   set <object> <value>           drag a slider, click a toggle (true/false) or pick a dropdown option
 //   set <object> <Class>.<field> <value>  tick or type an inspector field of that component
-//   key <KeyCode> | button <name>  press for one frame
+//   key <KeyCode>... | button <name>  press for one frame (keys given together: a chord, key LeftShift Q)
 //   hold <button name> <N>         hold an input button for N frames
 //   axis <axis name> <value>       hold an input axis (0 lets go)
 //   look <object> | look           the player steps up to the object and looks at it | looks away

@@ -196,8 +196,6 @@ namespace GameHost
             core.Raft._root = core.Raft.transform;
             core.Raft.Waypoint = Add<Transform>("RaftWaypoint");
             core.Raft.Waypoint.position = core.Raft.transform.position;
-            core.Raft.FUEL = Add<A_Item>("Fuel", core.Raft.transform);
-            core.Raft.FUEL._Raft = core.Raft;
             core.Raft.fuel = 0.5f;
             core.Raft.RAFT_root_prefab = BuildingPrefab("RaftRoot", 1);
             core.Raft.RAFT_start_prefab = BuildingPrefab("RaftFloor", 2);
@@ -206,7 +204,9 @@ namespace GameHost
             drive.DRIVE_pos = Add<Transform>("Seat", helm.transform);
             drive.DRIVE_pos.localPosition = new Vector3(0f, 0f, -1f);
             drive.SteeringWheel = Add<Transform>("Wheel", helm.transform);
-            WorldObject<A_Interact>("RaftEngine", GameData.RaftEngine, drive.DRIVE_pos.position + new Vector3(1f, 0f, 0f), core.Raft.transform);
+            // The engine's item is the raft's tank, which a can of fuel is poured into.
+            core.Raft.FUEL = WorldObject<A_Interact>("RaftEngine", GameData.RaftEngine, drive.DRIVE_pos.position + new Vector3(1f, 0f, 0f), core.Raft.transform).GetComponent<A_Item>();
+            core.Raft.FUEL._Raft = core.Raft;
             A_Interact sail = WorldObject<A_Interact>("Sail", GameData.Sail, drive.DRIVE_pos.position + new Vector3(-1f, 0f, 0f), core.Raft.transform);
             var sails = sail.gameObject.AddComponent<A_RaftSail>();
             sails.SailOn = Add<Transform>("SailOn", sail.transform).gameObject;

@@ -13,12 +13,12 @@ namespace Game.Tests
         string pointed;
 
         // Points at the slot that shows the item in an inventory panel (leaving the slot pointed at
-        // before) and presses an inventory button on it.
-        void Click(A_Inventory inventory, SO_Item_Data item, string button)
+        // before) and presses an inventory button (or keys) on it.
+        void Click(A_Inventory inventory, SO_Item_Data item, string press)
         {
             if (pointed != null) Do($"call {pointed} A_UI_ItemSlot.DeSelect");
             pointed = $"{inventory.name}/Slot{inventory._myUI._slots.FindIndex(s => s.ITEM != null && s.ITEM.AID_ITEM_DATA == item)}";
-            Do($"call {pointed} A_UI_ItemSlot.Select", "button " + button);
+            Do($"call {pointed} A_UI_ItemSlot.Select", press);
             RunSeconds(0.3f);
         }
 
@@ -62,26 +62,26 @@ namespace Game.Tests
             Do("key Tab", "call A_UI.ClickGlobalResourcesShow");
             Assert.Contains("_units \"20\"", Show("GlobalResources"));
             Do("call A_UI.ClickWeaponListShow");
-            Click(ui.WeaponList, GameData.Pistol, "InvSecondary2");
+            Click(ui.WeaponList, GameData.Pistol, "button InvSecondary2");
             Assert.Contains("\"The repair requires 5 pcs Stone you have 20\"", Show("ItemInfoPanel"));
-            Click(ui.WeaponList, GameData.Pistol, "InvPrimary");
+            Click(ui.WeaponList, GameData.Pistol, "button InvPrimary");
             Assert.False(pistol.AID_weaponSlotData._active);
-            Click(ui.WeaponList, GameData.Pistol, "InvPrimary");
+            Click(ui.WeaponList, GameData.Pistol, "button InvPrimary");
             Assert.True(pistol.AID_weaponSlotData._active);
-            Click(ui.WeaponList, GameData.Pistol, "InvSecondary");
+            Click(ui.WeaponList, GameData.Pistol, "button InvSecondary");
             RunSeconds(1);
             Assert.Equal(100, pistol.AID_Durability);
             Assert.Equal(15, ui.GlobalResources.GetItemCouns(null, GameData.Stone));
 
             Do("call A_UI.ClickArmorListShow");
-            Click(ui.ArmorList, GameData.Vest, "InvPrimary");
+            Click(ui.ArmorList, GameData.Vest, "button InvPrimary");
             Assert.True(vest.AID_Equiped);
             Assert.Equal(10, core.PlayerStats.ARMOR_CurArmor);
             Assert.Equal(5, core.PlayerStats.TEPLOTA_ZimaResist);
-            Click(ui.ArmorList, GameData.Vest, "InvPrimary");
+            Click(ui.ArmorList, GameData.Vest, "button InvPrimary");
             Assert.False(vest.AID_Equiped);
             Assert.Equal(0, core.PlayerStats.ARMOR_CurArmor);
-            Click(ui.ArmorList, GameData.Vest, "InvSecondary");
+            Click(ui.ArmorList, GameData.Vest, "button InvSecondary");
             RunSeconds(1);
             Assert.Equal(100, vest.AID_Durability);
             Assert.Equal(10, ui.GlobalResources.GetItemCouns(null, GameData.Stone));
@@ -103,10 +103,10 @@ namespace Game.Tests
             RunSeconds(0.5f);
             Assert.True(target._active);
 
-            Click(bag, GameData.Food, "InvSecondary");
+            Click(bag, GameData.Food, "button InvSecondary");
             Assert.Equal(0, bag.GetItemCouns(null, GameData.Food));
             Assert.Equal(2, target.GetItemCouns(null, GameData.Food));
-            Click(target, GameData.Food, "InvPrimary");
+            Click(target, GameData.Food, "button InvPrimary");
             Assert.Equal(1, bag.GetItemCouns(null, GameData.Food));
             Assert.Equal(1, target.GetItemCouns(null, GameData.Food));
             if (box == "StorageBox") Assert.Contains(core.UI.ActiveStorageBoxInteractGO.ITEM.DATA, d => d.AID_ITEM_DATA == GameData.Food);
@@ -127,20 +127,20 @@ namespace Game.Tests
             Assert.Equal(new[] { GameData.Food, GameData.Medkit }, ui.ActiveTrader.DATA.Select(d => d.AID_ITEM_DATA));
 
             // A water bottle sells at a third of its price times the trader's rate, 3 a piece; one is bought back.
-            Click(ui.PlayerBackpack, GameData.WaterBottle, "InvSecondary");
+            Click(ui.PlayerBackpack, GameData.WaterBottle, "button InvSecondary");
             Assert.Equal(6, stats.GetCredits());
             Assert.Equal(2, ui.ActiveTraderBuyBack.GetItemCouns(null, GameData.WaterBottle));
-            Click(ui.ActiveTraderBuyBack, GameData.WaterBottle, "InvPrimary");
+            Click(ui.ActiveTraderBuyBack, GameData.WaterBottle, "button InvPrimary");
             Assert.Equal(3, stats.GetCredits());
             Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.WaterBottle));
 
             // Food costs its price times the rate, 6: refused for 3 credits, bought for 6.
-            Click(ui.ActiveTrader, GameData.Food, "InvPrimary");
+            Click(ui.ActiveTrader, GameData.Food, "button InvPrimary");
             Assert.Equal(3, stats.GetCredits());
             Assert.Equal(0, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
             Assert.Contains("CREDITS", ui.WarningGO_text.text);
-            Click(ui.PlayerBackpack, GameData.WaterBottle, "InvPrimary");
-            Click(ui.ActiveTrader, GameData.Food, "InvPrimary");
+            Click(ui.PlayerBackpack, GameData.WaterBottle, "button InvPrimary");
+            Click(ui.ActiveTrader, GameData.Food, "button InvPrimary");
             Assert.Equal(0, stats.GetCredits());
             Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
             Assert.Equal(0, EngineLoop.ExceptionCount);
@@ -159,7 +159,7 @@ namespace Game.Tests
             Assert.Same(GameData.PlankBlueprint, blueprints.DATA.Single().AID_ITEM_DATA);
 
             // The blueprint's notes and its own info panel list what it takes against what the player has.
-            Click(blueprints, GameData.PlankBlueprint, "InvPrimary");
+            Click(blueprints, GameData.PlankBlueprint, "button InvPrimary");
             string info = Show("CraftInfoPanel");
             Assert.Contains("_name \"WOOD\"", info);
             Assert.Contains(">5</color> / 3", info);
@@ -168,15 +168,100 @@ namespace Game.Tests
             Assert.Contains(">5</color> / 3", ui.UI_NOTES.DATA[0]._UI_text.text);
 
             RunSeconds(0.5f);
-            Click(blueprints, GameData.PlankBlueprint, "InvSecondary");
+            Click(blueprints, GameData.PlankBlueprint, "button InvSecondary");
             RunSeconds(0.5f);
             Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.Plank));
             Assert.Equal(2, ui.GlobalResources.GetItemCouns(null, GameData.Wood));
             Assert.Equal(19, ui.GlobalResources.GetItemCouns(null, GameData.Stone));
-            Click(blueprints, GameData.PlankBlueprint, "InvSecondary");
+            Click(blueprints, GameData.PlankBlueprint, "button InvSecondary");
             RunSeconds(0.5f);
             Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.Plank));
             Assert.Contains("DON'T HAVE", ui.WarningGO_text.text);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void APlankIsScrappedForWoodAndCraftXPAndDroppedFoodLiesInTheWorldOnARecordUntilTakenBack()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            A_UI ui = core.UI;
+            bool Recorded() => core.ENV.WORLD_PROPS.Exists(p => p.SAVE_itsDropedProps && p.SAVE_ID == GameData.Food.ID);
+            Do("look WoodPile", "button PrimaryAction", "look StonePile", "button PrimaryAction");
+            TakeBothFoodCans();
+            Do("look Workbench", "button PrimaryAction");
+            RunSeconds(0.5f);
+            Click(ui.Craft._myInventory, GameData.PlankBlueprint, "button InvSecondary");
+            Do("button Cancel");
+            RunSeconds(1);
+            Do("key Tab");
+            RunSeconds(0.3f);
+
+            // Scrapped with the run key held (Shift+Q): its 2 wood back and a point of craft XP.
+            Click(ui.PlayerBackpack, GameData.Plank, "key LeftShift Q");
+            RunSeconds(1);
+            Assert.Equal(0, ui.PlayerBackpack.GetItemCouns(null, GameData.Plank));
+            Assert.Equal(4, ui.GlobalResources.GetItemCouns(null, GameData.Wood));
+            Assert.Equal(1, core.PlayerStats.SKILLS.CraftEXP);
+
+            // The food stack dropped lies before the player, recorded among the world's props, and is taken back.
+            Click(ui.PlayerBackpack, GameData.Food, "button InvSecondary");
+            Assert.Equal(0, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
+            Assert.Equal(2, GameObject.Find("Food(Clone)").GetComponent<A_Item>().Units);
+            Assert.True(Recorded());
+            Do("key Tab");
+            RunSeconds(1);
+            Do("look Food(Clone)", "button PrimaryAction");
+            RunSeconds(1);
+            Assert.Equal(2, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
+            Assert.False(Recorded());
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void TheVestIsLearnedForCraftPointsAndCraftedFromAPlankAndStoneIntoTheMailboxWhenTheArmourListIsFull()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            A_UI ui = core.UI;
+            var skills = core.PlayerStats.SKILLS;
+            A_Inventory blueprints = ui.Craft._myInventory;
+            TakeAllFromTheStorageBox();   // the box's vest fills the armour list's one slot
+            Do("look WoodPile", "button PrimaryAction", "look StonePile", "button PrimaryAction", "look Workbench", "button PrimaryAction");
+            RunSeconds(0.5f);
+
+            // Learning costs 2 craft points; the player starts with 1.
+            Click(blueprints, GameData.VestBlueprint, "button InvPrimary");
+            Assert.Contains("UI_LearnButtonsValue \"COST 2 POINT\"", Show("Craft"));
+            Click(blueprints, GameData.VestBlueprint, "button InvSecondary");
+            Assert.Empty(skills.learnedBP);
+            Assert.Contains("ENOUGH", ui.WarningGO_text.text);
+
+            // The two takes completed the collect goal (3 perk points): its perks give 5 craft points, and the vest is learned.
+            pointed = null;
+            Do("button Cancel", "frames 60", "button Inventory", "frames 40", "call A_UI.ClickBackPackPlayerPerksShow",
+                "call PlayerPerks/Slot0 A_UI_ItemSlot.Select", "key Mouse0", "frames 20", "call PlayerPerks/Slot1 A_UI_ItemSlot.Select", "key Mouse0", "frames 20",
+                "button Inventory", "frames 40", "look Workbench", "button PrimaryAction");
+            RunSeconds(4);
+            Click(blueprints, GameData.VestBlueprint, "button InvSecondary");
+            Assert.Equal(new[] { "VestBlueprint" }, skills.learnedBP);
+            Assert.Equal(4, ui.Craft.GetCurrentCraftPoinst());
+            Assert.Contains("LEARNED", ui.WarningGO_text.text);
+
+            // It takes a plank from the backpack and stone from the store: refused without the plank.
+            RunSeconds(4);
+            Click(blueprints, GameData.VestBlueprint, "button InvSecondary");
+            Assert.Contains("DON'T HAVE", ui.WarningGO_text.text);
+            Click(blueprints, GameData.PlankBlueprint, "button InvSecondary");
+            RunSeconds(0.5f);
+            Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.Plank));
+            Assert.Equal(24, ui.GlobalResources.GetItemCouns(null, GameData.Stone));
+            RunSeconds(4);
+            Click(blueprints, GameData.VestBlueprint, "button InvSecondary");
+            RunSeconds(0.5f);
+            Assert.Equal(0, ui.PlayerBackpack.GetItemCouns(null, GameData.Plank));
+            Assert.Equal(22, ui.GlobalResources.GetItemCouns(null, GameData.Stone));
+            Assert.Single(ui.ArmorList.DATA);
+            Assert.Contains(ui.MailBox.DATA, d => d.AID_ITEM_DATA == GameData.Vest);
+            Assert.Contains("FULL", ui.WarningGO_text.text);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
     }
