@@ -1,7 +1,7 @@
 // The game's items in their plainest form, where A_WorldEnvironment loads them (Resources
 // "ItemData/Items/"): two resources and the material crafted from them, a food, a drink with its empty
-// and full bottle, a medical item, a weapon with its ammo, an armour piece, the building tool and two seeds.
-// The workbench's blueprints of the material and the armour piece, and the world's objects that the
+// and full bottle, a medical item, a weapon with its ammo, an armour piece, the building tool, two seeds,
+// a key and a can of fuel. The workbench's blueprints of the material and the armour piece, and the world's objects that the
 // player, interaction, item, trading and crafting jobs reach (jobs 15-20).
 using System.Collections.Generic;
 using A_Game;
@@ -109,12 +109,12 @@ namespace GameHost
             CarrotSeed = Item("CarrotSeed", "12", _item_Family.seed);
             PotatoSeed = Item("PotatoSeed", "13", _item_Family.seed);
 
-            // The workbench's blueprint: a plank from wood and stone.
+            // The workbench's blueprints: a plank from wood and stone, ...
             PlankBlueprint = Item("PlankBlueprint", "20", _item_Family.blueprint);
             PlankBlueprint._globalResources = Plank;
             InInventory(PlankBlueprint, _inv_actionSystemName.Craft, _input_key.secondary, (Wood, 3), (Stone, 1));
             Blueprints.Blueprints_WorkBench.Add(PlankBlueprint);
-            // ... and the vest from a plank in the backpack and stone, learned first for 2 craft points.
+            // ... and a vest from a plank (in the backpack) and stone, learned first for 2 craft points.
             VestBlueprint = Item("VestBlueprint", "21", _item_Family.blueprint);
             VestBlueprint._globalResources = Vest;
             VestBlueprint.requireLearn = true;

@@ -205,7 +205,7 @@ namespace GameHost
             drive.DRIVE_pos.localPosition = new Vector3(0f, 0f, -1f);
             drive.SteeringWheel = Add<Transform>("Wheel", helm.transform);
             // The engine's item is the raft's tank, which a can of fuel is poured into.
-            core.Raft.FUEL = WorldObject<A_Interact>("RaftEngine", GameData.RaftEngine, drive.DRIVE_pos.position + new Vector3(1f, 0f, 0f), core.Raft.transform).GetComponent<A_Item>();
+            core.Raft.FUEL = WorldObject<A_Interact>("RaftEngine", GameData.RaftEngine, drive.DRIVE_pos.position + new Vector3(1f, 0f, 0f), core.Raft.transform).ITEM;
             core.Raft.FUEL._Raft = core.Raft;
             A_Interact sail = WorldObject<A_Interact>("Sail", GameData.Sail, drive.DRIVE_pos.position + new Vector3(-1f, 0f, 0f), core.Raft.transform);
             var sails = sail.gameObject.AddComponent<A_RaftSail>();
