@@ -1,8 +1,8 @@
 // The game's items in their plainest form, where A_WorldEnvironment loads them (Resources
 // "ItemData/Items/"): two resources and the material crafted from them, a food, a drink with its empty
 // and full bottle, a medical item, a weapon with its ammo, an armour piece, the building tool, two seeds,
-// a key and a can of fuel. The workbench's blueprints of the material and the armour piece, and the world's objects that the
-// player, interaction, item, trading and crafting jobs reach (jobs 15-20).
+// a key and a can of fuel. The workbench's blueprints of the material and the armour piece, and the
+// world's objects that the player, interaction, item, trading and crafting jobs reach (jobs 15-20).
 using System.Collections.Generic;
 using A_Game;
 using UnityEngine;
