@@ -156,7 +156,7 @@ namespace Game.Tests
             Do("look Workbench", "button PrimaryAction");
             RunSeconds(0.5f);
             A_Inventory blueprints = ui.Craft._myInventory;
-            Assert.Same(GameData.PlankBlueprint, blueprints.DATA.Single().AID_ITEM_DATA);
+            Assert.Equal(new[] { GameData.PlankBlueprint, GameData.VestBlueprint }, blueprints.DATA.Select(d => d.AID_ITEM_DATA));
 
             // The blueprint's notes and its own info panel list what it takes against what the player has.
             Click(blueprints, GameData.PlankBlueprint, "button InvPrimary");
