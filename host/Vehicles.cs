@@ -63,6 +63,7 @@ namespace GameHost
             GasPump.MaxCapacity = 100;
             GasPump._liquid = _liquidType.Gas;
             CarTank = Item("CarTank", "212", _item_Family.car);
+            FuelCan.HoldObject_Action.InsertRange(1, new[] { HoldAction(_wo_actionSystemName.ReFill, _item_Family.car), HoldAction(_wo_actionSystemName.GetGas, _item_Family.gasPump) });
 
             // The prefabs the garage makes its cars from and a dropped part is made from.
             Car.Prefab = GameScenes.CarPrefab(Car);

@@ -63,6 +63,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Job25_FuelCanIsPouredIntoACarAndFilledAgainAtTheGasPump()
+        {
+            NewGame();
+            var car = Commands.Find("FoundCar").GetComponent<A_VehicleMain>();
+            A_Item can = Commands.Find("FuelCan").GetComponent<A_Item>(), pump = Commands.Find("GasPump").GetComponent<A_Item>();
+            float tank = car._controller.fuelTank, fuel = pump.CurCapacity;
+            Do("look FuelCan", "button SecondaryAction", "frames 30", "look FoundCar/Fuel", "frames 10");
+            Assert.Contains("REFILL", Show("UI_Interact"));
+            Do("hold PrimaryAction 60", "frames 10");
+            Assert.Equal(tank + 5f, car._controller.fuelTank, 0.01f);
+            Assert.Equal(0f, can.CurCapacity);
+            Do("look GasPump", "frames 10");
+            Assert.Contains("GETGAS", Show("UI_Interact"));
+            Do("hold PrimaryAction 60", "frames 10");
+            Assert.Equal(5f, can.CurCapacity);
+            Assert.Equal(fuel - 5f, pump.CurCapacity, 0.01f);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
         public void CarIsNotLeftWhileItsExitPointIsBlocked()
         {
             A_GameCore core = NewGame().GAME_CORE;
