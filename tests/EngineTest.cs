@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Each test starts from an empty engine stand-in and its own data folder.
+    // Each test starts from an empty engine stand-in, its own data folder and the same random draws.
     public abstract class EngineTest : IDisposable
     {
         protected readonly string DataFolder;
@@ -17,6 +17,7 @@ namespace Game.Tests
             EngineLoop.Reset();
             DataFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Application.SetDataFolder(DataFolder);
+            UnityEngine.Random.InitState(1);
         }
 
         protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
