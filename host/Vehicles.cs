@@ -18,6 +18,17 @@ namespace GameHost
 
         static _wo_interact_action WorldAction(_wo_actionSystemName name, _input_key key = _input_key.primary) => new _wo_interact_action { _sysName = name, _key = key };
 
+        // A place of interest with its map icon.
+        static SO_POIs Poi(string name, int id, _worldPOIMainType main, _worldMapIconType icon)
+        {
+            var poi = ScriptableObject.CreateInstance<SO_POIs>();
+            poi.name = poi.Name = name;
+            poi.ID = id;
+            poi.MAIN = main;
+            poi.WORLD_MAP_ICO_TYPE = icon;
+            return poi;
+        }
+
         static partial void RegisterVehicles()
         {
             // The game has cars, and they drive in the world.
@@ -76,18 +87,10 @@ namespace GameHost
 
             // Two places of interest: a gas station that supplies fuel and food once cleared, and a
             // raiders' outpost that uses them, with its rewards for liberating it and its daily reward.
-            GasStation = ScriptableObject.CreateInstance<SO_POIs>();
-            GasStation.name = GasStation.Name = "GasStation";
-            GasStation.ID = 1;
-            GasStation.MAIN = _worldPOIMainType.GasStation;
-            GasStation.WORLD_MAP_ICO_TYPE = _worldMapIconType.GasStation;
+            GasStation = Poi("GasStation", 1, _worldPOIMainType.GasStation, _worldMapIconType.GasStation);
             GasStation.haveManagment = GasStation.produce = true;
             GasStation.FUEL = GasStation.FOOD = 2;
-            Outpost = ScriptableObject.CreateInstance<SO_POIs>();
-            Outpost.name = Outpost.Name = "Outpost";
-            Outpost.ID = 2;
-            Outpost.MAIN = _worldPOIMainType.Outpost_Raiders;
-            Outpost.WORLD_MAP_ICO_TYPE = _worldMapIconType.Outpost;
+            Outpost = Poi("Outpost", 2, _worldPOIMainType.Outpost_Raiders, _worldMapIconType.Outpost);
             Outpost.haveManagment = Outpost.consume = true;
             Outpost.FUEL = Outpost.FOOD = -1;
             Outpost.Q_REWARDS.Add(new _wo_interact_required_item { _item = Credits, _units = 100 });
