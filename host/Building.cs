@@ -21,7 +21,8 @@ namespace GameHost
             Purifier, PurifierIn, PurifierOut, Campfire, GetWoodNotice, KillNotice, DailyNotice, PerkBackpack, PerkCraftPoints;
         public static SO_Quest GetWoodQuest, KillQuest, DailyQuest;
 
-        static _wo_interact_action Action(_wo_actionSystemName name, _input_key key, params _wo_interact_required_item[] needs) =>
+        // What the player does with an object of the world, on the primary or secondary action, and the items it takes.
+        static _wo_interact_action Action(_wo_actionSystemName name, _input_key key = _input_key.primary, params _wo_interact_required_item[] needs) =>
             new _wo_interact_action { _sysName = name, _key = key, _anyRequire = needs.Length > 0, _requiredItems = new List<_wo_interact_required_item>(needs) };
 
         // An action of a held object on what the player looks at (of the target family), or on its own.

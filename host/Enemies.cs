@@ -239,7 +239,6 @@ namespace GameHost
         static A_Interact Interactable(Component owner, SO_Item_Data data, string primary, string secondary)
         {
             var interact = ItemObject<A_Interact>(owner.gameObject, data);
-            interact.ITEM = interact.GetComponent<A_Item>();
             interact.PrimaryTarget = owner.gameObject;
             interact.PrimaryTargetMessage = primary;
             if (secondary != "") interact.SecondaryTarget = owner.gameObject;

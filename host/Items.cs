@@ -36,7 +36,7 @@ namespace GameHost
 
         // What the player does with an item in the world, on the primary or secondary action.
         static void InWorld(SO_Item_Data item, _wo_actionSystemName action, _input_key key = _input_key.primary)
-            => item.InteractObject_Action.Add(new _wo_interact_action { _sysName = action, _key = key });
+            => item.InteractObject_Action.Add(Action(action, key));
 
         // What the player does with an item in the inventory, and the items (from the backpack, or the
         // global resources for a resource) that it takes.

@@ -16,7 +16,6 @@ namespace GameHost
         public static SO_POIs GasStation, Outpost;
         public static SO_SpawnAnimal CarDrivers;
 
-        static _wo_interact_action WorldAction(_wo_actionSystemName name, _input_key key = _input_key.primary) => new _wo_interact_action { _sysName = name, _key = key };
 
         // A place of interest with its map icon.
         static SO_POIs Poi(string name, int id, _worldPOIMainType main, _worldMapIconType icon)
@@ -39,35 +38,35 @@ namespace GameHost
             // its parts; the delivery truck that a liberated outpost gives; the car dealer's offer of a
             // car; the colour upgrade a stored car gets.
             CarParts = Item("CarParts", "203", _item_Family.none);
-            CarParts.InteractObject_Action.Add(WorldAction(_wo_actionSystemName.Take));
+            CarParts.InteractObject_Action.Add(Action(_wo_actionSystemName.Take));
             Car = Item("Car", "200", _item_Family.playerCar, _item_subFamily.canSell, 1, 1000);
             Car.FuelMaxCapacity = 60;
             Car._globalResources = Car;
-            Car.InteractObject_Action.AddRange(new[] { WorldAction(_wo_actionSystemName.EnterVehicle), WorldAction(_wo_actionSystemName.Drive),
-                WorldAction(_wo_actionSystemName.StoreTheCarToMyGarage, _input_key.secondary) });
+            Car.InteractObject_Action.AddRange(new[] { Action(_wo_actionSystemName.EnterVehicle), Action(_wo_actionSystemName.Drive),
+                Action(_wo_actionSystemName.StoreTheCarToMyGarage, _input_key.secondary) });
             Car._scrapData = ScriptableObject.CreateInstance<SO_ScrapData>();
             Car._scrapData._scrapItems.Add(new _wo_interact_required_item { _item = CarParts, _units = 4 });
             Truck = Item("Truck", "201", _item_Family.playerCar, _item_subFamily.DeliveryCarTruck, 1, 1000);
             Truck.FuelMaxCapacity = 80;
             Truck._globalResources = Truck;
-            Truck.InteractObject_Action.Add(WorldAction(_wo_actionSystemName.EnterVehicle));
+            Truck.InteractObject_Action.Add(Action(_wo_actionSystemName.EnterVehicle));
             Truck._scrapData = Car._scrapData;
             CarShop = Item("CarShop", "202", _item_Family.carbuy, _item_subFamily.none, 1, 300);
             CarShop._globalResources = Car;
-            CarShop.InteractObject_Action.AddRange(new[] { WorldAction(_wo_actionSystemName.BuyAndDrive), WorldAction(_wo_actionSystemName.BuyAndMoveToGarage, _input_key.secondary) });
+            CarShop.InteractObject_Action.AddRange(new[] { Action(_wo_actionSystemName.BuyAndDrive), Action(_wo_actionSystemName.BuyAndMoveToGarage, _input_key.secondary) });
             CarColor = Item("CarColor", "205", _item_Family.upgrade_car, _item_subFamily.upgrade_color, 1);
             GameSetup.UPGRADE_CAR_COLOR_ITEM = CarColor;
             Credits = Item("Credits", "204", _item_Family.credits);
             // The raft's helm, engine and sail; the garage's doors; a helipad.
             Helm = Item("Helm", "206", _item_Family.playerRaft);
-            Helm.InteractObject_Action.AddRange(new[] { WorldAction(_wo_actionSystemName.Drive), WorldAction(_wo_actionSystemName.Stop, _input_key.secondary) });
+            Helm.InteractObject_Action.AddRange(new[] { Action(_wo_actionSystemName.Drive), Action(_wo_actionSystemName.Stop, _input_key.secondary) });
             RaftEngine = Item("RaftEngine", "207", _item_Family.engineRaft);
-            RaftEngine.InteractObject_Action.AddRange(new[] { WorldAction(_wo_actionSystemName.Start), WorldAction(_wo_actionSystemName.Stop, _input_key.secondary) });
+            RaftEngine.InteractObject_Action.AddRange(new[] { Action(_wo_actionSystemName.Start), Action(_wo_actionSystemName.Stop, _input_key.secondary) });
             Sail = Item("Sail", "208", _item_Family.Sail);
-            Sail.InteractObject_Action.AddRange(new[] { WorldAction(_wo_actionSystemName.Up), WorldAction(_wo_actionSystemName.Down, _input_key.secondary) });
+            Sail.InteractObject_Action.AddRange(new[] { Action(_wo_actionSystemName.Up), Action(_wo_actionSystemName.Down, _input_key.secondary) });
             GarageDoor = Item("GarageDoor", "209", _item_Family.none);
             Helipad = Item("Helipad", "210", _item_Family.none);
-            Helipad.InteractObject_Action.Add(WorldAction(_wo_actionSystemName.Travel));
+            Helipad.InteractObject_Action.Add(Action(_wo_actionSystemName.Travel));
             // The gas station's pump of 100 litres (found holding a tenth to a fifth of it), where a fuel can
             // gets the fuel that it pours into a car's tank (a part of the car).
             GasPump = Item("GasPump", "211", _item_Family.gasPump);

@@ -61,8 +61,8 @@ namespace UnityEngine
         static System.Collections.Generic.IEnumerable<Collider> Colliders(int layerMask, QueryTriggerInteraction q)
         {
             bool triggers = q == QueryTriggerInteraction.Collide || q == QueryTriggerInteraction.UseGlobal && queriesHitTriggers;
-            foreach (Collider c in Life.Colliders.ToArray())
-                if (!c.m_Destroyed && c.m_GameObject.m_ActiveH && !c.m_GameObject.IsAsset && c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && (triggers || !c.isTrigger)) yield return c;
+            for (int i = 0; i < Life.Colliders.Count; i++)
+                if (Life.Colliders[i] is Collider c && !c.m_Destroyed && c.m_GameObject.m_ActiveH && !c.m_GameObject.IsAsset && c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && (triggers || !c.isTrigger)) yield return c;
         }
 
         // The face of the box that the point lies on.
