@@ -1,14 +1,17 @@
-// Turns one line of input into what the engine would deliver: a button's inspector call, a UI control
-// or an inspector field changed, a key or input button pressed, an axis held, the player's view and walk
+// Turns one line of input into what the engine would deliver: a click on a wired control or a scene's
+// event fired, a UI control or a tool's inspector field changed, a key or input button pressed, an axis held, the player's view and walk
 // (the start's part of physics), what the screen shows of an object (the start's part of rendering),
 // joystick names, or frames.
 // Objects are named by their name or by the end of their path in the hierarchy ("Backpack/Slot0").
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace GameHost
@@ -65,32 +68,80 @@ namespace GameHost
 
         static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-        // Invokes Class.Method on the scene's object of that class, as a wired button would.
-        public static object Call(string target, params string[] args) => Invoke(null, target, args);
+        // Clicks the control, or fires the event, of the loaded scenes that is wired to Class.Method (see Click).
+        public static void Call(string target, params string[] args) => Click(null, target, args);
 
-        // Invokes Class.Method on that component of the named object.
-        public static object CallOn(string objectName, string target, params string[] args)
-        {
-            GameObject go = Find(objectName);
-            return go == null ? null : Invoke(go, target, args);
-        }
+        // The same, where the control or the component whose method it calls is the named object.
+        public static void CallOn(string objectName, string target, params string[] args) => Click(objectName, target, args);
 
-        static object Invoke(GameObject on, string target, string[] args)
+        // A player's click on the active control whose event the scene wires to Class.Method on a component
+        // of that class (a Button clicks, a Toggle flips, a Slider or Dropdown takes the value given, an
+        // EventTrigger gets its kind of event), or the scene's event of an active component fired (with the
+        // value given). Nothing else: a method that no control or event calls is not reached.
+        static void Click(string objectName, string target, string[] args)
         {
             int dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
-            Type type = typeof(A_Core.A_Core_Options).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName);
-            if (type == null) { Console.WriteLine("No class " + typeName); return null; }
-            UnityEngine.Object obj = on != null ? on.GetComponent(type) : UnityEngine.Object.FindObjectOfType(type, true);
-            MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length);
-            if (m == null || (obj == null && !m.IsStatic)) { Console.WriteLine("Cannot call " + target); return null; }
-            ParameterInfo[] ps = m.GetParameters();
-            object[] values = new object[ps.Length];
-            for (int i = 0; i < ps.Length; i++)
-                values[i] = i < args.Length ? Parse(args[i], ps[i].ParameterType) : ps[i].DefaultValue;
-            try { return m.Invoke(m.IsStatic ? null : obj, values); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+            foreach (MonoBehaviour c in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+            {
+                if (!c.isActiveAndEnabled) continue;
+                foreach (var (ev, kind) in Events(c))
+                    for (int i = 0; i < ev.GetPersistentEventCount(); i++)
+                    {
+                        UnityEngine.Object to = ev.GetPersistentTarget(i);
+                        if (to == null || ev.GetPersistentMethodName(i) != method || !IsA(to.GetType(), typeName)) continue;
+                        if (objectName != null && !Named(c.gameObject, objectName) && !(to is Component own && Named(own.gameObject, objectName))) continue;
+                        Fire(c, ev, kind, args);
+                        return;
+                    }
+            }
+            Console.WriteLine("Nothing wired to " + target + (objectName == null ? "" : " on " + objectName));
+        }
+
+        static bool IsA(Type t, string name) => t != null && (t.Name == name || IsA(t.BaseType, name));
+        static bool Named(GameObject go, string name) => go.name == name || ("/" + PathOf(go.transform)).EndsWith("/" + name);
+
+        // The events that a component holds, with the kind of event of an EventTrigger's entry.
+        static IEnumerable<(UnityEventBase, EventTriggerType)> Events(MonoBehaviour c)
+        {
+            if (c is EventTrigger trigger) { foreach (EventTrigger.Entry e in trigger.triggers) yield return (e.callback, e.eventID); yield break; }
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(c) is UnityEventBase ev) yield return (ev, EventTriggerType.PointerClick);
+        }
+
+        static void Fire(MonoBehaviour c, UnityEventBase ev, EventTriggerType kind, string[] args)
+        {
+            var data = new PointerEventData(EventSystem.current);
+            if (c is Selectable s && !s.IsInteractable()) { Console.WriteLine(c.name + " is not interactable"); return; }
+            try
+            {
+                // A pointer press selects what it presses, as the event system does.
+                if (c is Selectable && !(c is Slider)) EventSystem.current?.SetSelectedGameObject(c.gameObject);
+                switch (c)
+                {
+                    case Button button: button.onClick.Invoke(); break;
+                    case Toggle toggle: toggle.isOn = !toggle.isOn; break;
+                    case Slider slider: slider.value = float.Parse(args[0], CultureInfo.InvariantCulture); break;
+                    case Dropdown dropdown: dropdown.value = int.Parse(args[0]); break;
+                    case EventTrigger trigger:
+                        if (kind == EventTriggerType.Select) EventSystem.current?.SetSelectedGameObject(c.gameObject);
+                        else if (kind == EventTriggerType.Deselect) EventSystem.current?.SetSelectedGameObject(null);
+                        else foreach (Component h in c.GetComponents<Component>())
+                            {
+                                if (kind == EventTriggerType.Submit && h is ISubmitHandler submit) submit.OnSubmit(data);
+                                else if (kind == EventTriggerType.PointerClick && h is IPointerClickHandler click) click.OnPointerClick(data);
+                            }
+                        break;
+                    default:
+                        MethodInfo invoke = ev.GetType().GetMethod("Invoke");
+                        ParameterInfo[] ps = invoke.GetParameters();
+                        invoke.Invoke(ev, ps.Length == 0 ? null : new[] { Parse(args[0], ps[0].ParameterType) });
+                        break;
+                }
+            }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) { Console.WriteLine(c.name + " takes a value"); }
         }
 
         static object Parse(string s, Type t)
@@ -101,26 +152,31 @@ namespace GameHost
             return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
 
-        // What a user's drag, click or pick does to a slider, toggle or dropdown: its value changes and
-        // its onValueChanged fires.
+        // What a user's drag, click or pick does to a slider, toggle or dropdown that is shown and
+        // interactable: its value changes and its onValueChanged fires.
         public static void Set(string objectName, string value)
         {
             GameObject go = Find(objectName);
             if (go == null) return;
-            if (go.GetComponent<Slider>() is Slider slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
-            else if (go.GetComponent<Toggle>() is Toggle toggle) toggle.isOn = bool.Parse(value);
-            else if (go.GetComponent<Dropdown>() is Dropdown dropdown) dropdown.value = int.Parse(value);
+            Selectable control = go.GetComponent<Selectable>();
+            if (control == null || !go.activeInHierarchy || !control.IsInteractable()) { Console.WriteLine(objectName + (control == null ? " has no slider, toggle or dropdown" : " is hidden or not interactable")); return; }
+            if (control is Slider slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
+            else if (control is Toggle toggle) toggle.isOn = bool.Parse(value);
+            else if (control is Dropdown dropdown) dropdown.value = int.Parse(value);
             else Console.WriteLine(objectName + " has no slider, toggle or dropdown");
         }
 
-        // A developer's change of an inspector field of that component of the object while the game runs:
-        // a flag ticked or a value picked, for the tools that read their flags in Update.
+        // A developer's change of an inspector field of one of the game's tools while the game runs, which
+        // the tool reads in Update: the translation tool's, the Steam client's resetStats, the dev zone's tools.
         public static void SetField(string objectName, string target, string value)
         {
             GameObject go = Find(objectName);
             int dot = target.LastIndexOf('.');
-            Component c = go == null ? null : Array.Find(go.GetComponents<Component>(), x => x.GetType().Name == target.Substring(0, dot));
-            FieldInfo f = c == null ? null : c.GetType().GetField(target.Substring(dot + 1));
+            string typeName = target.Substring(0, dot), field = target.Substring(dot + 1);
+            if (!(typeName == "A_Core_TranslateExportImport" || typeName == "A_Core_Client" && field == "resetStats" || typeName.StartsWith("A_Dev_")))
+            { Console.WriteLine(target + " is not a tool's inspector field"); return; }
+            Component c = go == null ? null : Array.Find(go.GetComponents<Component>(), x => x.GetType().Name == typeName);
+            FieldInfo f = c == null ? null : c.GetType().GetField(field);
             if (f == null) { Console.WriteLine("No field " + target + " on " + objectName); return; }
             f.SetValue(c, Parse(value, f.FieldType));
         }
@@ -171,8 +227,8 @@ namespace GameHost
             }
         }
 
-        // What the screen shows of the object and its children: active texts, fills, slider and toggle
-        // values, and which parts are hidden.
+        // What the screen shows of the object and its children: active texts, images' sprites, colours
+        // and fills, slider and toggle values, audio sources, the listener's volume, and which parts are hidden.
         public static string Show(string objectName)
         {
             GameObject go = Find(objectName);
@@ -196,7 +252,13 @@ namespace GameHost
                 switch (c)
                 {
                     case Text label when label.enabled && label.text != "": own.Append(" \"" + label.text + "\""); break;
-                    case Image image when image.enabled && image.fillAmount < 1f: own.Append(" fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)); break;
+                    case Image image when image.enabled:
+                        if (image.sprite != null && image.sprite.name != "") own.Append(" sprite " + image.sprite.name);
+                        if (image.color != Color.white) own.Append(" colour " + image.color);
+                        if (image.fillAmount < 1f) own.Append(" fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+                        break;
+                    case AudioSource source: own.Append(" clip " + (source.clip == null ? "none" : source.clip.name) + " volume " + source.volume.ToString("0.00", CultureInfo.InvariantCulture) + (source.isPlaying ? " playing" : " stopped")); break;
+                    case AudioListener _: own.Append(" listener volume " + AudioListener.volume.ToString("0.00", CultureInfo.InvariantCulture)); break;
                     case Slider slider: own.Append(" " + slider.value.ToString(CultureInfo.InvariantCulture) + " of " + slider.maxValue.ToString(CultureInfo.InvariantCulture)); break;
                     case Toggle toggle: own.Append(toggle.isOn ? " on" : " off"); break;
                     case Dropdown dropdown: own.Append(" option " + dropdown.value); break;

@@ -10,6 +10,7 @@ using System.Reflection;
 using A_Core;
 using A_Game;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -39,6 +40,13 @@ namespace GameHost
             var go = new GameObject(name);
             if (parent != null) go.transform.SetParent(parent, false);
             return go.AddComponent<T>();
+        }
+
+        // A button wired to its method as the inspector wires it, under the panel that shows it.
+        static void Wire(Button button, UnityAction click, GameObject panel = null)
+        {
+            if (panel != null) button.transform.SetParent(panel.transform, false);
+            UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(button.onClick, click);
         }
 
         // The engine elements that a component's own UI and visuals are made of.

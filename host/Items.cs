@@ -13,7 +13,7 @@ namespace GameHost
     {
         public static SO_Item_Data Wood, Stone, Plank, Food, EmptyBottle, WaterBottle, Medkit, Pistol, PistolAmmo, Vest, BuildingTool, CarrotSeed, PotatoSeed;
         public static SO_Item_Data PlankBlueprint, VestBlueprint, Bed, StorageBox, Bank, MailBox, Workbench, Shop;
-        public static SO_Item_Data Key, FuelCan, Shelter, BrokenFence, LockedDoor, Junk;
+        public static SO_Item_Data Key, FuelCan, Shelter, BrokenFence, LockedDoor, Junk, RifleAmmo, ShotgunAmmo, AssaultRifleAmmo, Arrows;
 
         // An item asset as the saves know it (by ID), with its family, stack limit and price.
         public static SO_Item_Data Item(string name, string id, _item_Family family, _item_subFamily sub = _item_subFamily.none, int stack = 20, int price = 10)
@@ -32,6 +32,13 @@ namespace GameHost
             item.Inventory_Action = new List<_inventory_object_action>();
             Resources.Register("ItemData/Items/" + name, item);
             return item;
+        }
+
+        static SO_Item_Data Ammo(string name, string id)
+        {
+            SO_Item_Data ammo = Item(name, id, _item_Family.ammo, stack: 50, price: 2);
+            ammo.MAT_Bonus._vpItemType = ScriptableObject.CreateInstance<vp_ItemType>();
+            return ammo;
         }
 
         // What the player does with an item in the world, on the primary or secondary action.
@@ -89,8 +96,12 @@ namespace GameHost
             InInventory(Medkit, _inv_actionSystemName.Use, _input_key.primary);
             // The pistol shoots its ammo in the player's handgun slot (its weapon type is the scene's,
             // set by WorldItems); pistol and vest are equipped, put away and repaired with stone.
-            PistolAmmo = Item("PistolAmmo", "9", _item_Family.ammo, stack: 50, price: 2);
-            PistolAmmo.MAT_Bonus._vpItemType = ScriptableObject.CreateInstance<vp_ItemType>();
+            PistolAmmo = Ammo("PistolAmmo", "9");
+            // The ammo of the other shooting weapons, which the ammo counts keep.
+            RifleAmmo = Ammo("RifleAmmo", "16");
+            ShotgunAmmo = Ammo("ShotgunAmmo", "17");
+            AssaultRifleAmmo = Ammo("AssaultRifleAmmo", "18");
+            Arrows = Ammo("Arrows", "19");
             Pistol = Item("Pistol", "8", _item_Family.weapon, _item_subFamily.weapon_shot, 1, 100);
             Pistol._itemSpecialFamily = _item_subFamily.pistol;
             Pistol.MAT_Bonus.Ammo = PistolAmmo;
@@ -198,6 +209,10 @@ namespace GameHost
             core.UI.ArmorList._curAvailableSlots = 1;
             GameData.Pistol.MAT_Bonus._vpItemType = core.PLAYER_CAMERA.transform.Find("Handgun").GetComponent<vp_ItemIdentifier>().Type;
             core.AMMO._ammoHandgun = GameData.PistolAmmo;
+            core.AMMO._ammoRifle = GameData.RifleAmmo;
+            core.AMMO._ammoShotgun = GameData.ShotgunAmmo;
+            core.AMMO._ammoAssaultRifle = GameData.AssaultRifleAmmo;
+            core.AMMO._ammoArrow = GameData.Arrows;
 
             // Pick-ups a few steps from the start: two cans of food (the wood and stone piles are host/Building.cs's).
             var at = new Vector3(0f, 50f, 10f);

@@ -5,7 +5,9 @@ using System;
 using System.Collections.Generic;
 using A_Core;
 using A_Game;
+using UnityEditor.Events;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace GameHost
@@ -134,11 +136,9 @@ namespace GameHost
             menu.AnySaveExist_GO = Add<RectTransform>("AnySaveExist_GO", menu.transform).gameObject;
             menu.UI.LNG_ANY_SAVE_EXIST = Add<Text>("LNG_ANY_SAVE_EXIST", menu.AnySaveExist_GO.transform);
             menu.UI.LNG_ANY_SAVE_EXIST_DES = Add<Text>("LNG_ANY_SAVE_EXIST_DES", menu.AnySaveExist_GO.transform);
-            Add<Button>("Yes", menu.AnySaveExist_GO.transform).onClick.AddListener(menu.RealyStartNewGame);
-            var no = Add<Button>("No", menu.AnySaveExist_GO.transform);
-            no.onClick.AddListener(() => { menu.AnySaveExist_GO.SetActive(false); menu.UI.MM_MAIN_BTN.Select(); });
             menu.ClickStartGameButtonWhenAnySaveGameExist = new A_Game_UIEvent();
-            menu.ClickStartGameButtonWhenAnySaveGameExist.AddListener(() => { menu.AnySaveExist_GO.SetActive(true); no.Select(); });
+            var yes = Add<Button>("Yes", menu.AnySaveExist_GO.transform);
+            var no = Add<Button>("No", menu.AnySaveExist_GO.transform);
             foreach (int id in new[] { 4, 5, 7 })
             {
                 var card = Add<A_Core_ScenarioPanel>("Scenario" + id, menu.transform);
@@ -159,9 +159,49 @@ namespace GameHost
             var camera = Add<Camera>("Main Camera");
             camera.tag = "MainCamera";
             options.CAMERA = camera;
+            // The pause menu selects its resume button first.
+            options.PAUSE_DEFAULT_SELECTED = options.BTN_RESUME = Add<Button>("BTN_RESUME", core);
             SceneElements();
-            // The back button, and each settings toggle and the resolution list, wired to their methods.
-            menu.UI.BACK_BTN.onClick.AddListener(menu.BTN_BackGlobalBtnClick);
+            // The menu's buttons, each under the panel that shows it and wired to its method.
+            Wire(menu.UI.BACK_BTN, menu.BTN_BackGlobalBtnClick);
+            GameObject main = menu.UI.UI_MAIN_MENU;
+            Wire(menu.UI.MM_MAIN_BTN, menu.BTN_MainBtnClick, main);
+            Wire(menu.UI.MM_CONTINUE_BTN, menu.BTN_ContinueBtnClick, main);
+            Wire(menu.UI.MM_OPTIONS_BTN, menu.BTN_OptionsBtnClick, main);
+            Wire(menu.UI.MM_LEADERBOARDS_BTN, menu.BTN_LeaderbosradsBtnClick, main);
+            Wire(menu.UI.MM_QUIT, menu.BTN_ExitGameBtnClick, main);
+            // The way into each section, and each section's cards: the scenario (7) and the two creative worlds.
+            Wire(menu.UI.S1_MAIN_BTN, menu.BTN_ScenarioSelect, main);
+            Wire(menu.UI.S2_MAIN_BTN, menu.BTN_CreativeModeSelect, main);
+            foreach (A_Core_ScenarioPanel card in menu.GetComponentsInChildren<A_Core_ScenarioPanel>())
+            {
+                card.transform.SetParent((card.ScenarioID == 7 ? menu.UI.UI_SECTION_1 : menu.UI.UI_SECTION_2).transform, false);
+                Wire(card.UI_BTN_NewGame, card.BTN_ScenarioNewGame);
+                Wire(card.UI_BTN_Continue, card.BTN_ScenarioContinue);
+            }
+            Wire(menu.DEVZONE_BTN.AddComponent<Button>(), menu.BTN_DevZoneBtnClick);
+            // The question's yes and no.
+            UnityEventTools.AddVoidPersistentListener(yes.onClick, menu.RealyStartNewGame);
+            UnityEventTools.AddBoolPersistentListener(no.onClick, menu.AnySaveExist_GO.SetActive, false);
+            UnityEventTools.AddVoidPersistentListener(no.onClick, menu.UI.MM_MAIN_BTN.Select);
+            UnityEventTools.AddBoolPersistentListener(menu.ClickStartGameButtonWhenAnySaveGameExist, menu.AnySaveExist_GO.SetActive, true);
+            UnityEventTools.AddVoidPersistentListener(menu.ClickStartGameButtonWhenAnySaveGameExist, no.Select);
+            // The options' screens, hidden until opened: the pause menu with its buttons, the settings and
+            // the leaderboards.
+            foreach (GameObject screen in new[] { options.PAUSE_CONTAINER, options.SETTINGS_CONTAINER, options.LB_CONTAINER })
+            {
+                screen.transform.SetParent(options.OPTIONS_UI.transform, false);
+                screen.SetActive(false);
+            }
+            GameObject pause = options.PAUSE_CONTAINER;
+            Wire(options.BTN_RESUME, options.BTN_Resume, pause);
+            Wire(options.BTN_SAVE_GAME, options.BTN_Save, pause);
+            Wire(options.BTN_QUIT_TO_MENU, options.BTN_BackToMainMenuBtnClick, pause);
+            Wire(options.BTN_QUIT_TO_DESKTOP, options.BTN_Exit, pause);
+            Wire(Add<Button>("BTN_SETTINGS"), options.BTN_OpenSettings, pause);
+            Wire(Add<Button>("BTN_LEADERBOARDS"), options.BTN_Leaderboards, pause);
+            options.OPTIONS_UI.SetActive(false);
+            // Each settings toggle and the resolution list, wired to their methods.
             foreach (var (toggle, changed) in new (Toggle, Action)[] { (options.UI_INVERT_MOUSE, options.INVERT_MOUSEChanged),
                 (options.UI_GENERAL_MUTE, options.MuteGeneralChanged), (options.UI_PAUSE_MUTE, options.MutePauseChanged), (options.UI_VOICE, options.VoiceChanged),
                 (options.UI_SHOW_FPS, options.ShowFPSChanged), (options.UI_HIDE_UI, options.HideUIChanged), (options.UI_PAUSE_HIDE_UI, options.HideUIPauseChanged),

@@ -169,6 +169,8 @@ namespace GameHost
             camera.gameObject.AddComponent<vp_FPInteractManager>();
             core.PLAYER_CAMERA = camera;
             core.PPL_main = camera.gameObject.AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessLayer>();
+            // The camera's post-processing profile, whose bloom and vignette the options turn on and off.
+            core.PPP = ScriptableObject.CreateInstance<UnityEngine.Rendering.PostProcessing.PostProcessProfile>();
             core.AURA_MAIN_Camera = camera.gameObject.AddComponent<Aura2API.AuraCamera>();
             core.TOD_CAMERA_RAYS = camera.gameObject.AddComponent<TOD_Rays>();
             core.FX_CAMERA_waterDrop = camera.gameObject.AddComponent<CameraFilterPack_AAA_WaterDrop>();
@@ -369,6 +371,8 @@ namespace GameHost
             // The UI, the player and the systems hold their own elements; the parts of the world below
             // set what their objects hold.
             SceneElements();
+            // The game-over screen's button back to the menu.
+            Wire(Add<Button>("BTN_GAME_OVER"), logic.CORE_UI.BTN_GameOverBackToMainMenuBtnClick, ui.GameOver);
             WorldScenario(core, scene);
             WorldItems(core, scene);
             WorldVehicles(core, scene);

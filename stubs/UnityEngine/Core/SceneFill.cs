@@ -1,12 +1,11 @@
 // Stand-in for what UnityEngine's scene deserializer leaves in a script's serialized fields (engine,
 // not rebuilt; no scene files exist here). A reference that the scene does not set stays null: a
-// GameObject, a component of the engine or of the game. What is a value gets its blank form: a list
-// or array becomes empty, a string "", a [Serializable] class a new instance (filled the same way), a
-// ScriptableObject a blank instance, a listed [Serializable] element is filled like a field, art
-// (Sprite, AudioClip, Material, ...) a blank placeholder. The fill creates no component. A scene
-// builder may name the game's types of which its scene holds one (Link): a null field of such a type
-// points at that one object when the scene holds exactly one. Engine stand-in components are left as
-// they are.
+// GameObject, a component of the engine or of the game, an asset (a ScriptableObject). What is a value
+// gets its blank form: a list or array becomes empty, a string "", a [Serializable] class a new
+// instance (filled the same way), a listed [Serializable] element is filled like a field, art (Sprite,
+// // AudioClip, Material, ...) a blank placeholder. The fill creates no component. A scene builder may
+// name the game's types of which its scene holds one (Link): a null field of such a type points at
+// that one object when the scene holds exactly one. Engine stand-in components are left as they are.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -17,8 +16,6 @@ namespace UnityEngine
     public static class SceneFill
     {
         public static bool Enabled { get; set; } = true;
-        static readonly Dictionary<Type, ScriptableObject> blankAssets = new Dictionary<Type, ScriptableObject>();
-        static readonly HashSet<Type> making = new HashSet<Type>();
         const int MaxDepth = 7;
 
         // Set by a scene builder: the component types whose one object in its scene the scene's fields
@@ -36,7 +33,7 @@ namespace UnityEngine
             finally { Life.EndBatch(opened); }
         }
 
-        internal static void ResetCaches() { blankAssets.Clear(); making.Clear(); Link = null; }
+        internal static void ResetCaches() { Link = null; }
 
         internal static void FillInternal(Component c)
         {
@@ -95,9 +92,8 @@ namespace UnityEngine
             if (t == typeof(GameObject)) return null;
             if (typeof(Object).IsAssignableFrom(t))
             {
-                if (t.IsAbstract || t.IsInterface || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) return null;
+                if (t.IsAbstract || t.IsInterface || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || typeof(ScriptableObject).IsAssignableFrom(t)) return null;
                 if (typeof(Component).IsAssignableFrom(t)) return MakeComponent(t, ctx);
-                if (typeof(ScriptableObject).IsAssignableFrom(t)) return MakeAsset(t);
                 var art = (Object)Life.NewInstance(t);
                 art.m_NoNative = false;
                 return art;
@@ -125,17 +121,5 @@ namespace UnityEngine
             return one;
         }
 
-        static ScriptableObject MakeAsset(Type t)
-        {
-            if (making.Contains(t)) return null;   // a cycle back to an asset being made: left empty
-            if (blankAssets.TryGetValue(t, out var so) && !Object.IsNull(so)) return so;
-            so = (ScriptableObject)Life.NewInstance(t);
-            blankAssets[t] = so;
-            making.Add(t);
-            try { FillObject(so, t, new Ctx { Asset = true }, 0); }
-            finally { making.Remove(t); }
-            ScriptableObject.Register(so);
-            return so;
-        }
     }
 }

@@ -13,6 +13,7 @@ namespace UnityEngine.EventSystems
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
     public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
     public enum MoveDirection { Left, Up, Right, Down, None }
 
@@ -65,6 +66,32 @@ namespace UnityEngine.EventSystems
             BaseInputModule module = currentInputModule;
             if (module != null && module.enabled && module.gameObject.activeInHierarchy) module.Process();
         }
+    }
+
+    public enum EventTriggerType { PointerEnter, PointerExit, PointerClick = 4, Select = 9, Deselect = 10, Submit = 15 }
+
+    // The inspector's per-event listeners of an object: a pointer click, select, deselect or submit calls
+    // the entries of its kind.
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler, ISelectHandler, IDeselectHandler, ISubmitHandler
+    {
+        [System.Serializable] public class TriggerEvent : UnityEngine.Events.UnityEvent<BaseEventData> { }
+        [System.Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+        [SerializeField] private List<Entry> m_Delegates = new List<Entry>();
+        public List<Entry> triggers { get => m_Delegates; set => m_Delegates = value; }
+
+        void Execute(EventTriggerType id, BaseEventData data)
+        {
+            foreach (Entry e in m_Delegates.ToArray()) if (e.eventID == id) e.callback.Invoke(data);
+        }
+        public virtual void OnPointerClick(PointerEventData eventData) => Execute(EventTriggerType.PointerClick, eventData);
+        public virtual void OnSelect(BaseEventData eventData) => Execute(EventTriggerType.Select, eventData);
+        public virtual void OnDeselect(BaseEventData eventData) => Execute(EventTriggerType.Deselect, eventData);
+        public virtual void OnSubmit(BaseEventData eventData) => Execute(EventTriggerType.Submit, eventData);
     }
 
     public abstract class BaseInputModule : UIBehaviour

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.UI's Selectable, Navigation, ColorBlock, Button, Toggle, Slider and Dropdown
 // (engine, not rebuilt): they keep their state, Select() makes the object the EventSystem's selection, and
 // a value change (Toggle.isOn, Slider.value clamped/rounded, Dropdown.value) calls onValueChanged as Unity
-// does; Submit from the input module clicks a Button or flips a Toggle.
+// does; Submit from the input module clicks a Button or flips a Toggle; a click or Submit on a Dropdown
+// opens its list (a "Dropdown List" child with its Canvas), which a pick closes.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -110,7 +111,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Dropdown : Selectable
+    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler
     {
         [Serializable]
         public class OptionData
@@ -132,10 +133,28 @@ namespace UnityEngine.UI
             get => m_Value;
             set
             {
+                Hide();
                 if (value == m_Value || m_Options.Count == 0) return;
                 m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
                 m_OnValueChanged.Invoke(m_Value);
             }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData) => Show();
+        public virtual void OnSubmit(BaseEventData eventData) => Show();
+
+        public void Show()
+        {
+            if (!isActiveAndEnabled || !IsInteractable() || transform.Find("Dropdown List") != null) return;
+            var list = new GameObject("Dropdown List");
+            list.transform.SetParent(transform, false);
+            list.AddComponent<Canvas>();
+        }
+
+        public void Hide()
+        {
+            Transform list = transform.Find("Dropdown List");
+            if (list != null) Destroy(list.gameObject);
         }
     }
 }
