@@ -3,11 +3,13 @@
 // the menu with its scenario cards.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using A_Core;
 using A_Game;
 using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace GameHost
@@ -24,7 +26,7 @@ namespace GameHost
             s.OPTIONS = options;
             s.SLIDER = s.gameObject.AddComponent<Slider>();
             s.SLIDER.maxValue = max;
-            s.SLIDER.onValueChanged.AddListener(v => s.Change());
+            UnityEventTools.AddVoidPersistentListener(s.SLIDER.onValueChanged, s.Change);
             return s;
         }
 
@@ -106,7 +108,7 @@ namespace GameHost
             options.ST_CONTROLS_DEFAULT_SELECT = options.UI_CONTROLS.SLIDER;
             options.LB_DEFAULT_SELECTED = options.LB_ONLY_FRIEND = Add<Toggle>("LB_ONLY_FRIEND", core);
             // The settings open on their first page.
-            options.LAST_SELECTED = options.ST_GENERAL = new GameObject("SettingsGeneral");
+            options.LAST_SELECTED = options.ST_GENERAL = new GameObject("ST_GENERAL");
             options.UI_CONTROLS_CONTAINERS = new List<GameObject>();
             options.UI_CONTROLS_CONTAINERS_NORMAL_HAND = new List<GameObject>();
             for (int i = 0; i < (int)A_Core_Logic.Controllers.NumberOfTypes; i++)
@@ -170,6 +172,10 @@ namespace GameHost
             Wire(menu.UI.MM_OPTIONS_BTN, menu.BTN_OptionsBtnClick, main);
             Wire(menu.UI.MM_LEADERBOARDS_BTN, menu.BTN_LeaderbosradsBtnClick, main);
             Wire(menu.UI.MM_QUIT, menu.BTN_ExitGameBtnClick, main);
+            // The social links, each opening Steam's overlay on its page.
+            Wire(Add<Button>("BTN_INSTAGRAM"), menu.ClickInstagram, main);
+            Wire(Add<Button>("BTN_TWITTER"), menu.ClickTwitter, main);
+            Wire(Add<Button>("BTN_FACEBOOK"), menu.ClickFacebook, main);
             // The way into each section, and each section's cards: the scenario (7) and the two creative worlds.
             Wire(menu.UI.S1_MAIN_BTN, menu.BTN_ScenarioSelect, main);
             Wire(menu.UI.S2_MAIN_BTN, menu.BTN_CreativeModeSelect, main);
@@ -202,16 +208,71 @@ namespace GameHost
             Wire(Add<Button>("BTN_LEADERBOARDS"), options.BTN_Leaderboards, pause);
             options.OPTIONS_UI.SetActive(false);
             // Each settings toggle and the resolution list, wired to their methods.
-            foreach (var (toggle, changed) in new (Toggle, Action)[] { (options.UI_INVERT_MOUSE, options.INVERT_MOUSEChanged),
+            foreach (var (toggle, changed) in new (Toggle, UnityAction)[] { (options.UI_INVERT_MOUSE, options.INVERT_MOUSEChanged),
                 (options.UI_GENERAL_MUTE, options.MuteGeneralChanged), (options.UI_PAUSE_MUTE, options.MutePauseChanged), (options.UI_VOICE, options.VoiceChanged),
                 (options.UI_SHOW_FPS, options.ShowFPSChanged), (options.UI_HIDE_UI, options.HideUIChanged), (options.UI_PAUSE_HIDE_UI, options.HideUIPauseChanged),
                 (options.UI_MuteHeadBob, options.MuteHeadBobChanged), (options.UI_VSYNC, options.VsyncChanged), (options.UI_HDR, options.HDRChanged),
                 (options.UI_BLOOM, options.BLOOMChanged), (options.UI_HW_CURSOR, options.HW_CURSORChanged), (options.UI_FULL_SCREEN, options.FULL_SCREENChanged),
                 (options.LB_ONLY_FRIEND, options.ToogleOnlyAroundMeChange) })
-                toggle.onValueChanged.AddListener(on => changed());
-            options.UI_RESOLUTION.onValueChanged.AddListener(i => options.RESOLUTIONChanged());
+                UnityEventTools.AddVoidPersistentListener(toggle.onValueChanged, changed);
+            UnityEventTools.AddVoidPersistentListener(options.UI_RESOLUTION.onValueChanged, options.RESOLUTIONChanged);
             // The resolution list puts its opened list on the UI's sorting layer when clicked.
-            options.UI_RESOLUTION.gameObject.AddComponent<DropDownFix>();
+            var click = new EventTrigger.Entry { eventID = EventTriggerType.PointerClick };
+            UnityEventTools.AddVoidPersistentListener(click.callback, options.UI_RESOLUTION.gameObject.AddComponent<DropDownFix>().OnDropDownClicked);
+            options.UI_RESOLUTION.gameObject.AddComponent<EventTrigger>().triggers.Add(click);
+            // The settings' pages, each with the controls it shows, and the buttons that page through them
+            // and go back; the pause menu's own mute and hide toggles.
+            foreach (var (page, controls) in new (GameObject, Component[])[] {
+                (options.ST_GENERAL, new Component[] { options.UI_MASTER_VOLUME, options.UI_MUSIC_VOLUME, options.UI_AMBIENT_VOLUME, options.UI_MouseSensitivity,
+                    options.UI_MouseSensitivityZOOM, options.UI_INVERT_MOUSE, options.UI_GENERAL_MUTE, options.UI_VOICE }),
+                (options.ST_GENERAL2, new Component[] { options.UI_LANGUAGE, options.UI_SHOW_FPS, options.UI_HIDE_UI, options.UI_MuteHeadBob, options.UI_HOURS_FORMAT,
+                    options.UI_ModifyFOV }),
+                (options.ST_GRAPHICS, new Component[] { options.UI_GRAPHIC, options.UI_SHADOWS, options.UI_WATER, options.UI_UNDERWATER, options.UI_ANTIALIASING,
+                    options.UI_VSYNC, options.UI_HDR, options.UI_BLOOM, options.UI_HW_CURSOR, options.UI_FogDistance, options.UI_RESOLUTION, options.UI_FULL_SCREEN }),
+                (options.ST_CONTROLS, new Component[] { options.UI_CONTROLS }),
+                (options.ST_CREDITS, new Component[] { options.ST_CREDITS_DEFAULT_SELECT }) })
+            {
+                page.transform.SetParent(options.SETTINGS_CONTAINER.transform, false);
+                foreach (Component control in controls) control.transform.SetParent(page.transform, false);
+            }
+            foreach (Toggle toggle in new[] { options.UI_PAUSE_MUTE, options.UI_PAUSE_HIDE_UI }) toggle.transform.SetParent(options.PAUSE_CONTAINER.transform, false);
+            foreach (GameObject controls in options.UI_CONTROLS_CONTAINERS.Concat(options.UI_CONTROLS_CONTAINERS_NORMAL_HAND))
+                controls.transform.SetParent(options.ST_CONTROLS.transform, false);
+            Wire(Add<Button>("BTN_NEXT_SETTINGS"), options.BTN_NextSettings, options.SETTINGS_CONTAINER);
+            Wire(Add<Button>("BTN_PREV_SETTINGS"), options.BTN_PrevSettings, options.SETTINGS_CONTAINER);
+            Wire(Add<Button>("BTN_BACK_SETTINGS"), options.BTN_Back, options.SETTINGS_CONTAINER);
+            // The key rebind page, in the keyboard's controls: the keyboard's layout with the way to the
+            // custom bindings, and those (hidden until shown): a row per binding, clicked to rebind it, with
+            // its delete, and the buttons that save them, set them all to default and go back.
+            A_KeyRebind rebind = options.KEY_REBIND;
+            rebind.UI_KEYBOARD.transform.SetParent(options.UI_CONTROLS_CONTAINERS[(int)A_Core_Logic.Controllers.KEYBOARD].transform, false);
+            rebind.UI_CUSTOM_BIND.transform.SetParent(rebind.UI_KEYBOARD.transform.parent, false);
+            Wire(Add<Button>("BTN_CUSTOM_BIND"), rebind.ClickShowCustomBind, rebind.UI_KEYBOARD);
+            foreach (A_KeyBindButton row in rebind.UI_REBINDS_BUTTONS)
+            {
+                row.transform.SetParent(rebind.UI_CUSTOM_BIND.transform, false);
+                Wire(row.gameObject.AddComponent<Button>(), row.StartRebind);
+                Wire(Add<Button>("Delete", row.transform), row.DeleteKey);
+            }
+            Wire(Add<Button>("BTN_SAVE_KEYS"), rebind.ClickSaveKeybindData, rebind.UI_CUSTOM_BIND);
+            Wire(Add<Button>("BTN_DEFAULT_KEYS"), rebind.ClickSetAllToDefault, rebind.UI_CUSTOM_BIND);
+            Wire(Add<Button>("BTN_KEYBOARD"), rebind.ClickShowKeyboard, rebind.UI_CUSTOM_BIND);
+            rebind.UI_CUSTOM_BIND.SetActive(false);
+            // The leaderboards' pages, each board on its own with its own row's texts in the row's container,
+            // the friends toggle and loading mark, and the buttons that page through them and close them.
+            foreach (var (page, board) in new[] { (options.LB_SURVIVE_WEEK, options.LB_SURVIVE_Data_Week), (options.LB_SURVIVE, options.LB_SURVIVE_Data),
+                (options.LB_COINS_WEEK, options.LB_COINS_Data_Week), (options.LB_COINS, options.LB_COINS_Data), (options.LB_ANIMALS_WEEK, options.LB_ANIMALS_Data_Week),
+                (options.LB_ANIMALS, options.LB_ANIMALS_Data), (options.LB_TREE_WEEK, options.LB_TREE_Data_Week), (options.LB_TREE, options.LB_TREE_Data) })
+            {
+                page.transform.SetParent(options.LB_CONTAINER.transform, false);
+                board.transform.SetParent(page.transform, false);
+                foreach (Text own in new[] { board.PlayerN, board.PlayerName, board.PlayerScore, board.PlayerBonus }) own.transform.SetParent(board.PlayerContainer.transform, false);
+            }
+            foreach (GameObject part in new[] { options.LB_PERSONAL, options.LB_ONLY_FRIEND.gameObject, options.LB_LOADING })
+                part.transform.SetParent(options.LB_CONTAINER.transform, false);
+            Wire(Add<Button>("BTN_NEXT_LEADERBOARDS"), options.BTN_NextLeaderboards, options.LB_CONTAINER);
+            Wire(Add<Button>("BTN_PREV_LEADERBOARDS"), options.BTN_PrevLeaderboards, options.LB_CONTAINER);
+            Wire(Add<Button>("BTN_CLOSE_LEADERBOARDS"), options.BTN_CloseLeaderboards, options.LB_CONTAINER);
             // The question is hidden until a new game over a save asks it.
             menu.AnySaveExist_GO.SetActive(false);
         }

@@ -1,6 +1,7 @@
 // The worlds of the menu's cards and the dev zone, each its own world as its code reads it: the dev
-// zone's setup (scene 3), the scenario's (card 7) and the two creative worlds' (cards 4 and 5, free
-// building), and in the card worlds the zone script with the helipad that a new game starts at.
+// zone's setup (scene 3) and its world's start, the scenario's (card 7) and the two creative worlds'
+// (cards 4 and 5, free building), and in the card worlds the zone script with the helipad that a new
+// game starts at.
 using System.Collections.Generic;
 using A_Game;
 using UnityEngine;
@@ -17,6 +18,8 @@ namespace GameHost
             // The dev zone keeps the main game's world (WORLD_ID 0) and the player's saved place.
             DevZoneSetup = ScriptableObject.CreateInstance<SO_ZoneSetting>();
             DevZoneSetup.itsDevZone = true;
+            // Its world's start on the land, where a revive there puts the player.
+            GameSetup.GAME_WORLDS.Add(new SO_GameWorlds { DEV_name = "DevZone", WORLD_ID = DevZoneSetup.WORLD_ID, PLAYER_START_POS = new Vector3(0f, 50f, 0f) });
             CardSetups.Clear();
             foreach (int card in new[] { 4, 5, 7 })
             {

@@ -182,10 +182,11 @@ public class A_Core_SteamLeaderboards : MonoBehaviour
             LB.Add(new A_Core_LeaderBoard { N = entry.m_nGlobalRank, Player = SteamFriends.GetFriendPersonaName(entry.m_steamIDUser), Score = entry.m_nScore, SteamID = entry.m_steamIDUser });
         }
         // One find is awaited at a time, so the boards are loaded in enum order; after the last
-        // one the panels are filled again.
+        // one the panels are filled again while the leaderboards are open.
         if (LB_TYPE + 1 < SteamLeaderBoard.NONE) { FindLeaderboards(LB_TYPE + 1); return; }
         Refill = false;
-        STATandACHI.OPTIONS.RefillLeaderboards();
+        if (STATandACHI.OPTIONS.LB_CONTAINER.activeSelf)
+            STATandACHI.OPTIONS.RefillLeaderboards();
     }
     private void FindLeaderboards(SteamLeaderBoard LB)
     {

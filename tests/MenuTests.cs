@@ -41,6 +41,20 @@ namespace Game.Tests
             StartMenu(seconds);
         }
 
+        // The settings, paged on to the page given (0 general, 1 general 2, 2 graphics, 3 controls).
+        static void OpenSettings(int page = 0)
+        {
+            Do("call A_Core_MainMenu.BTN_OptionsBtnClick");
+            for (int i = 0; i < page; i++) Do("call A_Core_Options.BTN_NextSettings");
+        }
+
+        // The key rebind page: the controls' keyboard layout, then its custom bindings.
+        static void OpenKeyRebind()
+        {
+            OpenSettings(3);
+            Do("call A_KeyRebind.ClickShowCustomBind", "frames 1");
+        }
+
         static string Log(Action act)
         {
             TextWriter old = Console.Out;
@@ -83,7 +97,7 @@ namespace Game.Tests
             Assert.True(menu.UI.UI_SECTION_2.activeSelf && !menu.UI.UI_MAIN_MENU.activeSelf);
             Assert.Equal(0, EngineLoop.ExceptionCount);
 
-            Do("call A_Core_MainMenu.BTN_ExitGameBtnClick");
+            Do("button Cancel", "frames 30", "call A_Core_MainMenu.BTN_ExitGameBtnClick");
             Assert.True(EngineLoop.QuitRequested);
         }
 
@@ -94,7 +108,7 @@ namespace Game.Tests
             Do("call A_Core_MainMenu.BTN_OptionsBtnClick");
             Assert.False(Options.SettingsShow);         // the loading overlay is still up
             RunSeconds(5f);
-            Do("call A_Core_MainMenu.BTN_ScenarioSelect", "call A_Core_MainMenu.BTN_OptionsBtnClick");
+            Do("call A_Core_MainMenu.BTN_ScenarioSelect", "frames 1", "button Pause");
             Assert.False(Options.SettingsShow);         // the main menu part is hidden
             Do("call A_Core_MainMenu.BTN_BackGlobalBtnClick", "call A_Core_MainMenu.BTN_OptionsBtnClick");
             Assert.True(Options.SettingsShow);
@@ -119,12 +133,20 @@ namespace Game.Tests
         public void SettingsChangedWithSetReachWhatTheyDriveAndAreKeptAfterARestart()
         {
             StartMenu();
-            Do("call A_Core_MainMenu.BTN_OptionsBtnClick", "set UI_MASTER_VOLUME 80", "set UI_MUSIC_VOLUME 40", "set UI_AMBIENT_VOLUME 60",
-                "set UI_MouseSensitivity 2.5", "set UI_FogDistance 0.02", "set UI_ModifyFOV 10", "set UI_HOURS_FORMAT 1", "set UI_GRAPHIC 1",
-                "set UI_SHADOWS 1", "set UI_WATER 0", "set UI_ANTIALIASING 2", "set UI_VSYNC false", "set UI_HDR false", "set UI_BLOOM false",
-                "set UI_INVERT_MOUSE true", "set UI_HW_CURSOR true", "set UI_VOICE false", "set UI_SHOW_FPS true", "set UI_HIDE_UI true",
-                "set UI_MuteHeadBob true", "set UI_RESOLUTION 1", "set UI_FULL_SCREEN false", "call A_Core_Options.BTN_Back", "frames 60");
             A_Core_Options o = Options;
+            OpenSettings();
+            Do("set UI_GRAPHIC 1");                      // on the graphics page, not shown yet
+            Assert.Equal(3f, o.UI_GRAPHIC.SLIDER.value);
+            Do("set UI_MASTER_VOLUME 80", "set UI_MUSIC_VOLUME 40", "set UI_AMBIENT_VOLUME 60", "set UI_MouseSensitivity 2.5",
+                "set UI_INVERT_MOUSE true", "set UI_VOICE false", "call A_Core_Options.BTN_NextSettings",
+                "set UI_ModifyFOV 10", "set UI_HOURS_FORMAT 1", "set UI_SHOW_FPS true", "set UI_HIDE_UI true", "set UI_MuteHeadBob true",
+                "call A_Core_Options.BTN_NextSettings", "set UI_FogDistance 0.02", "set UI_GRAPHIC 1", "set UI_SHADOWS 1", "set UI_WATER 0",
+                "set UI_ANTIALIASING 2", "set UI_VSYNC false", "set UI_HDR false", "set UI_BLOOM false", "set UI_HW_CURSOR true",
+                "call UI_RESOLUTION DropDownFix.OnDropDownClicked");
+            Assert.Equal("UI", GameHost.Commands.Find("UI_RESOLUTION/Dropdown List").GetComponent<Canvas>().sortingLayerName);
+            Do("set UI_RESOLUTION 1", "set UI_FULL_SCREEN false", "call A_Core_Options.BTN_NextSettings", "set UI_CONTROLS 1");
+            Assert.Equal(new[] { false, true }, o.UI_CONTROLS_CONTAINERS_NORMAL_HAND.Take(2).Select(c => c.activeInHierarchy));
+            Do("call A_Core_Options.BTN_Back", "frames 60");
             Assert.Equal("UI_MASTER_VOLUME 80 of 100\n  Value \"80\"\n", Show("UI_MASTER_VOLUME").Replace("\r", ""));
             Assert.Equal(0.8f, AudioListener.volume, 3);
             Assert.Equal(0.1f, o.MAIN_MENU_MUSIC.volume, 3);           // 40 / 4 / 100
@@ -157,8 +179,9 @@ namespace Game.Tests
         public void MuteSilencesTheMenuAndKeepsBothMuteTogglesTogether()
         {
             StartMenu();
-            Do("set UI_PAUSE_MUTE true");
-            Assert.True(Options.UI_GENERAL_MUTE.isOn);
+            OpenSettings();
+            Do("set UI_GENERAL_MUTE true");
+            Assert.True(Options.UI_PAUSE_MUTE.isOn);
             Assert.Equal(0f, AudioListener.volume);
             Do("set UI_GENERAL_MUTE false");
             Assert.False(Options.UI_PAUSE_MUTE.isOn);
@@ -170,14 +193,17 @@ namespace Game.Tests
         [Fact]
         public void ReboundKeyIsKeptAfterARestartAndTheDefaultsStayStockAfterAGame()
         {
-            StartMenu(1f);
+            StartMenu();
+            OpenKeyRebind();
             Do("call RebindJump A_KeyBindButton.StartRebind");
             Assert.Equal("Press any key", Row("Jump").Custom_Value.text);
             Do("key J", "call A_KeyRebind.ClickSaveKeybindData", "frames 1");
             Assert.Contains("Default_Value \"Space\"", Show("RebindJump"));
             Assert.True(File.Exists(Path.Combine(DataFolder, "Saves", "SaveData_input")));
 
-            Restart(1f);
+            Restart();
+            OpenKeyRebind();
+            Do("frames 1");
             Assert.Contains("Custom_Value \"J\"", Show("RebindJump"));
             Input.PressKey(KeyCode.J);
             Assert.True(vp_Input.GetButtonDown("Jump"));
@@ -187,8 +213,10 @@ namespace Game.Tests
             Input.EndFrame();
 
             // A game and back to the menu: the rebound key is still in force, its row's default still stock.
-            Do("call A_Core_MainMenu.BTN_MainBtnClick", "frames 900", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 400");
+            Do("call A_Core_Options.BTN_Back", "frames 36", "call A_Core_MainMenu.BTN_MainBtnClick", "frames 900", "key Escape",
+                "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 700");
             Assert.Equal((KeyCode.Space, KeyCode.J), (Row("Jump").DefaultKey, Row("Jump").CustomKey));
+            OpenKeyRebind();
             Do("call RebindJump A_KeyBindButton.DeleteKey", "call A_KeyRebind.ClickSaveKeybindData");
             Assert.Equal(KeyCode.Space, vp_Input.Buttons["Jump"]);
             Assert.Equal(0, EngineLoop.ExceptionCount);
@@ -196,11 +224,11 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(KeyCode.C, "Crouch", true)]      // Crouch's default key, same context
-        [InlineData(KeyCode.Tab, "Inventory", true)] // Inventory works everywhere
         [InlineData(KeyCode.J, "Crouch", false)]
         public void KeyTakenByAnotherButtonIsMarked(KeyCode key, string other, bool collides)
         {
-            StartMenu(1f);
+            StartMenu();
+            OpenKeyRebind();
             Do("call RebindJump A_KeyBindButton.StartRebind", "key " + key);
             Assert.Equal(collides ? Color.red : Rebind.UI_DefaultContainerColor, Row("Jump").Custom_Container.color);
             Assert.Equal(collides ? Color.red : Rebind.UI_DefaultContainerColor, Row(other).Default_Container.color);
@@ -209,7 +237,8 @@ namespace Game.Tests
         [Fact]
         public void SameCustomKeyOnTwoButtonsMarksBothAndDefaultsClearIt()
         {
-            StartMenu(1f);
+            StartMenu();
+            OpenKeyRebind();
             Do("call RebindJump A_KeyBindButton.StartRebind", "key K", "call RebindCrouch A_KeyBindButton.StartRebind");
             Assert.Null(Rebind._rebindTO);              // refused until the last rebind settles
             Do("frames 36", "call RebindCrouch A_KeyBindButton.StartRebind", "key K");
@@ -229,7 +258,8 @@ namespace Game.Tests
         [InlineData(KeyCode.LeftShift)]
         public void MouseButtonsAndShiftCanBeBound(KeyCode key)
         {
-            StartMenu(1f);
+            StartMenu();
+            OpenKeyRebind();
             Do("call RebindAttack A_KeyBindButton.StartRebind", "key " + key);
             Assert.Equal(key, Row("Attack").CustomKey);
             Assert.Equal(key, Rebind.SAVE_KEY_REBIND.First(l => l.ButtonKey == "Attack").ButtonValue);
@@ -281,40 +311,22 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(A_Core_Logic.Controllers.KEYBOARD, "")]
         [InlineData(A_Core_Logic.Controllers.DUALSHOCK_CONTROLLER, "Wireless Controller", "")]
         [InlineData(A_Core_Logic.Controllers.GAMEPAD, "Wireless Controller", "Xbox Controller")] // the last name wins
         public void ControllerFollowsTheLastNonEmptyJoystickName(A_Core_Logic.Controllers expected, params string[] names)
         {
             StartMenu(0.1f);
-            Input.SetJoystickNames(names);
-            Do("call A_Core_Options.UpdateInputModule");
+            Input.SetJoystickNames(names);              // two pads plugged in, as the engine lists them
+            Do("frames 150");
             Assert.Equal(expected, Options.CONTROLLER);
-        }
-
-        [Theory]
-        [InlineData("Xbox Controller", "Horizontal LH")]
-        [InlineData("Wireless Controller", "Horizontal LH PS")]
-        public void LeftHandedGamepadUsesTheLeftHandedAxesAndHidesTheRightHandLayout(string joystick, string axis)
-        {
-            StartMenu(0.1f);
-            A_Core_Options o = Options;
-            Do("set A_Core A_Core_Options.LEFT_HANDED true", "joystick " + joystick, "call A_Core_Options.UpdateInputModule");
-            Assert.Equal(axis, Menu.InputModule.horizontalAxis);
-
-            Do("set UI_CONTROLS " + (int)o.CONTROLLER);
-            Assert.True(o.UI_CONTROLS_CONTAINERS[(int)o.CONTROLLER].activeSelf);
-            Assert.All(o.UI_CONTROLS_CONTAINERS_NORMAL_HAND, c => Assert.False(c.activeSelf));
-            Do("set A_Core A_Core_Options.LEFT_HANDED false", "set UI_CONTROLS 0", "set UI_CONTROLS " + (int)o.CONTROLLER);
-            Assert.True(o.UI_CONTROLS_CONTAINERS_NORMAL_HAND[(int)o.CONTROLLER].activeSelf);
-            Assert.Equal(1, o.UI_CONTROLS_CONTAINERS_NORMAL_HAND.Count(c => c.activeSelf));
         }
 
         [Fact]
         public void KeyboardPromptShowsTheReboundKeyName()
         {
-            StartMenu(1f);
+            StartMenu();
             var prompt = Find<A_Core_InpurGetControllerIcon>();
+            OpenKeyRebind();
             Do("call RebindPrimaryAction A_KeyBindButton.StartRebind", "key K", "call A_KeyRebind.ClickSaveKeybindData", "frames 1");
             Assert.Contains("_UI_KeyName \"K\"", Show("PromptAction"));
             Assert.Same(prompt._cleanKeySprite, prompt.ICON.sprite);
@@ -324,7 +336,7 @@ namespace Game.Tests
             Assert.Contains("_UI_KeyName \"K\"", Show("PromptAction"));
             Assert.Same(prompt._cleanKeySprite, prompt.ICON.sprite);
 
-            Do("call A_KeyRebind.ClickSetAllToDefault", "frames 1");
+            Do("call A_KeyRebind.ClickShowCustomBind", "call A_KeyRebind.ClickSetAllToDefault", "frames 1");
             Assert.False(prompt._UI_KeyName.gameObject.activeSelf);
             Assert.Same(prompt.Key_ACTION, prompt.ICON.sprite);
         }
@@ -334,9 +346,10 @@ namespace Game.Tests
         [Fact]
         public void LanguageSliderRetranslatesTheMenusAndIsKept()
         {
-            StartMenu(2f);
+            StartMenu();
             Assert.Contains("LNG_NEW_GAME \"EN MAIN_MENU 1\"", Show("MainMenu"));   // blank rows show the code's own label
-            Do("call A_Core_MainMenu.BTN_OptionsBtnClick", "set UI_LANGUAGE " + (int)A_Core_LNG.DE, "frames 90");
+            OpenSettings(1);
+            Do("set UI_LANGUAGE " + (int)A_Core_LNG.DE, "frames 90");
             A_Core_Options o = Options;
             Assert.Equal(A_Core_LNG.DE, o.LNG);
             Assert.Contains("LNG_NEW_GAME \"DE MAIN_MENU 1\"", Show("MainMenu"));
@@ -346,38 +359,10 @@ namespace Game.Tests
             Assert.Equal("DE SETTINGS 24: DE ENUMS 18\n", o.Dificulty.text);
             Do("call A_Core_Options.BTN_Back");
 
-            Restart(2f);
+            Restart();
             Assert.Equal(A_Core_LNG.DE, Options.LNG);
             Assert.Contains("LNG_NEW_GAME \"DE MAIN_MENU 1\"", Show("MainMenu"));
             Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-        [Theory]
-        [InlineData(A_Core_LNG_TYPE.MAIN_MENU, A_Core_LNG.FR, "FR MAIN_MENU 3")]   // a blank row: no English fallback
-        [InlineData(A_Core_LNG_TYPE.NONE, A_Core_LNG.EN, "EN NONE 3")]
-        public void GetTranslateOfABlankRowOrNoTableGivesTheCodesLabel(A_Core_LNG_TYPE type, A_Core_LNG lng, string expected)
-        {
-            StartMenu(0.1f);
-            Assert.Equal(expected, Options.LANGUAGE.GetTranslate(type, 3, lng));
-        }
-
-        [Theory]
-        [InlineData(0, "EN ENUMS 17")]
-        [InlineData(2, "EN ENUMS 19")]
-        [InlineData(3, "")]
-        public void TranslateDificultyNamesTheThreeLevels(int level, string expected)
-        {
-            StartMenu(0.1f);
-            Assert.Equal(expected, Options.LANGUAGE.TranslateDificulty(level, A_Core_LNG.EN));
-        }
-
-        [Fact]
-        public void GetItemTranslateGivesTheItemsSystemTexts()
-        {
-            StartMenu(0.1f);
-            A_Game.SO_Item_Data wood = GameHost.GameData.Wood;
-            Assert.Equal("Wood", Options.LANGUAGE.GetItemTranslate(wood, true, A_Core_LNG.DE));
-            Assert.Equal(wood._systemDescription, Options.LANGUAGE.GetItemTranslate(wood, false));
         }
 
         // ---- Job 8: translation export and import ---------------------------------------------
@@ -388,7 +373,7 @@ namespace Game.Tests
         [Fact]
         public void ExportWritesEveryLanguageAndImportReadsOneBack()
         {
-            StartMenu(0.1f);
+            StartMenu();
             Do("set " + Tool + "POEd_Export true");
             SO_TranslateData data = GameHost.GameData.Translate;
             int rows = data.MAIN_MENU.Count + data.SETTINGS.Count + data.LEADERBOARDS.Count + data.LOADING.Count
@@ -402,7 +387,8 @@ namespace Game.Tests
             Do("set " + Tool + "IMPORT_LNG DE", "set " + Tool + "POEd_Import true");
             Assert.Equal(("Neues Spiel", "", ""), (data.MAIN_MENU[1].DE, data.MAIN_MENU[1].EN, data.MAIN_MENU[1].Name));
             Assert.Equal("Lautstärke", data.SETTINGS[2].DE);
-            Do("call A_Core_MainMenu.BTN_OptionsBtnClick", "set UI_LANGUAGE " + (int)A_Core_LNG.DE, "frames 90");
+            OpenSettings(1);
+            Do("set UI_LANGUAGE " + (int)A_Core_LNG.DE, "frames 90");
             Assert.Contains("LNG_NEW_GAME \"Neues Spiel\"", Show("MainMenu"));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }

@@ -1,6 +1,7 @@
 // Stand-in for the Steamworks.NET sample SteamManager (Steam client not rebuilt): a singleton
 // MonoBehaviour made on first access, kept across scenes, that inits the local Steam
-// (Steamworks/SteamAPI.cs) and runs its callbacks once a frame.
+// (Steamworks/SteamAPI.cs) and runs its callbacks once a frame. Shift+Tab opens and closes Steam's
+// overlay, as the Steam client does over a game.
 using Steamworks;
 using UnityEngine;
 
@@ -50,6 +51,12 @@ public class SteamManager : MonoBehaviour
 
     protected virtual void Update()
     {
-        if (m_bInitialized) SteamAPI.RunCallbacks();
+        if (!m_bInitialized) return;
+        if ((Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift)) && Input.GetKeyDown(KeyCode.Tab))
+        {
+            if (SteamFriends.StandInOverlayOpen) SteamFriends.StandInCloseOverlay();
+            else SteamFriends.StandInOpenOverlay();
+        }
+        SteamAPI.RunCallbacks();
     }
 }
