@@ -33,6 +33,18 @@ namespace Game.Tests
             return Find<A_Core.A_Core_GameBaseLogic>();
         }
 
+        // The player sleeps in the start's bed, 8 hours at a time, until the next morning's new day.
+        protected static void SleepTillTheNextDay()
+        {
+            A_Core.A_Core_GameBaseLogic game = Find<A_Core.A_Core_GameBaseLogic>();
+            int day = game.Day;
+            for (int i = 0; i < 4 && game.Day == day; i++)
+            {
+                Do("look Bed", "button PrimaryAction");
+                RunSeconds(game.GAME_CORE.GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 1f);
+            }
+        }
+
         // Runs lines of the start's commands, as a user types them.
         protected static void Do(params string[] lines)
         {

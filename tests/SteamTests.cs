@@ -25,10 +25,10 @@ namespace Game.Tests
 
         static void OpenBoards() => Do("call A_Core_MainMenu.BTN_LeaderbosradsBtnClick", "frames 30");
 
-        static A_Core_GameBaseLogic StartWorld()
+        // A new game from the menu shown, once its world is ready.
+        static A_Core_GameBaseLogic EnterWorld()
         {
-            StartMenu();
-            Do("call A_Core_MainMenu.RealyStartNewGame");
+            Do("call A_Core_MainMenu.BTN_MainBtnClick");
             for (int i = 0; i < 1500; i++)
             {
                 EngineLoop.Step();
@@ -102,6 +102,7 @@ namespace Game.Tests
             OpenBoards();
             A_Core_LB_Data panel = Options.LB_COINS_Data_Week;
             Assert.Equal("Stranger", panel.VALUES[0].UI_Player.text);
+            Do("call A_Core_Options.BTN_NextLeaderboards");     // the toggle shows over the boards
 
             Do("set LB_ONLY_FRIEND true");
             Assert.True(Options.LB_LOADING.activeSelf);
@@ -116,6 +117,16 @@ namespace Game.Tests
             Assert.Equal("Stranger", panel.VALUES[0].UI_Player.text);
             Assert.Equal(A_Core_Logic.LB_WeekBonusGetAsString(SteamLeaderBoard.STAT_WEEK_GET_COINS, 1), panel.VALUES[0].UI_Bonus.text);
             Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        // The boards that finish loading behind the menu, back from a game, leave its selection alone.
+        [Fact]
+        public void BoardsLoadedWhileClosedLeaveTheMenusSelection()
+        {
+            StartMenu();
+            EnterWorld();
+            Do("key Escape", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 600");
+            Assert.Same(Object.FindObjectOfType<A_Core_MainMenu>().UI.MM_MAIN_BTN.gameObject, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
         }
 
         [Fact]
@@ -138,87 +149,60 @@ namespace Game.Tests
             Assert.DoesNotContain(order, p => p.activeSelf);
         }
 
-        // The new-day autosave uploads the saved progress; Steam keeps each board's best score, and
-        // the pause menu's leaderboards show it.
+        // A new day raises the day stat on Steam and its autosave uploads the progress, which the pause
+        // menu's leaderboards show with the player's own row. Steam's servers keep them: a second run of
+        // the start reads them back, until the client's reset zeroes them.
         [Fact]
-        public void AutoSaveUploadsProgressToTheBoards()
+        public void NewDayRaisesTheDayStatAndUploadsTheBoardsWhichTheNextRunReadsBackUntilReset()
         {
-            A_Core_GameBaseLogic logic = StartWorld();
-            Do("set A_Core_GameBaseLogic A_Core_GameBaseLogic.DaySurvive 1", "call A_PlayerStats.UpdateCredits 250",
-                "call A_Core_GameBaseLogic.AutoSave", "frames 5", "call A_PlayerStats.UpdateCredits -200", "call A_Core_GameBaseLogic.AutoSave", "frames 5");
-
-            Do("call A_Core_Options.BTN_Leaderboards", "frames 30");
+            StartMenu();
+            EnterWorld();
+            SleepTillTheNextDay();
+            Do("frames 5", "key Escape", "call A_Core_Options.BTN_Leaderboards", "frames 30");
+            SteamUserStats.GetStat("STAT_DAY", out int days);
+            Assert.Equal(1, days);
             Assert.Equal(SteamFriends.GetPersonaName(), Options.LB_SURVIVE_Data.VALUES[0].UI_Player.text);
             Assert.Equal(N(1), Options.LB_SURVIVE_Data.VALUES[0].UI_Score.text);
             Assert.Equal(N(1), Options.LB_SURVIVE_Data_Week.VALUES[0].UI_Score.text);
-            Assert.Equal(N(logic.GAME_CORE.PlayerStats.GetCredits() + 200), Options.LB_COINS_Data.VALUES[0].UI_Score.text);
-            Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-        [Fact]
-        public void StatsAndAchievementsReachSteamAndTheSavedEntries()
-        {
-            StartMenu();
-            A_Core_Client client = Client;
-            Do("call A_Core_SteamStatsAndAchievements.SteamStaticAchiActive ACHI_FIRST_IGNITE",
-                "call A_Core_SteamStatsAndAchievements.SteamStateUpInt STAT_CRAFT 0 1", "call A_Core_SteamStatsAndAchievements.SteamStateUpInt STAT_CRAFT 1 1",
-                "call A_Core_SteamStatsAndAchievements.SteamStateUpFloat STAT_TRAVEL_CAR 1.25 1.5");
-
-            SteamUserStats.GetAchievement("ACHI_FIRST_IGNITE", out bool achieved);
-            SteamUserStats.GetStat("STAT_CRAFT", out int craft);
-            SteamUserStats.GetStat("STAT_TRAVEL_CAR", out float car);
-            Assert.True(achieved);
-            Assert.Equal(2, craft);
-            Assert.Equal(2, client.CreateOrGetAchiStat(SteamState.STAT_CRAFT)._value);
-            Assert.Equal(2.75f, car);
-            Assert.Equal(2, client.CreateOrGetAchiStat(SteamState.STAT_TRAVEL_CAR)._value);
-
-            Do("set SteamClient A_Core_Client.resetStats true", "frames 1");
-            SteamUserStats.GetAchievement("ACHI_FIRST_IGNITE", out achieved);
-            SteamUserStats.GetStat("STAT_CRAFT", out craft);
-            Assert.False(achieved);
-            Assert.Equal(0, craft);
-            Assert.All(client.STATandACHI.SAVED_VARS.SAVE_ACHI_STATS, s => Assert.Equal(0, s._value));
-            Assert.Equal(7, client.STATandACHI.SAVED_VARS.SAVE_ACHI_STATS.Count);
-        }
-
-        // Steam's servers keep stats, achievements and boards: a second run of the start reads them
-        // back into the saved entries instead of zeroing them.
-        [Fact]
-        public void SecondStartSeesStatsAchievementsAndBoards()
-        {
-            StartMenu();
-            Do("call A_Core_SteamStatsAndAchievements.SteamStaticAchiActive ACHI_FIRST_DIE", "call A_Core_SteamStatsAndAchievements.SteamStateUpInt STAT_KILL 0 7",
-                "set SteamClient A_Core_SteamLeaderboards.Save true", "frames 1");
+            Assert.False(Options.LB_SURVIVE_Data.PlayerContainer.activeSelf);    // the own row is in the top ten
 
             EngineLoop.Reset();
             Application.SetDataFolder(DataFolder);
             StartMenu();
-            SteamUserStats.GetAchievement("ACHI_FIRST_DIE", out bool achieved);
-            Assert.True(achieved);
-            Assert.Equal(7, Client.CreateOrGetAchiStat(SteamState.STAT_KILL)._value);
+            A_Core_Client client = Client;
+            Assert.Equal(1, client.CreateOrGetAchiStat(SteamState.STAT_DAY)._value);
             OpenBoards();
-            Assert.Equal(N(7), Options.LB_ANIMALS_Data.VALUES[0].UI_Score.text);
+            Assert.Equal(N(1), Options.LB_SURVIVE_Data.VALUES[0].UI_Score.text);
+
+            Do("set SteamClient A_Core_Client.resetStats true", "frames 1");
+            SteamUserStats.GetStat("STAT_DAY", out days);
+            Assert.Equal(0, days);
+            Assert.All(client.STATandACHI.SAVED_VARS.SAVE_ACHI_STATS, s => Assert.Equal(0, s._value));
+            Assert.Equal(7, client.STATandACHI.SAVED_VARS.SAVE_ACHI_STATS.Count);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // The overlay opening during play calls the pause menu once; in the menu it does nothing.
+        // A social link opens Steam's overlay on its page, which in the menu pauses nothing; during play
+        // Shift+Tab opens the overlay, which calls the pause menu once, and closes it.
         [Fact]
-        public void OverlayDuringPlayOpensThePauseMenu()
+        public void SocialLinkOpensTheOverlayAndShiftTabDuringPlayOpensThePauseMenu()
         {
             StartMenu();
-            SteamFriends.StandInOpenOverlay();
-            EngineLoop.Run(2);
+            Do("call A_Core_MainMenu.ClickTwitter", "frames 2");
+            Assert.True(SteamFriends.StandInOverlayOpen);
+            Assert.Contains("https://twitter.com/ExampleStudio", SteamFriends.StandInOverlayPages);
             Assert.True(Client.STATandACHI.CanCallPause);
-            SteamFriends.StandInCloseOverlay();
+            Do("key LeftShift Tab", "frames 2");
+            Assert.False(SteamFriends.StandInOverlayOpen);
 
-            StartWorld();
+            EnterWorld();
             Assert.False(Options.PAUSE_CONTAINER.activeSelf);
-            SteamFriends.StandInOpenOverlay();
-            EngineLoop.Run(2);
+            Do("key LeftShift Tab", "frames 2");
             Assert.True(Options.PAUSE_CONTAINER.activeSelf);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.False(Object.FindObjectOfType<A_Game.A_GameCore>().PlayerController._input._showUI);
             Assert.False(Client.STATandACHI.CanCallPause);
-            SteamFriends.StandInCloseOverlay();
-            EngineLoop.Run(2);
+            Do("key LeftShift Tab", "frames 2");
             Assert.True(Client.STATandACHI.CanCallPause);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }

@@ -1,7 +1,7 @@
 // Stand-in for the Steamworks.NET sample SteamManager (Steam client not rebuilt): a singleton
 // MonoBehaviour made on first access, kept across scenes, that inits the local Steam
 // (Steamworks/SteamAPI.cs) and runs its callbacks once a frame. Shift+Tab opens and closes Steam's
-// overlay, as the Steam client does over a game.
+// overlay, as the Steam client does over a game, and does not reach the game.
 using Steamworks;
 using UnityEngine;
 
@@ -33,6 +33,15 @@ public class SteamManager : MonoBehaviour
         m_setUp = true;
         DontDestroyOnLoad(gameObject);
         m_bInitialized = SteamAPI.Init();
+        if (m_bInitialized) Input.OverlayTakes = ShiftTab;
+    }
+
+    static bool ShiftTab(KeyCode key)
+    {
+        if (key != KeyCode.Tab || !(Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift))) return false;
+        if (SteamFriends.StandInOverlayOpen) SteamFriends.StandInCloseOverlay();
+        else SteamFriends.StandInOpenOverlay();
+        return true;
     }
 
     protected virtual void Awake()
@@ -51,12 +60,6 @@ public class SteamManager : MonoBehaviour
 
     protected virtual void Update()
     {
-        if (!m_bInitialized) return;
-        if ((Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift)) && Input.GetKeyDown(KeyCode.Tab))
-        {
-            if (SteamFriends.StandInOverlayOpen) SteamFriends.StandInCloseOverlay();
-            else SteamFriends.StandInOpenOverlay();
-        }
-        SteamAPI.RunCallbacks();
+        if (m_bInitialized) SteamAPI.RunCallbacks();
     }
 }

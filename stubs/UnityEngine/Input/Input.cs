@@ -2,7 +2,8 @@
 // names as fed by the host. PressKey/PressButton hold for the current frame (down this frame) and are
 // released by EndFrame, which the player loop calls at the end of each frame (so GetKeyUp/GetButtonUp are
 // true in the following frame). Axes keep the value last set. Buttons are not mapped to keys (no input
-// manager settings exist); the host presses either by name.
+// manager settings exist); the host presses either by name. An overlay that another program draws over
+// the game (Steam's, stubs/Steamworks/SteamManager.cs) sees each key press first and keeps those it takes.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,11 +16,12 @@ namespace UnityEngine
         private static string[] joysticks = new string[0];
 
         public static Vector3 mousePosition { get; private set; }
+        public static System.Predicate<KeyCode> OverlayTakes;
 
         // Feeding API (the host / tests).
         public static void PressKey(KeyCode key)
         {
-            if (key == KeyCode.None) return;
+            if (key == KeyCode.None || OverlayTakes != null && OverlayTakes(key)) return;
             keysDown.Add(key);
             Event e = new Event();
             if (key >= KeyCode.Mouse0 && key <= KeyCode.Mouse6) { e.type = EventType.MouseDown; e.button = key - KeyCode.Mouse0; }
@@ -31,11 +33,11 @@ namespace UnityEngine
         public static void SetAxis(string name, float value) { axes[name] = value; }
         public static void SetJoystickNames(params string[] names) { joysticks = names != null ? (string[])names.Clone() : new string[0]; }
         public static void SetMousePosition(Vector3 position) { mousePosition = position; }
-        // A new run of the player: nothing pressed, no joystick, the mouse at the origin.
+        // A new run of the player: nothing pressed, no joystick, the mouse at the origin, no overlay.
         internal static void Reset()
         {
             keysDown.Clear(); keysUp.Clear(); buttonsDown.Clear(); buttonsUp.Clear(); axes.Clear();
-            joysticks = new string[0]; mousePosition = Vector3.zero;
+            joysticks = new string[0]; mousePosition = Vector3.zero; OverlayTakes = null;
         }
         public static void EndFrame()
         {
