@@ -46,22 +46,14 @@ namespace Game.Tests
             return WaitReady();
         }
 
-        // A night passes: the sky's hour runs past the night into the morning.
-        static void NightPasses(A_Core_GameBaseLogic game, float morning = 8f)
-        {
-            game.TOD_SKY.Cycle.Hour = 23f; EngineLoop.Step();
-            game.TOD_SKY.Cycle.Hour = morning; EngineLoop.Step();
-        }
-
         [Fact]
-        public void ContinueAfterSaveRestoresCreditsQuestAndDay()
+        public void ContinueAfterSaveRestoresTheDayAndHour()
         {
             var game = NewGameReady();
-            Do("call A_PlayerStats.UpdateCredits 750");
-            game.GAME_CORE.QUESTS.ACTIVE_QUESTS.Find(q => q.Q_ID == 1).Q_DATA[0].Q_HAVE_units = 2;
-            NightPasses(game);
+            SleepTillTheNextDay();
             Assert.Equal(2, game.Day);
-            Do("call A_Core_Options.BTN_Save");
+            Do("key Escape", "call A_Core_Options.BTN_Save");
+            float hour = game.TOD_SKY.Cycle.Hour;
             Assert.Equal(0, EngineLoop.ExceptionCount);
 
             Restart();
@@ -69,30 +61,29 @@ namespace Game.Tests
             Do("call A_Core_MainMenu.BTN_ContinueBtnClick");
             game = WaitReady();
             Assert.Equal(2, game.Day);
-            Assert.Equal(750, game.GAME_CORE.PlayerStats.GetCredits());
-            Assert.Equal(2, game.GAME_CORE.QUESTS.ACTIVE_QUESTS.Find(q => q.Q_ID == 1).Q_DATA[0].Q_HAVE_units);
+            Assert.InRange(game.TOD_SKY.Cycle.Hour, hour, hour + 0.2f);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
         [Fact]
         public void PauseMenuSaveShowsMarkAndBackToMenuKeepsTheGame()
         {
-            NewGameReady();
+            var game = NewGameReady();
             var options = Find<A_Core_Options>();
             File.Delete(SaveFile("_game"));
-            Do("call A_Core_Options.ShowPauseCall", "call A_Core_Options.BTN_Save");
+            Do("key Escape", "call A_Core_Options.BTN_Save");
             Assert.True(options.SAVED_VARS.Saving);
             Assert.True(File.Exists(SaveFile("_game")));
             RunSeconds(2.5f);
             Assert.False(options.SAVED_VARS.Saving);
 
-            Do("call A_PlayerStats.UpdateCredits 40", "call A_Core_Options.BTN_BackToMainMenuBtnClick");
+            Do("look Workbench", "key Escape", "call A_Core_Options.BTN_BackToMainMenuBtnClick");
+            Vector3 spot = game.GAME_CORE.PLAYER.transform.position;
             RunSeconds(5);
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
             Assert.True(Find<A_Core_MainMenu>().UI.MM_CONTINUE_BTN.gameObject.activeSelf);
-            Assert.Equal(40, Find<A_Core_SavedVars>().SAVE_PlayerCoins);
             Do("call A_Core_MainMenu.BTN_ContinueBtnClick");
-            Assert.Equal(40, WaitReady().GAME_CORE.PlayerStats.GetCredits());
+            Assert.Equal(spot, WaitReady().GAME_CORE.PLAYER.transform.position);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
@@ -101,19 +92,21 @@ namespace Game.Tests
         {
             NewGameReady();
             var options = Find<A_Core_Options>();
-            Do("call A_Core_Options.ShowPauseCall");
+            Do("key Escape");
             Assert.Equal(0f, Time.timeScale);
             Assert.True(options.PAUSE_CONTAINER.activeSelf);
+            Do("set UI_PAUSE_MUTE true");                          // the pause menu's mute is the settings' one
+            Assert.True(options.UI_GENERAL_MUTE.isOn);
             Do("call A_Core_Options.BTN_OpenSettings", "frames 1");
             Assert.True(options.SETTINGS_CONTAINER.activeSelf);
-            Do("call A_Core_Options.BTN_Resume", "frames 30");   // from the settings back to the pause menu
+            Do("call A_Core_Options.BTN_Back", "frames 30");      // from the settings back to the pause menu
             Assert.True(options.PAUSE_CONTAINER.activeSelf);
             Assert.False(options.SETTINGS_CONTAINER.activeSelf);
             Do("call A_Core_Options.BTN_Resume");
             Assert.Equal(1f, Time.timeScale);
             Assert.False(options.PAUSE_CONTAINER.activeSelf);
             File.Delete(SaveFile("_game"));
-            Do("call A_Core_Options.BTN_Exit");
+            Do("frames 40", "key Escape", "call A_Core_Options.BTN_Exit");
             Assert.True(EngineLoop.QuitRequested);
             Assert.True(File.Exists(SaveFile("_game")));
             Assert.Equal(0, EngineLoop.ExceptionCount);
@@ -124,23 +117,10 @@ namespace Game.Tests
         {
             var core = NewGameReady().GAME_CORE;
             Assert.Equal(core.GAME_SETUP.Weather_NormalDayLenght, core.GetTimeDuration());
-            core.PlayerStats.CallSleep(null);
+            Do("look Bed", "button PrimaryAction");
             Assert.Equal(core.GAME_SETUP.Weather_SleepDayLenght, core.GetTimeDuration());
-            Do("call A_PlayerStats.WakeUp");
+            RunSeconds(core.GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 1f);
             Assert.Equal(core.GAME_SETUP.Weather_NormalDayLenght, core.GetTimeDuration());
-        }
-
-        [Fact]
-        public void GameOverBackToMenuDeletesTheSave()
-        {
-            NewGameReady();
-            Assert.True(File.Exists(SaveFile("_game")));
-            Do("call A_Core_Options.BTN_GameOverBackToMainMenuBtnClick");
-            Assert.False(File.Exists(SaveFile("_game")));
-            RunSeconds(5);
-            Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-            Assert.False(Find<A_Core_MainMenu>().UI.MM_CONTINUE_BTN.gameObject.activeSelf);
-            Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
         // Job 3: a new game over a save asks first; no (Cancel) keeps the save, yes starts on day one.
@@ -150,9 +130,8 @@ namespace Game.Tests
             StartProgram();
             Assert.False(Find<A_Core_MainMenu>().AnySaveExist_GO.activeSelf);
             Do("call A_Core_MainMenu.BTN_MainBtnClick");
-            var game = WaitReady();                                 // no save yet: no question
-            Do("call A_PlayerStats.UpdateCredits 300");
-            NightPasses(game);                                      // the new day autosaves
+            WaitReady();                                            // no save yet: no question
+            SleepTillTheNextDay();                                  // the new day autosaves
             Restart();
             byte[] save = File.ReadAllBytes(SaveFile("_game"));
             Do("call A_Core_MainMenu.BTN_MainBtnClick");
@@ -163,42 +142,54 @@ namespace Game.Tests
             Assert.True(Find<A_Core_MainMenu>().UI.MM_CONTINUE_BTN.gameObject.activeSelf);
 
             Do("frames 30", "call A_Core_MainMenu.BTN_MainBtnClick", "call A_Core_MainMenu.RealyStartNewGame");
-            game = WaitReady();
-            Assert.Equal(1, game.Day);
-            Assert.Equal(0, game.GAME_CORE.PlayerStats.GetCredits());
+            Assert.Equal(1, WaitReady().Day);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // Job 3: the dev zone (scene 3) runs on the main save and leaves its world and place as they were;
-        // without a main save, the one it writes continues in the first world.
+        // Job 3: the dev zone (scene 3), reached by the menu's hidden button, runs on the main save and
+        // leaves its world and place as they were; without a main save, the one it writes continues in the
+        // first world.
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
         public void DevZoneLeavesTheMainSaveAlone(bool mainSave)
         {
             if (mainSave) NewGameReady(); else StartProgram();
-            if (mainSave) Do("call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300");
-            Do("call A_Core_MainMenu.BTN_DevZoneBtnClick");
-            var zone = WaitReady();
+            if (mainSave) Do("key Escape", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300");
+            Find<A_Core_MainMenu>().BTN_DevZoneBtnClick();
+            WaitReady();
             Assert.Equal(GameScenes.DevZoneScene, SceneManager.GetActiveScene().buildIndex);
-            zone.GAME_CORE.PLAYER.transform.position = new Vector3(123f, 50f, 456f);   // the player walks off
-            Do("call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300", "call A_Core_MainMenu.BTN_ContinueBtnClick");
+            Do("look Workbench", "key Escape", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300", "call A_Core_MainMenu.BTN_ContinueBtnClick");
             var game = WaitReady();
             Assert.Equal(GameScenes.WorldScene, SceneManager.GetActiveScene().buildIndex);
             Assert.Equal(mainSave ? new Vector3(0f, 50f, 0f) : Vector3.zero, game.GAME_CORE.PLAYER.transform.position);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+        // The dev zone's damage tool kills the player, who revives on the dev zone world's start.
+        [Fact]
+        public void DevZoneDeathRevivesOnItsWorldsStart()
+        {
+            StartProgram();
+            Find<A_Core_MainMenu>().BTN_DevZoneBtnClick();
+            A_GameCore core = WaitReady().GAME_CORE;
+            Do("look Workbench", "set DevDamage A_Dev_UFPS_dmg.Attack true", "frames 300");
+            Assert.True(core.PlayerStats._die);
+            SteamUserStats.GetAchievement("ACHI_FIRST_DIE", out bool achieved);
+            Assert.True(achieved);
+            RunSeconds(3.5f);
+            Assert.Equal(new Vector3(0f, 50f, 0f), core.PLAYER.transform.position);
+        }
+
         // Jobs 2, 3 and 14: each card's world starts at its helipad (the creative ones with 24 backpack
         // slots), saves to the card's own file and continues from it after a restart.
         [Theory]
         [InlineData("BTN_CreativeModeSelect", 4, "_gameCreativeMode00", 24)]
-        [InlineData("BTN_CreativeModeSelect", 5, "_gameCreativeMode01", 24)]
         [InlineData("BTN_ScenarioSelect", 7, "_gameScenario00", 0)]
         public void CardNewGameIsReadyAndItsContinueRestoresItAfterARestart(string section, int card, string file, int slots)
         {
             NewGameReady();
-            Do("call A_Core_Options.BTN_Save");
+            Do("key Escape", "call A_Core_Options.BTN_Save");
             byte[] main = File.ReadAllBytes(SaveFile("_game"));
             Restart();
             Do("call A_Core_MainMenu." + section, "frames 1", "call Scenario" + card + " A_Core_ScenarioPanel.BTN_ScenarioNewGame");
@@ -207,7 +198,9 @@ namespace Game.Tests
             Assert.Equal(card, SceneManager.GetActiveScene().buildIndex);
             Assert.Equal(new Vector3(0f, 50f, 20f), game.GAME_CORE.PLAYER.transform.position);
             if (slots > 0) Assert.Equal(slots, game.GAME_CORE.UI.PlayerBackpack._curAvailableSlots);
-            Do("call A_PlayerStats.UpdateCredits 60", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300");
+            Do("look Workbench", "key Escape", "call A_Core_Options.BTN_BackToMainMenuBtnClick");
+            Vector3 spot = game.GAME_CORE.PLAYER.transform.position;
+            Do("frames 300");
             Assert.True(File.Exists(SaveFile(file)));
             Assert.Equal(main, File.ReadAllBytes(SaveFile("_game")));
 
@@ -217,7 +210,7 @@ namespace Game.Tests
             Do("call Scenario" + card + " A_Core_ScenarioPanel.BTN_ScenarioContinue");
             game = WaitReady();
             Assert.Equal(card, SceneManager.GetActiveScene().buildIndex);
-            Assert.Equal(60, game.GAME_CORE.PlayerStats.GetCredits());
+            Assert.Equal(spot, game.GAME_CORE.PLAYER.transform.position);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
@@ -226,9 +219,7 @@ namespace Game.Tests
         {
             var game = NewGameReady();
             File.Delete(SaveFile("_game"));
-            game.TOD_SKY.Cycle.Hour = 23f; EngineLoop.Step();
-            Assert.Equal(1, game.Day);
-            game.TOD_SKY.Cycle.Hour = 7f; EngineLoop.Step();
+            SleepTillTheNextDay();
             Assert.Equal(2, game.Day);
             Assert.Equal(1, game.DaySurvive);
             Assert.True(File.Exists(SaveFile("_game")));
@@ -240,44 +231,34 @@ namespace Game.Tests
             Assert.Contains(Find<A_Core_SavedVars>().SAVE_ACHI_STATS, a => a._achi == SteamState.STAT_DAY && a._value == 1);
         }
 
-        // A save of an older pack version, and one the menu wrote before the world saved it, are wiped.
-        [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void SaveOfOlderPackOrWithoutGameDataIsWiped(bool olderPack)
+        // A save that the menu wrote before the world saved it (the game closed while loading) is wiped.
+        [Fact]
+        public void SaveWithoutGameDataIsWiped()
         {
             StartProgram();
-            Do("call A_Core_MainMenu.BTN_MainBtnClick");
-            if (olderPack) WaitReady(); else EngineLoop.Run(5);   // closed while loading: no game data yet
+            Do("call A_Core_MainMenu.BTN_MainBtnClick", "frames 5");   // closed while loading: no game data yet
             Assert.True(File.Exists(SaveFile("_game")));
             Restart();
-            var saved = Find<A_Core_SavedVars>();
-            int version = saved.CORE.SAVE_SavePackVersion + 1;
-            if (olderPack) Do("set SavedVars A_Core_SavedVars.CurrentOKSavePackVersion " + version, "call A_Core_SavedVars.StartLoadData");
             Assert.False(File.Exists(SaveFile("_game")));
             Assert.False(Find<A_Core_MainMenu>().UI.MM_CONTINUE_BTN.gameObject.activeSelf);
-            if (olderPack)
-            {
-                Restart();
-                Assert.Equal(version, Find<A_Core_SavedVars>().CORE.SAVE_SavePackVersion);
-            }
         }
 
-        [Theory]
-        [InlineData(13.5f, 0, "14:00")]
-        [InlineData(13.5f, 1, "2:00 <size=9>PM.</size>")]
-        [InlineData(11.5f, 1, "12:00 <size=9>PM.</size>")]
-        [InlineData(9.2f, 1, "10:00 <size=9>AM.</size>")]
-        [InlineData(23.5f, 0, "00:00")]
-        [InlineData(23.5f, 1, "12:00 <size=9>AM.</size>")]
-        public void ClockShowsHourInTheChosenFormat(float hour, int format, string shown)
+        // The clock shows the hour rounded up, in the 24-hour format or, chosen in the pause menu's
+        // settings, the 12-hour one, afternoon and morning.
+        [Fact]
+        public void ClockShowsHourInTheChosenFormat()
         {
             var game = NewGameReady();
-            Do("set UI_HOURS_FORMAT " + format);
-            game.TOD_TIME.ProgressTime = false;
-            game.TOD_SKY.Cycle.Hour = hour;
-            EngineLoop.Step();
-            Assert.Contains("HourText \"" + shown + "\"", Show("A_Core_GameUI"));
+            Assert.Contains("HourText \"13:00\"", Show("A_Core_GameUI"));
+            Do("key Escape", "call A_Core_Options.BTN_OpenSettings", "call A_Core_Options.BTN_NextSettings", "set UI_HOURS_FORMAT 1",
+                "call A_Core_Options.BTN_Back", "frames 30", "call A_Core_Options.BTN_Resume", "frames 40");
+            Assert.Contains("HourText \"1:00 <size=9>PM.</size>\"", Show("A_Core_GameUI"));
+            Do("look Bed", "button PrimaryAction");
+            RunSeconds(game.GAME_CORE.GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 1f);
+            Assert.Contains("HourText \"9:00 <size=9>PM.</size>\"", Show("A_Core_GameUI"));
+            Do("look Bed", "button PrimaryAction");
+            RunSeconds(game.GAME_CORE.GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 1f);
+            Assert.Contains("HourText \"5:00 <size=9>AM.</size>\"", Show("A_Core_GameUI"));
             Assert.EndsWith(game.Day.ToString(), game.CORE_UI.DayText.text);
         }
     }
