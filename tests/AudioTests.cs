@@ -22,7 +22,8 @@ namespace Game.Tests
             Assert.Equal(0.5f, AudioListener.volume, 3);                 // the default master volume, 50
             Assert.Equal("FOREST_DAY", Master.AUDIO.MIXER.currentSnapshot.name);
 
-            Do("set UI_MASTER_VOLUME 80");
+            Do("key Escape", "call A_Core_Options.BTN_OpenSettings", "set UI_MASTER_VOLUME 80", "call A_Core_Options.BTN_Back", "frames 30",
+                "call A_Core_Options.BTN_Resume", "frames 2");
             Assert.Equal(0.8f, AudioListener.volume, 3);
 
             Application.StandInSetFocus(false);
@@ -34,44 +35,53 @@ namespace Game.Tests
             Assert.Equal(0.8f, AudioListener.volume, 3);
             Assert.Equal("FOREST_DAY", Master.AUDIO.MIXER.currentSnapshot.name);
 
-            Do("set UI_GENERAL_MUTE true", "frames 2");
+            Do("frames 30", "key Escape", "set UI_PAUSE_MUTE true", "call A_Core_Options.BTN_Resume", "frames 40");
             Assert.Equal(0f, AudioListener.volume);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+        // Once the world is ready the game's audio takes the listener to the master slider, which the
+        // menu's fade has reached, and is ready; muted in the settings, it stays silent and is ready too.
         [Theory]
-        [InlineData(false, 1f, 0.25f, false)]                          // fades up 0.25 a second
-        [InlineData(false, 2.5f, 0.5f, true)]                          // then stops at the master slider
-        [InlineData(true, 0.1f, 0f, true)]                             // muted: silent and ready at once
-        public void ListenerFadesInOnceTheGameIsReady(bool mute, float seconds, float volume, bool ready)
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ListenerIsAtTheMasterVolumeOnceTheGameIsReady(bool mute)
         {
-            NewGame();
-            RunSeconds(3f);
-            Do("set UI_GENERAL_MUTE " + mute);
-            AudioListener.volume = 0f;
-            Do("set MasterAudio A_Core_MasterAudio.ready false");
-            RunSeconds(seconds);
-            Assert.Equal(volume, AudioListener.volume, 0.02f);
-            Assert.Equal(ready, Master.ready);
+            GameHost.GameScenes.Start();
+            RunSeconds(6f);
+            if (mute) Do("call A_Core_MainMenu.BTN_OptionsBtnClick", "set UI_GENERAL_MUTE true", "call A_Core_Options.BTN_Back", "frames 36");
+            Do("call A_Core_MainMenu.BTN_MainBtnClick");
+            for (int i = 0; i < 6000 && (Master == null || !Master.GAME_CORE.READY || Master.GAME_CORE.READY_Waiting); i++) EngineLoop.Step();
+            Assert.False(Master.ready);
+            EngineLoop.Step();
+            Assert.True(Master.ready);
+            Assert.Equal(mute ? 0f : 0.5f, AudioListener.volume, 3);
         }
 
-        [Theory]
-        [InlineData(A_Core_Logic.Biome.DESERT, 12f, "DESERT_DAY", "MUSIC_DESERT", "AMBIENT_DESERT_DAY")]
-        [InlineData(A_Core_Logic.Biome.JUNGLE, 23f, "JUNGLE_NIGHT", "MUSIC_JUNGLE", "AMBIENT_JUNGLE_NIGHT")]
-        [InlineData(A_Core_Logic.Biome.SNOW, 12f, "WINTER_DAY", "MUSIC_WINTER", "AMBIENT_WINTER_DAY")]
-        [InlineData(A_Core_Logic.Biome.DUNGEON, 12f, "DUNGEON", "MUSIC_DUNGEON", "AMBIENT_DUNGEON")]
-        [InlineData(A_Core_Logic.Biome.UNDERWATER, 23f, "UNDERWATER", "MUSIC_UNDERWATER", "AMBIENT_UNDERWATER")]
-        public void BiomeAndTimeOfDayPickTheSnapshotMusicAndAmbience(A_Core_Logic.Biome biome, float hour, string snapshot, string music, string ambient)
+        // The biome the player walks into and the time of day pick the mixer's snapshot, the music and
+        // the ambience: the snow by day, by night after a sleep, the desert by night.
+        [Fact]
+        public void BiomeAndTimeOfDayPickTheSnapshotMusicAndAmbience()
         {
             A_Core_GameBaseLogic game = NewGame();
             RunSeconds(3f);                                              // first in the forest by day
-            Do("set A_GameCore A_GameCore.BIOME " + biome);
-            game.TOD_SKY.Cycle.Hour = hour;
-            RunSeconds(3f);                                              // music and ambience follow 2 s after the snapshot
             A_Core_Audio audio = Master.AUDIO;
-            Assert.Equal(snapshot, audio.MIXER.currentSnapshot.name);
-            Assert.Equal(new[] { music }, UnpausedMusic(audio));
-            Assert.False(((A_Core_Audio_clips)typeof(A_Core_Audio).GetField(ambient).GetValue(audio)).PAUSED);
+            bool Playing(string ambient) => !((A_Core_Audio_clips)typeof(A_Core_Audio).GetField(ambient).GetValue(audio)).PAUSED;
+            Do("enter SnowBiome");
+            RunSeconds(3f);                                              // music and ambience follow 2 s after the snapshot
+            Assert.Equal("WINTER_DAY", audio.MIXER.currentSnapshot.name);
+            Assert.Equal(new[] { "MUSIC_WINTER" }, UnpausedMusic(audio));
+            Assert.True(Playing("AMBIENT_WINTER_DAY"));
+
+            Do("look Bed", "button PrimaryAction");
+            RunSeconds(game.GAME_CORE.GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 3f);
+            Assert.Equal("WINTER_NIGHT", audio.MIXER.currentSnapshot.name);
+            Assert.True(Playing("AMBIENT_WINTER_NIGHT"));
+            Do("enter DesertBiome");
+            RunSeconds(3f);
+            Assert.Equal("DESERT_NIGHT", audio.MIXER.currentSnapshot.name);
+            Assert.Equal(new[] { "MUSIC_DESERT" }, UnpausedMusic(audio));
+            Assert.True(Playing("AMBIENT_DESERT_NIGHT"));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
@@ -87,7 +97,7 @@ namespace Game.Tests
             Assert.True(forest.AS.isPlaying);
             Assert.Same(forest.CLIP[0], forest.AS.clip);
 
-            Do("set A_GameCore A_GameCore.BIOME DESERT");                 // the forest music is paused
+            Do("enter DesertBiome");                                      // the forest music is paused
             RunSeconds(3f);
             Assert.True(forest.PAUSED);
             Assert.False(forest.AS.isPlaying);

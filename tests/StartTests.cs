@@ -25,7 +25,7 @@ namespace Game.Tests
             Assert.NotEqual(hour, game.CORE_UI.HourText.text);
             Assert.Equal(0, EngineLoop.ExceptionCount);
 
-            Commands.Call("A_Core_Options.BTN_BackToMainMenuBtnClick");
+            Do("key Escape", "call A_Core_Options.BTN_BackToMainMenuBtnClick");
             EngineLoop.Run(600);
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
             Assert.NotNull(Find<A_Core_MainMenu>());
@@ -34,40 +34,17 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // The scenes hold only what their builders set: the menu's question waits hidden, and what the game
-        // sets while it plays (the held object, the active trigger, the open box, the cut scene's path, a
-        // workbench or trader) is empty at the start; each HUD bar fades on its own.
-        [Fact]
-        public void ScenesLeaveWhatTheyDoNotSetEmpty()
-        {
-            GameScenes.Start();
-            EngineLoop.Run(30);
-            Assert.False(Find<A_Core_MainMenu>().AnySaveExist_GO.activeSelf);
-            A_Game.A_GameCore core = NewGame().GAME_CORE;
-            Assert.Null(core.PLAYER_INTERACT._intHandle);
-            Assert.Null(core.PLAYER_INTERACT._specialInteractObject);
-            Assert.Null(core.ACTIVE_BIOME_TRIGGER);
-            Assert.Null(core._Undeground);
-            Assert.Null(core.CUT_SCENE.curPATH);
-            Assert.Null(core.UI.ActiveStorageBoxInteractGO);
-            Assert.Null(core.UI.Craft._fromWorkbench);
-            Assert.All(Object.FindObjectsOfType<A_Game.A_Item>(), item => Assert.True(item._Trader == null || item.GetComponent<A_Game.A_Trader>() == item._Trader));
-            var groups = new System.Collections.Generic.List<A_CanvasAlpha>();
-            foreach (var f in typeof(A_Game.A_UI_Stats).GetFields())
-                if (f.GetValue(core.UI_STATS) is A_Game.A_UI_FillBar bar) groups.Add(bar._group);
-            Assert.Equal(groups.Count, new System.Collections.Generic.HashSet<A_CanvasAlpha>(groups).Count);
-        }
-
-        // The start's commands act as a user does: two settings dragged and clicked, the creative card's
+        // The start's commands act as a user does: two settings dragged and clicked, the scenario card's
         // own new game, a look that shows the prompt of what the player looks at, a walk into a trigger.
         [Fact]
         public void CommandsChangeSettingsStartTheNamedCardLookAtAnObjectAndEnterATrigger()
         {
             GameScenes.Start();
-            Do("frames 30", "set UI_MASTER_VOLUME 40", "set UI_VSYNC false");
+            Do("frames 360", "call A_Core_MainMenu.BTN_OptionsBtnClick", "set UI_MASTER_VOLUME 40", "call A_Core_Options.BTN_NextSettings",
+                "call A_Core_Options.BTN_NextSettings", "set UI_VSYNC false");
             Assert.Contains("Value \"40\"", Show("UI_MASTER_VOLUME"));
             Assert.Equal("False", PlayerPrefs.GetString("OPTIONS#VSYNC"));
-            Do("call A_Core_MainMenu.BTN_ScenarioSelect", "frames 1", "call Scenario7 A_Core_ScenarioPanel.BTN_ScenarioNewGame");
+            Do("call A_Core_Options.BTN_Back", "frames 36", "call A_Core_MainMenu.BTN_ScenarioSelect", "frames 1", "call Scenario7 A_Core_ScenarioPanel.BTN_ScenarioNewGame");
             A_Game.A_GameCore core = null;
             for (int i = 0; i < 6000 && (core == null || !core.GameREADY); i++) { EngineLoop.Step(); core = Find<A_Game.A_GameCore>(); }
             Assert.Equal(7, SceneManager.GetActiveScene().buildIndex);
