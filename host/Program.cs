@@ -1,9 +1,10 @@
 // The start: does the engine's part for the game's scripts. It registers the scene builders, loads
 // scene 0 and runs the player loop, reading a user's actions from standard input, one a line:
-//   call [<object>] <Class>.<Method> [args]   invoke a public method on that object's component of the
-//                                  class (without an object: the scene's first object of the class)
-//   set <object> <value>           drag a slider, click a toggle (true/false) or pick a dropdown option
-//   set <object> <Class>.<field> <value>  tick or type an inspector field of that component
+//   call [<object>] <Class>.<Method> [args]   click the shown, interactable control (or fire the scene's
+//                                  event) wired to that method, on the named control or listener object
+//   set <object> <value>           drag a shown slider, click a toggle (true/false) or pick a dropdown option
+//   set <object> <Class>.<field> <value>  tick or type an inspector field of one of the game's tools
+//                                  (A_Core_TranslateExportImport, A_Core_Client.resetStats, A_Dev_*)
 //   key <KeyCode>... | button <name>  press for one frame (keys given together: a chord, key LeftShift Q)
 //   hold <button name> <N>         hold an input button for N frames
 //   axis <axis name> <value>       hold an input axis (0 lets go)
