@@ -11,13 +11,16 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using UnityEditor.Events;
 
 namespace GameHost
 {
     public static partial class GameData
     {
-        public static SO_Item_Data AnimalTag, Radio, TV, SupplyDrop, WinterZone, Machete;
-        public static GameObject Enemy, ResourcePile, SupplyCrate, Arrow, OutpostGuard;
+        public static SO_Item_Data AnimalTag, Radio, TV, SupplyDrop, WinterZone, Machete, Bow, PlayerLV;
+        public static GameObject Enemy, ResourcePile, SupplyCrate, Arrow, ArrowShot, OutpostGuard;
+        // The tag that the enemies look for, which the player's AI target holds.
+        public static Tag PlayerTag;
         // What the resource trigger spawns (a wood pile), what the outpost's trigger spawns (an enemy).
         public static SO_RandomStorage WoodSpawn, EnemySpawn;
 
@@ -36,16 +39,26 @@ namespace GameHost
             TV = Item("TV", "302", _item_Family.TV, stack: 1);
             TV.InteractObject_Action.Add(new _wo_interact_action { _sysName = _wo_actionSystemName.TurnOn, _key = _input_key.primary });
             TV.InteractObject_Action.Add(new _wo_interact_action { _sysName = _wo_actionSystemName.TurnOff, _key = _input_key.primary });
-            // The supply drop's crate, looted at once: a machete and a food.
+            // The bow: one arrow at a time, a shot a second (its weapon type is the scene's, set by WorldSmallParts).
+            Bow = Item("Bow", "306", _item_Family.weapon, _item_subFamily.weapon_shot, 1, 60);
+            Bow._itemSpecialFamily = _item_subFamily.crossbow;
+            Bow.MAT_Bonus.Ammo = Arrows;
+            Bow.MAT_Bonus.AmmoCapacity = Bow.MAT_Bonus.PocetKulet = 1;
+            Bow.MAT_Bonus.RateOfFire = 1;
+            // The supply drop's crate, looted at once: a bow and an arrow, a machete (taken last, so in hand) and a food.
             Machete = Item("Machete", "303", _item_Family.weapon, _item_subFamily.weapon_melle, 1, 40);
             SupplyDrop = Item("SupplyDrop", "304", _item_Family.openClose, _item_subFamily.storageBox, 1);
             SupplyDrop._itemSpecialFamily = _item_subFamily.random;
             SupplyDrop._itemSpecialFamilySub = _item_subFamily.loot;
-            SupplyDrop._randomStorageData = Storage(false, Machete, Food);
+            SupplyDrop._randomStorageData = Storage(false, Bow, Arrows, Machete, Food);
             SupplyDrop._randomStorageData.name = "SupplyDropContent";
             // The switch that takes the player's zone to winter.
             WinterZone = Item("WinterZone", "305", _item_Family.activateZone, _item_subFamily.zoneWinter, 1);
             WinterZone.InteractObject_Action.Add(new _wo_interact_action { _sysName = _wo_actionSystemName.Activate, _key = _input_key.primary });
+            // The player's level, as the experience notices name it.
+            PlayerLV = Item("PlayerLV", "307", _item_Family.skill, _item_subFamily.skillPlayerLV, 1);
+            // The kill quest's completion plays the zone's cut scene.
+            UnityEventTools.AddIntPersistentListener(KillQuest.BeforeComplete, KillQuest.Zone_PlaySpecialCutScene, 0);
 
             // The enemy: an animal (tagged, with its body's collider); a hit and a kill give the player XP.
             Enemy = GameScenes.EnemyPrefab("Animal");
@@ -54,6 +67,17 @@ namespace GameHost
             var ai = Enemy.GetComponent<A_AI_Base>();
             ai.SkillUpHit = SkillUp(1f);
             ai.SkillUpKill = SkillUp(10f);
+            // It sees the player within 4 m, closes in to 1 m and, there, attacks every 2 s: its attack
+            // mode's start wired to its ranged attack (10 damage) and its attack sound.
+            PlayerTag = ScriptableObject.CreateInstance<Tag>();
+            PlayerTag.name = "Player";
+            ai.ANIMAL_BRAIN.LookFor = PlayerTag;
+            ai.ANIMAL_BRAIN.LookRange = 4f;
+            ai.ANIMAL_AI.StoppingDistance = 1f;
+            ai.RangedDMGToPlayer = new MalbersAnimations.Scriptables.FloatReference { Value = 10f };
+            ai.AttackSounds.Add(AudioClip.Create("Attack", 1, 1, 44100, false));
+            UnityEventTools.AddVoidPersistentListener(ai.ANIMAL.OnModeStart, ai.RangedAttack);
+            UnityEventTools.AddVoidPersistentListener(ai.ANIMAL.OnModeStart, ai.PlayAttackAudio);
 
             // A wood pile, the resource that a spawn trigger lays out.
             ResourcePile = SceneFill.Prefab("ResourcePile");
@@ -70,9 +94,18 @@ namespace GameHost
             var post = OutpostGuard.AddComponent<A_SpawnResourcesTrigger>();
             post.RESOURCES_NEW = post.RESOURCES_NEW_NIGHT = EnemySpawn;
 
-            // An arrow as it lies where it landed.
+            // An arrow as it lies where it landed, taken again with the primary action (one arrow, as it fell), and
+            // the bow's shot that drops it.
             Arrow = SceneFill.Prefab("Arrow");
-            Arrow.AddComponent<A_Item>();
+            Arrow.AddComponent<BoxCollider>();
+            Arrow.AddComponent<A_Item>().ITEM_DATA = Arrows;
+            Arrow.AddComponent<vp_ItemIdentifier>().Type = (vp_ItemType)Arrows.MAT_Bonus._vpItemType;
+            var take = Arrow.AddComponent<A_Interact>();
+            take._pickUp = Arrow.AddComponent<vp_ItemPickup>();
+            take._createDynamicData = false;
+            ArrowShot = SceneFill.Prefab("ArrowShot");
+            ArrowShot.AddComponent<vp_HitscanBullet>().Damage = 50f;
+            ArrowShot.AddComponent<A_BulletArrowDrop>().Arrow = Arrow;
 
             // The supply drop's crate, with its parachute; opening it closes the drop (its own CloseSupplyDrop,
             // wired as the inspector does, so each copy calls its own).
@@ -166,29 +199,41 @@ namespace GameHost
             events.TO_SPAWN.Add(pack);
             WakesInZone("EventZone", 5f, 8f, events.gameObject);
 
-            // A resource trigger that lays out a wood pile (the same by night) when the player comes near.
+            // A resource trigger that lays out a wood pile (the same by night) when the player comes near; its box
+            // spans the ground around the pile, so from there the camera's ray reaches the pile.
             var wood = At<A_SpawnResourcesTrigger>("ResourceTrigger", 0f, 5f);
-            Trigger(wood);
+            Trigger(wood).size = new Vector3(6f, 4f, 6f);
             wood.RESOURCES_NEW = wood.RESOURCES_NEW_NIGHT = GameData.WoodSpawn;
 
-            // The outpost's guard (the outpost is host/Vehicles.cs's, in world 1): its enemy trigger (the guard
-            // post's prefab) in a group among the outpost's held parts; killing them all liberates it.
-            A_WorldPOIProgress outpost = System.Array.Find(Object.FindObjectsOfType<A_WorldPOIProgress>(), p => p.POI == GameData.Outpost);
-            if (outpost != null)
+            // The guards of the places (host/Vehicles.cs's, in world 1), each place's enemy trigger (a copy of the
+            // guard post's prefab) in a group of its own among the place's held parts; killing them all liberates it.
+            foreach (A_WorldPOIProgress place in Object.FindObjectsOfType<A_WorldPOIProgress>())
             {
-                var group = Add<A_SpawnResourcesTriggerGroup>("OutpostGroup", outpost.NOTDONE_GO.transform);
-                group._itsOutpost = true;
+                var group = Add<A_SpawnResourcesTriggerGroup>(place.name + "Group", place.NOTDONE_GO.transform);
+                group._itsOutpost = place.POI == GameData.Outpost;
                 group.OnAllEnemyDeath = new UnityEvent();
-                group.OnAllEnemyDeath.AddListener(outpost.SetMainDone);
+                UnityEventTools.AddVoidPersistentListener(group.OnAllEnemyDeath, place.SetMainDone);
                 GameObject guard = Object.Instantiate(GameData.OutpostGuard, group.transform);
-                guard.name = GameData.OutpostGuard.name;
-                guard.transform.position = new Vector3(100f, 50f, 104f);
+                guard.name = place.name + "EnemyTrigger";
+                guard.transform.position = place.transform.position + new Vector3(0f, 0f, 4f);
             }
-            // Attacks on liberated POIs with management (not on an outpost), every 10 to 20 s.
+            // Attacks on liberated POIs with management (not on an outpost), every 10 to 20 s; the map shows them.
             var attack = Add<A_OutpostAttackEvent>("OutpostAttack");
             attack.useWaitTimeFromSetup = false;
             attack.WaitFrom = 10f;
             attack.WaitTo = 20f;
+            core.WORLD_MAP.ATK_Event = attack;
+
+            // The enemies see the player by the tag of the player's AI target (tagged as the player), and hurt him:
+            // the damage indicator marks where each attack came from, its hits take his health, his level grows
+            // from their kills.
+            core.PlayerAI_TAG.tag = RenroRix_tool_vars.TAG_Player;
+            core.PlayerAI_TAG.tags.Add(GameData.PlayerTag);
+            var indicator = Add<A_DamageIndicator_System>("DamageIndicator", core.UI.transform);
+            indicator.CORE = core;
+            indicator.HitIndicator = Mark("HitIndicator", indicator.transform);
+            indicator.MissIndicator = Mark("MissIndicator", indicator.transform);
+            core.PlayerStats.SkillSOPlayerLV = GameData.PlayerLV;
 
             // The supply drop: a plane flies over the player every 30 to 60 s and drops its crate.
             var drop = Add<A_SupplyDropEvent>("SupplyDropEvent");
@@ -221,6 +266,25 @@ namespace GameHost
 
             WorldSmallParts(core);
             if (scene == DevZoneScene) DevTools(core);
+        }
+
+        // A hidden mark of the HUD with its blank placeholder art.
+        static Image Mark(string name, Transform parent)
+        {
+            var mark = Add<Image>(name, parent);
+            mark.sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+            mark.sprite.name = name;
+            mark.gameObject.SetActive(false);
+            return mark;
+        }
+
+        // A clip of the animation whose event calls the method of its object's scripts.
+        static AnimationClip Clip(Animation animation, string name, string call)
+        {
+            var clip = new AnimationClip { name = name };
+            clip.AddEvent(new AnimationEvent { functionName = call });
+            animation.AddClip(clip, name);
+            return clip;
         }
 
         // A zone trigger that wakes the object while the player is inside it.
@@ -285,10 +349,22 @@ namespace GameHost
             // The zone triggers (forest, winter, desert), one on at a time, and a switch that takes the player to winter.
             var zones = Add<A_SceneTriggerActivate>("ZoneTriggers");
             core.SCENE_ZONE_TRIGGER = zones;
-            A_SceneTrigger ZoneTrigger(string name) { var t = Add<A_SceneTrigger>(name, zones.transform); Trigger(t); return t; }
-            zones.FOREST_trigger = ZoneTrigger("ForestTrigger");
-            zones.WINTER_trigger = ZoneTrigger("WinterTrigger");
-            zones.DESERT_trigger = ZoneTrigger("DesertTrigger");
+            // Walking into a zone's trigger shows its scenery, walking out hides it.
+            A_SceneTrigger ZoneTrigger(string name)
+            {
+                var t = Add<A_SceneTrigger>(name + "Trigger", zones.transform);
+                Trigger(t);
+                GameObject scenery = Add<Transform>(name + "Scenery", t.transform).gameObject;
+                scenery.SetActive(false);
+                t.EnterEvent = new A_Game_UIEvent();
+                t.ExitEvent = new A_Game_UIEvent();
+                UnityEventTools.AddBoolPersistentListener(t.EnterEvent, scenery.SetActive, true);
+                UnityEventTools.AddBoolPersistentListener(t.ExitEvent, scenery.SetActive, false);
+                return t;
+            }
+            zones.FOREST_trigger = ZoneTrigger("Forest");
+            zones.WINTER_trigger = ZoneTrigger("Winter");
+            zones.DESERT_trigger = ZoneTrigger("Desert");
             WorldObject<A_Interact>("WinterSwitch", GameData.WinterZone, new Vector3(-8f, 50f, -4f));
 
             // A reflection probe, shown or hidden with the water quality.
@@ -340,12 +416,20 @@ namespace GameHost
             At<LockAxis>("LockAxis", 6f, 10f);
             Add<RenroRix_SceneEvent>("SceneEvent");
 
-            // The bow shows its arrow to reload and to fire, and drops its arrows where they land.
+            // The bow, the camera's bow weapon: it loads one of the arrows and shoots the shot that drops its arrow
+            // where it lands; its reload and fire clips show its arrow to reload and then to fire, and take it away.
             Transform bow = core.PLAYER_CAMERA.transform.Find("Bow");
+            var bank = (vp_UnitBankType)bow.GetComponent<vp_ItemIdentifier>().Type;
+            GameData.Bow.MAT_Bonus._vpItemType = bank;
+            bank.Unit = (vp_ItemType)GameData.Arrows.MAT_Bonus._vpItemType;
             var arrows = bow.gameObject.AddComponent<A_ArrowReloadAndFire>();
             arrows.ArrowReload = Add<Transform>("ArrowReload", bow).gameObject;
             arrows.ArrowFire = Add<Transform>("ArrowFire", bow).gameObject;
-            bow.gameObject.AddComponent<A_BulletArrowDrop>().Arrow = GameData.Arrow;
+            var shooter = bow.GetComponent<vp_FPWeaponShooter>();
+            shooter.ProjectilePrefab = GameData.ArrowShot;
+            var clips = bow.gameObject.AddComponent<Animation>();
+            shooter.AnimationFire = Clip(clips, "BowFire", "Call_Fire");
+            bow.gameObject.AddComponent<vp_FPWeaponReloader>().AnimationReload = Clip(clips, "BowReload", "Call_Reload");
 
             // The player and its camera: the player's parts (with its controller, above its camera), the depth
             // texture, and the 720p/900p downscale with its two toggles in the UI.
@@ -362,10 +446,12 @@ namespace GameHost
             downscale.Show_UI = true;
             Add<Toggle>("Toggle (DownScale UI 720p)", core.UI.transform);
             Add<Toggle>("Toggle (DownScale UI 900p)", core.UI.transform);
-            // The cut scene camera is off until a cut scene plays; it letterboxes to 2.40 with its bars.
+            // The cut scene camera is off until a cut scene plays; it letterboxes to 2.40 with its black bars.
             GameObject cutSceneCamera = core.CUT_SCENE.cutSceneCamera.gameObject;
             cutSceneCamera.SetActive(false);
-            cutSceneCamera.AddComponent<RenroRix_aspectCamera>().UI_Bars = Add<RectTransform>("CinemaBars", cutSceneCamera.transform).gameObject;
+            var bars = Add<Image>("CinemaBars", cutSceneCamera.transform);
+            bars.color = Color.black;
+            cutSceneCamera.AddComponent<RenroRix_aspectCamera>().UI_Bars = bars.gameObject;
         }
 
         // The dev zone's tools: the rolls of the wood spawn and of the supply drop's content, ticked to run

@@ -124,7 +124,6 @@ namespace GameHost
             core.D4SWorld = Add<A_WorldTerrainProccess>("Terrain");
             core.D4SWorld._terrainsRoot = core.D4SWorld.transform;
             core._radioManager = Add<Crosstales.Radio.RadioManager>("RadioManager");
-            core.PlayerAI_TAG = Add<MalbersAnimations.Tags>("PlayerAITag");
             core.PLAYER_START_GO_collider = Add<Transform>("PlayerStart");
             core.WorldObjectHandler = Add<Transform>("WorldObjects");
             core.NewGameLoot = Add<Transform>("NewGameLoot").gameObject;
@@ -205,6 +204,8 @@ namespace GameHost
             // The player's interaction (with getting out of a car) on its own object, which the core
             // keeps at the player or the car the player drives.
             core.PLAYER_INTERACT = Add<A_PlayerInteract>("PlayerInteract");
+            // The player's target for the enemies' AI, which rides with the interaction.
+            core.PlayerAI_TAG = Add<MalbersAnimations.Tags>("PlayerAITag", core.PLAYER_INTERACT.transform);
             root.AddComponent<A_PlayerInput>();
             core.PlayerController = root.AddComponent<A_PlayerController>();
             core.AMMO = root.AddComponent<A_InventoryAmmo>();

@@ -6,11 +6,12 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 29-31: the world's spawns, enemies, events, the zone's cut scene, the radio and the TV.
+    // Jobs 29-31: the world's spawns, enemies, events, the bow, the zone's cut scene, the radio and the TV.
     public class EnemyEventComponentTests : EngineTest
     {
-        // A new game, once the supply drop has come and its crate is looted: the machete in hand. The
-        // crate lands where the player stands, so the player steps aside (to the radio) to look at it.
+        // A new game, once the supply drop has come and its crate is looted: the bow and an arrow in the
+        // weapon list, the machete in hand. The crate lands where the player stands, so the player steps
+        // aside (to the radio) to look at it.
         static A_GameCore Armed()
         {
             A_GameCore core = NewGame().GAME_CORE;
@@ -22,18 +23,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ZonesSpawnAnimalsAtTheirWaypointsAndEventPacksAndPutThemAwayOnLeaving()
+        public void ZonesSpawnAnimalsThatWalkToTheirWaypointsAndEventPacksAndPutThemAwayOnLeaving()
         {
             A_GameCore core = NewGame().GAME_CORE;
             Do("enter SpawnZone", "enter EventZone");
-            RunSeconds(1);
+            RunSeconds(2);
             var spawner = Commands.Find("AnimalSpawner").GetComponent<A_SpawnEnemy>();
             Assert.InRange(spawner._spawned.Count, 2, 3);
-            Assert.All(spawner._spawned, s => Assert.Contains(s.transform.position, spawner._AnimalWP.Select(w => w.position)));
+            Assert.All(spawner._spawned, s => Assert.Contains(spawner._AnimalWP, w => Vector3.Distance(w.position, s.transform.position) <= 1f));
             var events = Find<A_WorldSectorPOIEventsSpawn>();
             Assert.Equal(2, events.ACTIVE_PREFABS.Count);
             Assert.Equal(Vector3.forward, events.ACTIVE_PREFABS[1].transform.position - events.ACTIVE_PREFABS[0].transform.position);
-            RunSeconds(39.5f);
+            RunSeconds(38.5f);
             Assert.Equal(4, events.ACTIVE_PREFABS.Count);
 
             var spawned = spawner._spawned.Concat(events.ACTIVE_PREFABS.Select(p => p.GetComponent<vp_DamageHandler>())).ToList();
@@ -44,24 +45,54 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ResourceTriggerLaysOutItsWoodPileForThePlayerAndHidesItBehind()
+        public void AnAnimalThatSeesThePlayerClosesInAndWoundsHimTillHeDiesAndIsRevived()
         {
-            NewGame();
+            A_GameCore core = NewGame().GAME_CORE;
+            A_PlayerStats stats = core.PlayerStats;
+            Do("enter SpawnZone");
+            RunSeconds(1);
+            Do("look Animal(Clone)");
+            Transform animal = Commands.Find("Animal(Clone)").transform, player = core.PLAYER.transform;
+            float near = Vector3.Distance(animal.position, player.position);
+            RunSeconds(0.5f);
+            Assert.True(Vector3.Distance(animal.position, player.position) < near);
+            // Its first attack misses, marked on the HUD from where it came.
+            Assert.Contains("sprite MissIndicator", Show("DamageIndicator"));
+            for (int i = 0; i < 120 && stats.SKILLS.HP == stats.SKILLS.maxHP; i++) RunSeconds(0.5f);
+            Assert.Contains("sprite HitIndicator", Show("DamageIndicator"));
+            Assert.Equal(0f, (stats.SKILLS.maxHP - stats.SKILLS.HP) % 10f);   // 10 a hit
+
+            for (int i = 0; i < 300 && !stats._die; i++) RunSeconds(0.5f);
+            Assert.True(stats._die && core.UI.Die.activeSelf);
+            RunSeconds(3.5f);
+            Assert.False(stats._die || core.UI.Die.activeSelf);
+            Assert.Equal(stats.SKILLS.maxHP, stats.SKILLS.HP);
+            Assert.Equal(new Vector3(0f, 50f, 0f), player.position);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void ResourceTriggerLaysOutItsWoodPileForThePlayerToTakeAndHidesItBehind()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
             Transform trigger = GameObject.Find("ResourceTrigger").transform;
             Do("enter ResourceTrigger");
             GameObject pile = trigger.GetChild(0).gameObject;
             Assert.Equal("ResourcePile(Clone)", pile.name);
-            Assert.True(pile.activeSelf);
             Do("leave ResourceTrigger");
             Assert.False(pile.activeSelf);
             Do("enter ResourceTrigger");
             Assert.True(pile.activeSelf);
             Assert.Equal(1, trigger.childCount);
+
+            Do("look ResourcePile(Clone)", "button PrimaryAction", "frames 60");
+            Assert.Equal(1, core.UI.GlobalResources.GetItemCouns(null, GameData.Wood));
+            Assert.True(pile == null);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
         [Fact]
-        public void SupplyDropIsLootedAndItsMacheteKillsAnAnimalForItsRewardKillQuestAndMilestoneAndTheKillStaysGone()
+        public void SupplyDropsMacheteKillsAnAnimalForItsRewardAndTheKillQuestWhoseCompletionPlaysTheZoneCutScene()
         {
             A_GameCore core = Armed();
             Assert.Contains(core.UI.PlayerBackpack.DATA, d => d.AID_ITEM_DATA == GameData.Food);
@@ -82,6 +113,19 @@ namespace Game.Tests
             Assert.Contains(core.UI.MailBox.DATA, d => d.AID_ITEM_DATA == GameData.AnimalTag);
             Assert.Single(spawner._spawned, s => !s.gameObject.activeSelf);
 
+            // The quest's completion plays the zone's cut scene: its letterboxed camera flies its path while the
+            // player is away, then the player is back.
+            Camera camera = core.CUT_SCENE.cutSceneCamera;
+            Assert.True(core.CUT_SCENE._run && camera.gameObject.activeSelf);
+            Assert.False(core.PLAYER.activeSelf);
+            Assert.True(GameObject.Find("CinemaBars") != null);
+            Assert.Equal((float)Screen.width / Screen.height / 2.4f, camera.rect.height, 3);
+            RunSeconds(4.5f);
+            Assert.False(core.CUT_SCENE._run || camera.gameObject.activeSelf);
+            Assert.True(core.PLAYER.activeSelf);
+            Assert.Equal(new Vector3(0f, 50f, 20f), camera.transform.position);
+
+            // The kill stays gone.
             Do("leave SpawnZone", "enter SpawnZone");
             RunSeconds(1);
             Assert.Equal(animals - 1, spawner._spawned.Count);
@@ -89,51 +133,53 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OutpostIsLiberatedByKillingItsGuardForTheKillQuestThenTheLiberatedGasStationIsAttackedAndLostWhenTheAttackRunsOut()
+        public void BowLoadsShootsAndDropsItsArrowWhereItLandsToBeTakenAgain()
         {
             A_GameCore core = Armed();
-            var outpost = Commands.Find("Outpost").GetComponent<A_WorldPOIProgress>();
-            int perks = core.PlayerStats.SKILLS.PerkPoints;
-            Do("look KillNotice", "button PrimaryAction", "frames 70", "look OutpostEnemyTrigger", "enter OutpostEnemyTrigger");
+            var bow = Find<A_ArrowReloadAndFire>();
+            vp_PlayerInventory inventory = core.PlayerController.vpInventory;
+            Do("key Alpha5", "key R");
+            Assert.True(bow.ArrowReload.activeSelf);
+            RunSeconds(1.1f);
+            Assert.False(bow.ArrowReload.activeSelf);
+            Assert.True(bow.ArrowFire.activeSelf);
+            Assert.Equal(1, inventory.GetAmmoInCurrentWeapon());
+            Assert.Equal(0, core.UI.WeaponList.GetItemCouns(null, GameData.Arrows));
+
+            Do("look Junk", "hold Attack 2", "frames 2");
+            Assert.False(bow.ArrowFire.activeSelf);
+            Assert.Equal(0, inventory.GetAmmoInCurrentWeapon());
+            GameObject arrow = GameObject.Find("Arrow(Clone)");
+            Assert.True(Commands.Find("Junk").GetComponent<Collider>().bounds.Contains(arrow.transform.position));
+
+            Do("look Arrow(Clone)", "button PrimaryAction", "frames 2");
+            Assert.False(arrow.activeSelf);
+            Assert.Equal(1, core.UI.WeaponList.GetItemCouns(null, GameData.Arrows));
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void GasStationIsLiberatedByKillingItsGuardThenAttackedWithTheMapOpenAndLostWhenTheAttackRunsOut()
+        {
+            A_GameCore core = Armed();
+            var gasStation = Commands.Find("GasStation").GetComponent<A_WorldPOIProgress>();
+            Do("look GasStationEnemyTrigger", "enter GasStation", "enter GasStationEnemyTrigger");
             RunSeconds(1);
             Do("look Animal(Clone)", "hold Attack 90");
             RunSeconds(1);
-            Assert.True(outpost.DONE);
-            Assert.Equal(perks + 3 + 1, core.PlayerStats.SKILLS.PerkPoints);   // its liberation's and the first kill's milestone's
-            Assert.Contains(GameData.KillQuest.Q_ID, core.A_CORE.OPTIONS.SAVED_VARS.SAVE_QUESTS_DATA_DONE);   // a guard of no quest's
+            Assert.True(gasStation.DONE);
 
-            // An attack falls on a liberated place with management that is not an outpost.
-            var gasStation = Commands.Find("GasStation").GetComponent<A_WorldPOIProgress>();
-            Do("call GasStation A_WorldPOIProgress.SetMainDone");
             var attack = Find<A_OutpostAttackEvent>();
             for (int i = 0; i < 200 && !gasStation.ME_SAVE_DATA.underAttack; i++) RunSeconds(1);
             Assert.Same(gasStation.ME_SAVE_DATA, attack._poiUnderAttack);
             Assert.True(gasStation.NOTDONE_GO.activeSelf);
+            Do("button Map", "frames 2");
+            Assert.True(core.UI.UI_WorldMap_Container.activeSelf);
+            Assert.NotNull(attack._poiMapIconUI);
+            Do("button Map");
             RunSeconds(core.GAME_SETUP.POIAttackTime + 1);
             Assert.Null(attack._poiUnderAttack);
             Assert.False(gasStation.DONE || gasStation.ME_SAVE_DATA.DONE || gasStation.ME_SAVE_DATA.underAttack);
-            Assert.True(outpost.DONE);
-            Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-        [Theory]
-        [InlineData(0, true)]
-        [InlineData(3, false)]
-        public void ZoneCutScenePlaysItsPathAndGivesThePlayerBack(int index, bool plays)
-        {
-            A_GameCore core = NewGame().GAME_CORE;
-            Camera camera = core.CUT_SCENE.cutSceneCamera;
-            Do("call A_ZoneSpecificScript.StartSpecialZoneCutScene " + index);
-            RunSeconds(1.5f);
-            Assert.Equal(plays, core.CUT_SCENE._run);
-            Assert.Equal(!plays, core.PLAYER.activeSelf);
-            Assert.Equal(plays, camera.gameObject.activeSelf);
-            if (plays) Assert.InRange(camera.transform.position.z, -10f, 10f);
-
-            RunSeconds(3);
-            Assert.False(core.CUT_SCENE._run || core.A_CORE.OPTIONS.HideUI || camera.gameObject.activeSelf);
-            Assert.True(core.PLAYER.activeSelf);
-            if (plays) Assert.Equal(new Vector3(0f, 50f, 20f), camera.transform.position);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 

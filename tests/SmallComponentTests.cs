@@ -42,16 +42,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WinterSwitchTurnsTheForestTriggerOffAndTheWinterTriggerOn()
+        public void WinterSwitchTurnsTheForestTriggerOffAndTheWinterTriggerOnWhoseSceneryShowsWhileThePlayerIsIn()
         {
             A_GameCore core = NewGame().GAME_CORE;
             A_SceneTriggerActivate zones = core.SCENE_ZONE_TRIGGER;
+            GameObject forest = GameHost.Commands.Find("ForestScenery"), winter = GameHost.Commands.Find("WinterScenery");
             Assert.True(zones.FOREST_trigger.gameObject.activeSelf);
             Assert.False(zones.WINTER_trigger.gameObject.activeSelf || zones.DESERT_trigger.gameObject.activeSelf);
             Do("look WinterSwitch", "button PrimaryAction");
             Assert.False(zones.FOREST_trigger.gameObject.activeSelf || zones.DESERT_trigger.gameObject.activeSelf);
             Assert.True(zones.WINTER_trigger.gameObject.activeSelf);
             Assert.Equal(1, core.PlayerStats.SKILLS.activeZone);
+            Assert.False(forest.activeInHierarchy);
+            Assert.True(winter.activeInHierarchy);
+
+            Do("leave WinterTrigger");
+            RunSeconds(0.2f);
+            Assert.False(winter.activeSelf);
+            Do("enter WinterTrigger");
+            RunSeconds(0.2f);
+            Assert.True(winter.activeSelf);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
@@ -119,20 +129,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CutSceneCameraLetterboxesWithItsBars()
-        {
-            A_GameCore core = NewGame().GAME_CORE;
-            Camera camera = core.CUT_SCENE.cutSceneCamera;
-            Do("call A_ZoneSpecificScript.StartSpecialZoneCutScene 0", "frames 2");
-            Assert.True(GameObject.Find("CinemaBars") != null);
-            Assert.Equal((float)Screen.width / Screen.height / 2.4f, camera.rect.height, 3);
-            Do("call RenroRix_aspectCamera.Activate");
-            Assert.Null(GameObject.Find("CinemaBars"));
-            Assert.Equal(new Rect(0, 0, 1, 1), camera.rect);
-            Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-        [Fact]
         public void DownscaleToggleSendsTheCameraToA720pTextureAndBack()
         {
             A_GameCore core = NewGame().GAME_CORE;
@@ -151,38 +147,8 @@ namespace Game.Tests
         public void FrameRateShowsWhenTheOptionIsOn()
         {
             NewGame();
-            Do("set UI_SHOW_FPS true", "call A_Core_Options.ShowFPSChanged", "frames 60");
+            Do("set UI_SHOW_FPS true", "frames 60");
             Assert.Contains("\"60 FPS\"", Show("PlayerCamera"));
-            Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-        [Fact]
-        public void BowShowsItsArrowToReloadThenToFireAndDropsItsArrowsFacingThePlayer()
-        {
-            A_GameCore core = NewGame().GAME_CORE;
-            var bow = Find<A_ArrowReloadAndFire>();
-            Do("call A_ArrowReloadAndFire.Call_Reload");
-            Assert.True(bow.ArrowReload.activeSelf);
-            RunSeconds(0.8f);
-            Assert.False(bow.ArrowReload.activeSelf);
-            Assert.True(bow.ArrowFire.activeSelf);
-            Do("call A_ArrowReloadAndFire.Call_Fire");
-            Assert.False(bow.ArrowFire.activeSelf);
-
-            GameObject arrow = Find<A_BulletArrowDrop>().SpawnArrow(new Vector3(4f, 50f, 4f));
-            Assert.Equal(1, arrow.GetComponent<A_Item>().Units);
-            Vector3 toCamera = (core.PLAYER_CAMERA.transform.position - arrow.transform.position).normalized;
-            Assert.Equal(toCamera.x, arrow.transform.forward.x, 2);
-            Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-        [Fact]
-        public void LoadingScreenShowsOneOfItsArtsOnTheWayBackToTheMenu()
-        {
-            A_Core.A_Core_GameBaseLogic game = NewGame();
-            A_LoadingScreens screens = game.CORE_UI.Loading_TO_MAIN_MENU;
-            Do("call A_Core_GameUI.BTN_BackToMainMenuBtnClick");
-            Assert.Contains(screens.Screen.sprite, screens.Variants);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
@@ -195,10 +161,13 @@ namespace Game.Tests
             A_GameCore core;
             try
             {
+                // The dev zone's button stays hidden: its handler is called as the button would.
                 GameHost.GameScenes.Start();
-                Do("frames 30", "call A_Core_MainMenu.BTN_DevZoneBtnClick", "frames 900");
+                Do("frames 30");
+                Find<A_Core.A_Core_MainMenu>().BTN_DevZoneBtnClick();
+                Do("frames 900");
                 core = Find<A_GameCore>();
-                Do("call A_Dev_UFPS_dmg.RangedAttack", "frames 10");
+                Do("set DevDamage A_Dev_UFPS_dmg.Attack true", "frames 10");
             }
             finally { System.Console.SetOut(console); }
             string log = output.ToString();

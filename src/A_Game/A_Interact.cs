@@ -61,7 +61,7 @@ namespace A_Game
                     _pickUp.TryGiveTo(CORE.PLAYER.GetComponent<Collider>());
                     if (ITEM.ITEM_DATA._itemFamily == _item_Family.ammo)
                     {
-                        CORE.UI.WeaponList.AddToInventory(true, ITEM.CreateNewItemData(CORE), 0f, _pickUp.Amount);
+                        CORE.UI.WeaponList.AddToInventory(true, ITEM.CreateNewItemData(CORE), 0f, _pickUp.Amount, false);
                     }
                     return true;
                 }

@@ -50,6 +50,7 @@ public class vp_PlayerEventHandler : MonoBehaviour
     public vp_Activity Zoom = new vp_Activity();
     public vp_Activity Climb = new vp_Activity();
     public vp_Activity Attack = new vp_Activity();
+    public vp_Activity Reload = new vp_Activity();
     public vp_Activity SetWeapon = new vp_Activity();
 
     readonly List<object> m_Listeners = new List<object>();

@@ -2,7 +2,8 @@
 // unit-bank types (ScriptableObjects), the item identifier on a weapon, the item pickup, and the
 // player inventory kept in memory: counts of plain items, unit-bank instances (a weapon with the
 // units loaded in it), the instance that backs a weapon, and the rule that a weapon can only be
-// wielded while the inventory holds its item.
+// wielded while the inventory holds its item, and a reload, which fills the weapon's bank up to its
+// capacity from the units of its ammo (the bank type's Unit).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,6 +16,7 @@ public class vp_ItemType : ScriptableObject
 public class vp_UnitBankType : vp_ItemType
 {
     public int Capacity = 10;
+    public vp_ItemType Unit;
 }
 
 public class vp_ItemIdentifier : MonoBehaviour
@@ -147,6 +149,25 @@ public class vp_PlayerInventory : MonoBehaviour
         if (GetItemCount(ident.Type) <= 0) return null;
         if (!m_Instances.TryGetValue(ident.Type, out var inst)) m_Instances[ident.Type] = inst = new vp_ItemInstance(ident.Type, ident.ID);
         return inst;
+    }
+
+    // How many units a reload of the weapon moves from its ammo into its bank.
+    internal int ReloadUnits(vp_FPWeapon weapon)
+    {
+        var bank = GetUnitBankInstanceOfWeapon(weapon);
+        var type = bank != null ? (vp_UnitBankType)bank.Type : null;
+        return type == null || type.Unit == null ? 0 : Mathf.Min(GetItemCount(type.Unit), type.Capacity - bank.Count);
+    }
+
+    public bool TryReload(vp_FPWeapon weapon)
+    {
+        int units = ReloadUnits(weapon);
+        if (units <= 0) return false;
+        var bank = GetUnitBankInstanceOfWeapon(weapon);
+        vp_ItemType unit = ((vp_UnitBankType)bank.Type).Unit;
+        SetItemCount(unit, GetItemCount(unit) - units);
+        bank.Count += units;
+        return true;
     }
 
     public vp_UnitBankInstance GetUnitBankInstanceOfWeapon(vp_FPWeapon weapon) => GetItemInstanceOfWeapon(weapon) as vp_UnitBankInstance;

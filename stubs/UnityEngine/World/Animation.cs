@@ -1,14 +1,22 @@
 // Stand-in for UnityEngine's animation (engine, not rebuilt): Animator keeps its parameters and the state last
 // played, Animation keeps its clips and which one plays, RuntimeAnimatorController and AnimationClip are plain
-// assets. Nothing is sampled or blended.
+// assets. Nothing is sampled or blended: a clip's events reach its object's scripts when it starts playing.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public class AnimationEvent
+    {
+        public string functionName;
+    }
+
     public class AnimationClip : Object
     {
+        private readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
         public AnimationClip() { }
         public float length { get; set; }
+        public AnimationEvent[] events { get => m_Events.ToArray(); set { m_Events.Clear(); m_Events.AddRange(value); } }
+        public void AddEvent(AnimationEvent evt) => m_Events.Add(evt);
     }
 
     public class RuntimeAnimatorController : Object
@@ -89,8 +97,10 @@ namespace UnityEngine
         public bool Play() => clip != null && Play(clip.name);
         public bool Play(string animation)
         {
-            if (GetClip(animation) == null) return false;
+            AnimationClip c = GetClip(animation);
+            if (c == null) return false;
             playing = animation;
+            foreach (AnimationEvent e in c.events) SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
             return true;
         }
         public void Stop() => playing = null;
