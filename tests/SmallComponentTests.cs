@@ -147,7 +147,8 @@ namespace Game.Tests
         public void FrameRateShowsWhenTheOptionIsOn()
         {
             NewGame();
-            Do("set UI_SHOW_FPS true", "frames 60");
+            Do("key Escape", "call A_Core_Options.BTN_OpenSettings", "call A_Core_Options.BTN_NextSettings", "set UI_SHOW_FPS true",
+                "call A_Core_Options.BTN_Back", "frames 30", "call A_Core_Options.BTN_Resume", "frames 60");
             Assert.Contains("\"60 FPS\"", Show("PlayerCamera"));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
