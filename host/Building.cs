@@ -46,6 +46,8 @@ namespace GameHost
             Tutorials[0].TYPE = _tutorialType.BuildingTool;
             Tutorials[0].Title = "BuildingTool";
             Tutorials[0].Description = "";
+            Tutorials.Add(Object.Instantiate(Tutorials[0]));   // the mailbox's, once too
+            Tutorials[1].TYPE = _tutorialType.Mailbox; Tutorials[1].Title = "Mailbox";
 
             // The building pieces' items, and the craft level that the foundation asks for.
             Wall = Item("Wall", "100", _item_Family.building);

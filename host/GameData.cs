@@ -59,6 +59,7 @@ namespace GameHost
                 var faction = ScriptableObject.CreateInstance<SO_Faction>();
                 faction.FACTION = f;
                 faction.FACTION_ID = (int)f;
+                faction.FACTION_NAME = f.ToString();
                 Factions.FactionList.Add(faction);
             }
             Quests = ScriptableObject.CreateInstance<SO_AllQuests>();

@@ -14,6 +14,7 @@ namespace GameHost
         public static SO_Item_Data Wood, Stone, Plank, Food, EmptyBottle, WaterBottle, Medkit, Pistol, PistolAmmo, Vest, BuildingTool, CarrotSeed, PotatoSeed;
         public static SO_Item_Data PlankBlueprint, VestBlueprint, Bed, StorageBox, Bank, MailBox, Workbench, Shop;
         public static SO_Item_Data Key, FuelCan, Shelter, BrokenFence, LockedDoor, Junk, RifleAmmo, ShotgunAmmo, AssaultRifleAmmo, Arrows;
+        public static SO_Item_Data PlayerLevel, GatherSkill, CombatSkill, DriveSkill;
 
         // An item asset as the saves know it (by ID), with its family, stack limit and price.
         public static SO_Item_Data Item(string name, string id, _item_Family family, _item_subFamily sub = _item_subFamily.none, int stack = 20, int price = 10)
@@ -133,7 +134,8 @@ namespace GameHost
             InInventory(VestBlueprint, _inv_actionSystemName.Craft, _input_key.secondary, (Plank, 1), (Stone, 2));
             Blueprints.Blueprints_WorkBench.Add(VestBlueprint);
 
-            // The world's furniture: a bed, a storage box, the bank and mailbox, a workbench and a shop.
+            // The world's furniture: a bed, a storage box, the bank and mailbox (opened), a workbench and a
+            // shop (bought from).
             Bed = Item("Bed", "30", _item_Family.Bed);
             InWorld(Bed, _wo_actionSystemName.Sleep);
             StorageBox = Item("StorageBox", "31", _item_Family.none, _item_subFamily.storageBox);
@@ -141,9 +143,11 @@ namespace GameHost
             Bank = Item("Bank", "32", _item_Family.none, _item_subFamily.bank);
             Bank.StorageDefaultCapacity = Bank.StorageMaxCapacity = 8;
             MailBox = Item("MailBox", "33", _item_Family.none, _item_subFamily.mailBox);
+            foreach (SO_Item_Data box in new[] { StorageBox, Bank, MailBox }) InWorld(box, _wo_actionSystemName.Open);
             Workbench = Item("Workbench", "34", _item_Family.none, _item_subFamily.workbenchBase);
             InWorld(Workbench, _wo_actionSystemName.Craft);
             Shop = Item("Shop", "35", _item_Family.none, _item_subFamily.trader);
+            InWorld(Shop, _wo_actionSystemName.Buy);
 
             // The world's places that the player builds (2 wood), repairs (holding the action, 1 wood) and
             // unlocks (with a key, which is taken); junk scrapped for 2 wood.
@@ -165,6 +169,13 @@ namespace GameHost
             FuelCan._liquid = _liquidType.Gas;
             FuelCan.InteractObject_Action.Add(Action(_wo_actionSystemName.Pickup, _input_key.secondary));
             FuelCan.HoldObject_Action = new List<_wo_hold_object_action> { HoldAction(_wo_actionSystemName.ReFill, _item_Family.engineRaft), HoldAction(_wo_actionSystemName.PutDown) };
+
+            // The player's level and skills, which the notices of experience and of a level up name (the craft
+            // skill is the building's CraftLevel).
+            PlayerLevel = Item("PlayerLevel", "40", _item_Family.skill, _item_subFamily.skillPlayerLV);
+            GatherSkill = Item("GatherSkill", "41", _item_Family.skill, _item_subFamily.skillGather);
+            CombatSkill = Item("CombatSkill", "42", _item_Family.skill, _item_subFamily.skillCombat);
+            DriveSkill = Item("DriveSkill", "43", _item_Family.skill, _item_subFamily.skillDrive);
 
             // Body warmth with its cold and heat penalties.
             GameSetup.GAME_useBodyWarm = GameSetup.GAME_useChladPostih = GameSetup.GAME_useHorkoPostih = true;
@@ -205,7 +216,7 @@ namespace GameHost
         static partial void WorldItems(A_GameCore core, int scene)
         {
             // The pistol is held in the player's handgun slot, and its ammo counted there. The armour list
-            // has one open slot.
+            // has one open slot. The player's stats name the level and skills.
             core.UI.ArmorList._curAvailableSlots = 1;
             GameData.Pistol.MAT_Bonus._vpItemType = core.PLAYER_CAMERA.transform.Find("Handgun").GetComponent<vp_ItemIdentifier>().Type;
             core.AMMO._ammoHandgun = GameData.PistolAmmo;
@@ -213,6 +224,12 @@ namespace GameHost
             core.AMMO._ammoShotgun = GameData.ShotgunAmmo;
             core.AMMO._ammoAssaultRifle = GameData.AssaultRifleAmmo;
             core.AMMO._ammoArrow = GameData.Arrows;
+            A_PlayerStats stats = core.PlayerStats;
+            stats.SkillSOPlayerLV = GameData.PlayerLevel;
+            stats.SkillSOGather = GameData.GatherSkill;
+            stats.SkillSOCraft = GameData.CraftLevel;
+            stats.SkillSOCombat = GameData.CombatSkill;
+            stats.SkillSODrive = GameData.DriveSkill;
 
             // Pick-ups a few steps from the start: two cans of food (the wood and stone piles are host/Building.cs's).
             var at = new Vector3(0f, 50f, 10f);
@@ -265,9 +282,6 @@ namespace GameHost
                 place._hideAfterDone = Child("NotDone", place.transform);
                 place._showAfterDone = Child("Done", place.transform);
                 place._hideAfterDoneNexts = new List<GameObject>();
-                // Set so that the scene's blank assets do not stand in: the item it takes, and the intro quest.
-                place.OverideBuildItem = data.InteractObject_Action[0]._requiredItems[0]._item;
-                place.DoneAffectQuest = GameData.Quests.TutorialQuests[0];
             }
             WorldObject<A_Interact>("Junk", GameData.Junk, Next());
             A_Item can = WorldItem(Solid<A_InteractGrab>("FuelCan", Next(), new Vector3(0.4f, 0.5f, 0.3f)), GameData.FuelCan);

@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Reflection;
 using A_Core;
 using A_Game;
+using UnityEditor.Events;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace GameHost
@@ -21,6 +24,53 @@ namespace GameHost
                 f.SetValue(owner, c);
                 setUp?.Invoke(f.Name, c);
             }
+        }
+
+        // Moves the parts of the owner whose names begin with one of the names given under the panel that
+        // shows and hides them, as a scene nests them.
+        static void Under(GameObject panel, object owner, params string[] names)
+        {
+            foreach (FieldInfo f in owner.GetType().GetFields())
+                if (System.Array.Exists(names, n => f.Name.StartsWith(n)) && (f.GetValue(owner) is GameObject go ? go.transform : (f.GetValue(owner) as Component)?.transform) is Transform t && t != panel.transform)
+                    t.SetParent(panel.transform, false);
+        }
+
+        // A list's slots on a panel of the inventory's name (the inventory, whose work goes on while its
+        // panel is hidden, keeps an object of its own): each slot's button selects it, and so does the event
+        // system's select, its deselect deselects it, and the arrows or a pad step to the slot before or after.
+        static void Slots(A_Inventory inventory, int count, GameObject panel)
+        {
+            Transform list = Add<RectTransform>(inventory.name, panel.transform).transform;
+            inventory.name += "Data";
+            List<A_UI_ItemSlot> slots = inventory._myUI._slots;
+            for (int i = 0; i < count; i++)
+            {
+                var slot = Add<A_UI_ItemSlot>("Slot" + i, list);
+                slot._button = slot.gameObject.AddComponent<Button>();
+                Wire(slot._button, slot.Select);
+                var trigger = slot.gameObject.AddComponent<EventTrigger>();
+                foreach (var (kind, call) in new (EventTriggerType, UnityAction)[] { (EventTriggerType.Select, slot.Select), (EventTriggerType.Deselect, slot.DeSelect) })
+                {
+                    var entry = new EventTrigger.Entry { eventID = kind };
+                    UnityEventTools.AddVoidPersistentListener(entry.callback, call);
+                    trigger.triggers.Add(entry);
+                }
+                slots.Add(slot);
+            }
+            for (int i = 0; i < count; i++)
+            {
+                Button before = i > 0 ? slots[i - 1]._button : null, after = i < count - 1 ? slots[i + 1]._button : null;
+                slots[i]._button.navigation = new Navigation { selectOnLeft = before, selectOnUp = before, selectOnRight = after, selectOnDown = after };
+            }
+        }
+
+        // A button wired to a method that answers a value (the take-all's bool), of which the editor's helpers
+        // take no delegate: its object and method name, as the scene file holds them.
+        static void WireByName(Button button, UnityEngine.Object target, string method, GameObject panel)
+        {
+            button.transform.SetParent(panel.transform, false);
+            var calls = (List<PersistentCall>)typeof(UnityEventBase).GetField("m_PersistentCalls", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(button.onClick);
+            calls.Add(new PersistentCall { target = target, methodName = method, mode = PersistentListenerMode.Void });
         }
 
         // A building piece as uConstruct places it: a prefab with its BaseBuilding, known to the saves.
@@ -236,10 +286,17 @@ namespace GameHost
                     sectors.SECTOR_LIST.Add(sector);
                 }
 
-            // The UI with its inventories and panels.
+            // The UI with its inventories and panels: the inventory UI (UI_MAIN) with a container per list,
+            // shown while the UI is open, and the HUD, which the Hide UI setting hides.
             var ui = Add<A_UI>("UI");
             core.UI = ui;
             ui.CompassUI = Add<CompassNavigatorPro.CompassPro>("Compass", ui.transform);
+            ui.UI_MAIN = Add<RectTransform>("UI_MAIN", ui.transform).gameObject;
+            foreach (FieldInfo f in typeof(A_UI).GetFields())
+                if (f.FieldType == typeof(GameObject) && f.Name.EndsWith("_Container")) f.SetValue(ui, Add<RectTransform>(f.Name, ui.UI_MAIN.transform).gameObject);
+            ui.UI_PlayerStats_Container.SetActive(false);
+            var hud = Add<RectTransform>("HUD", ui.transform).gameObject;
+            core.HidableUI_GO.Add(hud);
             for (int i = 0; i < 5; i++)
             {
                 ui.UI_BottomGamepadButtons.Add(new UI_BottomActionKey());
@@ -263,14 +320,37 @@ namespace GameHost
                 };
                 inventory._myUI = inventory.gameObject.AddComponent<A_UI_Inventory>();
                 inventory._myUI._myInventory = inventory;
-                // The backpack panel's 24 slots and every other panel's 10 (as many as a trader opens), which
-                // opening a panel selects and FinalClick moves items to and from.
-                for (int i = 0; i < (inventory.TYPE == _inventoryType.BackPack ? 24 : 10); i++) inventory._myUI._slots.Add(Add<A_UI_ItemSlot>("Slot" + i, inventory.transform));
+                // The backpack panel's 24 slots and every other panel's 10 (as many as a trader opens), in its
+                // container (the trader's two lists in the trader's), which opening a panel selects and
+                // FinalClick moves items to and from.
+                Slots(inventory, inventory.TYPE == _inventoryType.BackPack ? 24 : 10, (GameObject)typeof(A_UI).GetField("UI_" + name.Replace("BuyBack", "") + "_Container").GetValue(ui));
             });
-            // The craft panel: its blueprints and its rewards are inventories of the craft type; its
-            // reputation bar.
+            // The backpack's tabs, each wired to the list it shows.
+            ui.UI_ButtonInBackpack = Add<RectTransform>("UI_ButtonInBackpack", ui.UI_MAIN.transform).gameObject;
+            Button Tab(string name, UnityAction click)
+            {
+                var tab = Add<Button>(name);
+                Wire(tab, click, ui.UI_ButtonInBackpack);
+                return tab;
+            }
+            ui.ButtonInBackpack_Backpack = Tab("ButtonInBackpack_Backpack", ui.ClickBackpackShow);
+            ui.ButtonInBackpack_Resources = Tab("ButtonInBackpack_Resources", ui.ClickGlobalResourcesShow);
+            ui.ButtonInBackpack_Weapons = Tab("ButtonInBackpack_Weapons", ui.ClickWeaponListShow);
+            ui.ButtonInBackpack_Armors = Tab("ButtonInBackpack_Armors", ui.ClickArmorListShow);
+            ui.ButtonInBackpack_Players = Tab("ButtonInBackpack_Players", ui.ClickBackPackPlayerStatsShow);
+            ui.ButtonInBackpack_Craft = Tab("ButtonInBackpack_Craft", ui.ClickBackPackSurviveCraftShow);
+            ui.ButtonInBackpack_SurviveGuide = Tab("ButtonInBackpack_SurviveGuide", ui.ClickBackPackSurviveGuideShow);
+            ui.ButtonInBackPack_WorldMap = Tab("ButtonInBackPack_WorldMap", ui.ClickBackPackWorldMapShow);
+            ui.ButtonInBackpack_PlayersCollectibles = Tab("ButtonInBackpack_PlayersCollectibles", ui.ClickBackPackPlayerCollectiblesShow);
+            ui.ButtonInBackpack_PlayersPerks = Tab("ButtonInBackpack_PlayersPerks", ui.ClickBackPackPlayerPerksShow);
+            // The storage box's, bank's and mailbox's button that takes all they hold.
+            foreach (var (box, panel) in new[] { (ui.ActiveStorageBox, ui.UI_ActiveStorageBox_Container), (ui.Bank, ui.UI_Bank_Container), (ui.MailBox, ui.UI_MailBox_Container) })
+                WireByName(Add<Button>("TakeAll"), box, nameof(A_Inventory.TakeAll), panel);
+            // The craft panel: its blueprints and its rewards are inventories of the craft type, in its own
+            // container; its reputation bar.
             ui.Craft = Add<A_Craft>("Craft", ui.transform);
             ui.Craft.CORE = core;
+            ui.Craft.MyUIContainer = Add<RectTransform>("MyUIContainer", ui.UI_MAIN.transform).gameObject;
             Each<A_UI_FillBar>(ui.Craft);
             Each<A_Inventory>(ui.Craft, (name, inventory) =>
             {
@@ -278,8 +358,15 @@ namespace GameHost
                 inventory.TYPE = _inventoryType.Craft;
                 inventory._myUI = inventory.gameObject.AddComponent<A_UI_Inventory>();
                 inventory._myUI._myInventory = inventory;
-                for (int i = 0; i < 10; i++) inventory._myUI._slots.Add(Add<A_UI_ItemSlot>("Slot" + i, inventory.transform));
+                Slots(inventory, 10, ui.Craft.MyUIContainer);
             });
+            // Opening a list selects its first slot.
+            ui.UI_PlayerBackPackDefaultSelect = ui.PlayerBackpack._myUI._slots[0]._button;
+            ui.UI_GlobalResourcesSelectDefaultSelect = ui.GlobalResources._myUI._slots[0]._button;
+            ui.UI_WeaponListDefaultSelect = ui.WeaponList._myUI._slots[0]._button;
+            ui.UI_ArmorListDefaultSelect = ui.ArmorList._myUI._slots[0]._button;
+            ui.UI_PlayerPerksDefaultSelect = ui.PlayerPerks._myUI._slots[0]._button;
+            ui.UI_CraftDefaultSelect = ui.Craft._myInventory._myUI._slots[0]._button;
             Each<A_CanvasAlpha>(ui);
             // The notes panel with its four rows for the items a task needs.
             ui.UI_NOTES = Add<A_UI_NoteItems>("UI_Notes", ui.transform);
@@ -294,8 +381,8 @@ namespace GameHost
                 panel.VALUE = Add<RectTransform>("Value", panel.transform).gameObject;
                 return panel;
             }
-            var info = InfoPanel("ItemInfoPanel", ui.transform);
-            var craftInfo = InfoPanel("CraftInfoPanel", ui.Craft.transform);
+            var info = InfoPanel("ItemInfoPanel", ui.UI_MAIN.transform);
+            var craftInfo = InfoPanel("CraftInfoPanel", ui.Craft.MyUIContainer.transform);
             craftInfo._itsCraft = true;
             for (int i = 0; i < 4; i++)
                 craftInfo._craftResources.Add(new A_UI_ItemInfoPanel.A_UI_ItemInfoPanelCraftResources { _panel = Add<RectTransform>("Resource" + i, craftInfo.transform).gameObject });
@@ -303,7 +390,6 @@ namespace GameHost
             ui.UI_PlayerCollectibles_PanelInfo = info;
             // The global resources' one page, and the backpack's stats panel with a row per stat.
             ui.UI_GlobalResourcesPages.Add(new UI_ScrollPages());
-            ui.UI_PlayerStats_Container = Add<RectTransform>("UI_PlayerStats_Container", ui.transform).gameObject;
             for (var stat = A_BackPackPlayerStatsElement.A_PlayerStatsValue.HP; stat <= A_BackPackPlayerStatsElement.A_PlayerStatsValue.WARM; stat++)
             {
                 var row = Add<A_BackPackPlayerStatsElement>(stat + "Row", ui.UI_PlayerStats_Container.transform);
@@ -314,18 +400,24 @@ namespace GameHost
             core.UI_STATS = ui.gameObject.AddComponent<A_UI_Stats>();
             // Each HUD bar fades in and out on its own.
             Each<A_UI_FillBar>(core.UI_STATS, (name, bar) => bar._group = bar.gameObject.AddComponent<A_CanvasAlpha>());
-            // The interaction prompt: the focused object's name and its actions, in one panel.
+            // The interaction prompt: the focused object's name and its actions, in one panel; below it the
+            // actions and name of what the player holds, and the items that a build, repair, craft or fire
+            // action needs (a row for each, up to four), each in a panel of its own.
             core.UI_INTERACT = Add<A_UI_Interact>("UI_Interact", ui.transform);
             core.UI_INTERACT.InteractMainPanel = Add<RectTransform>("InteractMainPanel", core.UI_INTERACT.transform).gameObject;
-            Elements(core.UI_INTERACT, core.UI_INTERACT.InteractMainPanel.transform, "InteractBottomPanel", "InteractBuildPanel");
+            core.UI_INTERACT.InteractBottomPanel = Add<RectTransform>("InteractBottomPanel", core.UI_INTERACT.transform).gameObject;
+            core.UI_INTERACT.InteractBuildPanel = Add<RectTransform>("InteractBuildPanel", core.UI_INTERACT.transform).gameObject;
+            core.UI_INTERACT._NameHandleObject = Add<Text>("_NameHandleObject", core.UI_INTERACT.InteractBottomPanel.transform);
+            core.UI_INTERACT._SpecialNameHandleObject = Add<Text>("_SpecialNameHandleObject", core.UI_INTERACT.InteractBottomPanel.transform);
+            Elements(core.UI_INTERACT, core.UI_INTERACT.InteractMainPanel.transform);
             for (int i = 0; i < 3; i++)
             {
                 core.UI_INTERACT.InteractActions.Add(new A_UI_Interact._a_ui_interact_ui { Panel = Add<RectTransform>("Action" + i, core.UI_INTERACT.InteractMainPanel.transform).gameObject });
                 core.UI_INTERACT.InteractSpecialActions.Add(new A_UI_Interact._a_ui_interact_ui { Panel = Add<RectTransform>("SpecialAction" + i, core.UI_INTERACT.InteractMainPanel.transform).gameObject });
-                core.UI_INTERACT.BottomActions.Add(new A_UI_Interact._a_ui_interact_ui());
+                core.UI_INTERACT.BottomActions.Add(new A_UI_Interact._a_ui_interact_ui { Panel = Add<RectTransform>("BottomAction" + i, core.UI_INTERACT.InteractBottomPanel.transform).gameObject });
             }
-            // A row for each item (up to four) that a build, repair, craft or fire action needs.
-            for (int i = 0; i < 4; i++) core.UI_INTERACT.BuildSlots.Add(new A_UI_Interact._a_ui_interact_ui());
+            for (int i = 0; i < 4; i++)
+                core.UI_INTERACT.BuildSlots.Add(new A_UI_Interact._a_ui_interact_ui { Panel = Add<RectTransform>("BuildSlot" + i, core.UI_INTERACT.InteractBuildPanel.transform).gameObject });
 
             // The item notices with the notice prefab that AddToNotify copies, right and left.
             ui.UI_ItemNotify = Add<A_ItemNotifyInfo>("ItemNotify", ui.transform);
@@ -371,6 +463,18 @@ namespace GameHost
             // The UI, the player and the systems hold their own elements; the parts of the world below
             // set what their objects hold.
             SceneElements();
+            // Each part lies under the panel that shows and hides it: the HUD's bars, credits and ammo; a
+            // weapon's stats, the durability and the perk texts in the item info panels; each slot's trade
+            // texts in its trade box.
+            Under(hud, core.UI_STATS, "PLAYER_LV", "HP", "ST", "HLAD", "ZIZEN", "UNAVA", "O2", "WARM", "CHLAD", "HORKO", "RESIST", "CREDI");
+            Under(hud, ui, "UI_Ammo");
+            foreach (A_UI_ItemInfoPanel panel in new[] { info, craftInfo })
+            {
+                Under(panel.WeaponsStatsContainer, panel, "W_");
+                Under(panel.DURABILITY, panel, "DURABILITY_");
+                Under(panel.PerksPanel, panel, "Perk");
+            }
+            foreach (A_UI_ItemSlot itemSlot in ui.GetComponentsInChildren<A_UI_ItemSlot>(true)) Under(itemSlot._tradeBoxNEW, itemSlot, "_tradeBoxText");
             // The game-over screen's button back to the menu.
             Wire(Add<Button>("BTN_GAME_OVER"), logic.CORE_UI.BTN_GameOverBackToMainMenuBtnClick, ui.GameOver);
             WorldScenario(core, scene);

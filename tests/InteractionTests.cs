@@ -91,7 +91,7 @@ namespace Game.Tests
             A_GameCore core = NewGame().GAME_CORE;
             A_Item can = Commands.Find("FuelCan").GetComponent<A_Item>();
             Do("look FuelCan", "button SecondaryAction", "frames 10", "look RaftEngine");
-            Assert.Contains("_NameHandleObject \"FUELCAN - Gas\"", Show("InteractMainPanel"));
+            Assert.Contains("_NameHandleObject \"FUELCAN - Gas\"", Show("InteractBottomPanel"));
             Assert.Contains("_Label \"REFILL\"", Show("InteractMainPanel"));
             Do("button PrimaryAction", "frames 30");
             Assert.Equal(1f, core.Raft.fuel);

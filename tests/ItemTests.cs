@@ -10,15 +10,12 @@ namespace Game.Tests
     // mailbox, trader and workbench and the items of its catalog.
     public class ItemTests : EngineTest
     {
-        string pointed;
-
-        // Points at the slot that shows the item in an inventory panel (leaving the slot pointed at
-        // before) and presses an inventory button (or keys) on it.
-        void Click(A_Inventory inventory, SO_Item_Data item, string press)
+        // Clicks the slot that shows the item in an inventory panel (which leaves the slot selected before)
+        // and presses an inventory button (or keys) on it.
+        static void Click(A_Inventory inventory, SO_Item_Data item, string press)
         {
-            if (pointed != null) Do($"call {pointed} A_UI_ItemSlot.DeSelect");
-            pointed = $"{inventory.name}/Slot{inventory._myUI._slots.FindIndex(s => s.ITEM != null && s.ITEM.AID_ITEM_DATA == item)}";
-            Do($"call {pointed} A_UI_ItemSlot.Select", press);
+            A_UI_ItemSlot slot = inventory._myUI._slots.Find(s => s.ITEM != null && s.ITEM.AID_ITEM_DATA == item);
+            Do($"call {slot.transform.parent.name}/{slot.name} A_UI_ItemSlot.Select", press);
             RunSeconds(0.3f);
         }
 
@@ -34,7 +31,7 @@ namespace Game.Tests
         {
             Do("look StorageBox", "button PrimaryAction");
             RunSeconds(0.5f);
-            Do("call ActiveStorageBox A_Inventory.TakeAll", "button Cancel");
+            Do("call A_Inventory.TakeAll", "button Cancel");
             RunSeconds(1);
         }
 
@@ -46,7 +43,7 @@ namespace Game.Tests
             Do("look StorageBox", "button PrimaryAction");
             RunSeconds(0.5f);
             Assert.Equal(6, ui.ActiveStorageBox.DATA.Count);
-            Do("call ActiveStorageBox A_Inventory.TakeAll");
+            Do("call A_Inventory.TakeAll");
             Assert.Empty(ui.ActiveStorageBox.DATA);
             Assert.Equal(2, ui.PlayerBackpack.GetItemCouns(null, GameData.WaterBottle));
             Assert.Equal(20, ui.GlobalResources.GetItemCouns(null, GameData.Stone));
@@ -236,7 +233,6 @@ namespace Game.Tests
             Assert.Contains("ENOUGH", ui.WarningGO_text.text);
 
             // The two takes completed the collect goal (3 perk points): its perks give 5 craft points, and the vest is learned.
-            pointed = null;
             Do("button Cancel", "frames 60", "button Inventory", "frames 40", "call A_UI.ClickBackPackPlayerPerksShow",
                 "call PlayerPerks/Slot0 A_UI_ItemSlot.Select", "key Mouse0", "frames 20", "call PlayerPerks/Slot1 A_UI_ItemSlot.Select", "key Mouse0", "frames 20",
                 "button Inventory", "frames 40", "look Workbench", "button PrimaryAction");

@@ -18,7 +18,7 @@ namespace Game.Tests
             float thirst = stats.SKILLS.ZIZEN;
             Assert.InRange(stats.SKILLS.HLAD, 90f, 99.5f);
             Assert.InRange(thirst, 90f, 99.5f);
-            Assert.Contains("FillBar fill 0.9", Show("UI/HLAD"));
+            Assert.Contains("FillBar fill 0.9", Show("HUD/HLAD"));
 
             // The food is eaten where it lies; of the box's bottles the empty one is refused.
             Do("look FoodCan", "button SecondaryAction");
@@ -28,7 +28,7 @@ namespace Game.Tests
             Assert.Equal(0, bag.GetItemCouns(null, GameData.Food));
             Do("look StorageBox", "button PrimaryAction");
             RunSeconds(0.5f);
-            Do("call ActiveStorageBox A_Inventory.TakeAll", "button Cancel");
+            Do("call A_Inventory.TakeAll", "button Cancel");
             RunSeconds(1);
             Do("key Tab", $"call PlayerBackpack/Slot{bag.DATA.FindIndex(d => d.AID_ITEM_DATA == GameData.EmptyBottle)} A_UI_ItemSlot.Select", "button InvPrimary");
             RunSeconds(0.3f);

@@ -93,7 +93,7 @@ namespace A_Game
 
                 //XBOX ONE A BUTTON - GRABBING / TAKING INVNETORY ITEMS
                 if (vp_Input.GetButtonDown("PrimaryAction") == true)
-                    if (CORE.A_CORE.OPTIONS.CONTROLLER == A_Core_Logic.Controllers.XBOX_ONE)
+                    if (CORE.A_CORE.OPTIONS.CONTROLLER == A_Core_Logic.Controllers.GAMEPAD)
                     {
                         if (CORE.UI.MailBox._active == true)
                         {

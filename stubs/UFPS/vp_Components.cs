@@ -1,5 +1,6 @@
 // Stand-in for the UFPS asset's first-person components (third-party, not in this repository):
-// vp_Component with its named states, the FP controller (motor settings, grounded test), camera,
+// vp_Component with its named states, the FP controller (motor settings, grounded test, the body
+// walked by the move input at its walking or running speed), camera,
 // input (feeds move/look vectors, run/crouch/zoom/attack and weapon picks from vp_Input to the player
 // events) and the interact manager (finds the interactable in front of the camera and calls
 // TryInteract on the Interact button, unless the game's half handles it). Nothing is simulated beyond that.
@@ -34,17 +35,28 @@ public class vp_FPController : vp_Component
     public bool MotorFreeFly;
     public float MotorDampingRate = 0.1f;
     public float GroundTestDistance = 0.3f;
+    public float MotorSpeed = 4f;
+    public float MotorRunSpeed = 8f;
     protected bool m_Grounded;
+    protected vp_PlayerEventHandler m_Player;
 
     protected virtual void Awake()
     {
-        var player = GetComponent<vp_PlayerEventHandler>();
-        if (player != null) player.Grounded.Getter = () => m_Grounded;
+        m_Player = GetComponent<vp_PlayerEventHandler>();
+        if (m_Player != null) m_Player.Grounded.Getter = () => m_Grounded;
     }
 
     protected virtual void FixedUpdate()
     {
         m_Grounded = !MotorFreeFly && Physics.Raycast(transform.position + Vector3.up * 0.1f, Vector3.down, GroundTestDistance);
+        // The body walks by the move input, along the way the camera faces (its turn about the vertical),
+        // at the walking speed, or the running speed while Run is held; a frozen player stands.
+        if (m_Player == null || m_Player.StateEnabled("Freeze")) return;
+        Vector2 move = Vector2.ClampMagnitude(m_Player.InputMoveVector.Get(), 1f);
+        if (move == Vector2.zero) return;
+        var cam = GetComponentInChildren<vp_FPCamera>();
+        Quaternion facing = Quaternion.Euler(0f, (cam != null ? cam.transform : transform).eulerAngles.y, 0f);
+        transform.position += facing * new Vector3(move.x, 0f, move.y) * (m_Player.Run.Active ? MotorRunSpeed : MotorSpeed) * Time.fixedDeltaTime;
     }
 }
 
