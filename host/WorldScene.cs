@@ -463,9 +463,12 @@ namespace GameHost
             // The UI, the player and the systems hold their own elements; the parts of the world below
             // set what their objects hold.
             SceneElements();
-            // Each part lies under the panel that shows and hides it: the HUD's bars, credits and ammo; a
-            // weapon's stats, the durability and the perk texts in the item info panels; each slot's trade
-            // texts in its trade box.
+            // Each part lies under the panel that shows and hides it: the boxes' and the trader's titles and
+            // infos; the HUD's bars, credits and ammo; a weapon's stats, the durability and the perk texts in
+            // the item info panels; each slot's trade texts in its trade box.
+            Under(ui.UI_ActiveStorageBox_Container, ui, "UI_ActiveStorageBoxTitle");
+            Under(ui.UI_ActiveTrader_Container, ui, "UI_ActiveTraderCreditsInfo", "UI_ActiveTraderTitle");
+            Under(ui.UI_MailBox_Container, ui, "UI_MailBox_NextItemsInfo");
             Under(hud, core.UI_STATS, "PLAYER_LV", "HP", "ST", "HLAD", "ZIZEN", "UNAVA", "O2", "WARM", "CHLAD", "HORKO", "RESIST", "CREDI");
             Under(hud, ui, "UI_Ammo");
             foreach (A_UI_ItemInfoPanel panel in new[] { info, craftInfo })

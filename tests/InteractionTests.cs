@@ -43,6 +43,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMailboxShowsItsTutorialOnceAndThenItsPrompt()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            A_Tutorial tutorial = core.A_CORE.OPTIONS.TUTORIAL;
+            Do("look PostBox");
+            Assert.True(tutorial._showed);
+            Assert.Contains("Title \"Mailbox\"", Show("Tutorial"));
+            Do("button Cancel", "frames 60", "look", "look PostBox");
+            Assert.False(tutorial._showed);
+            Assert.Contains("_Name \"MAILBOX\"", Show("InteractMainPanel"));
+            Assert.Contains("_Label \"OPEN\"", Show("InteractMainPanel"));
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
         public void PlacesAreBuiltForTheirWoodTheFenceRepairedOnlyWhileTheActionIsHeldAndTheDoorUnlockedWithItsKey()
         {
             A_GameCore core = NewGame().GAME_CORE;
@@ -53,7 +68,10 @@ namespace Game.Tests
             Assert.Contains("DON'T HAVE", core.UI.WarningGO_text.text);
             Do("look WoodPile", "button PrimaryAction", "frames 30", "look Shelter");
             Assert.Contains("_Label \"BUILD\"", Show("InteractMainPanel"));
-            Do("button PrimaryAction", "frames 10");
+            Assert.Contains("WOOD", Show("InteractBuildPanel"));
+            Do("look Bed");
+            Assert.DoesNotContain("WOOD", Show("UI_Interact"));   // the cost rows hide with their panel
+            Do("look Shelter", "button PrimaryAction", "frames 10");
             Assert.True(Done("Shelter"));
             Assert.True(Commands.Find("Shelter/Done").activeSelf);
             Assert.Equal(3, resources.GetItemCouns(null, GameData.Wood));

@@ -43,7 +43,7 @@ namespace Game.Tests
             Do("look StorageBox", "button PrimaryAction");
             RunSeconds(0.5f);
             Assert.Equal(6, ui.ActiveStorageBox.DATA.Count);
-            Do("call A_Inventory.TakeAll");
+            Do("call A_Inventory.TakeAll");   // the box's take-all button
             Assert.Empty(ui.ActiveStorageBox.DATA);
             Assert.Equal(2, ui.PlayerBackpack.GetItemCouns(null, GameData.WaterBottle));
             Assert.Equal(20, ui.GlobalResources.GetItemCouns(null, GameData.Stone));
@@ -56,6 +56,7 @@ namespace Game.Tests
             Assert.Null(ui.ActiveStorageBoxInteractGO);
             Assert.False(core.PlayerController._input._showUI);
 
+            // The backpack's tabs show its lists.
             Do("key Tab", "call A_UI.ClickGlobalResourcesShow");
             Assert.Contains("_units \"20\"", Show("GlobalResources"));
             Do("call A_UI.ClickWeaponListShow");
@@ -73,6 +74,7 @@ namespace Game.Tests
             Do("call A_UI.ClickArmorListShow");
             Click(ui.ArmorList, GameData.Vest, "button InvPrimary");
             Assert.True(vest.AID_Equiped);
+            Assert.DoesNotContain("Damage", Show("ItemInfoPanel"));   // the pistol's stats hide with their group
             Assert.Equal(10, core.PlayerStats.ARMOR_CurArmor);
             Assert.Equal(5, core.PlayerStats.TEPLOTA_ZimaResist);
             Click(ui.ArmorList, GameData.Vest, "button InvPrimary");
@@ -120,7 +122,7 @@ namespace Game.Tests
             Do("look Trader", "button PrimaryAction");
             RunSeconds(0.5f);
             Assert.Equal(_inventoryType.Trader, ui._activeType);
-            Assert.Contains("(Unfriendly)", ui.UI_ActiveTraderTitle.text);
+            Assert.Equal("SHOP - Forest (Unfriendly)", ui.UI_ActiveTraderTitle.text);
             Assert.Equal(new[] { GameData.Food, GameData.Medkit }, ui.ActiveTrader.DATA.Select(d => d.AID_ITEM_DATA));
 
             // A water bottle sells at a third of its price times the trader's rate, 3 a piece; one is bought back.
@@ -141,6 +143,42 @@ namespace Game.Tests
             Assert.Equal(0, stats.GetCredits());
             Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
             Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void AClosedTradersSlotsHideAndTheBackpacksNextPressActsOnTheBackpackAlone()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            A_UI ui = core.UI;
+            TakeAllFromTheStorageBox();
+            Do("look Trader", "button PrimaryAction");
+            RunSeconds(0.5f);
+            Click(ui.PlayerBackpack, GameData.WaterBottle, "button InvSecondary");
+            Click(ui.ActiveTrader, GameData.Food, "frames 1");   // selected, not bought
+            Do("button Cancel");
+            RunSeconds(1);
+            Assert.DoesNotContain("ActiveTrader", Show("UI"));
+
+            // The backpack opens on its first slot, the empty bottle, which is not drunk; the food stays the trader's.
+            Do("key Tab", "frames 20", "button InvPrimary", "frames 20");
+            Assert.Equal(6, core.PlayerStats.GetCredits());
+            Assert.Equal(0, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
+            Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.EmptyBottle));
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void APadsActionButtonTakesAllFromTheOpenBoxAndThenClosesIt()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            Do("look StorageBox", "button PrimaryAction", "frames 30", "joystick Controller (Xbox One For Windows)", "frames 150");
+            Do("button PrimaryAction", "frames 30");
+            Assert.Empty(core.UI.ActiveStorageBox.DATA);
+            Assert.Equal(2, core.UI.PlayerBackpack.GetItemCouns(null, GameData.WaterBottle));
+            Assert.True(core.PlayerController._input._showUI);
+            Do("button PrimaryAction", "frames 30");
+            Assert.False(core.PlayerController._input._showUI);
+            // (the pad's cursor calls Windows' SetCursorPos, which throws elsewhere: README's limits)
         }
 
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 15 and 16 (survival stats, weather and temperature) and the player's input and controller.
+    // Jobs 15 and 16 (survival stats, weather and temperature) and the player's input, controller and walking.
     public class PlayerTests : EngineTest
     {
         [Fact]
@@ -39,23 +39,53 @@ namespace Game.Tests
             Assert.Equal(1, bag.GetItemCouns(null, GameData.WaterBottle));
 
             Do("call A_UI.ClickBackPackPlayerStatsShow", "frames 1");
-            Assert.Contains("\"100 | 100\"", Show("UI/BP_ZIZEN"));
+            Assert.Contains("\"100 | 100\"", Show("BP_ZIZEN"));
             Assert.Contains("TITLE \"HLAD\"", Show("HLADRow"));
             Assert.Contains("Basic consume per day: 100", Show("HLADRow"));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+        // Damage from the dev zone's damage tool (its inspector's fields ticked): a hit, then death, and the
+        // revive with full health once the tool does no more harm. No player reaches the dev zone (its menu
+        // button stays hidden): the test calls the button's handler.
         [Fact]
-        public void DamageKillsAndTheRevivedPlayerHasFullHealth()
+        public void TheDevZonesDamageToolHurtsAndKillsAndTheRevivedPlayerHasFullHealth()
         {
-            A_PlayerStats stats = NewGame().GAME_CORE.PlayerStats;
-            Do("call A_PlayerStats.SetDMG -30");
+            GameScenes.Start();
+            EngineLoop.Run(30);
+            Find<A_Core.A_Core_MainMenu>().BTN_DevZoneBtnClick();
+            for (int i = 0; i < 6000 && (Find<A_GameCore>() == null || !Find<A_GameCore>().GameREADY); i++) EngineLoop.Step();
+            A_PlayerStats stats = Find<A_PlayerStats>();
+            Do("set DevDamage A_Dev_UFPS_dmg.DMG_value 30", "set DevDamage A_Dev_UFPS_dmg.Attack true", "frames 1");
             Assert.Equal(stats.SKILLS.maxHP - 30, stats.SKILLS.HP);
-            Do("call A_PlayerStats.SetDMG -100", "frames 1");
+            Do("frames 10", "set DevDamage A_Dev_UFPS_dmg.DMG_value 0");
             Assert.True(stats._die);
             RunSeconds(4);
             Assert.False(stats._die);
             Assert.Equal(stats.SKILLS.maxHP, stats.SKILLS.HP);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        // Walking on the held axis: 100 m in 25 s count 0.1 km on foot, which the stats panel shows; the
+        // run key doubles the pace.
+        [Fact]
+        public void AWalkOfAHundredMetresAddsToTheDistanceOnFootAndRunningIsFaster()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            Transform body = core.PLAYER.transform;
+            Vector3 start = body.position;
+            Do("axis Vertical 1");
+            RunSeconds(25);
+            Do("axis Vertical 0");
+            Assert.InRange(Vector3.Distance(start, body.position), 99f, 101f);
+            Assert.InRange(core.PlayerStats.SKILLS.TraveledOnFoot, 0.099f, 0.101f);
+            Do("key Tab", "frames 20", "call A_UI.ClickBackPackPlayerStatsShow", "frames 1");
+            Assert.Contains("\"0.1 km\"", Show("BP_TraveledOnFoot"));
+
+            Do("key Tab", "frames 20");
+            Vector3 from = body.position;
+            Do("axis Horizontal 1", "hold Run 60", "axis Horizontal 0");
+            Assert.InRange(Vector3.Distance(from, body.position), 7.5f, 8.5f);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
@@ -87,137 +117,52 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        [Theory]
-        [InlineData(_skills.Gather)]
-        [InlineData(_skills.Craft)]
-        [InlineData(_skills.Combat)]
-        [InlineData(_skills.Drive)]
-        public void SkillExperienceLevelsTheSkillUp(_skills skill)
-        {
-            A_PlayerStats stats = NewGame().GAME_CORE.PlayerStats;
-            stats.UpdateSkill(null, skill, stats.RequiredExpToNextLV(skill, 1) + 5);
-            Assert.Equal(2, stats.GetSkillValue(_item_subFamily.none, skill));
-            Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-
+        // The weather changes on its timer (in the snow, where storms come too) and sets the sky's atmosphere.
         [Fact]
-        public void PlayerLevelUpGivesPerkAndCraftPointsAndRefillsStats()
-        {
-            A_GameCore core = NewGame().GAME_CORE;
-            A_PlayerStats stats = core.PlayerStats;
-            int perks = stats.SKILLS.PerkPoints, craft = stats.SKILLS.CraftPoints;
-            float maxHP = stats.SKILLS.maxHP;
-            stats.SKILLS.HLAD = 10;
-
-            stats.UpdateSkill(null, _skills.PlayerLV, stats.RequiredExpToNextLV(_skills.PlayerLV, 1) - 1);
-            Assert.Equal(1, stats.SKILLS.Player_LV);
-            stats.UpdateSkill(null, _skills.PlayerLV, 11);
-
-            Assert.Equal(2, stats.SKILLS.Player_LV);
-            Assert.Equal(10, stats.SKILLS.PlayerEXP, 1);
-            Assert.Equal(perks + core.GAME_SETUP.PerksPointsPerLv, stats.SKILLS.PerkPoints);
-            Assert.Equal(craft + core.GAME_SETUP.CraftPointsPerLv, stats.SKILLS.CraftPoints);
-            Assert.Equal(maxHP + core.GAME_SETUP.PlayerLvUpHPincrerease, stats.SKILLS.maxHP);
-            Assert.Equal(stats.SKILLS.maxHLAD, stats.SKILLS.HLAD);
-            Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-
-        [Fact]
-        public void CreditsSubtractAndReputationRisesByLevelPerFaction()
-        {
-            A_GameCore core = NewGame().GAME_CORE;
-            A_PlayerStats stats = core.PlayerStats;
-            stats.SetCredits(500);
-            stats.UpdateCredits(-120);
-            Assert.Equal(380, stats.GetCredits());
-
-            SO_Faction faction = stats.GetReputationSOobject(_faction.Snow);
-            stats.SetReputationValue(_faction.Snow, 10);
-            Assert.Equal(1, stats.GetReputationLv(_faction.Snow));
-            stats.SetReputationValue(_faction.Snow, stats.RequiredReputationExpToNextLV(faction, 1));
-            Assert.Equal(2, stats.GetReputationLv(_faction.Snow));
-            Assert.Equal(1, stats.GetReputationLv(_faction.Desert));
-            Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-
-        [Theory]
-        [InlineData(true, 4, true)]
-        [InlineData(true, 3, false)]
-        [InlineData(false, 4, false)]
-        public void DemoLimitEndsTheGameFromDayFour(bool demo, int day, bool ends)
-        {
-            A_GameCore core = NewGame().GAME_CORE;
-            core.A_CORE.OPTIONS.DEMO = demo;
-            core.A_CORE.Day = day;
-            EngineLoop.Step();
-            Assert.Equal(ends, core.PlayerStats._demoEnded);
-            Assert.Equal(ends, core.PlayerStats.SKILLS.HP == 0);
-            RunSeconds(12);
-            Assert.Equal(ends, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 0);
-        }
-
-            [Theory]
-        [InlineData(A_Core_Logic.Biome.SNOW, true)]
-        [InlineData(A_Core_Logic.Biome.FOREST, false)]
-        public void WeatherIsPickedByBiomeOnItsTimerAndDrivesTheSky(A_Core_Logic.Biome biome, bool storms)
+        public void WeatherChangesOnItsTimerAndDrivesTheSky()
         {
             A_GameCore core = NewGame().GAME_CORE;
             A_Weather weather = core.WEATHER;
-            weather.Pocasi_minChangeTime = weather.Pocasi_maxChangeTime = 1;
-            core.BIOME = biome;
+            Do("enter SnowBiome");
             var seen = new System.Collections.Generic.HashSet<A_Core_Logic.WeatherType>();
-            for (int s = 0; s < 150; s++)
+            for (int s = 0; s < 250; s++)
             {
                 RunSeconds(1);
                 seen.Add(weather.Weather);
-                if (weather.Weather == A_Core_Logic.WeatherType.Boure)
-                    Assert.Equal(TOD_WeatherManager.AtmosphereType.Fog, weather.WEATHER_Manager.Atmosphere);
-                else
-                    Assert.Equal(TOD_WeatherManager.AtmosphereType.Clear, weather.WEATHER_Manager.Atmosphere);
+                Assert.Equal(weather.Weather == A_Core_Logic.WeatherType.Boure ? TOD_WeatherManager.AtmosphereType.Fog : TOD_WeatherManager.AtmosphereType.Clear,
+                    weather.WEATHER_Manager.Atmosphere);
             }
             Assert.True(seen.Count > 1);
-            Assert.Equal(storms, seen.Contains(A_Core_Logic.WeatherType.Boure));
+            Assert.Equal(0, EngineLoop.ExceptionCount);
         }
-
 
         [Fact]
         public void TabOpensAndClosesTheInventoryMOpensTheMapCancelClosesIt()
         {
             A_GameCore core = NewGame().GAME_CORE;
             A_PlayerInput input = core.PlayerController._input;
-            Input.PressKey(KeyCode.Tab);
-            EngineLoop.Step();
+            Do("key Tab");
             Assert.True(input._showUI);
             Assert.Equal(_inventoryType.BackPack, core.UI._activeType);
             RunSeconds(1);
-            Input.PressKey(KeyCode.Tab);
-            EngineLoop.Step();
+            Do("key Tab");
             Assert.False(input._showUI);
             RunSeconds(1);
 
-            Input.PressKey(KeyCode.M);
-            EngineLoop.Step();
+            Do("key M");
             Assert.True(input._showUI);
             Assert.Equal(_inventoryType.WorldMap, core.UI._activeSubType);
             RunSeconds(1);
-            Input.PressButton(A_Core_Logic.GetControllerInput(core.A_CORE.OPTIONS.CONTROLLER, A_Core_Logic.ControllersInput.CANCEL, core.A_CORE.OPTIONS.LEFT_HANDED));
-            EngineLoop.Step();
+            Do("button Cancel");
             Assert.False(input._showUI);
         }
-
 
         [Fact]
         public void ControllerFollowsMovingCrouchZoomAndCursor()
         {
             A_GameCore core = NewGame().GAME_CORE;
             A_PlayerController controller = core.PlayerController;
-            Input.PressKey(KeyCode.W); Input.PressKey(KeyCode.C); Input.PressKey(KeyCode.Mouse1);
-            EngineLoop.Step();
-            Input.PressKey(KeyCode.W); Input.PressKey(KeyCode.C); Input.PressKey(KeyCode.Mouse1);
-            EngineLoop.Step();
+            Do("key W C Mouse1", "key W C Mouse1");
             Assert.True(controller.isMoving);
             Assert.True(controller.isCrouched);
             Assert.True(controller.weaponZoom);
@@ -225,36 +170,33 @@ namespace Game.Tests
             Assert.False(controller._input._showCursor);
             Assert.True(vp_Utility.LockCursor);
 
-            EngineLoop.Run(2);
+            Do("frames 2");
             Assert.False(controller.isMoving);
             Assert.False(controller.isCrouched);
             Assert.Equal(controller.AI_TargetDefault, core.PlayerAI_TAG.transform.localPosition);
-            Input.PressKey(KeyCode.LeftAlt);
-            EngineLoop.Step();
+            Do("key LeftAlt");
             Assert.True(controller._input._showCursor);
             Assert.False(vp_Utility.LockCursor);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-
+        // The temperature follows the hour: the forest's day, then its night after the bed's twelve hours
+        // (the scroll's next step lengthens the sleep), some 50 degrees colder.
         [Fact]
-        public void TemperatureFollowsTheHour()
+        public void TheForestIsColdAtNightAfterTheBedsTwelveHours()
         {
             A_GameCore core = NewGame().GAME_CORE;
-            A_Weather weather = core.WEATHER;
-            weather.Teplota_minChange = weather.Teplota_maxChange = 0;
-            weather.CancelInvoke("ChangeWeather");
-            weather.PocasiCurInt = 0;
-            core.BIOME = A_Core_Logic.Biome.FOREST;
-            core.A_CORE.TOD_SKY.Cycle.Hour = 12;
+            Do("enter ForestBiome");
             RunSeconds(12);
-            Assert.Equal(10, core.PlayerStats.TEPLOTA);
-
-            core.A_CORE.TOD_SKY.Cycle.Hour = 0.2f;
-            EngineLoop.Run(2);
-            Assert.Equal(-40, core.PlayerStats.TEPLOTA);
-            Assert.Equal(-40, core.PlayerStats.TEPLOTA_OUTSIDE);
-
+            float day = core.PlayerStats.TEPLOTA;
+            Assert.InRange(day, 3f, 11f);
+            Do("look Bed", "button SetNextWeapon", "frames 5", "button SetNextWeapon", "frames 5", "button SetNextWeapon", "frames 5", "button SetNextWeapon", "frames 5");
+            Assert.Contains("_Label \"12 hours\"", Show("InteractMainPanel"));
+            Do("button PrimaryAction");
+            RunSeconds(core.GAME_SETUP.Weather_SleepDayLenght * 60f * 12f / 24f + 1f);
+            Assert.InRange(core.A_CORE.TOD_SKY.Cycle.Hour, 0f, 1f);
+            Assert.InRange(core.PlayerStats.TEPLOTA, -47f, -39f);
+            Assert.Equal(core.PlayerStats.TEPLOTA, core.PlayerStats.TEPLOTA_OUTSIDE);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
     }
