@@ -10,15 +10,12 @@ namespace Game.Tests
     // mailbox, trader and workbench and the items of its catalog.
     public class ItemTests : EngineTest
     {
-        string pointed;
-
-        // Points at the slot that shows the item in an inventory panel (leaving the slot pointed at
-        // before) and presses an inventory button (or keys) on it.
-        void Click(A_Inventory inventory, SO_Item_Data item, string press)
+        // Clicks the slot that shows the item in an inventory panel (which leaves the slot selected before)
+        // and presses an inventory button (or keys) on it.
+        static void Click(A_Inventory inventory, SO_Item_Data item, string press)
         {
-            if (pointed != null) Do($"call {pointed} A_UI_ItemSlot.DeSelect");
-            pointed = $"{inventory.name}/Slot{inventory._myUI._slots.FindIndex(s => s.ITEM != null && s.ITEM.AID_ITEM_DATA == item)}";
-            Do($"call {pointed} A_UI_ItemSlot.Select", press);
+            A_UI_ItemSlot slot = inventory._myUI._slots.Find(s => s.ITEM != null && s.ITEM.AID_ITEM_DATA == item);
+            Do($"call {slot.transform.parent.name}/{slot.name} A_UI_ItemSlot.Select", press);
             RunSeconds(0.3f);
         }
 
@@ -34,7 +31,7 @@ namespace Game.Tests
         {
             Do("look StorageBox", "button PrimaryAction");
             RunSeconds(0.5f);
-            Do("call ActiveStorageBox A_Inventory.TakeAll", "button Cancel");
+            Do("call A_Inventory.TakeAll", "button Cancel");
             RunSeconds(1);
         }
 
@@ -46,7 +43,7 @@ namespace Game.Tests
             Do("look StorageBox", "button PrimaryAction");
             RunSeconds(0.5f);
             Assert.Equal(6, ui.ActiveStorageBox.DATA.Count);
-            Do("call ActiveStorageBox A_Inventory.TakeAll");
+            Do("call A_Inventory.TakeAll");   // the box's take-all button
             Assert.Empty(ui.ActiveStorageBox.DATA);
             Assert.Equal(2, ui.PlayerBackpack.GetItemCouns(null, GameData.WaterBottle));
             Assert.Equal(20, ui.GlobalResources.GetItemCouns(null, GameData.Stone));
@@ -59,6 +56,7 @@ namespace Game.Tests
             Assert.Null(ui.ActiveStorageBoxInteractGO);
             Assert.False(core.PlayerController._input._showUI);
 
+            // The backpack's tabs show its lists.
             Do("key Tab", "call A_UI.ClickGlobalResourcesShow");
             Assert.Contains("_units \"20\"", Show("GlobalResources"));
             Do("call A_UI.ClickWeaponListShow");
@@ -76,6 +74,7 @@ namespace Game.Tests
             Do("call A_UI.ClickArmorListShow");
             Click(ui.ArmorList, GameData.Vest, "button InvPrimary");
             Assert.True(vest.AID_Equiped);
+            Assert.DoesNotContain("Damage", Show("ItemInfoPanel"));   // the pistol's stats hide with their group
             Assert.Equal(10, core.PlayerStats.ARMOR_CurArmor);
             Assert.Equal(5, core.PlayerStats.TEPLOTA_ZimaResist);
             Click(ui.ArmorList, GameData.Vest, "button InvPrimary");
@@ -123,7 +122,7 @@ namespace Game.Tests
             Do("look Trader", "button PrimaryAction");
             RunSeconds(0.5f);
             Assert.Equal(_inventoryType.Trader, ui._activeType);
-            Assert.Contains("(Unfriendly)", ui.UI_ActiveTraderTitle.text);
+            Assert.Equal("SHOP - Forest (Unfriendly)", ui.UI_ActiveTraderTitle.text);
             Assert.Equal(new[] { GameData.Food, GameData.Medkit }, ui.ActiveTrader.DATA.Select(d => d.AID_ITEM_DATA));
 
             // A water bottle sells at a third of its price times the trader's rate, 3 a piece; one is bought back.
@@ -144,6 +143,42 @@ namespace Game.Tests
             Assert.Equal(0, stats.GetCredits());
             Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
             Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void AClosedTradersSlotsHideAndTheBackpacksNextPressActsOnTheBackpackAlone()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            A_UI ui = core.UI;
+            TakeAllFromTheStorageBox();
+            Do("look Trader", "button PrimaryAction");
+            RunSeconds(0.5f);
+            Click(ui.PlayerBackpack, GameData.WaterBottle, "button InvSecondary");
+            Click(ui.ActiveTrader, GameData.Food, "frames 1");   // selected, not bought
+            Do("button Cancel");
+            RunSeconds(1);
+            Assert.DoesNotContain("ActiveTrader", Show("UI"));
+
+            // The backpack opens on its first slot, the empty bottle, which is not drunk; the food stays the trader's.
+            Do("key Tab", "frames 20", "button InvPrimary", "frames 20");
+            Assert.Equal(6, core.PlayerStats.GetCredits());
+            Assert.Equal(0, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
+            Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.EmptyBottle));
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void APadsActionButtonTakesAllFromTheOpenBoxAndThenClosesIt()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            Do("look StorageBox", "button PrimaryAction", "frames 30", "joystick Controller (Xbox One For Windows)", "frames 150");
+            Do("button PrimaryAction", "frames 30");
+            Assert.Empty(core.UI.ActiveStorageBox.DATA);
+            Assert.Equal(2, core.UI.PlayerBackpack.GetItemCouns(null, GameData.WaterBottle));
+            Assert.True(core.PlayerController._input._showUI);
+            Do("button PrimaryAction", "frames 30");
+            Assert.False(core.PlayerController._input._showUI);
+            // (the pad's cursor calls Windows' SetCursorPos, which throws elsewhere: README's limits)
         }
 
         [Fact]
@@ -236,7 +271,6 @@ namespace Game.Tests
             Assert.Contains("ENOUGH", ui.WarningGO_text.text);
 
             // The two takes completed the collect goal (3 perk points): its perks give 5 craft points, and the vest is learned.
-            pointed = null;
             Do("button Cancel", "frames 60", "button Inventory", "frames 40", "call A_UI.ClickBackPackPlayerPerksShow",
                 "call PlayerPerks/Slot0 A_UI_ItemSlot.Select", "key Mouse0", "frames 20", "call PlayerPerks/Slot1 A_UI_ItemSlot.Select", "key Mouse0", "frames 20",
                 "button Inventory", "frames 40", "look Workbench", "button PrimaryAction");
