@@ -233,7 +233,8 @@ namespace GameHost
         {
             GameObject go = Find(objectName);
             var text = new StringBuilder();
-            if (go != null) Show(go.transform, 0, text);
+            if (go != null && !go.activeInHierarchy) text.AppendLine(objectName + " (hidden)");
+            else if (go != null) Show(go.transform, 0, text);
             return text.ToString();
         }
 

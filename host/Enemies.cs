@@ -17,7 +17,7 @@ namespace GameHost
 {
     public static partial class GameData
     {
-        public static SO_Item_Data AnimalTag, Radio, TV, SupplyDrop, WinterZone, Machete, Bow, PlayerLV;
+        public static SO_Item_Data AnimalTag, Radio, TV, SupplyDrop, WinterZone, Machete, Bow;
         public static GameObject Enemy, ResourcePile, SupplyCrate, Arrow, ArrowShot, OutpostGuard;
         // The tag that the enemies look for, which the player's AI target holds.
         public static Tag PlayerTag;
@@ -55,8 +55,6 @@ namespace GameHost
             // The switch that takes the player's zone to winter.
             WinterZone = Item("WinterZone", "305", _item_Family.activateZone, _item_subFamily.zoneWinter, 1);
             WinterZone.InteractObject_Action.Add(new _wo_interact_action { _sysName = _wo_actionSystemName.Activate, _key = _input_key.primary });
-            // The player's level, as the experience notices name it.
-            PlayerLV = Item("PlayerLV", "307", _item_Family.skill, _item_subFamily.skillPlayerLV, 1);
             // The kill quest's completion plays the zone's cut scene.
             UnityEventTools.AddIntPersistentListener(KillQuest.BeforeComplete, KillQuest.Zone_PlaySpecialCutScene, 0);
 
@@ -233,7 +231,6 @@ namespace GameHost
             indicator.CORE = core;
             indicator.HitIndicator = Mark("HitIndicator", indicator.transform);
             indicator.MissIndicator = Mark("MissIndicator", indicator.transform);
-            core.PlayerStats.SkillSOPlayerLV = GameData.PlayerLV;
 
             // The supply drop: a plane flies over the player every 30 to 60 s and drops its crate.
             var drop = Add<A_SupplyDropEvent>("SupplyDropEvent");

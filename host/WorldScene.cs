@@ -64,15 +64,6 @@ namespace GameHost
             }
         }
 
-        // A button wired to a method that answers a value (the take-all's bool), of which the editor's helpers
-        // take no delegate: its object and method name, as the scene file holds them.
-        static void WireByName(Button button, UnityEngine.Object target, string method, GameObject panel)
-        {
-            button.transform.SetParent(panel.transform, false);
-            var calls = (List<PersistentCall>)typeof(UnityEventBase).GetField("m_PersistentCalls", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(button.onClick);
-            calls.Add(new PersistentCall { target = target, methodName = method, mode = PersistentListenerMode.Void });
-        }
-
         // A building piece as uConstruct places it: a prefab with its BaseBuilding, known to the saves.
         static GameObject BuildingPrefab(string name, int prefabID)
         {
@@ -344,9 +335,10 @@ namespace GameHost
             ui.ButtonInBackPack_WorldMap = Tab("ButtonInBackPack_WorldMap", ui.ClickBackPackWorldMapShow);
             ui.ButtonInBackpack_PlayersCollectibles = Tab("ButtonInBackpack_PlayersCollectibles", ui.ClickBackPackPlayerCollectiblesShow);
             ui.ButtonInBackpack_PlayersPerks = Tab("ButtonInBackpack_PlayersPerks", ui.ClickBackPackPlayerPerksShow);
-            // The storage box's, bank's and mailbox's button that takes all they hold.
+            // The storage box's, bank's and mailbox's button that takes all they hold (a method that answers a
+            // bool, wired by its object and name as the scene file holds it).
             foreach (var (box, panel) in new[] { (ui.ActiveStorageBox, ui.UI_ActiveStorageBox_Container), (ui.Bank, ui.UI_Bank_Container), (ui.MailBox, ui.UI_MailBox_Container) })
-                WireByName(Add<Button>("TakeAll"), box, nameof(A_Inventory.TakeAll), panel);
+                UnityEventTools.RegisterVoidPersistentListenerWithoutValidation(Add<Button>("TakeAll", panel.transform).onClick, 0, box, nameof(A_Inventory.TakeAll));
             // The craft panel: its blueprints and its rewards are inventories of the craft type, in its own
             // container; its reputation bar.
             ui.Craft = Add<A_Craft>("Craft", ui.transform);

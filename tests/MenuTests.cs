@@ -147,7 +147,7 @@ namespace Game.Tests
             Do("set UI_RESOLUTION 1", "set UI_FULL_SCREEN false", "call A_Core_Options.BTN_NextSettings", "set UI_CONTROLS 1");
             Assert.Equal(new[] { false, true }, o.UI_CONTROLS_CONTAINERS_NORMAL_HAND.Take(2).Select(c => c.activeInHierarchy));
             Do("call A_Core_Options.BTN_Back", "frames 60");
-            Assert.Equal("UI_MASTER_VOLUME 80 of 100\n  Value \"80\"\n", Show("UI_MASTER_VOLUME").Replace("\r", ""));
+            Assert.Equal((80f, "80"), (o.UI_MASTER_VOLUME.SLIDER.value, o.UI_MASTER_VOLUME.Value.text));
             Assert.Equal(0.8f, AudioListener.volume, 3);
             Assert.Equal(0.1f, o.MAIN_MENU_MUSIC.volume, 3);           // 40 / 4 / 100
             Assert.Equal((2.5f, "2.50"), (o.MouseSensitivity, o.UI_MouseSensitivity.Value.text));
@@ -168,8 +168,7 @@ namespace Game.Tests
             Assert.Equal(new[] { false, false, false, true, true, false, true, true, true, false }, new[] { o.UI_VSYNC, o.UI_HDR,
                 o.UI_BLOOM, o.UI_INVERT_MOUSE, o.UI_HW_CURSOR, o.UI_VOICE, o.UI_SHOW_FPS, o.UI_HIDE_UI, o.UI_MuteHeadBob,
                 o.UI_FULL_SCREEN }.Select(t => t.isOn));
-            Assert.Equal("UI_RESOLUTION option 1\n", Show("UI_RESOLUTION").Replace("\r", ""));
-            Assert.Equal((1366, 768), (Screen.width, Screen.height));
+            Assert.Equal((1, 1366, 768), (o.UI_RESOLUTION.value, Screen.width, Screen.height));
             Assert.Equal(A_UI_EmumAA.HIGHT, o.ANTIALISAING);
             Assert.Equal(0.8f, AudioListener.volume, 3);
             Assert.Equal(0, EngineLoop.ExceptionCount);
@@ -198,7 +197,7 @@ namespace Game.Tests
             Do("call RebindJump A_KeyBindButton.StartRebind");
             Assert.Equal("Press any key", Row("Jump").Custom_Value.text);
             Do("key J", "call A_KeyRebind.ClickSaveKeybindData", "frames 1");
-            Assert.Contains("Default_Value \"Space\"", Show("RebindJump"));
+            Assert.Equal("Space", Row("Jump").Default_Value.text);
             Assert.True(File.Exists(Path.Combine(DataFolder, "Saves", "SaveData_input")));
 
             Restart();

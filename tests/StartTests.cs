@@ -40,9 +40,9 @@ namespace Game.Tests
         public void CommandsChangeSettingsStartTheNamedCardLookAtAnObjectAndEnterATrigger()
         {
             GameScenes.Start();
-            Do("frames 360", "call A_Core_MainMenu.BTN_OptionsBtnClick", "set UI_MASTER_VOLUME 40", "call A_Core_Options.BTN_NextSettings",
-                "call A_Core_Options.BTN_NextSettings", "set UI_VSYNC false");
+            Do("frames 360", "call A_Core_MainMenu.BTN_OptionsBtnClick", "set UI_MASTER_VOLUME 40");
             Assert.Contains("Value \"40\"", Show("UI_MASTER_VOLUME"));
+            Do("call A_Core_Options.BTN_NextSettings", "call A_Core_Options.BTN_NextSettings", "set UI_VSYNC false");
             Assert.Equal("False", PlayerPrefs.GetString("OPTIONS#VSYNC"));
             Do("call A_Core_Options.BTN_Back", "frames 36", "call A_Core_MainMenu.BTN_ScenarioSelect", "frames 1", "call Scenario7 A_Core_ScenarioPanel.BTN_ScenarioNewGame");
             A_Game.A_GameCore core = null;

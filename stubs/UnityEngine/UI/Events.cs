@@ -112,6 +112,13 @@ namespace UnityEditor.Events
             c.boolArgument = argument;
         }
 
+        // A void call of the target's method by its name, at that index of the event's persistent calls.
+        public static void RegisterVoidPersistentListenerWithoutValidation(UnityEventBase ev, int index, Object target, string methodName)
+        {
+            while (ev.m_PersistentCalls.Count <= index) ev.m_PersistentCalls.Add(new PersistentCall());
+            ev.m_PersistentCalls[index] = new PersistentCall { target = target, methodName = methodName, mode = PersistentListenerMode.Void };
+        }
+
         static PersistentCall Add(UnityEventBase ev, System.Delegate call)
         {
             if (!(call.Target is Object target)) throw new System.ArgumentException("A persistent listener's target must be an Object.");
