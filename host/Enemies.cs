@@ -52,6 +52,7 @@ namespace GameHost
             SupplyDrop._itemSpecialFamilySub = _item_subFamily.loot;
             SupplyDrop._randomStorageData = Storage(false, Bow, Arrows, Machete, Food);
             SupplyDrop._randomStorageData.name = "SupplyDropContent";
+            InWorld(SupplyDrop, _wo_actionSystemName.Open);
             // The switch that takes the player's zone to winter.
             WinterZone = Item("WinterZone", "305", _item_Family.activateZone, _item_subFamily.zoneWinter, 1);
             WinterZone.InteractObject_Action.Add(new _wo_interact_action { _sysName = _wo_actionSystemName.Activate, _key = _input_key.primary });
