@@ -1,7 +1,7 @@
 // The world's building, farming, quest, perk, collectible and tutorial parts (jobs 21-24): the building
-// tool on the ground and a spot to build on, piles of wood and stone, the building pieces (a wall with a
-// wood and a stone variant, a foundation that needs craft level 2, the raft's floor), a field box with two
-// slots, two seeds and a bottle of salt water to hold, a purifier by a campfire, a quest board with a get,
+// tool and the raft's on the ground and a spot to build on, piles of wood and stone, the building pieces (a
+// wall with a wood and a stone variant, a foundation that needs craft level 2, the raft's floor), a field box
+// with two slots, two seeds and a bottle of salt water to hold, a purifier by a campfire, a quest board with a get,
 // a kill and a daily notice, two perks (parent and child), a collect goal and a milestone, and the
 // building tool's tutorial.
 using System.Collections.Generic;
@@ -17,7 +17,7 @@ namespace GameHost
         public static SO_AllPerks Perks;
         public static SO_AllCollectibles Collectibles;
         public static List<SO_TutorialEnumStates> Tutorials;
-        public static SO_Item_Data Wall, Foundation, CraftLevel, RaftFloor, WoodPile, StonePile, FieldBox, FieldSlot, CarrotPlant, PotatoPlant,
+        public static SO_Item_Data RaftTool, Wall, Foundation, CraftLevel, RaftFloor, WoodPile, StonePile, FieldBox, FieldSlot, CarrotPlant, PotatoPlant,
             Purifier, PurifierIn, PurifierOut, Campfire, GetWoodNotice, KillNotice, DailyNotice, PerkBackpack, PerkCraftPoints;
         public static SO_Quest GetWoodQuest, KillQuest, DailyQuest;
 
@@ -40,8 +40,13 @@ namespace GameHost
 
         static partial void RegisterBuilding()
         {
-            // The building tool is picked up as the camera's BuildingTool weapon; its tutorial shows once.
+            // The building tool is picked up into the weapon list as a tool (held as the camera's BuildingTool
+            // weapon); its tutorial shows once. The raft's building tool builds the raft's pieces.
+            BuildingTool._itemSubFamily = _item_subFamily.weapon_tool;
             BuildingTool._itemSpecialFamily = _item_subFamily.buildingTool;
+            RaftTool = Item("RaftTool", "106", _item_Family.weapon, _item_subFamily.weapon_tool, 1);
+            RaftTool._itemSpecialFamily = _item_subFamily.buildingTool;
+            RaftTool._itemSpecialFamilySub = _item_subFamily.btRaft;
             Tutorials = new List<SO_TutorialEnumStates> { ScriptableObject.CreateInstance<SO_TutorialEnumStates>() };
             Tutorials[0].TYPE = _tutorialType.BuildingTool;
             Tutorials[0].Title = "BuildingTool";
@@ -227,13 +232,18 @@ namespace GameHost
             core.GAME_BUILDING_CATEGORIES = GameData.BuildingCategories;
             core.BUILDING_SYSTEM.playerCamera = core.PLAYER_CAMERA;
 
-            // The building tool on the ground: taken as the camera's BuildingTool weapon (key Alpha8 holds it).
+            // The building tools on the ground: taken as the camera's BuildingTool weapon (key Alpha8 holds it),
+            // and gone for good once taken.
             vp_ItemType toolType = core.PLAYER_CAMERA.transform.Find("BuildingTool").GetComponent<vp_ItemIdentifier>().Type;
-            GameData.BuildingTool.MAT_Bonus._vpItemType = toolType;
-            var tool = Solid<A_Interact>("BuildingToolPickup", new Vector3(6f, 50f, 0f), new Vector3(0.5f, 0.2f, 0.5f));
-            WorldItem(tool, GameData.BuildingTool);
-            tool._pickUp = tool.gameObject.AddComponent<vp_ItemPickup>();
-            tool.gameObject.AddComponent<vp_ItemIdentifier>().Type = toolType;
+            foreach (var (name, item, z) in new[] { ("BuildingToolPickup", GameData.BuildingTool, 0f), ("RaftToolPickup", GameData.RaftTool, -4f) })
+            {
+                item.MAT_Bonus._vpItemType = toolType;
+                var tool = Solid<A_Interact>(name, new Vector3(6f, 50f, z), new Vector3(0.5f, 0.2f, 0.5f));
+                WorldItem(tool, item);
+                tool._pickUp = tool.gameObject.AddComponent<vp_ItemPickup>();
+                tool.gameObject.AddComponent<vp_ItemIdentifier>().Type = toolType;
+                tool.gameObject.AddComponent<A_ScenarioItemTake>();
+            }
             // The spot to build on, and the piles of wood and stone that pay for the pieces.
             Solid<Transform>("BuildSpot", new Vector3(0f, 49f, -10f), new Vector3(4f, 0.2f, 4f));
             WorldItem(Solid<A_Interact>("WoodPile", new Vector3(6f, 50f, 4f), Vector3.one), GameData.WoodPile, 5);
@@ -251,6 +261,7 @@ namespace GameHost
             };
             core.GAME_BUILDING_CATEGORIES.buildingsCategories = core.GAME_BUILDING_CATEGORIES.buildingsCategoriesSurvive = new[] { Category("Walls", wall, foundation) };
             var raftFloor = core.Raft.RAFT_start_prefab.GetComponent<BaseBuilding>();
+            raftFloor.gameObject.AddComponent<BoxCollider>().size = new Vector3(2.5f, 0.2f, 2.5f);
             raftFloor.ITEM = GameData.RaftFloor;
             raftFloor.readableName = "RaftFloor";
             raftFloor.buildingResources = GameData.Cost(GameData.Needs(GameData.Wood, 2));
@@ -308,10 +319,6 @@ namespace GameHost
                 campfire._showAfterDone = Child("Fire", campfire.transform);
                 campfire._respawn = true;
                 campfire._meBuildCollider = campfire.GetComponent<BoxCollider>();
-                // Set so that the scene's blank assets do not stand in: the item it burns, and the quest it
-                // belongs to, the intro quest (always active, so the fire can be lit at any time).
-                campfire.OverideBuildItem = GameData.Wood;
-                campfire.DoneAffectQuest = GameData.Quests.TutorialQuests[0];
                 purifier._requireAny = true;
                 purifier._requireGO = campfire._showAfterDone;
             }

@@ -182,8 +182,10 @@ namespace GameHost
         }
 
         // The player's view rests on the object: the player steps up to it (within reach of the interact
-        // manager) and the camera turns to its collider, so the rays from the camera hit it. Without an
-        // object the camera looks up at the sky.
+        // manager) and the camera turns to its collider, so the rays from the camera hit it first. Where
+        // the camera stands too far, inside the object or behind another collider, the player steps to
+        // the side he comes from, or else round the object (by eighths of a turn) to the first side that
+        // sees it. Without an object the camera looks up at the sky.
         public static void Look(string objectName)
         {
             Camera camera = Camera.main;
@@ -193,18 +195,21 @@ namespace GameHost
             Collider collider = go == null ? null : go.GetComponentInChildren<Collider>();
             if (collider == null) { if (go != null) Console.WriteLine(objectName + " has no collider"); return; }
             Bounds b = collider.bounds;
-            Vector3 from = camera.transform.position;
-            if ((b.ClosestPoint(from) - from).magnitude > 1.5f)
+            Vector3 away = camera.transform.position - b.center;
+            away.y = 0f;
+            if (away.sqrMagnitude < 0.0001f) away = Vector3.back;
+            for (int turn = 0; turn <= 8 && !Sees(camera.transform.position, collider); turn++)
             {
-                Vector3 away = from - b.center;
-                away.y = 0f;
-                if (away.sqrMagnitude < 0.0001f) away = Vector3.back;
-                Vector3 stand = b.ClosestPoint(b.center + away.normalized * 1000f) + away.normalized;
-                Transform body = camera.transform.root;
-                body.position += stand - from;
+                Vector3 side = Quaternion.Euler(0f, 45f * (turn % 8), 0f) * away.normalized;
+                Vector3 stand = b.ClosestPoint(b.center + side * 1000f) + side;
+                camera.transform.root.position += stand - camera.transform.position;
             }
             camera.transform.rotation = Quaternion.LookRotation(b.center - camera.transform.position);
         }
+
+        // Within reach of the collider, with nothing before it on the ray to its centre.
+        static bool Sees(Vector3 from, Collider collider) =>
+            (collider.bounds.ClosestPoint(from) - from).magnitude <= 1.5f && Physics.Raycast(from, collider.bounds.center - from, out RaycastHit hit) && hit.collider == collider;
 
         // The player walks into or out of the object's trigger: the message goes to the trigger's object
         // with each of the player's colliders, and to each of those with the trigger, as physics sends it.
@@ -220,11 +225,7 @@ namespace GameHost
             if (trigger == null || other == null) { Console.WriteLine(go == null ? "" : objectName + " has no trigger"); return; }
             Collider[] touching = both.Length > 1 ? new[] { other.GetComponentInChildren<Collider>() } : other.GetComponentsInChildren<Collider>();
             foreach (Collider own in touching)
-            {
-                if (own == null) continue;
-                trigger.gameObject.SendMessage(message, own, SendMessageOptions.DontRequireReceiver);
-                own.gameObject.SendMessage(message, trigger, SendMessageOptions.DontRequireReceiver);
-            }
+                if (own != null) Physics.StandInTrigger(trigger, own, message == "OnTriggerEnter");
         }
 
         // What the screen shows of the object and its children: active texts, images' sprites, colours

@@ -1,7 +1,8 @@
 // The vehicles, the raft, the world map's places, travel and the world's props (jobs 25-28): the
-// cars, the garage and its zones, the raft's helm, sail, engine and hull, the places of interest
-// with their map icons, the outpost's board and the gas station's pump, the helipads of world 1,
-// the props that the saves keep, the terrain chunk and the zone scene's own script.
+// cars (an enemy car with its drivers among them), the garage and its zones with the confirm notice,
+// the raft's helm, sail, engine and hull, the places of interest with their map icons, the outpost's
+// board and the gas station's pump, the travel map's rows, the helipads of world 1, the props that
+// the saves keep, the terrain chunk and the zone scene's own script.
 using System.Collections.Generic;
 using A_Game;
 using UnityEngine;
@@ -80,9 +81,12 @@ namespace GameHost
             Truck.Prefab = GameScenes.CarPrefab(Truck);
             CarParts.Prefab = GameScenes.PickUpPrefab(CarParts);
 
-            // The enemy car's drivers: two or three of one kind, always.
+            // The enemy car's drivers: two or three of one kind, always; a hit and a kill give the player XP.
             CarDrivers = ScriptableObject.CreateInstance<SO_SpawnAnimal>();
             CarDrivers.DATA.Add(new A_spawnAnimal { name = "Driver", TYPE = A_EnemyAiType.Animal, _prefabs = GameScenes.DriverPrefab(), _chance = 100, _min = 2, _max = 3 });
+            var driver = CarDrivers.DATA[0]._prefabs.GetComponent<A_AI_Base>();
+            driver.SkillUpHit = SkillUp(1f);
+            driver.SkillUpKill = SkillUp(10f);
 
             // Two places of interest: a gas station that supplies fuel and food once cleared, and a
             // raiders' outpost that uses them, with its rewards for liberating it and its daily reward.
@@ -172,8 +176,14 @@ namespace GameHost
             return FilledPrefab(prefab);
         }
 
-        // An enemy car's driver: an animal-type enemy (host/Enemies.cs).
-        public static GameObject DriverPrefab() => FilledPrefab(EnemyPrefab("Driver"));
+        // An enemy car's driver: an animal-type enemy (host/Enemies.cs), tagged, with its body's collider.
+        public static GameObject DriverPrefab()
+        {
+            GameObject prefab = EnemyPrefab("Driver");
+            prefab.tag = RenroRix_tool_vars.TAG_Enemy;
+            prefab.AddComponent<BoxCollider>();
+            return FilledPrefab(prefab);
+        }
 
         // A trigger box of the given size.
         static T TriggerBox<T>(string name, Vector3 position, Vector3 size, Transform parent = null) where T : Component
@@ -235,6 +245,8 @@ namespace GameHost
             // with the player's place, its two open slots and the door out.
             core.GARAGE = Add<A_Garage>("Garage");
             core.GARAGE.CORE = core;
+            // The credits that a car's sale pays and its purchase costs, as their notices name them.
+            core.PlayerStats.CreditsSO = GameData.Credits;
             A_Interact door = WorldObject<A_Interact>("GarageDoor", GameData.GarageDoor, new Vector3(0f, LandHeight + 1f, 40f));
             var entrance = door.gameObject.AddComponent<A_Garage_EnterExit>();
             entrance.CORE = core;
@@ -280,10 +292,15 @@ namespace GameHost
             }
             hud.CAR_UI_CANVAS.gameObject.SetActive(false);
 
-            // The confirm notice shows when a zone asks.
-            core.CONFIRM_NOTIFY.NotifiShowEvent = new A_Core.A_Game_UIEvent();
-            core.CONFIRM_NOTIFY.NotifiShowEvent.AddListener(() => core.CONFIRM_NOTIFY.Notify_Container.SetActive(true));
-            core.CONFIRM_NOTIFY.Notify_Container.SetActive(false);
+            // The confirm notice shows when a zone asks: its title, description and YES and NO buttons in its container.
+            A_ConfirmNotify notify = core.CONFIRM_NOTIFY;
+            notify.NotifiShowEvent = new A_Core.A_Game_UIEvent();
+            UnityEditor.Events.UnityEventTools.AddBoolPersistentListener(notify.NotifiShowEvent, notify.Notify_Container.SetActive, true);
+            notify.UI_Title.transform.SetParent(notify.Notify_Container.transform, false);
+            notify.UI_Description.transform.SetParent(notify.Notify_Container.transform, false);
+            Wire(Add<Button>("YES"), notify.ClickNotifyYES, notify.Notify_Container);
+            Wire(Add<Button>("NO"), notify.ClickNotifyNO, notify.Notify_Container);
+            notify.Notify_Container.SetActive(false);
 
             // The world's sectors feel the player come in.
             foreach (A_WorldSectorData sector in Object.FindObjectsOfType<A_WorldSectorData>(true))
@@ -320,10 +337,15 @@ namespace GameHost
             CarZone("ScrapZone", A_ZoneTriggerMessageType.ScrapCar, new Vector3(70f, LandHeight, 0f));
             CarZone("DeliveryZone", A_ZoneTriggerMessageType.DeliveryCarTruck, new Vector3(80f, LandHeight, 0f));
 
-            // An enemy car chasing toward its target, with its enemy zone and the spawner of its
-            // drivers (woken near the target) at one point beside it.
+            // An enemy car that chases toward its target 60 m ahead once the player comes into its zone,
+            // with its enemy zone and the spawner of its drivers (woken 30 m from the target) at one
+            // point beside it.
             var enemyCar = new GameObject("EnemyCar");
-            enemyCar.transform.position = new Vector3(-60f, LandHeight, -20f);
+            enemyCar.transform.position = new Vector3(-60f, LandHeight, -60f);
+            var wake = TriggerBox<A_ZoneTrigger>("EnemyCarZone", new Vector3(-40f, LandHeight, -40f), new Vector3(10f, 4f, 10f));
+            wake.Enter = new UnityEngine.Events.UnityEvent();
+            UnityEditor.Events.UnityEventTools.AddBoolPersistentListener(wake.Enter, enemyCar.SetActive, true);
+            enemyCar.SetActive(false);
             A_VehicleMain enemy = Car(enemyCar, GameData.Car);
             var ai = enemyCar.AddComponent<A_VehicleAI>();
             enemy.AI = ai;
@@ -369,10 +391,17 @@ namespace GameHost
             TriggerBox<A_WorldMapIcons>("GarageIcon", new Vector3(0f, LandHeight, 45f), new Vector3(10f, 4f, 10f)).TYPE = _worldMapIconType.Garage;
             TriggerBox<A_WorldMapIcons>("JunkyardIcon", new Vector3(65f, LandHeight, 10f), new Vector3(10f, 4f, 10f)).TYPE = _worldMapIconType.Junkyard;
 
-            // The travel map's places: the helipads of the gas station and the outpost.
+            // The travel map's places: the helipads of the gas station and the outpost, each row's button
+            // (with its name) flying to its helipad, the row's data "world,helipad".
             for (int i = 0; i < 2; i++)
                 core.TRAVEL.ZONES.Add(new A_TravelMap.A_MapZones { POI = i == 0 ? GameData.GasStation : GameData.Outpost, _helipadID = i, WORLD_ID = WorldScene });
             Elements(core.TRAVEL, core.TRAVEL.CONTAINER.transform, SetWhilePlaying);
+            foreach (A_TravelMap.A_MapZones zone in core.TRAVEL.ZONES)
+            {
+                var row = Add<Button>("TravelTo" + zone.POI.name, zone._ROOT.transform);
+                zone.UI_ButtonName.transform.SetParent(row.transform, false);
+                UnityEditor.Events.UnityEventTools.AddStringPersistentListener(row.onClick, core.TRAVEL.Travel, zone.WORLD_ID + "," + zone._helipadID);
+            }
 
             // The props the saves keep: car parts lying by the road, and a set of them the
             // scenario counts as taken.

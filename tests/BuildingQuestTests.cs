@@ -17,7 +17,7 @@ namespace Game.Tests
         // Saves through the pause menu's way back to the menu, then continues the game.
         static A_GameCore SaveAndContinue()
         {
-            Do("call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 600", "call A_Core_MainMenu.BTN_ContinueBtnClick");
+            Do("key Escape", "frames 5", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 600", "call A_Core_MainMenu.BTN_ContinueBtnClick");
             for (int i = 0; i < 6000 && (Find<A_GameCore>() == null || !Find<A_GameCore>().GameREADY); i++) EngineLoop.Step();
             return Find<A_GameCore>();
         }
@@ -55,9 +55,38 @@ namespace Game.Tests
 
             int wood = Count(core.UI.GlobalResources, GameData.Wood);
             // A loaded piece is a copy of its prefab (Wall(Clone)).
-            Do("look BuildingToolPickup", "button PrimaryAction", "key Alpha8", "frames 3", "look Wall(Clone)", "frames 2", "key Mouse1", "frames 3");
+            Do("key Alpha8", "frames 3", "look Wall(Clone)", "frames 2", "key Mouse1", "frames 3");
             Assert.Null(Wall());
             Assert.Equal(wood + 3, Count(core.UI.GlobalResources, GameData.Wood));
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void BuildingToolGoesIntoTheWeaponListAndIsStillHeldAfterContinueWithItsPickUpGone()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            Do("look BuildingToolPickup", "button Cancel", "frames 70", "button PrimaryAction", "key Alpha8", "frames 3");
+            Assert.Same(GameData.BuildingTool, core.AMMO._curActiveWeapon._WeaponListData._data);
+
+            core = SaveAndContinue();
+            Do("frames 150");
+            Assert.Same(GameData.BuildingTool, core.AMMO._curActiveWeapon._WeaponListData._data);
+            Assert.True(core.BUILDING_SYSTEM._run);
+            Assert.Null(GameObject.Find("BuildingToolPickup"));
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void RaftToolBuildsTheRaftsFloor()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            int Floors() => Object.FindObjectsOfType<uConstruct.BaseBuilding>().Count(b => b.ITEM == GameData.RaftFloor && b.isPlaced);
+            int floors = Floors();
+            Do("look WoodPile", "button PrimaryAction", "look RaftToolPickup", "button Cancel", "frames 70", "button PrimaryAction", "frames 150");
+            Assert.Equal(_item_subFamily.btRaft, core.BUILDING_SYSTEM.BUILDING_MODE);
+            Do("key RightBracket", "frames 2", "look RaftFloor", "key Mouse0", "frames 2");
+            Assert.Equal(floors + 1, Floors());
+            Assert.Equal(3, Count(core.UI.GlobalResources, GameData.Wood));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 

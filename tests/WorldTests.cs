@@ -13,12 +13,33 @@ namespace Game.Tests
         // Back to the menu through the pause menu (which saves), then Continue, until the game runs.
         static A_GameCore SaveAndContinue()
         {
-            Do("call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 600", "call A_Core_MainMenu.BTN_ContinueBtnClick");
+            Do("key Escape", "frames 5", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 600", "call A_Core_MainMenu.BTN_ContinueBtnClick");
             for (int i = 0; i < 3000 && (Find<A_GameCore>() == null || !Find<A_GameCore>().GameREADY); i++) EngineLoop.Step();
             return Find<A_GameCore>();
         }
 
         static int Parts(A_GameCore core) => core.UI.GlobalResources.GetItemCouns(null, GameData.CarParts);
+
+        // A new game, once the supply drop has come and its crate is looted: the machete in hand. The
+        // crate lands where the player stands, so the player steps aside (to the radio) to look at it.
+        static A_GameCore Armed()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            var drop = Find<A_SupplyDropEvent>();
+            for (int i = 0; i < 150 && drop._activeSupplyDrop == null; i++) RunSeconds(1);
+            Do("look Radio", "look SupplyCrate(Clone)", "button PrimaryAction");
+            RunSeconds(2.5f);
+            return core;
+        }
+
+        // The place's guard, woken at its post, is killed with the machete: the place is liberated.
+        static void Liberate(string place)
+        {
+            Do("look " + place + "EnemyTrigger", "enter " + place + "EnemyTrigger");
+            RunSeconds(1);
+            Do("look Animal(Clone)", "hold Attack 90");
+            RunSeconds(1);
+        }
 
         [Fact]
         public void Job25_FoundCarIsDrivenLeftStoredAndDrivenOutOfTheGarageAndKeptAfterContinue()
@@ -98,15 +119,16 @@ namespace Game.Tests
         [InlineData("ScrapZone", "Car(Clone)", "DISASSEMBLE THIS VEHICLE?", 4, 0)]   // the broken starting car taken apart
         [InlineData("SellZone", "Truck", "SELL THIS VEHICLE?", 0, 0)]             // a delivery truck cannot be sold: it stays
         [InlineData("DeliveryZone", "Truck", "DELIVER THIS CAR TO THIS PLACE?", 4, 1)]   // delivered: its parts and a perk point
-        public void Job25_CarDrivenIntoAZoneIsTakenApartRefusedOrDelivered(string zone, string carName, string question, int parts, int perks)
+        public void Job25_CarDrivenIntoAZoneIsTakenApartRefusedOrDeliveredOnTheNoticesYes(string zone, string carName, string question, int parts, int perks)
         {
-            A_GameCore core = NewGame().GAME_CORE;
-            Do("call Outpost A_WorldPOIProgress.SetMainDone", "frames 5");   // a liberated outpost gives its truck
+            A_GameCore core = carName == "Truck" ? Armed() : NewGame().GAME_CORE;
+            if (carName == "Truck") Liberate("Outpost");   // a liberated outpost gives its truck
             int perkPoints = core.PlayerStats.SKILLS.PerkPoints;
             Do("look " + carName + "/EnterInteract", "button PrimaryAction", "frames 60", "enter " + zone + " " + carName);
-            Assert.Contains(question, Show("ConfirmNotify"));
+            Assert.Contains(question, Show("ConfirmNotify/Notify_Container"));
             A_VehicleMain car = core.CurVehicle;
-            Do("call A_ConfirmNotify.ClickNotifyYES", "frames 5");
+            Do("call YES A_ConfirmNotify.ClickNotifyYES", "frames 5");
+            Assert.DoesNotContain(question, Show("ConfirmNotify"));   // the notice, title and all, hidden again
             Assert.Equal(parts > 0, car == null);
             Assert.Equal(parts, Parts(core));
             Assert.Equal(perkPoints + perks, core.PlayerStats.SKILLS.PerkPoints);
@@ -131,16 +153,25 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job25_EnemyCarIsRegisteredAndItsDriversGetOutNearItsTarget()
+        public void Job25_EnemyCarChasesItsTargetItsDriversGetOutAndAreFoughtAndTheCarIsTaken()
         {
-            A_GameCore core = NewGame().GAME_CORE;
-            Do("frames 30");
+            A_GameCore core = Armed();
+            Do("enter EnemyCarZone", "frames 10");
             var ai = Commands.Find("EnemyCar").GetComponent<A_VehicleAI>();
             Assert.Contains(ai, core.ENV.ENEMY_CAR_AI);
+            Assert.True(ai.transform.position.z > -60f && ai._ai._haveDriver, "the car at " + ai.transform.position);
+            RunSeconds(2);
+            // 30 m from its target its drivers get out beside it and the car stops.
             Assert.False(ai._ai._haveDriver);
             Assert.False(ai._vehicle._controller.engineRunning);
+            Assert.InRange(ai.transform.position.z, -31f, -29f);
             Assert.InRange(ai._spawnEnemy._spawned.Count, 2, 3);
-            Assert.All(ai._spawnEnemy._spawned, d => Assert.Equal(new Vector3(-57f, 50f, -20f), d.transform.position));
+            Assert.All(ai._spawnEnemy._spawned, d => Assert.Equal(ai.transform.position + new Vector3(3f, 0f, 0f), d.transform.position));
+            for (int i = 0; i < 3 && ai._haveDrivers; i++) Do("look Driver(Clone)", "hold Attack 90", "frames 60");
+            Assert.All(ai._spawnEnemy._spawned, d => Assert.True(d == null || d.CurrentHealth <= 0f));
+            Do("look EnemyCar/EnterInteract");
+            Assert.Contains("\"ENTER VEHICLE\"", Show("UI_Interact"));
+            Assert.DoesNotContain(ai, core.ENV.ENEMY_CAR_AI);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
@@ -174,8 +205,8 @@ namespace Game.Tests
             Do("enter Hull TerrainChunk");
             Assert.True(raft.getHitFromTerrain);
             Vector3 stopped = raft.Waypoint.position;
-            Do("frames 30");
-            Assert.Equal(stopped, raft.Waypoint.position);
+            Do("frames 180");   // on the ground it stays stopped
+            Assert.True((raft.Waypoint.position - stopped).magnitude < 0.01f, "raft at " + raft.Waypoint.position);
 
             raft = SaveAndContinue().Raft;
             Do("frames 30");
@@ -185,25 +216,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job27_PlacesAreFoundLiberatedWithTheirRewardsShownOnTheMapAndKept()
+        public void Job27_PlacesAreFoundTheOutpostLiberatedWithItsRewardsShownOnTheMapAndKept()
         {
-            A_GameCore core = NewGame().GAME_CORE;
+            A_GameCore core = Armed();
             Do("enter GarageIcon", "enter GasStation", "enter Outpost");
             Assert.Contains(core.A_CORE.OPTIONS.SAVED_VARS.SAVE_WORLD_MAP_ICONS, i => i.TYPE == _worldMapIconType.Garage && i.POS == new Vector2(0f, 45f));
             Assert.Equal(2, core.A_CORE.OPTIONS.SAVED_VARS.SAVE_WORLD_POIS_DATA.FindAll(p => p.EXPLORED).Count);
             int credits = core.PlayerStats.GetCredits(), perks = core.PlayerStats.SKILLS.PerkPoints;
 
-            Do("call GasStation A_WorldPOIProgress.SetMainDone", "call Outpost A_WorldPOIProgress.SetMainDone", "frames 5");
+            Liberate("Outpost");
             Assert.Equal(credits + 100, core.PlayerStats.GetCredits());
-            Assert.Equal(perks + 3, core.PlayerStats.SKILLS.PerkPoints);
+            Assert.Equal(perks + 3 + 1, core.PlayerStats.SKILLS.PerkPoints);   // its liberation's and the first kill's milestone's
             Assert.True(Commands.Find("Outpost/Cleared").activeSelf);
-            Assert.Contains("UI_Fuel \"<color=#659A2A>(OK)</color> - Daily Cost 1\"", Show("OutpostBoard"));
+            Assert.Matches("UI_Fuel \"<color=#\\w+>\\(!\\)</color> - Daily Cost 1\"", Show("OutpostBoard"));   // the gas station is held: no fuel
 
             Do("key M", "frames 10");
             Assert.True(core.WORLD_MAP._active);
             foreach (var type in new[] { _worldMapIconType.Garage, _worldMapIconType.GasStation, _worldMapIconType.Outpost })
                 Assert.Contains(core.WORLD_MAP.Active_MAP_Icons_Rect, i => i.TYPE == type);
-            Assert.Contains("UI_Resource_Rewards \"50 x Credits \"", Show("WorldMap"));
+            Assert.Contains("UI_Resource_Rewards \"None - Outposts not have all income...\"", Show("WorldMap"));
+            Do("button Cancel", "frames 10");
 
             core = SaveAndContinue();
             Assert.True(Commands.Find("Outpost").GetComponent<A_WorldPOIProgress>().DONE);
@@ -213,20 +245,20 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("1,1", false, "HAS NOT YET BEEN")]   // the outpost has no fuel while the gas station is held
-        [InlineData("1,1", true, "")]                    // both cleared: flown to the outpost's helipad
-        [InlineData("1,0", true, "YOU")]                 // the helipad the player stands at
-        public void Job27_HelipadFliesToAnotherWhoseOutpostHasFuel(string target, bool gasStationCleared, string warning)
+        [InlineData("Outpost", "Outpost", "HAS NOT YET BEEN")]   // the outpost has no fuel while the gas station is held
+        [InlineData("Outpost", "GasStation Outpost", "")]        // both liberated: flown to the outpost's helipad
+        [InlineData("GasStation", "", "YOU")]                    // the helipad the player stands at
+        public void Job27_HelipadFliesToAnotherWhoseOutpostHasFuel(string target, string liberated, string warning)
         {
-            A_GameCore core = NewGame().GAME_CORE;
+            A_GameCore core = liberated != "" ? Armed() : NewGame().GAME_CORE;
             Assert.Same(Commands.Find("ZoneScript").GetComponent<A_ZoneSpecificScript>(), core.ZONE_SCRIPT);
             Assert.Equal(2, core.HELIPADs.Count);
-            if (gasStationCleared) Do("call GasStation A_WorldPOIProgress.SetMainDone");
-            Do("call Outpost A_WorldPOIProgress.SetMainDone", "frames 5", "look Helipad0", "button PrimaryAction", "frames 10");
+            foreach (string place in liberated.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) Liberate(place);
+            Do("look Helipad0", "button PrimaryAction", "frames 10");
             Assert.Contains("\"GasStation (you are here)\"", Show("TravelMap"));
             Vector3 before = core.PLAYER.transform.position;
 
-            Do("call A_TravelMap.Travel " + target, "frames 5");
+            Do("call TravelTo" + target + " A_TravelMap.Travel", "frames 5");
             Assert.Equal(warning == "" ? Commands.Find("Helipad1").transform.position : before, core.PLAYER.transform.position);
             if (warning != "") Assert.Contains(warning, Show("WarningGO_text"));
             Assert.Equal(0, EngineLoop.ExceptionCount);

@@ -63,6 +63,10 @@ namespace A_Game
                     {
                         CORE.UI.WeaponList.AddToInventory(true, ITEM.CreateNewItemData(CORE), 0f, _pickUp.Amount);
                     }
+                    else
+                    {
+                        CORE.AMMO.AddWeapon(ITEM.ITEM_DATA, false, true, ITEM.Durability);
+                    }
                     return true;
                 }
             }

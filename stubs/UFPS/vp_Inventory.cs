@@ -41,7 +41,7 @@ public class vp_ItemPickup : MonoBehaviour
     public int Amount = 1;
 
     // Gives this pickup's item (its vp_ItemIdentifier) to the inventory of the collider's owner;
-    // a given pickup is used up and hidden.
+    // a given pickup is used up: hidden and removed (none respawns).
     public bool TryGiveTo(Collider col)
     {
         var id = GetComponent<vp_ItemIdentifier>();
@@ -50,7 +50,11 @@ public class vp_ItemPickup : MonoBehaviour
         bool given;
         if (id.Type is vp_UnitBankType bank) given = inv.TryGiveUnitBank(bank, Amount, id.ID);
         else { inv.SetItemCount(id.Type, inv.GetItemCount(id.Type) + Amount); given = true; }
-        if (given) gameObject.SetActive(false);
+        if (given)
+        {
+            gameObject.SetActive(false);
+            Destroy(gameObject);
+        }
         return given;
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's player loop and Time (engine, not rebuilt). EngineLoop.Step runs one
-// frame the way the engine orders it: Start, FixedUpdate, Update, Invoke timers and coroutines,
+// frame the way the engine orders it: Start, FixedUpdate with the triggers' OnTriggerStay, Update, Invoke timers and coroutines,
 // LateUpdate, OnGUI per input event, end-of-frame coroutines, destroys and scene loads. "Life" keeps
 // every object and sends Awake/OnEnable/OnDisable/OnDestroy as the engine does.
 using System;
@@ -72,6 +72,7 @@ namespace UnityEngine
                 try
                 {
                     Life.Broadcast(m => m.FixedUpdate, true);
+                    Physics.SendTriggerStays();
                     Coroutines.Resume(Coroutine.Wait.Fixed);
                 }
                 finally { Time.inFixed = false; }
@@ -101,6 +102,7 @@ namespace UnityEngine
         {
             Life.DestroyAll();
             Coroutines.Clear();
+            Physics.ResetTriggers();
             SceneManager.ResetAll();
             Resources.Clear();
             ScriptableObject.Live.Clear();

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine's physics (engine, not rebuilt): rays and spheres test the active colliders of the
 // loaded scenes by their bounding boxes (a ray that starts inside a collider does not hit it, as in Unity);
 // colliders, rigidbodies and character controllers keep what is set on them and simulate nothing
-// (Move/MovePosition only move the transform); contacts and trigger messages are not computed.
+// (Move/MovePosition only move the transform); contacts are not computed: a trigger's enter and exit come
+// from the start (StandInTrigger), and between them OnTriggerStay goes out each physics step.
 namespace UnityEngine
 {
     public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
@@ -73,6 +74,34 @@ namespace UnityEngine
             if (x >= y && x >= z) return new Vector3(Mathf.Sign(d.x), 0f, 0f);
             return y >= z ? new Vector3(0f, Mathf.Sign(d.y), 0f) : new Vector3(0f, 0f, Mathf.Sign(d.z));
         }
+        // The triggers with a collider inside them, from the enter to the exit that the start sends.
+        static readonly System.Collections.Generic.List<(Collider trigger, Collider other)> inside = new System.Collections.Generic.List<(Collider, Collider)>();
+
+        // A collider comes into (or leaves) a trigger: OnTriggerEnter (OnTriggerExit) goes to both objects, each
+        // with the other's collider.
+        public static void StandInTrigger(Collider trigger, Collider other, bool enter)
+        {
+            inside.Remove((trigger, other));
+            if (enter) inside.Add((trigger, other));
+            Send(trigger, other, enter ? "OnTriggerEnter" : "OnTriggerExit");
+        }
+
+        // Each physics step, OnTriggerStay for every pair still inside whose colliders are active.
+        internal static void SendTriggerStays()
+        {
+            inside.RemoveAll(p => p.trigger == null || p.other == null);
+            foreach (var (trigger, other) in inside.ToArray())
+                if (trigger.enabled && other.enabled && trigger.gameObject.activeInHierarchy && other.gameObject.activeInHierarchy) Send(trigger, other, "OnTriggerStay");
+        }
+
+        internal static void ResetTriggers() => inside.Clear();
+
+        static void Send(Collider trigger, Collider other, string message)
+        {
+            trigger.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+            other.gameObject.SendMessage(message, trigger, SendMessageOptions.DontRequireReceiver);
+        }
+
         public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
     }
