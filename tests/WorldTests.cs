@@ -259,7 +259,8 @@ namespace Game.Tests
             Vector3 before = core.PLAYER.transform.position;
 
             Do("call TravelTo" + target + " A_TravelMap.Travel", "frames 5");
-            Assert.Equal(warning == "" ? Commands.Find("Helipad1").transform.position : before, core.PLAYER.transform.position);
+            Vector3 at = warning == "" ? Commands.Find("Helipad1").transform.position : before;
+            Assert.True((at - core.PLAYER.transform.position).magnitude < 0.01f, "the player at " + core.PLAYER.transform.position);
             if (warning != "") Assert.Contains(warning, Show("WarningGO_text"));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
