@@ -180,7 +180,7 @@ namespace Game.Tests
         {
             A_GameCore core = NewGame().GAME_CORE;
             A_RaftMovement raft = core.Raft;
-            Do("look Helm", "button PrimaryAction", "frames 60", "look RaftEngine");
+            Do("look Helm", "look RaftEngine", "look Helm", "button PrimaryAction", "frames 60", "look RaftEngine");   // the helm faced again after the engine
             Assert.True(core.PlayerStats.inRaft);
             Assert.Contains("\"START\"", Show("UI_Interact"));
             Do("button PrimaryAction", "frames 90");
