@@ -114,6 +114,12 @@ namespace GameHost
         {
             var data = new PointerEventData(EventSystem.current);
             if (c is Selectable s && !s.IsInteractable()) { Console.WriteLine(c.name + " is not interactable"); return; }
+            // The value that a slider, a dropdown or an event with an argument takes.
+            Type takes = c is Slider ? typeof(float) : c is Dropdown ? typeof(int) : c is Selectable || c is EventTrigger ? null
+                : ev.GetType().GetMethod("Invoke").GetParameters().FirstOrDefault()?.ParameterType;
+            object value = null;
+            try { if (takes != null) value = Parse(args[0], takes); }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) { Console.WriteLine(c.name + " takes a value"); return; }
             try
             {
                 // A pointer press selects what it presses, as the event system does.
@@ -122,8 +128,8 @@ namespace GameHost
                 {
                     case Button button: button.onClick.Invoke(); break;
                     case Toggle toggle: toggle.isOn = !toggle.isOn; break;
-                    case Slider slider: slider.value = float.Parse(args[0], CultureInfo.InvariantCulture); break;
-                    case Dropdown dropdown: dropdown.value = int.Parse(args[0]); break;
+                    case Slider slider: slider.value = (float)value; break;
+                    case Dropdown dropdown: dropdown.value = (int)value; break;
                     case EventTrigger trigger:
                         if (kind == EventTriggerType.Select) EventSystem.current?.SetSelectedGameObject(c.gameObject);
                         else if (kind == EventTriggerType.Deselect) EventSystem.current?.SetSelectedGameObject(null);
@@ -133,15 +139,11 @@ namespace GameHost
                                 else if (kind == EventTriggerType.PointerClick && h is IPointerClickHandler click) click.OnPointerClick(data);
                             }
                         break;
-                    default:
-                        MethodInfo invoke = ev.GetType().GetMethod("Invoke");
-                        ParameterInfo[] ps = invoke.GetParameters();
-                        invoke.Invoke(ev, ps.Length == 0 ? null : new[] { Parse(args[0], ps[0].ParameterType) });
-                        break;
+                    default: ev.GetType().GetMethod("Invoke").Invoke(ev, takes == null ? null : new[] { value }); break;
                 }
             }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) { Console.WriteLine(c.name + " takes a value"); }
+            // A script's exception in a click is logged, as the engine logs it, and the game goes on.
+            catch (Exception e) { EngineLoop.Report(e); }
         }
 
         static object Parse(string s, Type t)

@@ -14,10 +14,11 @@ namespace Game.Tests
 
         static uConstruct.BaseBuilding Wall() => Object.FindObjectsOfType<uConstruct.BaseBuilding>().SingleOrDefault(b => b.ITEM == GameData.Wall && b.isPlaced);
 
-        // Saves through the pause menu's way back to the menu, then continues the game.
+        // Saves through the pause menu's way back to the menu, then continues the game. A piece in hand
+        // keeps the pause menu shut: the hands are cleaned first.
         static A_GameCore SaveAndContinue()
         {
-            Do("key Escape", "frames 5", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 600", "call A_Core_MainMenu.BTN_ContinueBtnClick");
+            Do("key G", "frames 70", "key Escape", "frames 5", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 600", "call A_Core_MainMenu.BTN_ContinueBtnClick");
             for (int i = 0; i < 6000 && (Find<A_GameCore>() == null || !Find<A_GameCore>().GameREADY); i++) EngineLoop.Step();
             return Find<A_GameCore>();
         }

@@ -230,12 +230,12 @@ namespace Game.Tests
             Assert.True(Commands.Find("Outpost/Cleared").activeSelf);
             Assert.Matches("UI_Fuel \"<color=#\\w+>\\(!\\)</color> - Daily Cost 1\"", Show("OutpostBoard"));   // the gas station is held: no fuel
 
-            Do("key M", "frames 10");
+            Do("key M", "frames 30");
             Assert.True(core.WORLD_MAP._active);
             foreach (var type in new[] { _worldMapIconType.Garage, _worldMapIconType.GasStation, _worldMapIconType.Outpost })
                 Assert.Contains(core.WORLD_MAP.Active_MAP_Icons_Rect, i => i.TYPE == type);
             Assert.Contains("UI_Resource_Rewards \"None - Outposts not have all income...\"", Show("WorldMap"));
-            Do("button Cancel", "frames 10");
+            Do("button Cancel", "frames 30");
 
             core = SaveAndContinue();
             Assert.True(Commands.Find("Outpost").GetComponent<A_WorldPOIProgress>().DONE);

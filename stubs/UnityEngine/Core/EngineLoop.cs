@@ -117,7 +117,7 @@ namespace UnityEngine
         }
 
         // Logs an exception of a script the way the engine's console shows it; the loop goes on.
-        internal static void Report(Exception e)
+        public static void Report(Exception e)
         {
             if (e is System.Reflection.TargetInvocationException tie && tie.InnerException != null) e = tie.InnerException;
             ExceptionCount++;
