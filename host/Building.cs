@@ -42,8 +42,6 @@ namespace GameHost
         {
             // The building tool is picked up into the weapon list as a tool (held as the camera's BuildingTool
             // weapon); its tutorial shows once. The raft's building tool builds the raft's pieces.
-            BuildingTool._itemSubFamily = _item_subFamily.weapon_tool;
-            BuildingTool._itemSpecialFamily = _item_subFamily.buildingTool;
             RaftTool = Item("RaftTool", "106", _item_Family.weapon, _item_subFamily.weapon_tool, 1);
             RaftTool._itemSpecialFamily = _item_subFamily.buildingTool;
             RaftTool._itemSpecialFamilySub = _item_subFamily.btRaft;
@@ -52,7 +50,8 @@ namespace GameHost
             Tutorials[0].Title = "BuildingTool";
             Tutorials[0].Description = "";
             Tutorials.Add(Object.Instantiate(Tutorials[0]));   // the mailbox's, once too
-            Tutorials[1].TYPE = _tutorialType.Mailbox; Tutorials[1].Title = "Mailbox";
+            Tutorials[1].TYPE = _tutorialType.Mailbox;
+            Tutorials[1].Title = "Mailbox";
 
             // The building pieces' items, and the craft level that the foundation asks for.
             Wall = Item("Wall", "100", _item_Family.building);

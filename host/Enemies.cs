@@ -116,7 +116,7 @@ namespace GameHost
             SupplyCrate.AddComponent<A_Item>().ITEM_DATA = SupplyDrop;
             var crate = SupplyCrate.AddComponent<A_InteractOpenCloseStorageBox>();
             crate.onOpen = new A_Game_UIEvent();
-            UnityEditor.Events.UnityEventTools.AddPersistentListener(crate.onOpen, crate.CloseSupplyDrop);
+            UnityEventTools.AddPersistentListener(crate.onOpen, crate.CloseSupplyDrop);
         }
 
         static SO_SkillUp SkillUp(float xp)
@@ -292,9 +292,9 @@ namespace GameHost
             Trigger(zone);
             sleeper.SetActive(false);
             zone.Enter = new UnityEvent();
-            zone.Enter.AddListener(() => sleeper.SetActive(true));
+            UnityEventTools.AddBoolPersistentListener(zone.Enter, sleeper.SetActive, true);
             zone.Exit = new UnityEvent();
-            zone.Exit.AddListener(() => sleeper.SetActive(false));
+            UnityEventTools.AddBoolPersistentListener(zone.Exit, sleeper.SetActive, false);
         }
 
         // An interactable with its collider and item, sending its primary and secondary actions to the owner.

@@ -117,7 +117,8 @@ namespace GameHost
                 InInventory(worn, _inv_actionSystemName.UnEquip, _input_key.primary);
                 InInventory(worn, _inv_actionSystemName.Repair, _input_key.secondary, (Stone, 1));
             }
-            BuildingTool = Item("BuildingTool", "11", _item_Family.weapon, _item_subFamily.buildingTool, 1);
+            BuildingTool = Item("BuildingTool", "11", _item_Family.weapon, _item_subFamily.weapon_tool, 1);
+            BuildingTool._itemSpecialFamily = _item_subFamily.buildingTool;
             CarrotSeed = Item("CarrotSeed", "12", _item_Family.seed);
             PotatoSeed = Item("PotatoSeed", "13", _item_Family.seed);
 

@@ -26,6 +26,8 @@ namespace GameHost
                 var setup = ScriptableObject.CreateInstance<SO_ZoneSetting>();
                 setup.WORLD_ID = card;
                 setup.itsFreeBuildZone = card != 7;
+                // The scenario is played with one life: its death is the game over.
+                setup.PermaDeath = card == 7;
                 CardSetups[card] = setup;
             }
         }

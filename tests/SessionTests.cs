@@ -214,6 +214,28 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+        // Job 13: the scenario's death is the game over; its screen's button goes back to the menu, and the
+        // scenario's save is gone.
+        [Fact]
+        public void ScenarioDeathIsTheGameOverWhoseButtonGoesBackToTheMenuWithoutTheSave()
+        {
+            StartProgram();
+            Do("call A_Core_MainMenu.BTN_ScenarioSelect", "frames 1", "call Scenario7 A_Core_ScenarioPanel.BTN_ScenarioNewGame");
+            A_GameCore core = WaitReady().GAME_CORE;
+            Do("key Escape", "call A_Core_Options.BTN_Save", "frames 60", "enter SpawnZone");
+            Assert.True(File.Exists(SaveFile("_gameScenario00")));
+            RunSeconds(1);
+            Do("look Animal(Clone)");
+            for (int i = 0; i < 300 && !core.PlayerStats._die; i++) RunSeconds(0.5f);
+            RunSeconds(3.5f);
+            Assert.True(core.UI.GameOver.activeSelf);
+            Do("call A_Core_GameUI.BTN_GameOverBackToMainMenuBtnClick");
+            Assert.False(File.Exists(SaveFile("_gameScenario00")));
+            RunSeconds(5);
+            Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
         [Fact]
         public void NewDayCountsTheDayRaisesStatDayAndAutosaves()
         {
