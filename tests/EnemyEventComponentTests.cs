@@ -9,19 +9,6 @@ namespace Game.Tests
     // Jobs 29-31: the world's spawns, enemies, events, the bow, the zone's cut scene, the radio and the TV.
     public class EnemyEventComponentTests : EngineTest
     {
-        // A new game, once the supply drop has come and its crate is looted: the bow and an arrow in the
-        // weapon list, the machete in hand. The crate lands where the player stands, so the player steps
-        // aside (to the radio) to look at it.
-        static A_GameCore Armed()
-        {
-            A_GameCore core = NewGame().GAME_CORE;
-            var drop = Find<A_SupplyDropEvent>();
-            for (int i = 0; i < 150 && drop._activeSupplyDrop == null; i++) RunSeconds(1);
-            Do("look Radio", "look SupplyCrate(Clone)", "button PrimaryAction");
-            RunSeconds(2.5f);
-            return core;
-        }
-
         [Fact]
         public void ZonesSpawnAnimalsThatWalkToTheirWaypointsAndEventPacksAndPutThemAwayOnLeaving()
         {

@@ -45,6 +45,19 @@ namespace Game.Tests
             }
         }
 
+        // A new game, once the supply drop has come and its crate is looted: the bow and an arrow in the
+        // weapon list, the machete in hand. The crate lands where the player stands, so the player steps
+        // aside (to the radio) to look at it.
+        protected static A_Game.A_GameCore Armed()
+        {
+            A_Game.A_GameCore core = NewGame().GAME_CORE;
+            var drop = Find<A_Game.A_SupplyDropEvent>();
+            for (int i = 0; i < 150 && drop._activeSupplyDrop == null; i++) RunSeconds(1);
+            Do("look Radio", "look SupplyCrate(Clone)", "button PrimaryAction");
+            RunSeconds(2.5f);
+            return core;
+        }
+
         // Runs lines of the start's commands, as a user types them.
         protected static void Do(params string[] lines)
         {

@@ -20,18 +20,6 @@ namespace Game.Tests
 
         static int Parts(A_GameCore core) => core.UI.GlobalResources.GetItemCouns(null, GameData.CarParts);
 
-        // A new game, once the supply drop has come and its crate is looted: the machete in hand. The
-        // crate lands where the player stands, so the player steps aside (to the radio) to look at it.
-        static A_GameCore Armed()
-        {
-            A_GameCore core = NewGame().GAME_CORE;
-            var drop = Find<A_SupplyDropEvent>();
-            for (int i = 0; i < 150 && drop._activeSupplyDrop == null; i++) RunSeconds(1);
-            Do("look Radio", "look SupplyCrate(Clone)", "button PrimaryAction");
-            RunSeconds(2.5f);
-            return core;
-        }
-
         // The place's guard, woken at its post, is killed with the machete: the place is liberated.
         static void Liberate(string place)
         {
