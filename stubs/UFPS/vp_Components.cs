@@ -1,9 +1,9 @@
 // Stand-in for the UFPS asset's first-person components (third-party, not in this repository):
 // vp_Component with its named states, the FP controller (motor settings, grounded test, the body
-// walked by the move input at its walking or running speed), camera,
-// input (feeds move/look vectors, run/crouch/zoom/attack and weapon picks from vp_Input to the player
-// events) and the interact manager (finds the interactable in front of the camera and calls
-// TryInteract on the Interact button, unless the game's half handles it). Nothing is simulated beyond that.
+// walked by the move input at its walking or running speed), camera, input (feeds move/look vectors,
+// run/crouch/zoom/attack and weapon picks from vp_Input to the player events) and the interact manager
+// (finds the interactable in front of the camera and calls TryInteract on the Interact button, unless
+// the game's half handles it). Nothing is simulated beyond that.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

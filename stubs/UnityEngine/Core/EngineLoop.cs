@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine's player loop and Time (engine, not rebuilt). EngineLoop.Step runs one
-// frame the way the engine orders it: Start, FixedUpdate with the triggers' OnTriggerStay, Update, Invoke timers and coroutines,
-// LateUpdate, OnGUI per input event, end-of-frame coroutines, destroys and scene loads. "Life" keeps
-// every object and sends Awake/OnEnable/OnDisable/OnDestroy as the engine does.
+// frame the way the engine orders it: Start, FixedUpdate with the triggers' OnTriggerStay, Update,
+// Invoke timers and coroutines, LateUpdate, OnGUI per input event, end-of-frame coroutines, destroys
+// and scene loads. "Life" keeps every object and sends Awake/OnEnable/OnDisable/OnDestroy as the
+// engine does.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
