@@ -115,7 +115,7 @@ namespace GameHost
             KillQuest = Quest(101, _questType.Kill);
             KillQuest.Q_NAME = "Kill";
             KillQuest.Q_DATA[0].Q_NEED_units = 1;
-            KillQuest.Q_RewardPlayerExp = 50;
+            KillQuest.Q_RewardPlayerExp = 1300;   // a level's worth
             DailyQuest = Quest(102, _questType.WaitQuest);
             DailyQuest.Q_NAME = "Daily";
             DailyQuest.Q_CAT = _questCategory.Daily;

@@ -44,6 +44,7 @@ namespace GameHost
             GameSetup.GAME_version = "1.0";
             GameSetup.SAVE_version = 1;
             GameSetup.GameLoadingArts = new List<Sprite> { Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero) };
+            GameSetup.GameLoadingArts[0].name = "LoadingArt";
             GameSetup.GAME_WORLDS.Add(new SO_GameWorlds { DEV_name = "World", WORLD_ID = GameScenes.WorldScene, PLAYER_START_POS = new Vector3(0f, 50f, 0f) });
             // The craft XP that scrapping an item gives.
             GameSetup.SCRAP_SkillUp_BASE = ScriptableObject.CreateInstance<SO_SkillUp>();

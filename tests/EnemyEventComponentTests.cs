@@ -91,12 +91,17 @@ namespace Game.Tests
             RunSeconds(1);
             var spawner = Commands.Find("AnimalSpawner").GetComponent<A_SpawnEnemy>();
             int animals = spawner._spawned.Count;
-            float xp = core.PlayerStats.SKILLS.PlayerEXP;
+            A_PlayerStats stats = core.PlayerStats;
+            float xp = stats.SKILLS.PlayerEXP, maxHP = stats.SKILLS.maxHP;
+            int craft = stats.SKILLS.CraftPoints;
             Do("look Animal(Clone)", "hold Attack 90");
             RunSeconds(1);
-            Assert.Equal(xp + 1 + 10 + 50, core.PlayerStats.SKILLS.PlayerEXP);   // the hit's, the kill's and the kill quest's
+            // The hit's, the kill's and the kill quest's experience, a level's worth: the player's level 2,
+            // with its perk and craft points and more health.
+            Assert.Equal((2, xp + 1 + 10 + 1300 - 1255), (stats.SKILLS.Player_LV, stats.SKILLS.PlayerEXP));
             Assert.Contains(GameData.KillQuest.Q_ID, core.A_CORE.OPTIONS.SAVED_VARS.SAVE_QUESTS_DATA_DONE);
-            Assert.Equal(3 + 1 + 1, core.PlayerStats.SKILLS.PerkPoints);   // the first kill's milestone
+            Assert.Equal(3 + 1 + 1 + 2, stats.SKILLS.PerkPoints);   // the first kill's milestone and the level's
+            Assert.Equal((craft + 5, maxHP + 2.5f), (stats.SKILLS.CraftPoints, stats.SKILLS.maxHP));
             Assert.Contains(core.UI.MailBox.DATA, d => d.AID_ITEM_DATA == GameData.AnimalTag);
             Assert.Single(spawner._spawned, s => !s.gameObject.activeSelf);
 

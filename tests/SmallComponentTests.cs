@@ -144,6 +144,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LoadingScreenShowsOneOfItsArtsWhileTheWorldLoads()
+        {
+            GameHost.GameScenes.Start();
+            Do("frames 30", "call A_Core_MainMenu.BTN_MainBtnClick", "frames 2");
+            Assert.Contains("Screen sprite LoadingArt", Show("Loading/LoadingScreens"));
+        }
+
+        [Fact]
         public void FrameRateShowsWhenTheOptionIsOn()
         {
             NewGame();
