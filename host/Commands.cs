@@ -1,7 +1,7 @@
 // Turns one line of input into what the engine would deliver: a click on a wired control or a scene's
-// event fired, a UI control or a tool's inspector field changed, a key or input button pressed, an axis held, the player's view and walk
-// (the start's part of physics), what the screen shows of an object (the start's part of rendering),
-// joystick names, or frames.
+// event fired, a UI control or a tool's inspector field changed, a key or input button pressed, an axis
+// held, the player's view and walk (the start's part of physics), what the screen shows of an object
+// (the start's part of rendering), joystick names, or frames.
 // Objects are named by their name or by the end of their path in the hierarchy ("Backpack/Slot0").
 using System;
 using System.Collections.Generic;
@@ -115,8 +115,9 @@ namespace GameHost
             var data = new PointerEventData(EventSystem.current);
             if (c is Selectable s && !s.IsInteractable()) { Console.WriteLine(c.name + " is not interactable"); return; }
             // The value that a slider, a dropdown or an event with an argument takes.
+            MethodInfo invoke = ev.GetType().GetMethod("Invoke");
             Type takes = c is Slider ? typeof(float) : c is Dropdown ? typeof(int) : c is Selectable || c is EventTrigger ? null
-                : ev.GetType().GetMethod("Invoke").GetParameters().FirstOrDefault()?.ParameterType;
+                : invoke.GetParameters().FirstOrDefault()?.ParameterType;
             object value = null;
             try { if (takes != null) value = Parse(args[0], takes); }
             catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) { Console.WriteLine(c.name + " takes a value"); return; }
@@ -139,7 +140,7 @@ namespace GameHost
                                 else if (kind == EventTriggerType.PointerClick && h is IPointerClickHandler click) click.OnPointerClick(data);
                             }
                         break;
-                    default: ev.GetType().GetMethod("Invoke").Invoke(ev, takes == null ? null : new[] { value }); break;
+                    default: invoke.Invoke(ev, takes == null ? null : new[] { value }); break;
                 }
             }
             // A script's exception in a click is logged, as the engine logs it, and the game goes on.
@@ -161,11 +162,11 @@ namespace GameHost
             GameObject go = Find(objectName);
             if (go == null) return;
             Selectable control = go.GetComponent<Selectable>();
-            if (control == null || !go.activeInHierarchy || !control.IsInteractable()) { Console.WriteLine(objectName + (control == null ? " has no slider, toggle or dropdown" : " is hidden or not interactable")); return; }
+            if (!(control is Slider || control is Toggle || control is Dropdown)) { Console.WriteLine(objectName + " has no slider, toggle or dropdown"); return; }
+            if (!go.activeInHierarchy || !control.IsInteractable()) { Console.WriteLine(objectName + " is hidden or not interactable"); return; }
             if (control is Slider slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
             else if (control is Toggle toggle) toggle.isOn = bool.Parse(value);
-            else if (control is Dropdown dropdown) dropdown.value = int.Parse(value);
-            else Console.WriteLine(objectName + " has no slider, toggle or dropdown");
+            else ((Dropdown)control).value = int.Parse(value);
         }
 
         // A developer's change of an inspector field of one of the game's tools while the game runs, which

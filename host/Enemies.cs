@@ -59,13 +59,9 @@ namespace GameHost
             // The kill quest's completion plays the zone's cut scene.
             UnityEventTools.AddIntPersistentListener(KillQuest.BeforeComplete, KillQuest.Zone_PlaySpecialCutScene, 0);
 
-            // The enemy: an animal (tagged, with its body's collider); a hit and a kill give the player XP.
+            // The enemy: an animal.
             Enemy = GameScenes.EnemyPrefab("Animal");
-            Enemy.tag = RenroRix_tool_vars.TAG_Enemy;
-            Enemy.AddComponent<BoxCollider>();
             var ai = Enemy.GetComponent<A_AI_Base>();
-            ai.SkillUpHit = SkillUp(1f);
-            ai.SkillUpKill = SkillUp(10f);
             // It sees the player within 4 m, closes in to 1 m and, there, attacks every 2 s: its attack
             // mode's start wired to its ranged attack (10 damage) and its attack sound.
             PlayerTag = ScriptableObject.CreateInstance<Tag>();
@@ -119,7 +115,7 @@ namespace GameHost
             UnityEventTools.AddPersistentListener(crate.onOpen, crate.CloseSupplyDrop);
         }
 
-        static SO_SkillUp SkillUp(float xp)
+        internal static SO_SkillUp SkillUp(float xp)
         {
             var skill = ScriptableObject.CreateInstance<SO_SkillUp>();
             skill._skill = _skills.PlayerLV;
@@ -161,6 +157,11 @@ namespace GameHost
             ai._rb = prefab.AddComponent<Rigidbody>();
             ai._meStats = prefab.AddComponent<Stats>();
             ai._meStats.stats.Add(new Stat { Name = "Health" });
+            // Tagged, with its body's collider; a hit and a kill give the player XP.
+            prefab.tag = RenroRix_tool_vars.TAG_Enemy;
+            prefab.AddComponent<BoxCollider>();
+            ai.SkillUpHit = GameData.SkillUp(1f);
+            ai.SkillUpKill = GameData.SkillUp(10f);
             return prefab;
         }
 

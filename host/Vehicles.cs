@@ -81,12 +81,9 @@ namespace GameHost
             Truck.Prefab = GameScenes.CarPrefab(Truck);
             CarParts.Prefab = GameScenes.PickUpPrefab(CarParts);
 
-            // The enemy car's drivers: two or three of one kind, always; a hit and a kill give the player XP.
+            // The enemy car's drivers: two or three of one kind, always.
             CarDrivers = ScriptableObject.CreateInstance<SO_SpawnAnimal>();
             CarDrivers.DATA.Add(new A_spawnAnimal { name = "Driver", TYPE = A_EnemyAiType.Animal, _prefabs = GameScenes.DriverPrefab(), _chance = 100, _min = 2, _max = 3 });
-            var driver = CarDrivers.DATA[0]._prefabs.GetComponent<A_AI_Base>();
-            driver.SkillUpHit = SkillUp(1f);
-            driver.SkillUpKill = SkillUp(10f);
 
             // Two places of interest: a gas station that supplies fuel and food once cleared, and a
             // raiders' outpost that uses them, with its rewards for liberating it and its daily reward.
@@ -176,14 +173,8 @@ namespace GameHost
             return FilledPrefab(prefab);
         }
 
-        // An enemy car's driver: an animal-type enemy (host/Enemies.cs), tagged, with its body's collider.
-        public static GameObject DriverPrefab()
-        {
-            GameObject prefab = EnemyPrefab("Driver");
-            prefab.tag = RenroRix_tool_vars.TAG_Enemy;
-            prefab.AddComponent<BoxCollider>();
-            return FilledPrefab(prefab);
-        }
+        // An enemy car's driver: an animal-type enemy (host/Enemies.cs).
+        public static GameObject DriverPrefab() => FilledPrefab(EnemyPrefab("Driver"));
 
         // A trigger box of the given size.
         static T TriggerBox<T>(string name, Vector3 position, Vector3 size, Transform parent = null) where T : Component
