@@ -1,7 +1,7 @@
-// Turns one line of input into what the engine would deliver: a click on a wired control or a scene's
-// event fired, a UI control or a tool's inspector field changed, a key or input button pressed, an axis
-// held, the player's view and walk (the start's part of physics), what the screen shows of an object
-// (the start's part of rendering), joystick names, or frames.
+// Turns one line of input into what the engine would deliver: a click on a wired control, a UI control
+// or a tool's inspector field changed, a key or input button pressed, an axis held, the player's view
+// and walk (the start's part of physics), what the screen shows of an object (the start's part of
+// rendering), joystick names, or frames.
 // Objects are named by their name or by the end of their path in the hierarchy ("Backpack/Slot0").
 using System;
 using System.Collections.Generic;
@@ -58,7 +58,7 @@ namespace GameHost
             GameObject found = null;
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
             {
-                if (t.name != name && !("/" + PathOf(t)).EndsWith("/" + name)) continue;
+                if (!Named(t.gameObject, name)) continue;
                 if (t.gameObject.activeInHierarchy) return t.gameObject;
                 if (found == null) found = t.gameObject;
             }
@@ -68,7 +68,7 @@ namespace GameHost
 
         static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-        // Clicks the control, or fires the event, of the loaded scenes that is wired to Class.Method (see Click).
+        // Clicks the control of the loaded scenes that is wired to Class.Method (see Click).
         public static void Call(string target, params string[] args) => Click(null, target, args);
 
         // The same, where the control or the component whose method it calls is the named object.
@@ -76,22 +76,21 @@ namespace GameHost
 
         // A player's click on the active control whose event the scene wires to Class.Method on a component
         // of that class (a Button clicks, a Toggle flips, a Slider or Dropdown takes the value given, an
-        // EventTrigger gets its kind of event), or the scene's event of an active component fired (with the
-        // value given). Nothing else: a method that no control or event calls is not reached.
+        // EventTrigger gets its kind of event). Nothing else: a method that no control calls is not reached.
         static void Click(string objectName, string target, string[] args)
         {
             int dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
             foreach (MonoBehaviour c in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
             {
-                if (!c.isActiveAndEnabled) continue;
+                if (!c.isActiveAndEnabled || !(c is Selectable || c is EventTrigger)) continue;
                 foreach (var (ev, kind) in Events(c))
                     for (int i = 0; i < ev.GetPersistentEventCount(); i++)
                     {
                         UnityEngine.Object to = ev.GetPersistentTarget(i);
                         if (to == null || ev.GetPersistentMethodName(i) != method || !IsA(to.GetType(), typeName)) continue;
                         if (objectName != null && !Named(c.gameObject, objectName) && !(to is Component own && Named(own.gameObject, objectName))) continue;
-                        Fire(c, ev, kind, args);
+                        Fire(c, kind, args);
                         return;
                     }
             }
@@ -110,17 +109,14 @@ namespace GameHost
                     if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(c) is UnityEventBase ev) yield return (ev, EventTriggerType.PointerClick);
         }
 
-        static void Fire(MonoBehaviour c, UnityEventBase ev, EventTriggerType kind, string[] args)
+        static void Fire(MonoBehaviour c, EventTriggerType kind, string[] args)
         {
             var data = new PointerEventData(EventSystem.current);
             if (c is Selectable s && !s.IsInteractable()) { Console.WriteLine(c.name + " is not interactable"); return; }
-            // The value that a slider, a dropdown or an event with an argument takes.
-            MethodInfo invoke = ev.GetType().GetMethod("Invoke");
-            Type takes = c is Slider ? typeof(float) : c is Dropdown ? typeof(int) : c is Selectable || c is EventTrigger ? null
-                : invoke.GetParameters().FirstOrDefault()?.ParameterType;
+            // The value that a slider or a dropdown takes.
+            Type takes = c is Slider ? typeof(float) : c is Dropdown ? typeof(int) : null;
             object value = null;
-            try { if (takes != null) value = Parse(args[0], takes); }
-            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) { Console.WriteLine(c.name + " takes a value"); return; }
+            if (takes != null && !TryParse(args.FirstOrDefault(), takes, out value)) { Console.WriteLine(c.name + " takes a value"); return; }
             try
             {
                 // A pointer press selects what it presses, as the event system does.
@@ -135,24 +131,25 @@ namespace GameHost
                         if (kind == EventTriggerType.Select) EventSystem.current?.SetSelectedGameObject(c.gameObject);
                         else if (kind == EventTriggerType.Deselect) EventSystem.current?.SetSelectedGameObject(null);
                         else foreach (Component h in c.GetComponents<Component>())
-                            {
-                                if (kind == EventTriggerType.Submit && h is ISubmitHandler submit) submit.OnSubmit(data);
-                                else if (kind == EventTriggerType.PointerClick && h is IPointerClickHandler click) click.OnPointerClick(data);
-                            }
+                        {
+                            if (kind == EventTriggerType.Submit && h is ISubmitHandler submit) submit.OnSubmit(data);
+                            else if (kind == EventTriggerType.PointerClick && h is IPointerClickHandler click) click.OnPointerClick(data);
+                        }
                         break;
-                    default: invoke.Invoke(ev, takes == null ? null : new[] { value }); break;
                 }
             }
             // A script's exception in a click is logged, as the engine logs it, and the game goes on.
             catch (Exception e) { EngineLoop.Report(e); }
         }
 
-        static object Parse(string s, Type t)
+        // The value typed, in the type that the control or field takes; false where it is missing or of
+        // another type.
+        static bool TryParse(string s, Type t, out object value)
         {
-            if (t.IsEnum) return Enum.Parse(t, s);
-            if (t == typeof(string)) return s;
-            if (t == typeof(bool)) return bool.Parse(s);
-            return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+            value = null;
+            try { value = t.IsEnum ? Enum.Parse(t, s) : t == typeof(string) ? s : Convert.ChangeType(s, t, CultureInfo.InvariantCulture); }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException || e is OverflowException) { }
+            return value != null;
         }
 
         // What a user's drag, click or pick does to a slider, toggle or dropdown that is shown and
@@ -173,15 +170,17 @@ namespace GameHost
         // the tool reads in Update: the translation tool's, the Steam client's resetStats, the dev zone's tools.
         public static void SetField(string objectName, string target, string value)
         {
-            GameObject go = Find(objectName);
             int dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), field = target.Substring(dot + 1);
             if (!(typeName == "A_Core_TranslateExportImport" || typeName == "A_Core_Client" && field == "resetStats" || typeName.StartsWith("A_Dev_")))
             { Console.WriteLine(target + " is not a tool's inspector field"); return; }
-            Component c = go == null ? null : Array.Find(go.GetComponents<Component>(), x => x.GetType().Name == typeName);
+            GameObject go = Find(objectName);
+            if (go == null) return;
+            Component c = Array.Find(go.GetComponents<Component>(), x => x.GetType().Name == typeName);
             FieldInfo f = c == null ? null : c.GetType().GetField(field);
             if (f == null) { Console.WriteLine("No field " + target + " on " + objectName); return; }
-            f.SetValue(c, Parse(value, f.FieldType));
+            if (TryParse(value, f.FieldType, out object typed)) f.SetValue(c, typed);
+            else Console.WriteLine(target + " takes a value");
         }
 
         // The player's view rests on the object: the player steps up to it (within reach of the interact

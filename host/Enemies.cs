@@ -271,8 +271,7 @@ namespace GameHost
         static Image Mark(string name, Transform parent)
         {
             var mark = Add<Image>(name, parent);
-            mark.sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
-            mark.sprite.name = name;
+            mark.sprite = GameData.Placeholder(name);
             mark.gameObject.SetActive(false);
             return mark;
         }

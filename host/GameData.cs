@@ -43,8 +43,7 @@ namespace GameHost
             GameSetup = ScriptableObject.CreateInstance<SO_GameSetup>();
             GameSetup.GAME_version = "1.0";
             GameSetup.SAVE_version = 1;
-            GameSetup.GameLoadingArts = new List<Sprite> { Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero) };
-            GameSetup.GameLoadingArts[0].name = "LoadingArt";
+            GameSetup.GameLoadingArts = new List<Sprite> { Placeholder("LoadingArt") };
             GameSetup.GAME_WORLDS.Add(new SO_GameWorlds { DEV_name = "World", WORLD_ID = GameScenes.WorldScene, PLAYER_START_POS = new Vector3(0f, 50f, 0f) });
             // The craft XP that scrapping an item gives.
             GameSetup.SCRAP_SkillUp_BASE = ScriptableObject.CreateInstance<SO_SkillUp>();
@@ -94,6 +93,14 @@ namespace GameHost
             q.BeforeComplete = new A_Core.A_Game_UIEvent();
             q.Q_DATA.Add(new A_SO_QuestDataList { Q_NEED_text = "" });
             return q;
+        }
+
+        // A blank placeholder for a missing piece of art, named so that `show` tells it apart.
+        public static Sprite Placeholder(string name)
+        {
+            Sprite art = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+            art.name = name;
+            return art;
         }
 
         static SO_TWA_TranslateValues Blank(string name)

@@ -146,10 +146,15 @@ namespace GameHost
                 var card = Add<A_Core_ScenarioPanel>("Scenario" + id, menu.transform);
                 card.ScenarioID = id;
                 card.MAIN_MENU = menu;
+                // The button that a section selects when it opens: the scenario's new game, the first creative world's.
+                if (id != 5) card.UI_BTN_NewGame = Add<Button>("UI_BTN_NewGame", card.transform);
+                if (id == 7) menu.UI.S1_MAIN_BTN = card.UI_BTN_NewGame; else if (id == 4) menu.UI.S2_MAIN_BTN = card.UI_BTN_NewGame;
             }
-            // A button prompt (the action key, with its rebound name for the keyboard).
+            // A button prompt (the action key, with its rebound name for the keyboard), with an icon for each pad and key.
             var prompt = Add<A_Core_InpurGetControllerIcon>("PromptAction", menu.transform);
             prompt.OPTIONS = options;
+            foreach (System.Reflection.FieldInfo f in typeof(A_Core_InpurGetControllerIcon).GetFields())
+                if (f.FieldType == typeof(Sprite)) f.SetValue(prompt, GameData.Placeholder(f.Name));
             prompt.BUTTON_TYPE = A_Core_Logic.ControllersIcons.ACTION;
             prompt._checkCustomKeys = true;
             prompt._customNamespace = "PrimaryAction";
@@ -160,6 +165,7 @@ namespace GameHost
             System.IO.Directory.CreateDirectory("/" + translate._path);
             var camera = Add<Camera>("Main Camera");
             camera.tag = "MainCamera";
+            camera.gameObject.AddComponent<AudioListener>();
             options.CAMERA = camera;
             // The pause menu selects its resume button first.
             options.PAUSE_DEFAULT_SELECTED = options.BTN_RESUME = Add<Button>("BTN_RESUME", core);
@@ -172,13 +178,20 @@ namespace GameHost
             Wire(menu.UI.MM_OPTIONS_BTN, menu.BTN_OptionsBtnClick, main);
             Wire(menu.UI.MM_LEADERBOARDS_BTN, menu.BTN_LeaderbosradsBtnClick, main);
             Wire(menu.UI.MM_QUIT, menu.BTN_ExitGameBtnClick, main);
+            // The way into each section.
+            var scenarios = Add<Button>("BTN_SCENARIO");
+            var creative = Add<Button>("BTN_CREATIVE");
+            Wire(scenarios, menu.BTN_ScenarioSelect, main);
+            Wire(creative, menu.BTN_CreativeModeSelect, main);
+            // A pad steps up and down through the main buttons shown.
+            Button[] column = { menu.UI.MM_CONTINUE_BTN, menu.UI.MM_MAIN_BTN, scenarios, creative, menu.UI.MM_OPTIONS_BTN, menu.UI.MM_LEADERBOARDS_BTN, menu.UI.MM_QUIT };
+            for (int i = 0; i < column.Length; i++)
+                column[i].navigation = new Navigation { selectOnUp = i > 0 ? column[i - 1] : null, selectOnDown = i < column.Length - 1 ? column[i + 1] : null };
             // The social links, each opening Steam's overlay on its page.
             Wire(Add<Button>("BTN_INSTAGRAM"), menu.ClickInstagram, main);
             Wire(Add<Button>("BTN_TWITTER"), menu.ClickTwitter, main);
             Wire(Add<Button>("BTN_FACEBOOK"), menu.ClickFacebook, main);
-            // The way into each section, and each section's cards: the scenario (7) and the two creative worlds.
-            Wire(menu.UI.S1_MAIN_BTN, menu.BTN_ScenarioSelect, main);
-            Wire(menu.UI.S2_MAIN_BTN, menu.BTN_CreativeModeSelect, main);
+            // Each section's cards: the scenario (7) and the two creative worlds.
             foreach (A_Core_ScenarioPanel card in menu.GetComponentsInChildren<A_Core_ScenarioPanel>())
             {
                 card.transform.SetParent((card.ScenarioID == 7 ? menu.UI.UI_SECTION_1 : menu.UI.UI_SECTION_2).transform, false);
@@ -270,6 +283,7 @@ namespace GameHost
             }
             foreach (GameObject part in new[] { options.LB_PERSONAL, options.LB_ONLY_FRIEND.gameObject, options.LB_LOADING })
                 part.transform.SetParent(options.LB_CONTAINER.transform, false);
+            Under(options.LB_PERSONAL, options, "LNG_LB_PERSONAL", "LNG_LB_P_", "PD_");
             Wire(Add<Button>("BTN_NEXT_LEADERBOARDS"), options.BTN_NextLeaderboards, options.LB_CONTAINER);
             Wire(Add<Button>("BTN_PREV_LEADERBOARDS"), options.BTN_PrevLeaderboards, options.LB_CONTAINER);
             Wire(Add<Button>("BTN_CLOSE_LEADERBOARDS"), options.BTN_CloseLeaderboards, options.LB_CONTAINER);

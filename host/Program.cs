@@ -1,7 +1,7 @@
 // The start: does the engine's part for the game's scripts. It registers the scene builders, loads
 // scene 0 and runs the player loop, reading a user's actions from standard input, one a line:
-//   call [<object>] <Class>.<Method> [args]   click the shown, interactable control (or fire the scene's
-//                                  event) wired to that method, on the named control or listener object
+//   call [<object>] <Class>.<Method> [args]   click the shown, interactable control wired to that
+//                                  method, on the named control or listener object
 //   set <object> <value>           drag a shown slider, click a toggle (true/false) or pick a dropdown option
 //   set <object> <Class>.<field> <value>  tick or type an inspector field of one of the game's tools
 //                                  (A_Core_TranslateExportImport, A_Core_Client.resetStats, A_Dev_*)

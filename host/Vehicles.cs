@@ -415,7 +415,7 @@ namespace GameHost
                 A_Interact pad = WorldObject<A_Interact>("Helipad" + i, GameData.Helipad, new Vector3(i == 0 ? -100f : 100f, LandHeight + 1f, 80f));
                 zone.HELIPADs.Add(new A_Helipads { helipadExitPoint = pad.transform, POI = places[i] });
             }
-            zone.LogoNormal = zone.LogoSmall = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+            zone.LogoNormal = zone.LogoSmall = GameData.Placeholder("ZoneLogo");
         }
     }
 }

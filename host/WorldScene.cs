@@ -187,7 +187,7 @@ namespace GameHost
             master.AUDIO.NI_MA = master;
             Each<A_Core_Audio_clips>(master.AUDIO, (name, clips) =>
             {
-                clips.gameObject.AddComponent<AudioSource>();
+                clips.AS = clips.gameObject.AddComponent<AudioSource>();
                 clips.CLIP = new[] { AudioClip.Create(name, 1, 1, 44100, false) };
             });
 
@@ -205,6 +205,7 @@ namespace GameHost
             player.AddComponent<vp_FPPlayerDamageHandler>();
             var camera = Add<Camera>("PlayerCamera", player.transform);
             camera.tag = "MainCamera";
+            camera.gameObject.AddComponent<AudioListener>();
             camera.gameObject.AddComponent<vp_FPCamera>();
             camera.gameObject.AddComponent<vp_FPInteractManager>();
             core.PLAYER_CAMERA = camera;
@@ -287,7 +288,9 @@ namespace GameHost
             foreach (FieldInfo f in typeof(A_UI).GetFields())
                 if (f.FieldType == typeof(GameObject) && f.Name.EndsWith("_Container")) f.SetValue(ui, Add<RectTransform>(f.Name, ui.UI_MAIN.transform).gameObject);
             ui.UI_PlayerStats_Container.SetActive(false);
+            // The HUD is hidden until the game's first check of the Hide UI setting shows it.
             var hud = Add<RectTransform>("HUD", ui.transform).gameObject;
+            hud.SetActive(false);
             core.HidableUI_GO.Add(hud);
             for (int i = 0; i < 5; i++)
             {
@@ -471,8 +474,14 @@ namespace GameHost
                 Under(panel.PerksPanel, panel, "Perk");
             }
             foreach (A_UI_ItemSlot itemSlot in ui.GetComponentsInChildren<A_UI_ItemSlot>(true)) Under(itemSlot._tradeBoxNEW, itemSlot, "_tradeBoxText");
-            // The game-over screen's button back to the menu.
+            // The game-over screen, hidden until the game shows it, with its button back to the menu.
             Wire(Add<Button>("BTN_GAME_OVER"), logic.CORE_UI.BTN_GameOverBackToMainMenuBtnClick, ui.GameOver);
+            ui.GameOver.SetActive(false);
+            // The clip players under the music, the ambience and the special ambience that they play in.
+            A_Core_Audio audio = master.AUDIO;
+            Under(audio.GO_MUSIC, audio, "MUSIC_");
+            Under(audio.GO_AMBIENT, audio, "AMBIENT_", "WIND");
+            Under(audio.GO_AMBIENT_SPECIAL, audio, "BIRDS_", "FOREST_RANDOM", "INSECT_", "DUNGEON_RANDOM");
             WorldScenario(core, scene);
             WorldItems(core, scene);
             WorldVehicles(core, scene);

@@ -22,9 +22,11 @@ namespace Game.Tests
             Assert.Equal(0.5f, AudioListener.volume, 3);                 // the default master volume, 50
             Assert.Equal("FOREST_DAY", Master.AUDIO.MIXER.currentSnapshot.name);
 
-            Do("key Escape", "call A_Core_Options.BTN_OpenSettings", "set UI_MASTER_VOLUME 80", "call A_Core_Options.BTN_Back", "frames 30",
-                "call A_Core_Options.BTN_Resume", "frames 2");
-            Assert.Equal(0.8f, AudioListener.volume, 3);
+            Do("key Escape", "call A_Core_Options.BTN_OpenSettings", "set UI_MASTER_VOLUME 80", "set UI_MUSIC_VOLUME 60", "set UI_AMBIENT_VOLUME 40",
+                "call A_Core_Options.BTN_Back", "frames 30", "call A_Core_Options.BTN_Resume", "frames 2");
+            Assert.Contains("listener volume 0.80", Show("PlayerCamera"));
+            Assert.Contains("volume 0.15", Show("MUSIC_FOREST"));                       // 60 / 4 / 100
+            Assert.Contains("volume 0.10", Show("BIRDS_DAY"));
 
             Application.StandInSetFocus(false);
             EngineLoop.Run(2);

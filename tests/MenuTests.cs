@@ -77,8 +77,11 @@ namespace Game.Tests
             Assert.True(options.ST_GENERAL2.activeSelf && !options.ST_GENERAL.activeSelf);
             Do("call A_Core_Options.BTN_Back", "frames 36");
             Assert.False(options.SettingsShow || options.OPTIONS_UI.activeSelf);
+            Do("call GameObject.SetActive");                // no control shows the save question
+            Assert.False(Menu.AnySaveExist_GO.activeSelf);
 
-            Do("call A_Core_MainMenu.BTN_ScenarioSelect", "frames 1");
+            // A pad steps up from the options button to the scenarios' and clicks it.
+            Do("axis Vertical 1", "frames 1", "axis Vertical 0", "frames 1", "axis Vertical 1", "frames 1", "axis Vertical 0", "button Action", "frames 30");
             A_Core_MainMenu menu = Menu;
             Assert.Equal(A_Core_MainMenu_ActivePart.SECTION_1, menu.ACTIVE_PART);
             Assert.True(menu.itsScenario && menu.UI.UI_SECTION_1.activeSelf && menu.UI.BACK_BTN.gameObject.activeSelf);
@@ -97,7 +100,10 @@ namespace Game.Tests
             Assert.True(menu.UI.UI_SECTION_2.activeSelf && !menu.UI.UI_MAIN_MENU.activeSelf);
             Assert.Equal(0, EngineLoop.ExceptionCount);
 
-            Do("button Cancel", "frames 30", "call A_Core_MainMenu.BTN_ExitGameBtnClick");
+            // Back on the main menu's new game, the pad steps down to quit.
+            Do("button Cancel", "frames 30");
+            for (int i = 0; i < 5; i++) Do("axis Vertical -1", "frames 1", "axis Vertical 0", "frames 1");
+            Do("button Action");
             Assert.True(EngineLoop.QuitRequested);
         }
 
@@ -280,13 +286,13 @@ namespace Game.Tests
             Assert.Equal(A_Core_Logic.Controllers.DUALSHOCK_CONTROLLER, o.CONTROLLER);
             Assert.Equal(("Action PS", "Cancel PS"), (Menu.InputModule.submitButton, Menu.InputModule.cancelButton));
             Assert.Equal(1, vp_Input.ControlType);
-            Assert.Same(prompt.PS_X, prompt.ICON.sprite);
+            Assert.Contains("ICON sprite PS_X", Show("PromptAction"));
             Assert.Contains("LNG_GAMEPAD_DETECTED \"EN MAIN_MENU 12\"", Show("MainMenu"));
 
             Do("joystick Controller (Xbox One For Windows)", "frames 150");
             Assert.Equal(A_Core_Logic.Controllers.GAMEPAD, o.CONTROLLER);
             Assert.Equal(("Action", "Cancel"), (Menu.InputModule.submitButton, Menu.InputModule.cancelButton));
-            Assert.Same(prompt.XBOX_A, prompt.ICON.sprite);
+            Assert.Contains("ICON sprite XBOX_A", Show("PromptAction"));
 
             Do("joystick", "frames 150");                // unplugged: the keyboard and mouse again
             Assert.Equal(A_Core_Logic.Controllers.KEYBOARD, o.CONTROLLER);
@@ -380,6 +386,7 @@ namespace Game.Tests
             foreach (A_Core_LNG lng in Enum.GetValues(typeof(A_Core_LNG)).Cast<A_Core_LNG>().Where(l => l < A_Core_LNG.NONE))
                 Assert.Equal(rows, File.ReadAllLines(TranslateFile(lng)).Length);
             Assert.Contains("MAIN_MENU#1,,,,", File.ReadAllLines(TranslateFile(A_Core_LNG.DE)));
+            Assert.Equal("A_Core_TranslateExportImport.IMPORT_LNG takes a value", Log(() => Do("set " + Tool + "IMPORT_LNG German")).Trim());
 
             File.WriteAllText(TranslateFile(A_Core_LNG.DE),
                 "term;translation;english;description;\n\nMAIN_MENU#1;Neues Spiel;New game;edited;\nSETTINGS#2;Lautstärke;;x;\n");

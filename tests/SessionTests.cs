@@ -220,8 +220,9 @@ namespace Game.Tests
         public void ScenarioDeathIsTheGameOverWhoseButtonGoesBackToTheMenuWithoutTheSave()
         {
             StartProgram();
-            Do("call A_Core_MainMenu.BTN_ScenarioSelect", "frames 1", "call Scenario7 A_Core_ScenarioPanel.BTN_ScenarioNewGame");
+            Do("call A_Core_MainMenu.BTN_ScenarioSelect", "frames 30", "button Action");   // the section's own new game
             A_GameCore core = WaitReady().GAME_CORE;
+            Assert.Equal("GameOver (hidden)", Show("GameOver").Trim());
             Do("key Escape", "call A_Core_Options.BTN_Save", "frames 60", "enter SpawnZone");
             Assert.True(File.Exists(SaveFile("_gameScenario00")));
             RunSeconds(1);
@@ -265,6 +266,19 @@ namespace Game.Tests
             Assert.False(Find<A_Core_MainMenu>().UI.MM_CONTINUE_BTN.gameObject.activeSelf);
         }
 
+        // Job 4: Hide UI, set in the menu's settings, hides the HUD from the world's start; its key shows it.
+        [Fact]
+        public void HideUISettingHidesTheHudFromTheWorldsStartAndItsKeyShowsIt()
+        {
+            StartProgram();
+            Do("frames 330", "call A_Core_MainMenu.BTN_OptionsBtnClick", "call A_Core_Options.BTN_NextSettings", "set UI_HIDE_UI true",
+                "call A_Core_Options.BTN_Back", "frames 36", "call A_Core_MainMenu.BTN_MainBtnClick");
+            WaitReady();
+            Assert.Equal("HUD (hidden)", Show("HUD").Trim());
+            Do("key F10", "frames 1");
+            Assert.Contains("PLAYER_LV", Show("HUD"));
+        }
+
         // The clock shows the hour rounded up, in the 24-hour format or, chosen in the pause menu's
         // settings, the 12-hour one, afternoon and morning.
         [Fact]
@@ -273,7 +287,7 @@ namespace Game.Tests
             var game = NewGameReady();
             Assert.Contains("HourText \"13:00\"", Show("A_Core_GameUI"));
             Do("key Escape", "call A_Core_Options.BTN_OpenSettings", "call A_Core_Options.BTN_NextSettings", "set UI_HOURS_FORMAT 1",
-                "call A_Core_Options.BTN_Back", "frames 30", "call A_Core_Options.BTN_Resume", "frames 40");
+                "set UI_LANGUAGE " + (int)A_Core_LNG.KO, "call A_Core_Options.BTN_Back", "frames 30", "call A_Core_Options.BTN_Resume", "frames 40");
             Assert.Contains("HourText \"1:00 <size=9>PM.</size>\"", Show("A_Core_GameUI"));
             Do("look Bed", "button PrimaryAction");
             RunSeconds(game.GAME_CORE.GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 1f);
@@ -281,7 +295,10 @@ namespace Game.Tests
             Do("look Bed", "button PrimaryAction");
             RunSeconds(game.GAME_CORE.GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 1f);
             Assert.Contains("HourText \"5:00 <size=9>AM.</size>\"", Show("A_Core_GameUI"));
-            Assert.EndsWith(game.Day.ToString(), game.CORE_UI.DayText.text);
+            // In Korean the day's number comes first, on the clock and on the new day's banner.
+            SleepTillTheNextDay();
+            Assert.StartsWith("2 ", game.CORE_UI.DayText.text);
+            Assert.Equal(game.CORE_UI.DayText.text, game.CORE_UI.NewDayCome_DayText.text);
         }
     }
 }

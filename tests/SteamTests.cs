@@ -55,6 +55,7 @@ namespace Game.Tests
 
             A_Core_LB_Data week = Options.LB_SURVIVE_Data_Week, global = Options.LB_SURVIVE_Data, empty = Options.LB_COINS_Data;
             Assert.True(Options.LB_CONTAINER.activeSelf);
+            Assert.Contains("LNG_LB_P_01 \"EN LEADERBOARDS 6\"", Show("LB_PERSONAL"));    // the first page, the player's own
             Assert.Equal(Enumerable.Range(0, 10).Select(i => "P" + i), week.VALUES.Select(v => v.UI_Player.text));
             Assert.Equal(N(100), week.VALUES[0].UI_Score.text);
             Assert.Equal(A_Core_Logic.LB_WeekBonusGetAsString(SteamLeaderBoard.STAT_WEEK_SURVIVE_DAYS, 1), week.VALUES[0].UI_Bonus.text);

@@ -186,7 +186,10 @@ namespace A_Core
 
         public void NewDayCome()
         {
-            NewDayCome_DayText.text = LNG_DAY + " " + GAME_CORE.Day;
+            if (GAME_CORE.OPTIONS.LNG == A_Core_LNG.KO)
+                NewDayCome_DayText.text = GAME_CORE.Day + " " + LNG_DAY;
+            else
+                NewDayCome_DayText.text = LNG_DAY + " " + GAME_CORE.Day;
             NewDayCome_Anim.Play();
             NewDayCome_Audio.Play();
         }
