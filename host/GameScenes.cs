@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using A_Core;
 using A_Game;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -46,7 +47,7 @@ namespace GameHost
         static void Wire(Button button, UnityAction click, GameObject panel = null)
         {
             if (panel != null) button.transform.SetParent(panel.transform, false);
-            UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(button.onClick, click);
+            UnityEventTools.AddVoidPersistentListener(button.onClick, click);
         }
 
         // The engine elements that a component's own UI and visuals are made of.

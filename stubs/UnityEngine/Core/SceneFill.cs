@@ -3,7 +3,7 @@
 // GameObject, a component of the engine or of the game, an asset (a ScriptableObject). What is a value
 // gets its blank form: a list or array becomes empty, a string "", a [Serializable] class a new
 // instance (filled the same way), a listed [Serializable] element is filled like a field, art (Sprite,
-// // AudioClip, Material, ...) a blank placeholder. The fill creates no component. A scene builder may
+// AudioClip, Material, ...) a blank placeholder. The fill creates no component. A scene builder may
 // name the game's types of which its scene holds one (Link): a null field of such a type points at
 // that one object when the scene holds exactly one. Engine stand-in components are left as they are.
 using System;

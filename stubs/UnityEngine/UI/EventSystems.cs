@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.EventSystems (engine, not rebuilt): the EventSystem that keeps the current
-// selection (and tells ISelectHandler/IDeselectHandler components), event data, handler interfaces, and
-// the input modules; StandaloneInputModule sends Submit to the selected object and moves the selection
-// along explicit navigation from the Input axes/buttons it names. No pointer raycasting (nothing is drawn).
+// selection (and tells ISelectHandler/IDeselectHandler components), event data, handler interfaces
+// (IPointerClickHandler among them), the EventTrigger whose entries call their events on a click,
+// select, deselect or submit, and the input modules; StandaloneInputModule sends Submit to the selected
+// object and moves the selection along explicit navigation from the Input axes/buttons it names. No
+// pointer raycasting (nothing is drawn).
 using System.Collections.Generic;
 using UnityEngine.UI;
 
