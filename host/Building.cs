@@ -3,7 +3,7 @@
 // wall with a wood and a stone variant, a foundation that needs craft level 2, the raft's floor), a field box
 // with two slots, two seeds and a bottle of salt water to hold, a purifier by a campfire, a quest board with a get,
 // a kill and a daily notice, two perks (parent and child), a collect goal and a milestone, and the
-// building tool's tutorial.
+// tutorials of the building tool, the mailbox and the delivery truck.
 using System.Collections.Generic;
 using A_Game;
 using uConstruct;
@@ -41,10 +41,13 @@ namespace GameHost
         static partial void RegisterBuilding()
         {
             // The building tool is picked up into the weapon list as a tool (held as the camera's BuildingTool
-            // weapon); its tutorial shows once. The raft's building tool builds the raft's pieces.
+            // weapon, equipped and put away there); its tutorial shows once, as the mailbox's and the delivery
+            // truck's do. The raft's building tool builds the raft's pieces.
             RaftTool = Item("RaftTool", "106", _item_Family.weapon, _item_subFamily.weapon_tool, 1);
             RaftTool._itemSpecialFamily = _item_subFamily.buildingTool;
             RaftTool._itemSpecialFamilySub = _item_subFamily.btRaft;
+            InInventory(RaftTool, _inv_actionSystemName.Equip, _input_key.primary);
+            InInventory(RaftTool, _inv_actionSystemName.UnEquip, _input_key.primary);
             Tutorials = new List<SO_TutorialEnumStates> { ScriptableObject.CreateInstance<SO_TutorialEnumStates>() };
             Tutorials[0].TYPE = _tutorialType.BuildingTool;
             Tutorials[0].Title = "BuildingTool";
@@ -52,6 +55,9 @@ namespace GameHost
             Tutorials.Add(Object.Instantiate(Tutorials[0]));   // the mailbox's, once too
             Tutorials[1].TYPE = _tutorialType.Mailbox;
             Tutorials[1].Title = "Mailbox";
+            Tutorials.Add(Object.Instantiate(Tutorials[0]));   // the delivery truck's, once too
+            Tutorials[2].TYPE = _tutorialType.Car_DeliveryTruck;
+            Tutorials[2].Title = "DeliveryTruck";
 
             // The building pieces' items, and the craft level that the foundation asks for.
             Wall = Item("Wall", "100", _item_Family.building);
@@ -104,14 +110,17 @@ namespace GameHost
             Campfire = Item("Campfire", "123", _item_Family.FirePlace);
             Campfire.InteractObject_Action.Add(Action(_wo_actionSystemName.Ignite, _input_key.primary, Needs(Wood, 1)));
 
-            // The quest board's notices, each holding its quest: get three pieces of wood (rewarded with food
-            // and experience), kill one enemy, and a daily wait that the board offers again each day.
+            // The quest board's notices, each holding its quest: get three pieces of wood (rewarded with food,
+            // experience and a level of the forest's reputation), kill one enemy, and a daily wait that the
+            // board offers again each day.
             GetWoodQuest = Quest(100, _questType.Get);
             GetWoodQuest.Q_NAME = "GetWood";
             GetWoodQuest.Q_DATA[0].Q_NEED_item = Wood;
             GetWoodQuest.Q_DATA[0].Q_NEED_units = 3;
             GetWoodQuest.Q_RewardPlayerExp = 50;
             GetWoodQuest.Q_REWARDS.Add(Needs(Food, 1));
+            GetWoodQuest.Q_RewardForFaction = _faction.Forest;
+            GetWoodQuest.Q_RewardFactionValue = 12550;   // a level's worth (10000 x 1.255)
             KillQuest = Quest(101, _questType.Kill);
             KillQuest.Q_NAME = "Kill";
             KillQuest.Q_DATA[0].Q_NEED_units = 1;
@@ -233,13 +242,13 @@ namespace GameHost
             core.GAME_BUILDING_CATEGORIES = GameData.BuildingCategories;
             core.BUILDING_SYSTEM.playerCamera = core.PLAYER_CAMERA;
 
-            // The building tools on the ground: taken as the camera's BuildingTool weapon (key Alpha8 holds it),
-            // and gone for good once taken.
+            // The building tools on the ground, a few metres off the animals' path: taken as the camera's
+            // BuildingTool weapon (key Alpha8 holds it), and gone for good once taken.
             vp_ItemType toolType = core.PLAYER_CAMERA.transform.Find("BuildingTool").GetComponent<vp_ItemIdentifier>().Type;
             foreach (var (name, item, z) in new[] { ("BuildingToolPickup", GameData.BuildingTool, 0f), ("RaftToolPickup", GameData.RaftTool, -4f) })
             {
                 item.MAT_Bonus._vpItemType = toolType;
-                var tool = Solid<A_Interact>(name, new Vector3(6f, 50f, z), new Vector3(0.5f, 0.2f, 0.5f));
+                var tool = Solid<A_Interact>(name, new Vector3(10f, 50f, z), new Vector3(0.5f, 0.2f, 0.5f));
                 WorldItem(tool, item);
                 tool._pickUp = tool.gameObject.AddComponent<vp_ItemPickup>();
                 tool.gameObject.AddComponent<vp_ItemIdentifier>().Type = toolType;

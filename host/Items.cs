@@ -98,6 +98,7 @@ namespace GameHost
             // The pistol shoots its ammo in the player's handgun slot (its weapon type is the scene's,
             // set by WorldItems); pistol and vest are equipped, put away and repaired with stone.
             PistolAmmo = Ammo("PistolAmmo", "9");
+            PistolAmmo.MAT_Bonus.Damage = 1;   // the pistol's damage times 1
             // The ammo of the other shooting weapons, which the ammo counts keep.
             RifleAmmo = Ammo("RifleAmmo", "16");
             ShotgunAmmo = Ammo("ShotgunAmmo", "17");
@@ -119,6 +120,8 @@ namespace GameHost
             }
             BuildingTool = Item("BuildingTool", "11", _item_Family.weapon, _item_subFamily.weapon_tool, 1);
             BuildingTool._itemSpecialFamily = _item_subFamily.buildingTool;
+            InInventory(BuildingTool, _inv_actionSystemName.Equip, _input_key.primary);
+            InInventory(BuildingTool, _inv_actionSystemName.UnEquip, _input_key.primary);
             CarrotSeed = Item("CarrotSeed", "12", _item_Family.seed);
             PotatoSeed = Item("PotatoSeed", "13", _item_Family.seed);
 
@@ -216,10 +219,17 @@ namespace GameHost
 
         static partial void WorldItems(A_GameCore core, int scene)
         {
-            // The pistol is held in the player's handgun slot, and its ammo counted there. The armour list
-            // has one open slot. The player's stats name the level and skills.
+            // The pistol is held in the player's handgun slot, and its ammo counted there and loaded into its
+            // bank by a reload (its clip). The armour list has one open slot. The player's stats name the level
+            // and skills.
             core.UI.ArmorList._curAvailableSlots = 1;
-            GameData.Pistol.MAT_Bonus._vpItemType = core.PLAYER_CAMERA.transform.Find("Handgun").GetComponent<vp_ItemIdentifier>().Type;
+            Transform handgun = core.PLAYER_CAMERA.transform.Find("Handgun");
+            var bank = (vp_UnitBankType)handgun.GetComponent<vp_ItemIdentifier>().Type;
+            GameData.Pistol.MAT_Bonus._vpItemType = bank;
+            bank.Unit = (vp_ItemType)GameData.PistolAmmo.MAT_Bonus._vpItemType;
+            var reload = new AnimationClip { name = "HandgunReload" };
+            handgun.gameObject.AddComponent<Animation>().AddClip(reload, reload.name);
+            handgun.gameObject.AddComponent<vp_FPWeaponReloader>().AnimationReload = reload;
             core.AMMO._ammoHandgun = GameData.PistolAmmo;
             core.AMMO._ammoRifle = GameData.RifleAmmo;
             core.AMMO._ammoShotgun = GameData.ShotgunAmmo;
@@ -250,14 +260,18 @@ namespace GameHost
             Box("BankBox", GameData.Bank);
             Box("PostBox", GameData.MailBox);
 
-            // The trader of the forest faction, who sells food and medkits to a player of its first reputation level.
-            var shop = Box("Trader", GameData.Shop);
-            var trader = shop.TRADER = shop.gameObject.AddComponent<A_Trader>();
-            shop.GetComponent<A_Item>()._Trader = trader;
-            trader._interact = shop;
-            trader.FACTION = GameData.Factions.FactionList.Find(f => f.FACTION == _faction.Forest);
-            trader.ReputationValue = _reputation.Unfriendly;
-            trader.COMODITIES.AddRange(new[] { GameData.Food, GameData.Medkit });
+            // The traders of the forest faction, who sell food and medkits to a player of the reputation level
+            // they ask for: the first level, and the second (Trader2).
+            foreach (var (name, asks) in new[] { ("Trader", _reputation.Unfriendly), ("Trader2", _reputation.Neutral) })
+            {
+                var shop = Box(name, GameData.Shop);
+                var trader = shop.TRADER = shop.gameObject.AddComponent<A_Trader>();
+                shop.GetComponent<A_Item>()._Trader = trader;
+                trader._interact = shop;
+                trader.FACTION = GameData.Factions.FactionList.Find(f => f.FACTION == _faction.Forest);
+                trader.ReputationValue = asks;
+                trader.COMODITIES.AddRange(new[] { GameData.Food, GameData.Medkit });
+            }
 
             // The biomes the player walks into, and a warm zone.
             foreach (var (name, biome) in new[] { ("ForestBiome", A_Core_Logic.Biome.FOREST), ("SnowBiome", A_Core_Logic.Biome.SNOW), ("DesertBiome", A_Core_Logic.Biome.DESERT) })

@@ -81,7 +81,7 @@ namespace GameHost
             Truck.Prefab = GameScenes.CarPrefab(Truck);
             CarParts.Prefab = GameScenes.PickUpPrefab(CarParts);
 
-            // The enemy car's drivers: two or three of one kind, always.
+            // The enemy car's drivers: two of one kind, always (the spawner's count leaves out _max).
             CarDrivers = ScriptableObject.CreateInstance<SO_SpawnAnimal>();
             CarDrivers.DATA.Add(new A_spawnAnimal { name = "Driver", TYPE = A_EnemyAiType.Animal, _prefabs = GameScenes.DriverPrefab(), _chance = 100, _min = 2, _max = 3 });
 

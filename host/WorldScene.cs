@@ -251,7 +251,8 @@ namespace GameHost
             core.PlayerController = root.AddComponent<A_PlayerController>();
             core.AMMO = root.AddComponent<A_InventoryAmmo>();
 
-            // The world map, with its icon prefabs: each an image with its icon script and marks.
+            // The world map, with its icon prefabs: each an image with its icon script and marks (its attack's
+            // fill and text in its attack container), and a button that selects it (the place's name read).
             core.WORLD_MAP = Add<A_WorldMap>("WorldMap");
             core.WORLD_MAP.CORE = core;
             foreach (FieldInfo f in typeof(A_WorldMap).GetFields())
@@ -265,6 +266,8 @@ namespace GameHost
                 iconUI.BAD = Add<RectTransform>("BAD", icon.transform).gameObject;
                 iconUI.ATK_Container = Add<RectTransform>("Attack", icon.transform).gameObject;
                 Elements(iconUI, icon.transform);
+                Under(iconUI.ATK_Container, iconUI, "ATK_");
+                Wire(icon.AddComponent<Button>(), iconUI.Select);
             }
 
             // The world's sectors: a 3 x 3 grid of 500 m squares centred on the origin, shown near the camera.
@@ -361,6 +364,9 @@ namespace GameHost
             ui.UI_PlayerPerksDefaultSelect = ui.PlayerPerks._myUI._slots[0]._button;
             ui.UI_CraftDefaultSelect = ui.Craft._myInventory._myUI._slots[0]._button;
             Each<A_CanvasAlpha>(ui);
+            // The UI's colours: the map's icons (lost, liberated, managed), the slots' marks, the fills.
+            ui.ColorRed = Color.red; ui.ColorRedLight = new Color(1f, 0.5f, 0.5f); ui.ColorGreen = Color.green; ui.ColorCyan = Color.cyan;
+            ui.ColorYellow = Color.yellow; ui.ColorOrange = new Color(1f, 0.5f, 0f); ui.ColorGrayLight = new Color(0.75f, 0.75f, 0.75f); ui.ColorGrayDark = Color.gray;
             // The notes panel with its four rows for the items a task needs.
             ui.UI_NOTES = Add<A_UI_NoteItems>("UI_Notes", ui.transform);
             for (int i = 0; i < 4; i++)
@@ -457,18 +463,28 @@ namespace GameHost
             // set what their objects hold.
             SceneElements();
             // Each part lies under the panel that shows and hides it: the boxes' and the trader's titles and
-            // infos; the HUD's bars, credits and ammo; a weapon's stats, the durability and the perk texts in
+            // infos; the travel map in the inventory UI; the HUD's bars, credits and ammo (its texts in the ammo
+            // panel, in its base with the durability); a weapon's stats, the durability, the prices (the store's in
+            // their panel; the stack's and this item's in their groups), the collectibles' and the perk texts in
             // the item info panels; each slot's trade texts in its trade box.
             Under(ui.UI_ActiveStorageBox_Container, ui, "UI_ActiveStorageBoxTitle");
             Under(ui.UI_ActiveTrader_Container, ui, "UI_ActiveTraderCreditsInfo", "UI_ActiveTraderTitle");
             Under(ui.UI_MailBox_Container, ui, "UI_MailBox_NextItemsInfo");
+            Under(ui.UI_MAIN, core.TRAVEL, "CONTAINER");
             Under(hud, core.UI_STATS, "PLAYER_LV", "HP", "ST", "HLAD", "ZIZEN", "UNAVA", "O2", "WARM", "CHLAD", "HORKO", "RESIST", "CREDI");
-            Under(hud, ui, "UI_Ammo");
+            Under(hud, ui, "UI_AmmoBase");
+            Under(ui.UI_AmmoBase, ui, "UI_Ammo");
+            Under(ui.UI_Ammo, ui, "UI_AmmoUnits", "UI_AmmoIco");
             foreach (A_UI_ItemInfoPanel panel in new[] { info, craftInfo })
             {
                 Under(panel.WeaponsStatsContainer, panel, "W_");
                 Under(panel.DURABILITY, panel, "DURABILITY_");
                 Under(panel.PerksPanel, panel, "Perk");
+                Under(panel.CollectiblesRewards, panel, "CollectiblesPerk", "CollectiblesDone");
+                Under(panel.VALUE, panel, "VALUE_");
+                Under(panel.VALUE_Store, panel, "VALUE_Store");
+                panel.VALUE_GO_Stack = new List<GameObject> { panel.VALUE_Stack.gameObject, panel.VALUE_StoreStack.gameObject };
+                panel.VALUE_GO_This = new List<GameObject> { panel.VALUE_This.gameObject, panel.VALUE_StoreThis.gameObject };
             }
             foreach (A_UI_ItemSlot itemSlot in ui.GetComponentsInChildren<A_UI_ItemSlot>(true)) Under(itemSlot._tradeBoxNEW, itemSlot, "_tradeBoxText");
             // The game-over screen's button back to the menu.

@@ -78,16 +78,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RaftToolBuildsTheRaftsFloor()
+        public void RaftToolTakenWhileTheBuildingToolIsHeldIsEquippedFromTheWeaponListAndBuildsTheRaftsFloor()
         {
             A_GameCore core = NewGame().GAME_CORE;
             int Floors() => Object.FindObjectsOfType<uConstruct.BaseBuilding>().Count(b => b.ITEM == GameData.RaftFloor && b.isPlaced);
             int floors = Floors();
-            Do("look WoodPile", "button PrimaryAction", "look RaftToolPickup", "button Cancel", "frames 70", "button PrimaryAction", "frames 150");
+            void Equip(int slot) => Do("key Tab", "frames 20", "call A_UI.ClickWeaponListShow", $"call WeaponList/Slot{slot} A_UI_ItemSlot.Select", "button InvPrimary",
+                "frames 20", "key Tab", "frames 30", "key Alpha8", "frames 3");
+            Do("look WoodPile", "button PrimaryAction", "look BuildingToolPickup", "button Cancel", "frames 70", "button PrimaryAction", "key Alpha8", "frames 3",
+                "look RaftToolPickup", "button PrimaryAction", "frames 150");
+            Assert.NotEqual(_item_subFamily.btRaft, core.BUILDING_SYSTEM.BUILDING_MODE);   // the building tool still held
+            Equip(1);
             Assert.Equal(_item_subFamily.btRaft, core.BUILDING_SYSTEM.BUILDING_MODE);
             Do("key RightBracket", "frames 2", "look RaftFloor", "key Mouse0", "frames 2");
             Assert.Equal(floors + 1, Floors());
             Assert.Equal(3, Count(core.UI.GlobalResources, GameData.Wood));
+            Equip(0);
+            Assert.Same(GameData.BuildingTool, core.AMMO._curActiveWeapon._WeaponListData._data);   // back in hand
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
@@ -166,9 +173,13 @@ namespace Game.Tests
             Assert.Equal("TutorialPanel (hidden)\n", Show("TutorialPanel"));
             Assert.Contains("BUILDINGTOOL", Show("UI_Interact"));
 
-            // No points yet: neither the backpack perk nor its child, which also waits for it, is bought.
-            Do("button Inventory", "frames 40", "call A_UI.ClickBackPackPlayerPerksShow", "call PlayerPerks/Slot1 A_UI_ItemSlot.Select", "key Mouse0", "frames 20",
-                "call PlayerPerks/Slot0 A_UI_ItemSlot.Select", "key Mouse0", "frames 20", "button Inventory", "frames 40");
+            // No points yet: neither the backpack perk nor its child, which also waits for it, is bought. The
+            // collectibles' texts stay on their tab.
+            Do("button Inventory", "frames 40", "call A_UI.ClickBackPackPlayerCollectiblesShow", "frames 5");
+            Assert.Contains("Perk Points will be Awarded", Show("ItemInfoPanel"));
+            Do("call A_UI.ClickBackPackPlayerPerksShow", "call PlayerPerks/Slot1 A_UI_ItemSlot.Select", "key Mouse0", "frames 20");
+            Assert.DoesNotContain("Perk Points will be Awarded", Show("ItemInfoPanel"));
+            Do("call PlayerPerks/Slot0 A_UI_ItemSlot.Select", "key Mouse0", "frames 20", "button Inventory", "frames 40");
             Assert.Empty(skills.Perks);
 
             // Two things taken complete the collect goal: 3 perk points, and its notice, which fades.

@@ -168,10 +168,12 @@ namespace Game.Tests
             Do("button Map", "frames 2");
             Assert.True(core.UI.UI_WorldMap_Container.activeSelf);
             Assert.NotNull(attack._poiMapIconUI);
-            Do("button Map");
+            Do("frames 20", "button Map");   // closed (a press within 0.2 s of the opening is not taken)
             RunSeconds(core.GAME_SETUP.POIAttackTime + 1);
             Assert.Null(attack._poiUnderAttack);
             Assert.False(gasStation.DONE || gasStation.ME_SAVE_DATA.DONE || gasStation.ME_SAVE_DATA.underAttack);
+            Do("button Map", "frames 30");
+            Assert.DoesNotContain("%", Show("MAP_ICONs_CONTAINER"));   // its attack's fill and text hidden with their container
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 

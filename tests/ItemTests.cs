@@ -56,14 +56,28 @@ namespace Game.Tests
             Assert.Null(ui.ActiveStorageBoxInteractGO);
             Assert.False(core.PlayerController._input._showUI);
 
-            // The backpack's tabs show its lists.
-            Do("key Tab", "call A_UI.ClickGlobalResourcesShow");
+            // In hand the pistol is reloaded from its ammo; put away, its ammo hides from the HUD.
+            Do("key Alpha1", "button Reload");
+            RunSeconds(1.5f);
+            Assert.Contains("UI_AmmoUnits \"008 | 008\"", Show("HUD"));
+            Assert.Contains("UI_AmmoUnitsInInventory \"008\"", Show("HUD"));
+            Do("key Backspace", "frames 2");
+            Assert.DoesNotContain("008", Show("HUD"));
+            Do("key Alpha1", "frames 2");
+
+            // The backpack's tabs show its lists; a resource shows no prices, the bottle's left behind.
+            Do("key Tab", "frames 20");
+            Assert.Contains("VALUE_One", Show("ItemInfoPanel"));
+            Do("call A_UI.ClickGlobalResourcesShow", "call GlobalResources/Slot0 A_UI_ItemSlot.Select");
             Assert.Contains("_units \"20\"", Show("GlobalResources"));
+            Assert.DoesNotContain("VALUE_", Show("ItemInfoPanel"));
             Do("call A_UI.ClickWeaponListShow");
             Click(ui.WeaponList, GameData.Pistol, "button InvSecondary2");
             Assert.Contains("\"The repair requires 5 pcs Stone you have 20\"", Show("ItemInfoPanel"));
+            Assert.Contains("\"10 x 1\"", Show("ItemInfoPanel"));   // its damage times its ammo's
             Click(ui.WeaponList, GameData.Pistol, "button InvPrimary");
             Assert.False(pistol.AID_weaponSlotData._active);
+            Assert.DoesNotContain("008", Show("HUD"));   // put away from the list, it leaves the hand
             Click(ui.WeaponList, GameData.Pistol, "button InvPrimary");
             Assert.True(pistol.AID_weaponSlotData._active);
             Click(ui.WeaponList, GameData.Pistol, "button InvSecondary");
@@ -142,6 +156,30 @@ namespace Game.Tests
             Click(ui.ActiveTrader, GameData.Food, "button InvPrimary");
             Assert.Equal(0, stats.GetCredits());
             Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
+        public void TheSecondTraderRefusesAPlayerBelowItsReputationAndServesOnceTheWoodQuestRaisesIt()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            A_UI ui = core.UI;
+            TakeAllFromTheStorageBox();
+            Do("look Trader2", "button PrimaryAction");
+            RunSeconds(0.5f);
+            Assert.Equal("SHOP - Forest (Neutral)", ui.UI_ActiveTraderTitle.text);
+            Click(ui.PlayerBackpack, GameData.WaterBottle, "button InvSecondary");   // sold for 6 credits
+            Click(ui.ActiveTrader, GameData.Food, "button InvPrimary");
+            Assert.Contains("REPUTATION", ui.WarningGO_text.text);
+            Assert.Equal(0, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
+
+            Do("button Cancel", "frames 60", "look GetWoodNotice", "button PrimaryAction", "frames 70", "look WoodPile", "button PrimaryAction", "frames 30");
+            Assert.Equal(2, core.PlayerStats.GetReputationLv(_faction.Forest));
+            Do("look Trader2", "button PrimaryAction");
+            RunSeconds(0.5f);
+            Click(ui.ActiveTrader, GameData.Food, "button InvPrimary");
+            Assert.Equal(0, core.PlayerStats.GetCredits());
+            Assert.Equal(2, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));   // the quest's and the one bought
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 

@@ -110,7 +110,13 @@ namespace Game.Tests
         public void Job25_CarDrivenIntoAZoneIsTakenApartRefusedOrDeliveredOnTheNoticesYes(string zone, string carName, string question, int parts, int perks)
         {
             A_GameCore core = carName == "Truck" ? Armed() : NewGame().GAME_CORE;
-            if (carName == "Truck") Liberate("Outpost");   // a liberated outpost gives its truck
+            if (carName == "Truck")   // a liberated outpost gives its truck, whose tutorial shows before its prompt
+            {
+                Liberate("Outpost");
+                Do("look Truck/EnterInteract");
+                Assert.Contains("Title \"DeliveryTruck\"", Show("Tutorial"));
+                Do("button Cancel", "frames 60", "look");
+            }
             int perkPoints = core.PlayerStats.SKILLS.PerkPoints;
             Do("look " + carName + "/EnterInteract", "button PrimaryAction", "frames 60", "enter " + zone + " " + carName);
             Assert.Contains(question, Show("ConfirmNotify/Notify_Container"));
@@ -153,7 +159,7 @@ namespace Game.Tests
             Assert.False(ai._ai._haveDriver);
             Assert.False(ai._vehicle._controller.engineRunning);
             Assert.InRange(ai.transform.position.z, -31f, -29f);
-            Assert.InRange(ai._spawnEnemy._spawned.Count, 2, 3);
+            Assert.Equal(2, ai._spawnEnemy._spawned.Count);   // its two drivers (the count leaves out _max)
             Assert.All(ai._spawnEnemy._spawned, d => Assert.Equal(ai.transform.position + new Vector3(3f, 0f, 0f), d.transform.position));
             for (int i = 0; i < 3 && ai._haveDrivers; i++) Do("look Driver(Clone)", "hold Attack 90", "frames 60");
             Assert.All(ai._spawnEnemy._spawned, d => Assert.True(d == null || d.CurrentHealth <= 0f));
@@ -223,6 +229,9 @@ namespace Game.Tests
             foreach (var type in new[] { _worldMapIconType.Garage, _worldMapIconType.GasStation, _worldMapIconType.Outpost })
                 Assert.Contains(core.WORLD_MAP.Active_MAP_Icons_Rect, i => i.TYPE == type);
             Assert.Contains("UI_Resource_Rewards \"None - Outposts not have all income...\"", Show("WorldMap"));
+            Assert.DoesNotContain("RGBA(0.000, 0.000, 0.000, 0.000)", Show("MAP_ICONs_CONTAINER"));   // the icons in the UI's colours
+            Do("call ICO_Garage(Clone) A_WorldMapIcon_UI.Select");
+            Assert.Contains("INFO_Title \"Garage\"", Show("WorldMap"));
             Do("button Cancel", "frames 30");
 
             core = SaveAndContinue();
@@ -242,14 +251,16 @@ namespace Game.Tests
             Assert.Same(Commands.Find("ZoneScript").GetComponent<A_ZoneSpecificScript>(), core.ZONE_SCRIPT);
             Assert.Equal(2, core.HELIPADs.Count);
             foreach (string place in liberated.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) Liberate(place);
-            Do("look Helipad0", "button PrimaryAction", "frames 10");
-            Assert.Contains("\"GasStation (you are here)\"", Show("TravelMap"));
+            Do("look Helipad0", "button PrimaryAction", "frames 30");
+            Assert.Contains("\"GasStation (you are here)\"", Show("UI_MAIN"));
             Vector3 before = core.PLAYER.transform.position;
 
             Do("call TravelTo" + target + " A_TravelMap.Travel", "frames 5");
             Vector3 at = warning == "" ? Commands.Find("Helipad1").transform.position : before;
             Assert.True((at - core.PLAYER.transform.position).magnitude < 0.01f, "the player at " + core.PLAYER.transform.position);
             if (warning != "") Assert.Contains(warning, Show("WarningGO_text"));
+            Do("button Cancel", "frames 30");
+            Assert.Equal("UI_MAIN (hidden)\n", Show("UI_MAIN"));   // the travel map's rows with it
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 

@@ -2,8 +2,8 @@
 // unit-bank types (ScriptableObjects), the item identifier on a weapon, the item pickup, and the
 // player inventory kept in memory: counts of plain items, unit-bank instances (a weapon with the
 // units loaded in it), the instance that backs a weapon, and the rule that a weapon can only be
-// wielded while the inventory holds its item, and a reload, which fills the weapon's bank up to its
-// capacity from the units of its ammo (the bank type's Unit).
+// wielded while the inventory holds its item (removing the item unwields it), and a reload, which
+// fills the weapon's bank up to its capacity from the units of its ammo (the bank type's Unit).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -121,6 +121,7 @@ public class vp_PlayerInventory : MonoBehaviour
         return true;
     }
 
+    // Removing the item of the wielded weapon unwields it.
     public bool TryRemoveItem(vp_ItemType type, int id)
     {
         if (type == null) return false;
@@ -129,11 +130,15 @@ public class vp_PlayerInventory : MonoBehaviour
             int i = m_UnitBanks.FindIndex(b => b.Type == type && (id == 0 || b.ID == id));
             if (i < 0) return false;
             m_UnitBanks.RemoveAt(i);
-            return true;
         }
-        int n = GetItemCount(type);
-        if (n <= 0) return false;
-        m_Counts[type] = n - 1;
+        else
+        {
+            int n = GetItemCount(type);
+            if (n <= 0) return false;
+            m_Counts[type] = n - 1;
+        }
+        var wielded = Player != null ? Player.WeaponAt(Player.CurrentWeaponIndex.Get()) : null;
+        if (wielded != null && GetItemInstanceOfWeapon(wielded) == null) Player.SetWeapon.TryStart(0);
         return true;
     }
 
