@@ -5,7 +5,9 @@
 // the saves keep, the terrain chunk and the zone scene's own script.
 using System.Collections.Generic;
 using A_Game;
+using UnityEditor.Events;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace GameHost
@@ -190,10 +192,10 @@ namespace GameHost
         {
             var zone = TriggerBox<A_ZoneTrigger>(name, position, new Vector3(8f, 4f, 8f));
             zone._messageType = type;
-            zone._Awake = new UnityEngine.Events.UnityEvent();
-            zone._Start = new UnityEngine.Events.UnityEvent();
-            zone.Enter = new UnityEngine.Events.UnityEvent();
-            zone.Exit = new UnityEngine.Events.UnityEvent();
+            zone._Awake = new UnityEvent();
+            zone._Start = new UnityEvent();
+            zone.Enter = new UnityEvent();
+            zone.Exit = new UnityEvent();
             zone.Enter.AddListener(() => zone.CallCoreAndSendMessageEnter(null));
             zone.Exit.AddListener(zone.CallCoreAndSendMessageExit);
             return zone;
@@ -286,7 +288,7 @@ namespace GameHost
             // The confirm notice shows when a zone asks: its title, description and YES and NO buttons in its container.
             A_ConfirmNotify notify = core.CONFIRM_NOTIFY;
             notify.NotifiShowEvent = new A_Core.A_Game_UIEvent();
-            UnityEditor.Events.UnityEventTools.AddBoolPersistentListener(notify.NotifiShowEvent, notify.Notify_Container.SetActive, true);
+            UnityEventTools.AddBoolPersistentListener(notify.NotifiShowEvent, notify.Notify_Container.SetActive, true);
             notify.UI_Title.transform.SetParent(notify.Notify_Container.transform, false);
             notify.UI_Description.transform.SetParent(notify.Notify_Container.transform, false);
             Wire(Add<Button>("YES"), notify.ClickNotifyYES, notify.Notify_Container);
@@ -334,8 +336,8 @@ namespace GameHost
             var enemyCar = new GameObject("EnemyCar");
             enemyCar.transform.position = new Vector3(-60f, LandHeight, -60f);
             var wake = TriggerBox<A_ZoneTrigger>("EnemyCarZone", new Vector3(-40f, LandHeight, -40f), new Vector3(10f, 4f, 10f));
-            wake.Enter = new UnityEngine.Events.UnityEvent();
-            UnityEditor.Events.UnityEventTools.AddBoolPersistentListener(wake.Enter, enemyCar.SetActive, true);
+            wake.Enter = new UnityEvent();
+            UnityEventTools.AddBoolPersistentListener(wake.Enter, enemyCar.SetActive, true);
             enemyCar.SetActive(false);
             A_VehicleMain enemy = Car(enemyCar, GameData.Car);
             var ai = enemyCar.AddComponent<A_VehicleAI>();
@@ -391,7 +393,7 @@ namespace GameHost
             {
                 var row = Add<Button>("TravelTo" + zone.POI.name, zone._ROOT.transform);
                 zone.UI_ButtonName.transform.SetParent(row.transform, false);
-                UnityEditor.Events.UnityEventTools.AddStringPersistentListener(row.onClick, core.TRAVEL.Travel, zone.WORLD_ID + "," + zone._helipadID);
+                UnityEventTools.AddStringPersistentListener(row.onClick, core.TRAVEL.Travel, zone.WORLD_ID + "," + zone._helipadID);
             }
 
             // The props the saves keep: car parts lying by the road, and a set of them the

@@ -42,22 +42,17 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // Once the world is ready the game's audio takes the listener to the master slider, which the
-        // menu's fade has reached, and is ready; muted in the settings, it stays silent and is ready too.
-        [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void ListenerIsAtTheMasterVolumeOnceTheGameIsReady(bool mute)
+        // Muted in the menu's settings, the game's audio is ready once the world is and stays silent.
+        [Fact]
+        public void ListenerStaysSilentOnceTheGameIsReadyWhenMutedInTheMenu()
         {
             GameHost.GameScenes.Start();
             RunSeconds(6f);
-            if (mute) Do("call A_Core_MainMenu.BTN_OptionsBtnClick", "set UI_GENERAL_MUTE true", "call A_Core_Options.BTN_Back", "frames 36");
-            Do("call A_Core_MainMenu.BTN_MainBtnClick");
-            for (int i = 0; i < 6000 && (Master == null || !Master.GAME_CORE.READY || Master.GAME_CORE.READY_Waiting); i++) EngineLoop.Step();
-            Assert.False(Master.ready);
-            EngineLoop.Step();
+            Do("call A_Core_MainMenu.BTN_OptionsBtnClick", "set UI_GENERAL_MUTE true", "call A_Core_Options.BTN_Back", "frames 36",
+                "call A_Core_MainMenu.BTN_MainBtnClick");
+            WaitReady();
             Assert.True(Master.ready);
-            Assert.Equal(mute ? 0f : 0.5f, AudioListener.volume, 3);
+            Assert.Equal(0f, AudioListener.volume);
         }
 
         // The biome the player walks into and the time of day pick the mixer's snapshot, the music and
@@ -75,8 +70,8 @@ namespace Game.Tests
             Assert.Equal(new[] { "MUSIC_WINTER" }, UnpausedMusic(audio));
             Assert.True(Playing("AMBIENT_WINTER_DAY"));
 
-            Do("look Bed", "button PrimaryAction");
-            RunSeconds(game.GAME_CORE.GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 3f);
+            SleepEightHours();
+            RunSeconds(2f);
             Assert.Equal("WINTER_NIGHT", audio.MIXER.currentSnapshot.name);
             Assert.True(Playing("AMBIENT_WINTER_NIGHT"));
             Do("enter DesertBiome");

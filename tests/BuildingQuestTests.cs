@@ -14,15 +14,6 @@ namespace Game.Tests
 
         static uConstruct.BaseBuilding Wall() => Object.FindObjectsOfType<uConstruct.BaseBuilding>().SingleOrDefault(b => b.ITEM == GameData.Wall && b.isPlaced);
 
-        // Saves through the pause menu's way back to the menu, then continues the game. A piece in hand
-        // keeps the pause menu shut: the hands are cleaned first.
-        static A_GameCore SaveAndContinue()
-        {
-            Do("key G", "frames 70", "key Escape", "frames 5", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 600", "call A_Core_MainMenu.BTN_ContinueBtnClick");
-            for (int i = 0; i < 6000 && (Find<A_GameCore>() == null || !Find<A_GameCore>().GameREADY); i++) EngineLoop.Step();
-            return Find<A_GameCore>();
-        }
-
         [Fact]
         public void Job21_PieceIsPlacedWithTheToolOnceItsCostIsPaidUpgradedKeptAfterContinueAndRefundedOnDestroy()
         {
@@ -48,6 +39,7 @@ namespace Game.Tests
             Assert.Equal(5, Count(resources, GameData.Wood));
             Vector3 at = Wall().transform.position;
 
+            Do("key G", "frames 70");   // a piece in hand keeps the pause menu shut: the hands are cleaned first
             core = SaveAndContinue();
             uConstruct.BaseBuilding wall = Wall();
             Assert.Equal(at, wall.transform.position);
@@ -69,6 +61,7 @@ namespace Game.Tests
             Do("look BuildingToolPickup", "button Cancel", "frames 70", "button PrimaryAction", "key Alpha8", "frames 3");
             Assert.Same(GameData.BuildingTool, core.AMMO._curActiveWeapon._WeaponListData._data);
 
+            Do("key G", "frames 70");
             core = SaveAndContinue();
             Do("frames 150");
             Assert.Same(GameData.BuildingTool, core.AMMO._curActiveWeapon._WeaponListData._data);

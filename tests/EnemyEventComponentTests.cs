@@ -155,10 +155,8 @@ namespace Game.Tests
         {
             A_GameCore core = Armed();
             var gasStation = Commands.Find("GasStation").GetComponent<A_WorldPOIProgress>();
-            Do("look GasStationEnemyTrigger", "enter GasStation", "enter GasStationEnemyTrigger");
-            RunSeconds(1);
-            Do("look Animal(Clone)", "hold Attack 90");
-            RunSeconds(1);
+            Do("enter GasStation");
+            Liberate("GasStation");
             Assert.True(gasStation.DONE);
 
             var attack = Find<A_OutpostAttackEvent>();

@@ -22,27 +22,52 @@ namespace Game.Tests
 
         protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
-        // Starts the game as the start does and begins a new game from the main menu; returns the
-        // world's game logic once the game is ready (its world loaded and the player's stats running).
+        // Starts the game as the start does and begins a new game from the main menu (see WaitReady).
         protected static A_Core.A_Core_GameBaseLogic NewGame()
         {
             GameHost.GameScenes.Start();
             EngineLoop.Run(30);
-            GameHost.Commands.Call("A_Core_MainMenu.BTN_MainBtnClick");
+            Do("call A_Core_MainMenu.BTN_MainBtnClick");
+            return WaitReady();
+        }
+
+        // Runs until the world being loaded is ready (its world loaded and the player's stats running);
+        // returns its game logic.
+        protected static A_Core.A_Core_GameBaseLogic WaitReady()
+        {
             for (int i = 0; i < 6000 && (Find<A_Game.A_GameCore>() == null || !Find<A_Game.A_GameCore>().GameREADY); i++) EngineLoop.Step();
             return Find<A_Core.A_Core_GameBaseLogic>();
         }
 
-        // The player sleeps in the start's bed, 8 hours at a time, until the next morning's new day.
+        // Saves through the pause menu's way back to the menu, then continues the game.
+        protected static A_Game.A_GameCore SaveAndContinue()
+        {
+            Do("key Escape", "frames 5", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 600", "call A_Core_MainMenu.BTN_ContinueBtnClick");
+            return WaitReady().GAME_CORE;
+        }
+
+        // The player sleeps 8 hours in the start's bed.
+        protected static void SleepEightHours()
+        {
+            Do("look Bed", "button PrimaryAction");
+            RunSeconds(Find<A_Game.A_GameCore>().GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 1f);
+        }
+
+        // The player sleeps, 8 hours at a time, until the next morning's new day.
         protected static void SleepTillTheNextDay()
         {
             A_Core.A_Core_GameBaseLogic game = Find<A_Core.A_Core_GameBaseLogic>();
             int day = game.Day;
-            for (int i = 0; i < 4 && game.Day == day; i++)
-            {
-                Do("look Bed", "button PrimaryAction");
-                RunSeconds(game.GAME_CORE.GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 1f);
-            }
+            for (int i = 0; i < 4 && game.Day == day; i++) SleepEightHours();
+        }
+
+        // The place's guard, woken at its post, is killed with the machete: the place is liberated.
+        protected static void Liberate(string place)
+        {
+            Do("look " + place + "EnemyTrigger", "enter " + place + "EnemyTrigger");
+            RunSeconds(1);
+            Do("look Animal(Clone)", "hold Attack 90");
+            RunSeconds(1);
         }
 
         // A new game, once the supply drop has come and its crate is looted: the bow and an arrow in the

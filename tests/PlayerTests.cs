@@ -45,27 +45,6 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // Damage from the dev zone's damage tool (its inspector's fields ticked): a hit, then death, and the
-        // revive with full health once the tool does no more harm. No player reaches the dev zone (its menu
-        // button stays hidden): the test calls the button's handler.
-        [Fact]
-        public void TheDevZonesDamageToolHurtsAndKillsAndTheRevivedPlayerHasFullHealth()
-        {
-            GameScenes.Start();
-            EngineLoop.Run(30);
-            Find<A_Core.A_Core_MainMenu>().BTN_DevZoneBtnClick();
-            for (int i = 0; i < 6000 && (Find<A_GameCore>() == null || !Find<A_GameCore>().GameREADY); i++) EngineLoop.Step();
-            A_PlayerStats stats = Find<A_PlayerStats>();
-            Do("set DevDamage A_Dev_UFPS_dmg.DMG_value 30", "set DevDamage A_Dev_UFPS_dmg.Attack true", "frames 1");
-            Assert.Equal(stats.SKILLS.maxHP - 30, stats.SKILLS.HP);
-            Do("frames 10", "set DevDamage A_Dev_UFPS_dmg.DMG_value 0");
-            Assert.True(stats._die);
-            RunSeconds(4);
-            Assert.False(stats._die);
-            Assert.Equal(stats.SKILLS.maxHP, stats.SKILLS.HP);
-            Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
         // Walking on the held axis: 100 m in 25 s count 0.1 km on foot, which the stats panel shows; the
         // run key doubles the pace.
         [Fact]

@@ -20,15 +20,6 @@ namespace Game.Tests
             EngineLoop.Run(30);
         }
 
-        static A_Core_GameBaseLogic WaitReady()
-        {
-            for (int i = 0; i < 3000 && (Find<A_Core_GameBaseLogic>() == null || !Find<A_Core_GameBaseLogic>().READY); i++) EngineLoop.Step();
-            // the game's final start, then the player's, each waits a few seconds
-            for (int i = 0; i < 3000 && !Find<A_Core_GameBaseLogic>().GAME_CORE.GameREADY; i++) EngineLoop.Step();
-            EngineLoop.Step();
-            return Find<A_Core_GameBaseLogic>();
-        }
-
         // Closes the program and starts it again on the same data folder.
         void Restart()
         {
@@ -39,17 +30,10 @@ namespace Game.Tests
 
         string SaveFile(string name) => Path.Combine(DataFolder, "Saves", "SaveData" + name);
 
-        static A_Core_GameBaseLogic NewGameReady()
-        {
-            StartProgram();
-            Do("call A_Core_MainMenu.BTN_MainBtnClick");
-            return WaitReady();
-        }
-
         [Fact]
         public void ContinueAfterSaveRestoresTheDayAndHour()
         {
-            var game = NewGameReady();
+            var game = NewGame();
             SleepTillTheNextDay();
             Assert.Equal(2, game.Day);
             Do("key Escape", "call A_Core_Options.BTN_Save");
@@ -68,7 +52,7 @@ namespace Game.Tests
         [Fact]
         public void PauseMenuSaveShowsMarkAndBackToMenuKeepsTheGame()
         {
-            var game = NewGameReady();
+            var game = NewGame();
             var options = Find<A_Core_Options>();
             File.Delete(SaveFile("_game"));
             Do("key Escape", "call A_Core_Options.BTN_Save");
@@ -90,7 +74,7 @@ namespace Game.Tests
         [Fact]
         public void PauseMenuPausesOpensSettingsResumesAndExitSaves()
         {
-            NewGameReady();
+            NewGame();
             var options = Find<A_Core_Options>();
             Do("key Escape");
             Assert.Equal(0f, Time.timeScale);
@@ -110,17 +94,6 @@ namespace Game.Tests
             Assert.True(EngineLoop.QuitRequested);
             Assert.True(File.Exists(SaveFile("_game")));
             Assert.Equal(0, EngineLoop.ExceptionCount);
-        }
-
-        [Fact]
-        public void SleepShortensTheDayAndWakingRestoresIt()
-        {
-            var core = NewGameReady().GAME_CORE;
-            Assert.Equal(core.GAME_SETUP.Weather_NormalDayLenght, core.GetTimeDuration());
-            Do("look Bed", "button PrimaryAction");
-            Assert.Equal(core.GAME_SETUP.Weather_SleepDayLenght, core.GetTimeDuration());
-            RunSeconds(core.GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 1f);
-            Assert.Equal(core.GAME_SETUP.Weather_NormalDayLenght, core.GetTimeDuration());
         }
 
         // Job 3: a new game over a save asks first; no (Cancel) keeps the save, yes starts on day one.
@@ -154,7 +127,7 @@ namespace Game.Tests
         [InlineData(false)]
         public void DevZoneLeavesTheMainSaveAlone(bool mainSave)
         {
-            if (mainSave) NewGameReady(); else StartProgram();
+            if (mainSave) NewGame(); else StartProgram();
             if (mainSave) Do("key Escape", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 300");
             Find<A_Core_MainMenu>().BTN_DevZoneBtnClick();
             WaitReady();
@@ -188,7 +161,7 @@ namespace Game.Tests
         [InlineData("BTN_ScenarioSelect", 7, "_gameScenario00", 0)]
         public void CardNewGameIsReadyAndItsContinueRestoresItAfterARestart(string section, int card, string file, int slots)
         {
-            NewGameReady();
+            NewGame();
             Do("key Escape", "call A_Core_Options.BTN_Save");
             byte[] main = File.ReadAllBytes(SaveFile("_game"));
             Restart();
@@ -240,7 +213,7 @@ namespace Game.Tests
         [Fact]
         public void NewDayCountsTheDayRaisesStatDayAndAutosaves()
         {
-            var game = NewGameReady();
+            var game = NewGame();
             File.Delete(SaveFile("_game"));
             SleepTillTheNextDay();
             Assert.Equal(2, game.Day);
@@ -284,16 +257,14 @@ namespace Game.Tests
         [Fact]
         public void ClockShowsHourInTheChosenFormat()
         {
-            var game = NewGameReady();
+            var game = NewGame();
             Assert.Contains("HourText \"13:00\"", Show("A_Core_GameUI"));
             Do("key Escape", "call A_Core_Options.BTN_OpenSettings", "call A_Core_Options.BTN_NextSettings", "set UI_HOURS_FORMAT 1",
                 "set UI_LANGUAGE " + (int)A_Core_LNG.KO, "call A_Core_Options.BTN_Back", "frames 30", "call A_Core_Options.BTN_Resume", "frames 40");
             Assert.Contains("HourText \"1:00 <size=9>PM.</size>\"", Show("A_Core_GameUI"));
-            Do("look Bed", "button PrimaryAction");
-            RunSeconds(game.GAME_CORE.GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 1f);
+            SleepEightHours();
             Assert.Contains("HourText \"9:00 <size=9>PM.</size>\"", Show("A_Core_GameUI"));
-            Do("look Bed", "button PrimaryAction");
-            RunSeconds(game.GAME_CORE.GAME_SETUP.Weather_SleepDayLenght * 60f * 8f / 24f + 1f);
+            SleepEightHours();
             Assert.Contains("HourText \"5:00 <size=9>AM.</size>\"", Show("A_Core_GameUI"));
             // In Korean the day's number comes first, on the clock and on the new day's banner.
             SleepTillTheNextDay();

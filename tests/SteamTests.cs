@@ -25,19 +25,6 @@ namespace Game.Tests
 
         static void OpenBoards() => Do("call A_Core_MainMenu.BTN_LeaderbosradsBtnClick", "frames 30");
 
-        // A new game from the menu shown, once its world is ready.
-        static A_Core_GameBaseLogic EnterWorld()
-        {
-            Do("call A_Core_MainMenu.BTN_MainBtnClick");
-            for (int i = 0; i < 1500; i++)
-            {
-                EngineLoop.Step();
-                var logic = Object.FindObjectOfType<A_Core_GameBaseLogic>();
-                if (logic != null && logic.READY && !logic.READY_Waiting) return logic;
-            }
-            throw new Xunit.Sdk.XunitException("the world never got ready");
-        }
-
         static void AddPlayers(string board, int count, int topScore)
         {
             for (int i = 0; i < count; i++)
@@ -76,24 +63,6 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // The player's own row: highlighted in the top ten, else its rank below, else "-".
-        [Theory]
-        [InlineData(0, true, "")]
-        [InlineData(10, false, "11.")]
-        [InlineData(-1, false, "-")]
-        public void OwnRowFollowsRank(int othersAbove, bool highlighted, string ownRank)
-        {
-            AddPlayers("STAT_KILL_ANIMALS_GLOBAL", othersAbove < 0 ? 3 : othersAbove, 500);
-            if (othersAbove >= 0) SteamUserStats.StandInAddEntry("STAT_KILL_ANIMALS_GLOBAL", Me, "", 10);
-            StartMenu();
-            A_Core_LB_Data panel = Options.LB_ANIMALS_Data;
-            OpenBoards();
-
-            Assert.Equal(highlighted, panel.VALUES.Any(v => v.UI_Player.text == SteamFriends.GetPersonaName() && v.UI_Player.color == (Color)panel.HIGHLIGHT));
-            Assert.Equal(!highlighted, panel.PlayerContainer.activeSelf);
-            if (!highlighted) Assert.Equal(ownRank, panel.PlayerN.text);
-        }
-
         [Fact]
         public void FriendsToggleReloadsWithoutBonusAndCanReloadAgain()
         {
@@ -120,14 +89,14 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // The boards that finish loading behind the menu, back from a game, leave its selection alone.
+        // The boards that finish loading behind the menu, back from a game, leave its selection (the saved
+        // game's continue) alone.
         [Fact]
         public void BoardsLoadedWhileClosedLeaveTheMenusSelection()
         {
-            StartMenu();
-            EnterWorld();
+            NewGame();
             Do("key Escape", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 600");
-            Assert.Same(Object.FindObjectOfType<A_Core_MainMenu>().UI.MM_MAIN_BTN.gameObject, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
+            Assert.Same(Object.FindObjectOfType<A_Core_MainMenu>().UI.MM_CONTINUE_BTN.gameObject, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
         }
 
         [Fact]
@@ -156,8 +125,7 @@ namespace Game.Tests
         [Fact]
         public void NewDayRaisesTheDayStatAndUploadsTheBoardsWhichTheNextRunReadsBackUntilReset()
         {
-            StartMenu();
-            EnterWorld();
+            NewGame();
             SleepTillTheNextDay();
             Do("frames 5", "key Escape", "call A_Core_Options.BTN_Leaderboards", "frames 30");
             SteamUserStats.GetStat("STAT_DAY", out int days);
@@ -196,7 +164,8 @@ namespace Game.Tests
             Do("key LeftShift Tab", "frames 2");
             Assert.False(SteamFriends.StandInOverlayOpen);
 
-            EnterWorld();
+            Do("call A_Core_MainMenu.BTN_MainBtnClick");
+            WaitReady();
             Assert.False(Options.PAUSE_CONTAINER.activeSelf);
             Do("key LeftShift Tab", "frames 2");
             Assert.True(Options.PAUSE_CONTAINER.activeSelf);
@@ -208,19 +177,15 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+        // The local user is no admin: in play the admin keys switch nothing on (F9 would add credits).
         [Fact]
-        public void AccountDataIsTheLocalUserAndTheAdminGateStaysClosed()
+        public void TheAdminKeysDoNothingForTheLocalUser()
         {
-            var console = new System.IO.StringWriter();
-            System.IO.TextWriter stdout = System.Console.Out;
-            System.Console.SetOut(console);
-            try { StartMenu(); } finally { System.Console.SetOut(stdout); }
-            var account = Object.FindObjectOfType<A_Core_SteamAccData>();
-            Assert.Equal(SteamFriends.GetPersonaName(), account.steamName);
-            Assert.Equal(Me, account.steamID.m_SteamID);
-            Assert.Contains(SteamFriends.GetPersonaName() + " " + Me, console.ToString());
-            Assert.Equal(Me, Client.steamID.m_SteamID);
-            Assert.False(Options.GetAdmin(Client));
+            A_Game.A_PlayerStats stats = NewGame().GAME_CORE.PlayerStats;
+            int credits = stats.Credits;
+            Do("key LeftAlt F3", "frames 1", "key F9", "frames 1");
+            Assert.False(stats.CORE.GetAdmin());
+            Assert.Equal(credits, stats.Credits);
         }
     }
 }

@@ -10,24 +10,7 @@ namespace Game.Tests
     // start's world 1 and its zone scene, through the start's commands.
     public class WorldTests : EngineTest
     {
-        // Back to the menu through the pause menu (which saves), then Continue, until the game runs.
-        static A_GameCore SaveAndContinue()
-        {
-            Do("key Escape", "frames 5", "call A_Core_Options.BTN_BackToMainMenuBtnClick", "frames 600", "call A_Core_MainMenu.BTN_ContinueBtnClick");
-            for (int i = 0; i < 3000 && (Find<A_GameCore>() == null || !Find<A_GameCore>().GameREADY); i++) EngineLoop.Step();
-            return Find<A_GameCore>();
-        }
-
         static int Parts(A_GameCore core) => core.UI.GlobalResources.GetItemCouns(null, GameData.CarParts);
-
-        // The place's guard, woken at its post, is killed with the machete: the place is liberated.
-        static void Liberate(string place)
-        {
-            Do("look " + place + "EnemyTrigger", "enter " + place + "EnemyTrigger");
-            RunSeconds(1);
-            Do("look Animal(Clone)", "hold Attack 90");
-            RunSeconds(1);
-        }
 
         [Fact]
         public void Job25_FoundCarIsDrivenLeftStoredAndDrivenOutOfTheGarageAndKeptAfterContinue()
