@@ -27,6 +27,12 @@ namespace Game.Tests
             RunSeconds(0.5f);
         }
 
+        static void OpenTrader(string name)
+        {
+            Do("look " + name, "button PrimaryAction");
+            RunSeconds(0.5f);
+        }
+
         static void TakeAllFromTheStorageBox()
         {
             Do("look StorageBox", "button PrimaryAction");
@@ -133,8 +139,7 @@ namespace Game.Tests
             A_UI ui = core.UI;
             A_PlayerStats stats = core.PlayerStats;
             TakeAllFromTheStorageBox();
-            Do("look Trader", "button PrimaryAction");
-            RunSeconds(0.5f);
+            OpenTrader("Trader");
             Assert.Equal(_inventoryType.Trader, ui._activeType);
             Assert.Equal("SHOP - Forest (Unfriendly)", ui.UI_ActiveTraderTitle.text);
             Assert.Equal(new[] { GameData.Food, GameData.Medkit }, ui.ActiveTrader.DATA.Select(d => d.AID_ITEM_DATA));
@@ -165,8 +170,7 @@ namespace Game.Tests
             A_GameCore core = NewGame().GAME_CORE;
             A_UI ui = core.UI;
             TakeAllFromTheStorageBox();
-            Do("look Trader2", "button PrimaryAction");
-            RunSeconds(0.5f);
+            OpenTrader("Trader2");
             Assert.Equal("SHOP - Forest (Neutral)", ui.UI_ActiveTraderTitle.text);
             Click(ui.PlayerBackpack, GameData.WaterBottle, "button InvSecondary");   // sold for 6 credits
             Click(ui.ActiveTrader, GameData.Food, "button InvPrimary");
@@ -175,8 +179,7 @@ namespace Game.Tests
 
             Do("button Cancel", "frames 60", "look GetWoodNotice", "button PrimaryAction", "frames 70", "look WoodPile", "button PrimaryAction", "frames 30");
             Assert.Equal(2, core.PlayerStats.GetReputationLv(_faction.Forest));
-            Do("look Trader2", "button PrimaryAction");
-            RunSeconds(0.5f);
+            OpenTrader("Trader2");
             Click(ui.ActiveTrader, GameData.Food, "button InvPrimary");
             Assert.Equal(0, core.PlayerStats.GetCredits());
             Assert.Equal(2, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));   // the quest's and the one bought
@@ -189,8 +192,7 @@ namespace Game.Tests
             A_GameCore core = NewGame().GAME_CORE;
             A_UI ui = core.UI;
             TakeAllFromTheStorageBox();
-            Do("look Trader", "button PrimaryAction");
-            RunSeconds(0.5f);
+            OpenTrader("Trader");
             Click(ui.PlayerBackpack, GameData.WaterBottle, "button InvSecondary");
             Click(ui.ActiveTrader, GameData.Food, "frames 1");   // selected, not bought
             Do("button Cancel");
