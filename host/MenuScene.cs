@@ -147,8 +147,8 @@ namespace GameHost
                 card.ScenarioID = id;
                 card.MAIN_MENU = menu;
                 // The button that a section selects when it opens: the scenario's new game, the first creative world's.
-                if (id != 5) card.UI_BTN_NewGame = Add<Button>("UI_BTN_NewGame", card.transform);
-                if (id == 7) menu.UI.S1_MAIN_BTN = card.UI_BTN_NewGame; else if (id == 4) menu.UI.S2_MAIN_BTN = card.UI_BTN_NewGame;
+                if (id == 7) menu.UI.S1_MAIN_BTN = card.UI_BTN_NewGame = Add<Button>("UI_BTN_NewGame", card.transform);
+                if (id == 4) menu.UI.S2_MAIN_BTN = card.UI_BTN_NewGame = Add<Button>("UI_BTN_NewGame", card.transform);
             }
             // A button prompt (the action key, with its rebound name for the keyboard), with an icon for each pad and key.
             var prompt = Add<A_Core_InpurGetControllerIcon>("PromptAction", menu.transform);
