@@ -7,7 +7,9 @@
 using System.Collections.Generic;
 using A_Game;
 using uConstruct;
+using UnityEditor.Events;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace GameHost
 {
@@ -64,6 +66,7 @@ namespace GameHost
             Foundation = Item("Foundation", "101", _item_Family.building);
             CraftLevel = Item("CraftLevel", "102", _item_Family.skill, _item_subFamily.skillCraft);
             RaftFloor = Item("RaftFloor", "103", _item_Family.building);
+            ZoneSetup.canBuildHere = true;
             // Piles that give their global resource when taken (the take counts toward the collect goal).
             var gather = ScriptableObject.CreateInstance<SO_SkillUp>();
             gather._skill = _skills.Gather;
@@ -254,10 +257,18 @@ namespace GameHost
                 tool.gameObject.AddComponent<vp_ItemIdentifier>().Type = toolType;
                 tool.gameObject.AddComponent<A_ScenarioItemTake>();
             }
-            // The spot to build on, and the piles of wood and stone that pay for the pieces.
+            // The spot to build on in its building area (where the world lets the building tool build its houses,
+            // a survive kit elsewhere), and the piles of wood and stone that pay for the pieces.
             Solid<Transform>("BuildSpot", new Vector3(0f, 49f, -10f), new Vector3(4f, 0.2f, 4f));
-            WorldItem(Solid<A_Interact>("WoodPile", new Vector3(6f, 50f, 4f), Vector3.one), GameData.WoodPile, 5);
-            WorldItem(Solid<A_Interact>("StonePile", new Vector3(6f, 50f, 8f), Vector3.one), GameData.StonePile, 5);
+            var area = At<A_Trigger>("BuildingArea", 0f, -10f);
+            Trigger(area);
+            area.OnlyToSmallPlayerTrigger = true;
+            area.Enter = new UnityEvent();
+            area.Exit = new UnityEvent();
+            UnityEventTools.AddPersistentListener(area.Enter, area.EnteredBuildingArea);
+            UnityEventTools.AddPersistentListener(area.Exit, area.LeaveBuildingArea);
+            Saved(WorldItem(Solid<A_Interact>("WoodPile", new Vector3(6f, 50f, 4f), Vector3.one), GameData.WoodPile, 5));
+            Saved(WorldItem(Solid<A_Interact>("StonePile", new Vector3(6f, 50f, 8f), Vector3.one), GameData.StonePile, 5));
 
             // The pieces: a wall of wood that upgrades to stone, a foundation from craft level 2, the raft's floor.
             BaseBuilding wall = Piece("Wall", 10, GameData.Wall, GameData.Cost(GameData.Needs(GameData.Wood, 3)));
@@ -298,9 +309,9 @@ namespace GameHost
                 fieldBox.PLANTS_SLOTS.Add(new A_FieldBox.A_FieldBoxSlots { INTERACT = slot, PROPS = props });
             }
             // The seeds and the bottle (of a litre, half full of salt water) lie on the ground to be picked up.
-            WorldItem(Solid<A_InteractGrab>("CarrotSeed", new Vector3(-6f, 50f, 4f), new Vector3(0.3f, 0.3f, 0.3f)), GameData.CarrotSeed);
-            WorldItem(Solid<A_InteractGrab>("PotatoSeed", new Vector3(-6f, 50f, 8f), new Vector3(0.3f, 0.3f, 0.3f)), GameData.PotatoSeed);
-            A_Item bottle = WorldItem(Solid<A_InteractGrab>("Bottle", new Vector3(-6f, 50f, 12f), new Vector3(0.3f, 0.3f, 0.3f)), GameData.EmptyBottle);
+            Saved(WorldItem(Solid<A_InteractGrab>("CarrotSeed", new Vector3(-6f, 50f, 4f), new Vector3(0.3f, 0.3f, 0.3f)), GameData.CarrotSeed));
+            Saved(WorldItem(Solid<A_InteractGrab>("PotatoSeed", new Vector3(-6f, 50f, 8f), new Vector3(0.3f, 0.3f, 0.3f)), GameData.PotatoSeed));
+            A_Item bottle = Saved(WorldItem(Solid<A_InteractGrab>("Bottle", new Vector3(-6f, 50f, 12f), new Vector3(0.3f, 0.3f, 0.3f)), GameData.EmptyBottle));
             bottle._liquid = _liquidType.SaltWater;
             bottle.CurCapacity = 0.5f;
             bottle.MaxCapacity = 1f;

@@ -15,6 +15,7 @@ namespace GameHost
         public static SO_Item_Data PlankBlueprint, VestBlueprint, Bed, StorageBox, Bank, MailBox, Workbench, Shop;
         public static SO_Item_Data Key, FuelCan, Shelter, BrokenFence, LockedDoor, Junk, RifleAmmo, ShotgunAmmo, AssaultRifleAmmo, Arrows;
         public static SO_Item_Data PlayerLevel, GatherSkill, CombatSkill, DriveSkill;
+        public static GameObject Bullet;
 
         // An item asset as the saves know it (by ID), with its family, stack limit and price.
         public static SO_Item_Data Item(string name, string id, _item_Family family, _item_subFamily sub = _item_subFamily.none, int stack = 20, int price = 10)
@@ -109,6 +110,12 @@ namespace GameHost
             Pistol.MAT_Bonus.Ammo = PistolAmmo;
             Pistol.MAT_Bonus.AmmoCapacity = 8;
             Pistol.MAT_Bonus.Damage = 10;
+            // A bullet a round, two rounds a second, each hitting what the player looks at for a quarter of
+            // an enemy's health.
+            Pistol.MAT_Bonus.PocetKulet = 1;
+            Pistol.MAT_Bonus.RateOfFire = 2;
+            Bullet = SceneFill.Prefab("Bullet");
+            Bullet.AddComponent<vp_HitscanBullet>().Damage = 25f;
             Vest = Item("Vest", "10", _item_Family.armor, _item_subFamily.armorUpper, 1, 50);
             Vest.MAT_Bonus.Armor = 10;
             Vest.MAT_Bonus.ZimaResist = 5;
@@ -120,6 +127,7 @@ namespace GameHost
             }
             BuildingTool = Item("BuildingTool", "11", _item_Family.weapon, _item_subFamily.weapon_tool, 1);
             BuildingTool._itemSpecialFamily = _item_subFamily.buildingTool;
+            BuildingTool._itemSpecialFamilySub = _item_subFamily.btHouse;
             InInventory(BuildingTool, _inv_actionSystemName.Equip, _input_key.primary);
             InInventory(BuildingTool, _inv_actionSystemName.UnEquip, _input_key.primary);
             CarrotSeed = Item("CarrotSeed", "12", _item_Family.seed);
@@ -209,6 +217,15 @@ namespace GameHost
             return ItemObject<T>(go, data);
         }
 
+        // A world object whose state the saves keep by its place (taken, built, what it holds and has left).
+        static A_Item Saved(A_Item item)
+        {
+            var save = item.gameObject.AddComponent<A_SaveWorldProps>();
+            save._item = item;
+            save._interactable = item.GetComponent<vp_Interactable>();
+            return item;
+        }
+
         // Units of an item as a box holds them, worn down to the durability.
         static A_ItemData Holds(SO_Item_Data data, int units, float durability = 100f)
         {
@@ -230,6 +247,7 @@ namespace GameHost
             var reload = new AnimationClip { name = "HandgunReload" };
             handgun.gameObject.AddComponent<Animation>().AddClip(reload, reload.name);
             handgun.gameObject.AddComponent<vp_FPWeaponReloader>().AnimationReload = reload;
+            handgun.GetComponent<vp_FPWeaponShooter>().ProjectilePrefab = GameData.Bullet;
             core.AMMO._ammoHandgun = GameData.PistolAmmo;
             core.AMMO._ammoRifle = GameData.RifleAmmo;
             core.AMMO._ammoShotgun = GameData.ShotgunAmmo;
@@ -246,15 +264,17 @@ namespace GameHost
             var at = new Vector3(0f, 50f, 10f);
             Vector3 Next() => at += new Vector3(4f, 0f, 0f);
             foreach (string name in new[] { "FoodCan", "FoodCan2" })
-                WorldObject<A_Interact>(name, GameData.Food, Next());
+                Saved(WorldObject<A_Interact>(name, GameData.Food, Next()).ITEM);
 
             // The bed, and the workbench with its blueprints.
             WorldObject<A_Interact>("Bed", GameData.Bed, Next());
             WorldObject<A_Interact>("Workbench", GameData.Workbench, Next());
 
-            // A storage box with bottles, stone and a worn pistol and vest; the bank and the mailbox.
+            // A storage box with bottles, stone and a worn pistol and vest in a new game (a continue gives it
+            // what its save holds); the bank and the mailbox.
             A_InteractOpenCloseStorageBox Box(string name, SO_Item_Data data) => WorldObject<A_InteractOpenCloseStorageBox>(name, data, Next());
-            Box("StorageBox", GameData.StorageBox).GetComponent<A_Item>().DATA.AddRange(new[] {
+            A_Item storage = Saved(Box("StorageBox", GameData.StorageBox).ITEM);
+            if (Object.FindObjectOfType<A_Core.A_Core_Options>().SAVED_VARS.SAVE_NewGame) storage.DATA.AddRange(new[] {
                 Holds(GameData.WaterBottle, 2), Holds(GameData.EmptyBottle, 1), Holds(GameData.Stone, 20),
                 Holds(GameData.Pistol, 1, 50f), Holds(GameData.PistolAmmo, 16), Holds(GameData.Vest, 1, 50f) });
             Box("BankBox", GameData.Bank);
@@ -290,16 +310,17 @@ namespace GameHost
             // A row behind: the key and the door it unlocks, the shelter to build, the fence to repair,
             // the junk to scrap and the can of fuel for the raft's engine.
             at = new Vector3(0f, 50f, 16f);
-            WorldObject<A_Interact>("Key", GameData.Key, Next());
+            Saved(WorldObject<A_Interact>("Key", GameData.Key, Next()).ITEM);
             foreach (var (name, data) in new[] { ("LockedDoor", GameData.LockedDoor), ("Shelter", GameData.Shelter), ("BrokenFence", GameData.BrokenFence) })
             {
                 var place = WorldObject<A_InteractBuild>(name, data, Next());
+                Saved(place.ITEM);
                 place._hideAfterDone = Child("NotDone", place.transform);
                 place._showAfterDone = Child("Done", place.transform);
                 place._hideAfterDoneNexts = new List<GameObject>();
             }
-            WorldObject<A_Interact>("Junk", GameData.Junk, Next());
-            A_Item can = WorldItem(Solid<A_InteractGrab>("FuelCan", Next(), new Vector3(0.4f, 0.5f, 0.3f)), GameData.FuelCan);
+            Saved(WorldObject<A_Interact>("Junk", GameData.Junk, Next()).ITEM);
+            A_Item can = Saved(WorldItem(Solid<A_InteractGrab>("FuelCan", Next(), new Vector3(0.4f, 0.5f, 0.3f)), GameData.FuelCan));
             can._liquid = _liquidType.Gas;
             can.CurCapacity = can.MaxCapacity;
         }

@@ -398,10 +398,7 @@ namespace GameHost
 
             // The props the saves keep: car parts lying by the road, and a set of them the
             // scenario counts as taken.
-            A_Interact parts = WorldObject<A_Interact>("Prop", GameData.CarParts, new Vector3(10f, LandHeight + 1f, 20f));
-            var prop = parts.gameObject.AddComponent<A_SaveWorldProps>();
-            prop._item = parts.GetComponent<A_Item>();
-            prop._interactable = parts;
+            Saved(WorldObject<A_Interact>("Prop", GameData.CarParts, new Vector3(10f, LandHeight + 1f, 20f)).ITEM);
             WorldObject<A_Interact>("ScenarioItem", GameData.CarParts, new Vector3(14f, LandHeight + 1f, 20f)).gameObject.AddComponent<A_ScenarioItemTake>();
         }
 

@@ -19,9 +19,9 @@ namespace Game.Tests
         {
             A_GameCore core = NewGame().GAME_CORE;
             A_Inventory resources = core.UI.GlobalResources;
-            // With wood and stone taken and the tool held (its tutorial closed), the foundation is refused
-            // for want of craft level 2; the wall is placed for its wood.
-            Do("look WoodPile", "button PrimaryAction", "look StonePile", "button PrimaryAction", "look BuildingToolPickup", "button Cancel", "frames 70",
+            // With wood and stone taken and the tool held (its tutorial closed) in the building area, the foundation
+            // is refused for want of craft level 2; the wall is placed for its wood.
+            Do("enter BuildingArea", "look WoodPile", "button PrimaryAction", "look StonePile", "button PrimaryAction", "look BuildingToolPickup", "button Cancel", "frames 70",
                 "button PrimaryAction", "key Alpha8", "frames 3", "key RightBracket", "frames 2", "key RightBracket", "frames 2", "key RightBracket", "frames 2",
                 "look BuildSpot", "key Mouse0", "frames 2");
             Assert.True(core.BUILDING_SYSTEM._run);
@@ -78,7 +78,7 @@ namespace Game.Tests
             int floors = Floors();
             void Equip(int slot) => Do("key Tab", "frames 20", "call A_UI.ClickWeaponListShow", $"call WeaponList/Slot{slot} A_UI_ItemSlot.Select", "button InvPrimary",
                 "frames 20", "key Tab", "frames 30", "key Alpha8", "frames 3");
-            Do("look WoodPile", "button PrimaryAction", "look BuildingToolPickup", "button Cancel", "frames 70", "button PrimaryAction", "key Alpha8", "frames 3",
+            Do("enter BuildingArea", "look WoodPile", "button PrimaryAction", "look BuildingToolPickup", "button Cancel", "frames 70", "button PrimaryAction", "key Alpha8", "frames 3",
                 "look RaftToolPickup", "button PrimaryAction", "frames 150");
             Assert.NotEqual(_item_subFamily.btRaft, core.BUILDING_SYSTEM.BUILDING_MODE);   // the building tool still held
             Equip(1);
@@ -87,7 +87,10 @@ namespace Game.Tests
             Assert.Equal(floors + 1, Floors());
             Assert.Equal(3, Count(core.UI.GlobalResources, GameData.Wood));
             Equip(0);
-            Assert.Same(GameData.BuildingTool, core.AMMO._curActiveWeapon._WeaponListData._data);   // back in hand
+            Assert.Same(GameData.BuildingTool, core.AMMO._curActiveWeapon._WeaponListData._data);   // back in hand, building the wall
+            Do("key RightBracket", "frames 2");
+            Assert.Contains("\"BUILDING MODE\"", Show("BUILDING_TYPE_TITLE"));
+            Assert.Contains("WOOD <color=#659A2A>3</color> | 3", Show("UI_Building_SelectedSpecialName"));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 

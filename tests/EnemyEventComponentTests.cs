@@ -176,6 +176,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HeldAttackFiresThePistolTwiceASecondAndItsRoundsKillTheOutpostsGuard()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            int credits = core.PlayerStats.GetCredits();
+            Do("look StorageBox", "button PrimaryAction", "frames 30", "call A_Inventory.TakeAll", "button Cancel", "frames 60", "key Alpha1", "button Reload");
+            RunSeconds(1.5f);
+            Do("enter Outpost", "look OutpostEnemyTrigger", "enter OutpostEnemyTrigger");
+            RunSeconds(1);
+            Do("look Animal(Clone)", "hold Attack 120");
+            RunSeconds(1);
+            Assert.Contains("UI_AmmoUnits \"004 | 008\"", Show("HUD"));
+            Assert.True(Commands.Find("Outpost").GetComponent<A_WorldPOIProgress>().DONE);
+            Assert.Equal(credits + 100, core.PlayerStats.GetCredits());
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
+        [Fact]
         public void RadioPlaysTwoStationsInTurnAndStopsWhenThePlayerLeaves()
         {
             A_GameCore core = NewGame().GAME_CORE;

@@ -132,6 +132,29 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+        // Job 14: the box keeps what it holds, a taken pile and a planted seed stay taken across a continue.
+        [Fact]
+        public void TheBoxPileAndSeedKeepWhatWasDoneToThemAcrossAContinue()
+        {
+            A_GameCore core = NewGame().GAME_CORE;
+            Do("look FoodCan", "button PrimaryAction");
+            RunSeconds(0.5f);
+            Do("look StorageBox", "button PrimaryAction");
+            RunSeconds(0.5f);
+            Do("call A_Inventory.TakeAll");
+            Click(core.UI.PlayerBackpack, GameData.Food, "button InvSecondary");
+            Do("button Cancel", "look StonePile", "button PrimaryAction", "look CarrotSeed", "button SecondaryAction", "look FieldSlot0", "button PrimaryAction", "frames 30");
+
+            core = SaveAndContinue();
+            Do("look StorageBox", "button PrimaryAction");
+            RunSeconds(0.5f);
+            Assert.Same(GameData.Food, Assert.Single(core.UI.ActiveStorageBox.DATA).AID_ITEM_DATA);
+            Do("button Cancel", "look StonePile", "button PrimaryAction", "look CarrotSeed", "button SecondaryAction", "look FieldSlot1", "button PrimaryAction", "frames 30");
+            Assert.Equal(25, core.UI.GlobalResources.GetItemCouns(null, GameData.Stone));
+            Assert.Same(GameData.FieldSlot, Find<A_FieldBox>().PLANTS_SLOTS[1].INTERACT.ITEM.ITEM_DATA);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
         [Fact]
         public void TheTraderBuysTheBottlesSellsFoodForCreditsAndRefusesWithoutThem()
         {

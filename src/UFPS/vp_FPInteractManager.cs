@@ -2,7 +2,7 @@
 // _m_CanInteract the game added, which shows whether the player is looking at an interactable
 // (the building system gives way to interaction while it is true). While the player looks at an
 // interactable, its prompt shows and it gets TryInteract each frame, as the game's interactables read
-// the action buttons themselves (A_PlayerInteract.CompileActions); looking away hides the prompt.
+// the action buttons themselves (A_PlayerInteract.CompileActions), unless it is done; looking away hides the prompt.
 // While the player holds an object (an A_InteractGrab picked up), it gets TryInteract instead when an
 // action is pressed, and the interactable looked at past it is the target of its hold actions that need
 // one (plant, water, refill: A_PlayerInteract.ShowUIforRequiredGO); with no such target the held
@@ -27,10 +27,14 @@ public partial class vp_FPInteractManager
             Hold(core);
             return;
         }
-        if (m_Focused != null) m_Focused.TryInteract(m_Player);
+        if (m_Focused != null && (!m_Focused._done || Opened(m_Focused.ITEM))) m_Focused.TryInteract(m_Player);
         if (m_Focused is A_InteractGrab grab && grab.m_IsGrabbed) m_Held = grab;
         else if (m_Focused != null || focusChanged) core.PLAYER_INTERACT.ShowUI(m_Focused);
     }
+
+    // A done interactable (taken, built) shows no prompt and takes no action (A_PlayerInteract.ShowUI), but an
+    // opened random storage box.
+    static bool Opened(A_Item item) => item != null && item.ITEM_DATA._itemSubFamily == _item_subFamily.storageBox && item.ITEM_DATA._itemSpecialFamily == _item_subFamily.random;
 
     void Hold(A_GameCore core)
     {
