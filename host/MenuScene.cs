@@ -30,6 +30,20 @@ namespace GameHost
             return s;
         }
 
+        // A pad's steps along a line of controls: each to the one before and after it, up and down (or
+        // left and right, across); its other steps are kept.
+        static void Link(bool across, params Selectable[] line)
+        {
+            for (int i = 0; i < line.Length; i++)
+            {
+                Navigation n = line[i].navigation;
+                Selectable before = i > 0 ? line[i - 1] : null, after = i < line.Length - 1 ? line[i + 1] : null;
+                if (across) { n.selectOnLeft = before; n.selectOnRight = after; }
+                else { n.selectOnUp = before; n.selectOnDown = after; }
+                line[i].navigation = n;
+            }
+        }
+
         static A_Core_LB_Data Board(A_Core_Options options, SteamLeaderBoard type, bool week)
         {
             var d = Add<A_Core_LB_Data>("Leaderboard" + type, options.transform);
@@ -184,22 +198,26 @@ namespace GameHost
             Wire(scenarios, menu.BTN_ScenarioSelect, main);
             Wire(creative, menu.BTN_CreativeModeSelect, main);
             // A pad steps up and down through the main buttons shown.
-            Button[] column = { menu.UI.MM_CONTINUE_BTN, menu.UI.MM_MAIN_BTN, scenarios, creative, menu.UI.MM_OPTIONS_BTN, menu.UI.MM_LEADERBOARDS_BTN, menu.UI.MM_QUIT };
-            for (int i = 0; i < column.Length; i++)
-                column[i].navigation = new Navigation { selectOnUp = i > 0 ? column[i - 1] : null, selectOnDown = i < column.Length - 1 ? column[i + 1] : null };
+            Link(false, menu.UI.MM_CONTINUE_BTN, menu.UI.MM_MAIN_BTN, scenarios, creative, menu.UI.MM_OPTIONS_BTN, menu.UI.MM_LEADERBOARDS_BTN, menu.UI.MM_QUIT);
             // The social links, each opening Steam's overlay on its page.
             Wire(Add<Button>("BTN_INSTAGRAM"), menu.ClickInstagram, main);
             Wire(Add<Button>("BTN_TWITTER"), menu.ClickTwitter, main);
             Wire(Add<Button>("BTN_FACEBOOK"), menu.ClickFacebook, main);
-            // Each section's cards: the scenario (7) and the two creative worlds.
-            foreach (A_Core_ScenarioPanel card in menu.GetComponentsInChildren<A_Core_ScenarioPanel>())
+            // Each section's cards: the scenario (7) and the two creative worlds (4 and 5, side by side), a
+            // pad stepping from each card's new game down to its continue.
+            A_Core_ScenarioPanel[] cards = menu.GetComponentsInChildren<A_Core_ScenarioPanel>();
+            foreach (A_Core_ScenarioPanel card in cards)
             {
                 card.transform.SetParent((card.ScenarioID == 7 ? menu.UI.UI_SECTION_1 : menu.UI.UI_SECTION_2).transform, false);
                 Wire(card.UI_BTN_NewGame, card.BTN_ScenarioNewGame);
                 Wire(card.UI_BTN_Continue, card.BTN_ScenarioContinue);
+                Link(false, card.UI_BTN_NewGame, card.UI_BTN_Continue);
             }
+            Link(true, cards[0].UI_BTN_NewGame, cards[1].UI_BTN_NewGame);
+            Link(true, cards[0].UI_BTN_Continue, cards[1].UI_BTN_Continue);
             Wire(menu.DEVZONE_BTN.AddComponent<Button>(), menu.BTN_DevZoneBtnClick);
-            // The question's yes and no.
+            // The question's yes and no, side by side.
+            Link(true, yes, no);
             UnityEventTools.AddVoidPersistentListener(yes.onClick, menu.RealyStartNewGame);
             UnityEventTools.AddBoolPersistentListener(no.onClick, menu.AnySaveExist_GO.SetActive, false);
             UnityEventTools.AddVoidPersistentListener(no.onClick, menu.UI.MM_MAIN_BTN.Select);
@@ -217,8 +235,14 @@ namespace GameHost
             Wire(options.BTN_SAVE_GAME, options.BTN_Save, pause);
             Wire(options.BTN_QUIT_TO_MENU, options.BTN_BackToMainMenuBtnClick, pause);
             Wire(options.BTN_QUIT_TO_DESKTOP, options.BTN_Exit, pause);
-            Wire(Add<Button>("BTN_SETTINGS"), options.BTN_OpenSettings, pause);
-            Wire(Add<Button>("BTN_LEADERBOARDS"), options.BTN_Leaderboards, pause);
+            var settings = Add<Button>("BTN_SETTINGS");
+            var leaderboards = Add<Button>("BTN_LEADERBOARDS");
+            Wire(settings, options.BTN_OpenSettings, pause);
+            Wire(leaderboards, options.BTN_Leaderboards, pause);
+            // A pad steps through them in the menu's order (the game itself links resume and quit to desktop
+            // round when the pause shows), and across from resume to the mute and hide toggles.
+            Link(false, options.BTN_RESUME, options.BTN_SAVE_GAME, settings, leaderboards, options.BTN_QUIT_TO_MENU, options.BTN_QUIT_TO_DESKTOP);
+            Link(true, options.BTN_RESUME, options.UI_PAUSE_MUTE, options.UI_PAUSE_HIDE_UI);
             options.OPTIONS_UI.SetActive(false);
             // Each settings toggle and the resolution list, wired to their methods.
             foreach (var (toggle, changed) in new (Toggle, UnityAction)[] { (options.UI_INVERT_MOUSE, options.INVERT_MOUSEChanged),
@@ -234,7 +258,10 @@ namespace GameHost
             UnityEventTools.AddVoidPersistentListener(click.callback, options.UI_RESOLUTION.gameObject.AddComponent<DropDownFix>().OnDropDownClicked);
             options.UI_RESOLUTION.gameObject.AddComponent<EventTrigger>().triggers.Add(click);
             // The settings' pages, each with the controls it shows, and the buttons that page through them
-            // and go back; the pause menu's own mute and hide toggles.
+            // and go back (a pad steps down each page's controls to the next and back buttons); the pause
+            // menu's own mute and hide toggles.
+            var next = Add<Button>("BTN_NEXT_SETTINGS");
+            var back = Add<Button>("BTN_BACK_SETTINGS");
             foreach (var (page, controls) in new (GameObject, Component[])[] {
                 (options.ST_GENERAL, new Component[] { options.UI_MASTER_VOLUME, options.UI_MUSIC_VOLUME, options.UI_AMBIENT_VOLUME, options.UI_MouseSensitivity,
                     options.UI_MouseSensitivityZOOM, options.UI_INVERT_MOUSE, options.UI_GENERAL_MUTE, options.UI_VOICE }),
@@ -247,13 +274,14 @@ namespace GameHost
             {
                 page.transform.SetParent(options.SETTINGS_CONTAINER.transform, false);
                 foreach (Component control in controls) control.transform.SetParent(page.transform, false);
+                Link(false, controls.Select(c => c.GetComponent<Selectable>()).Append(next).Append(back).ToArray());
             }
             foreach (Toggle toggle in new[] { options.UI_PAUSE_MUTE, options.UI_PAUSE_HIDE_UI }) toggle.transform.SetParent(options.PAUSE_CONTAINER.transform, false);
             foreach (GameObject controls in options.UI_CONTROLS_CONTAINERS.Concat(options.UI_CONTROLS_CONTAINERS_NORMAL_HAND))
                 controls.transform.SetParent(options.ST_CONTROLS.transform, false);
-            Wire(Add<Button>("BTN_NEXT_SETTINGS"), options.BTN_NextSettings, options.SETTINGS_CONTAINER);
+            Wire(next, options.BTN_NextSettings, options.SETTINGS_CONTAINER);
             Wire(Add<Button>("BTN_PREV_SETTINGS"), options.BTN_PrevSettings, options.SETTINGS_CONTAINER);
-            Wire(Add<Button>("BTN_BACK_SETTINGS"), options.BTN_Back, options.SETTINGS_CONTAINER);
+            Wire(back, options.BTN_Back, options.SETTINGS_CONTAINER);
             // The key rebind page, in the keyboard's controls: the keyboard's layout with the way to the
             // custom bindings, and those (hidden until shown): a row per binding, clicked to rebind it, with
             // its delete, and the buttons that save them, set them all to default and go back.

@@ -385,16 +385,21 @@ namespace GameHost
             TriggerBox<A_WorldMapIcons>("JunkyardIcon", new Vector3(65f, LandHeight, 10f), new Vector3(10f, 4f, 10f)).TYPE = _worldMapIconType.Junkyard;
 
             // The travel map's places: the helipads of the gas station and the outpost, each row's button
-            // (with its name) flying to its helipad, the row's data "world,helipad".
+            // (with its name) flying to its helipad, the row's data "world,helipad"; the map opens on the
+            // first row, and a pad steps through them up and down.
             for (int i = 0; i < 2; i++)
                 core.TRAVEL.ZONES.Add(new A_TravelMap.A_MapZones { POI = i == 0 ? GameData.GasStation : GameData.Outpost, _helipadID = i, WORLD_ID = WorldScene });
             Elements(core.TRAVEL, core.TRAVEL.CONTAINER.transform, SetWhilePlaying);
+            var rows = new List<Selectable>();
             foreach (A_TravelMap.A_MapZones zone in core.TRAVEL.ZONES)
             {
                 var row = Add<Button>("TravelTo" + zone.POI.name, zone._ROOT.transform);
                 zone.UI_ButtonName.transform.SetParent(row.transform, false);
                 UnityEventTools.AddStringPersistentListener(row.onClick, core.TRAVEL.Travel, zone.WORLD_ID + "," + zone._helipadID);
+                rows.Add(row);
             }
+            core.UI.UI_TravelMapDefaultSelect = rows[0];
+            Link(false, rows.ToArray());
 
             // The props the saves keep: car parts lying by the road, and a set of them the
             // scenario counts as taken.

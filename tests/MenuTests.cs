@@ -133,6 +133,19 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+        // A pad in a game: two down from the pause's resume open the settings, whose first slider takes a
+        // move right and then left as one step each.
+        [Fact]
+        public void PadStepsFromThePauseToTheSettingsAndMovesASliderOneStep()
+        {
+            NewGame();
+            Do("button Pause", "frames 5", "axis Vertical -1", "frames 1", "axis Vertical 0", "frames 1", "axis Vertical -1", "frames 1", "axis Vertical 0", "button Action");
+            Do("axis Horizontal 1", "frames 1");
+            Assert.Contains("UI_MASTER_VOLUME 51 of 100", Show("ST_GENERAL"));
+            Do("axis Horizontal -1", "frames 1", "axis Horizontal 0");
+            Assert.Contains("UI_MASTER_VOLUME 50 of 100", Show("ST_GENERAL"));
+        }
+
         // ---- Job 4: settings ------------------------------------------------------------------
 
         [Fact]

@@ -247,6 +247,19 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
+        // A pad on the travel map: it opens on the first row, the gas station's, where the player is, and
+        // down steps to the outpost's.
+        [Fact]
+        public void Job27_PadReachesTheTravelMapsRows()
+        {
+            NewGame();
+            Do("look Helipad0", "button PrimaryAction", "frames 30", "button Action", "frames 5");
+            Assert.Contains("YOU", Show("WarningGO_text"));
+            Do("axis Vertical -1", "frames 1", "axis Vertical 0");
+            Assert.Equal("TravelToOutpost", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
+            Assert.Equal(0, EngineLoop.ExceptionCount);
+        }
+
         [Fact]
         public void Job27_SectorIsMarkedVisitedAndKept()
         {

@@ -2,8 +2,8 @@
 // selection (and tells ISelectHandler/IDeselectHandler components), event data, handler interfaces
 // (IPointerClickHandler among them), the EventTrigger whose entries call their events on a click,
 // select, deselect or submit, and the input modules; StandaloneInputModule sends Submit to the selected
-// object and moves the selection along explicit navigation from the Input axes/buttons it names. No
-// pointer raycasting (nothing is drawn).
+// object and a move (once for each new direction of the Input axes it names) to the selected Selectable.
+// No pointer raycasting (nothing is drawn).
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -114,25 +114,20 @@ namespace UnityEngine.EventSystems
         public string verticalAxis { get; set; } = "Vertical";
         public string submitButton { get; set; } = "Submit";
         public string cancelButton { get; set; } = "Cancel";
-        private bool moveHeld;
+        private MoveDirection held = MoveDirection.None;
 
         public override void Process()
         {
             EventSystem es = eventSystem;
             if (es == null || !es.sendNavigationEvents) return;
             GameObject sel = es.currentSelectedGameObject;
-            if (sel == null) { moveHeld = false; return; }
+            if (sel == null) { held = MoveDirection.None; return; }
             float x = Input.GetAxisRaw(horizontalAxis), y = Input.GetAxisRaw(verticalAxis);
             MoveDirection dir = MoveDirection.None;
             if (Mathf.Abs(x) > 0.5f || Mathf.Abs(y) > 0.5f)
                 dir = Mathf.Abs(x) > Mathf.Abs(y) ? (x > 0 ? MoveDirection.Right : MoveDirection.Left) : (y > 0 ? MoveDirection.Up : MoveDirection.Down);
-            if (dir != MoveDirection.None && !moveHeld)
-            {
-                Selectable from = sel.GetComponent<Selectable>();
-                Selectable to = from != null ? from.FindSelectable(dir) : null;
-                if (to != null) to.Select();
-            }
-            moveHeld = dir != MoveDirection.None;
+            if (dir != MoveDirection.None && dir != held && sel.GetComponent<Selectable>() is Selectable from) from.Move(dir);
+            held = dir;
             if (Input.GetButtonDown(submitButton))
             {
                 BaseEventData data = new BaseEventData(es);

@@ -1,8 +1,10 @@
 // Stand-in for UnityEngine.UI's Selectable, Navigation, ColorBlock, Button, Toggle, Slider and Dropdown
 // (engine, not rebuilt): they keep their state, Select() makes the object the EventSystem's selection, and
 // a value change (Toggle.isOn, Slider.value clamped/rounded, Dropdown.value) calls onValueChanged as Unity
-// does; Submit from the input module clicks a Button or flips a Toggle; a click or Submit on a Dropdown
-// opens its list (a "Dropdown List" child with its Canvas), which a pick closes.
+// does; a move from the input module selects the explicit navigation's neighbour, but a Slider with none
+// on that side takes a horizontal move as one step (1 for whole numbers, a tenth of its range otherwise);
+// Submit from the input module clicks a Button or flips a Toggle; a click or Submit on a Dropdown opens
+// its list (a "Dropdown List" child with its Canvas), which a pick closes.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -54,6 +56,13 @@ namespace UnityEngine.UI
                 : dir == MoveDirection.Left ? m_Navigation.selectOnLeft : dir == MoveDirection.Right ? m_Navigation.selectOnRight : null;
             return s != null && s.isActiveAndEnabled && s.IsInteractable() ? s : null;
         }
+
+        // A move while selected (Unity's OnMove): the selection goes to the neighbour that way.
+        internal virtual void Move(MoveDirection dir)
+        {
+            Selectable to = FindSelectable(dir);
+            if (to != null) to.Select();
+        }
     }
 
     public class Button : Selectable, ISubmitHandler
@@ -100,6 +109,14 @@ namespace UnityEngine.UI
         public float maxValue { get => m_MaxValue; set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value); } }
         public bool wholeNumbers { get => m_WholeNumbers; set { if (m_WholeNumbers == value) return; m_WholeNumbers = value; Set(m_Value); } }
         public virtual float value { get => m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; set => Set(value); }
+
+        // A horizontal move with no neighbour set on that side steps the value, as Unity's slider does.
+        internal override void Move(MoveDirection dir)
+        {
+            bool step = dir == MoveDirection.Left ? navigation.selectOnLeft == null : dir == MoveDirection.Right && navigation.selectOnRight == null;
+            if (step && IsInteractable()) Set(value + (dir == MoveDirection.Left ? -1f : 1f) * (m_WholeNumbers ? 1f : (m_MaxValue - m_MinValue) * 0.1f));
+            else base.Move(dir);
+        }
 
         private void Set(float v)
         {
