@@ -248,7 +248,7 @@ namespace Game.Tests
         }
 
         // A pad on the travel map: it opens on the first row, the gas station's, where the player is, and
-        // down steps to the outpost's.
+        // down steps to the outpost's, whose helipad is not ready before the outpost is liberated.
         [Fact]
         public void Job27_PadReachesTheTravelMapsRows()
         {
@@ -257,6 +257,9 @@ namespace Game.Tests
             Assert.Contains("YOU", Show("WarningGO_text"));
             Do("axis Vertical -1", "frames 1", "axis Vertical 0");
             Assert.Equal("TravelToOutpost", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
+            RunSeconds(4.5f);   // the warning shown
+            Do("button Action", "frames 5");
+            Assert.Contains("NOT YET BEEN", Show("WarningGO_text"));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 

@@ -309,7 +309,7 @@ namespace A_Game
                           _mz.POI == _dataPOI.POI_DATA
                           )
                         {
-                            if (_dataPOI.CUR_MATERIALS.FUEL > 0)
+                            if (_dataPOI.CUR_MATERIALS != null && _dataPOI.CUR_MATERIALS.FUEL > 0)
                             {
                                 return true;
                             }
