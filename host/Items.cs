@@ -319,7 +319,7 @@ namespace GameHost
                 place._showAfterDone = Child("Done", place.transform);
                 place._hideAfterDoneNexts = new List<GameObject>();
             }
-            Saved(WorldObject<A_Interact>("Junk", GameData.Junk, Next()).ITEM);
+            WorldObject<A_Interact>("Junk", GameData.Junk, Next());
             A_Item can = Saved(WorldItem(Solid<A_InteractGrab>("FuelCan", Next(), new Vector3(0.4f, 0.5f, 0.3f)), GameData.FuelCan));
             can._liquid = _liquidType.Gas;
             can.CurCapacity = can.MaxCapacity;
