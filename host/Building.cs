@@ -1,5 +1,5 @@
 // The world's building, farming, quest, perk, collectible and tutorial parts (jobs 21-24): the building
-// tool and the raft's on the ground and a spot to build on, piles of wood and stone, the building pieces (a
+// tool and the raft's on the ground and a spot to build on in its building area, piles of wood and stone, the building pieces (a
 // wall with a wood and a stone variant, a foundation that needs craft level 2, the raft's floor), a field box
 // with two slots, two seeds and a bottle of salt water to hold, a purifier by a campfire, a quest board with a get,
 // a kill and a daily notice, two perks (parent and child), a collect goal and a milestone, and the
@@ -66,6 +66,7 @@ namespace GameHost
             Foundation = Item("Foundation", "101", _item_Family.building);
             CraftLevel = Item("CraftLevel", "102", _item_Family.skill, _item_subFamily.skillCraft);
             RaftFloor = Item("RaftFloor", "103", _item_Family.building);
+            // The world lets the building tool build its houses (in a building area).
             ZoneSetup.canBuildHere = true;
             // Piles that give their global resource when taken (the take counts toward the collect goal).
             var gather = ScriptableObject.CreateInstance<SO_SkillUp>();
