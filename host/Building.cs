@@ -1,9 +1,10 @@
 // The world's building, farming, quest, perk, collectible and tutorial parts (jobs 21-24): the building
-// tool and the raft's on the ground and a spot to build on in its building area, piles of wood and stone, the building pieces (a
-// wall with a wood and a stone variant, a foundation that needs craft level 2, the raft's floor), a field box
-// with two slots, two seeds and a bottle of salt water to hold, a purifier by a campfire, a quest board with a get,
-// a kill and a daily notice, two perks (parent and child), a collect goal and a milestone, and the
-// tutorials of the building tool, the mailbox and the delivery truck.
+// tool and the raft's on the ground and a spot to build on in its building area, piles of wood and stone,
+// the building pieces (a wall with a wood and a stone variant, a foundation that needs craft level 2, the
+// raft's floor), a field box with two slots, two seeds and a bottle of salt water to hold, a purifier by
+// a campfire, a quest board with a get, a kill and a daily notice, two perks (parent and child), a
+// collect goal and a milestone, and the tutorials of the building tool, the mailbox and the delivery
+// truck.
 using System.Collections.Generic;
 using A_Game;
 using uConstruct;
