@@ -225,12 +225,12 @@ public class A_AI_DmgHandler : vp_DamageHandler
 
                         // Caps the impulse: damage above 200 drops to 100, then each axis gets
                         // 0.5–2 times that.
-                        if (damage > 200) damage = 100;
+                        var force = damage > 200 ? 100 : damage;
 
                         AI._rb.AddForce(
-                            Random.Range(0.5f, 2.0f) * damage, 
-                            Random.Range(0.5f, 2.0f) * damage,
-                            Random.Range(0.5f, 2.0f) * damage,
+                            Random.Range(0.5f, 2.0f) * force, 
+                            Random.Range(0.5f, 2.0f) * force,
+                            Random.Range(0.5f, 2.0f) * force,
                             ForceMode.Impulse);
 
                         AI.SetSkillUpHit();
@@ -244,7 +244,7 @@ public class A_AI_DmgHandler : vp_DamageHandler
         }
         else AI.GetHit();
 
-        // Every path that passed the filters ends here, including the capped car damage.
+        // Every path that passed the filters ends here, including car damage.
         Damage(new vp_DamageInfo(damage, collision.collider.transform,
             vp_DamageInfo.DamageType.Impact), null);
     }
