@@ -95,6 +95,11 @@ public class A_CanvasAlpha : MonoBehaviour {
     // Use this function to hide the stats for this object
     public void Hide(float _s = 1f, bool _aU = false, float _aUSpeed = 0f) {
 
+        if (_slowMotion) {
+            _slowMotion = false;
+            Time.timeScale = 1f;
+        }
+
         // No need to run the animation if stats are already hidden
         if (_this.alpha <= 0f) {
             _run = false;
