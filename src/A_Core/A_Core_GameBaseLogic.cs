@@ -204,7 +204,7 @@ namespace A_Core
                         }
                         else
                         {
-                            int _result = Random.Range(0, GAME_CORE.HELIPADs.Count - 1);
+                            int _result = Random.Range(0, GAME_CORE.HELIPADs.Count);
                             GAME_CORE.PLAYER.transform.position =
                                 GAME_CORE.PLAYER_START_GO_collider.position =
                                 GAME_CORE.HELIPADs[_result].helipadExitPoint.position;
@@ -286,6 +286,8 @@ namespace A_Core
                     asyncLoad.allowSceneActivation = true;
                 yield return null;
             }
+            if (_id + 1 < GAME_CORE.ZONE_SETUP.ZONE_SCENES_ASYNCH_LOADING.Count)
+                StartCoroutine(LoadZoneAsyncScene(_id + 1));
             while (asyncLoad.isDone && _id + 1 == GAME_CORE.ZONE_SETUP.ZONE_SCENES_ASYNCH_LOADING.Count && !_finalGameStarted)
             {
                 if (!_finalGameStarted)
