@@ -95,7 +95,7 @@ namespace A_Core
             if (HourValue != HourValueBefore)
             {
                 VizualHour = Mathf.CeilToInt(HourValue);
-                if (VizualHour != 24)
+                if (VizualHour != 24 && VizualHour != 0)
                     if (GAME_CORE.OPTIONS.UI_HOURS_FORMAT.SLIDER.value == 0)
                         HourText.text = VizualHour + ":00";
                     else
