@@ -43,6 +43,7 @@ namespace A_Core
         public AsyncOperation ActualAsyncOperation;
 
         private bool CanClickNextHint = true;
+        private Coroutine hintRoutine;
 
         private void Awake()
         {
@@ -67,7 +68,7 @@ namespace A_Core
                 if (Time.timeScale == 0)
                 {
                     // Icon
-                    LOGO_Picto_LoadingIcon.fillAmount = LOGO_Picto_LoadingIcon.fillAmount + (1 * Time.deltaTime);
+                    LOGO_Picto_LoadingIcon.fillAmount = LOGO_Picto_LoadingIcon.fillAmount + (1 * Time.unscaledDeltaTime);
                     if (LOGO_Picto_LoadingIcon.fillAmount >= 1)
                     {
                         LOGO_Picto_LoadingIcon.fillAmount = 0;
@@ -113,7 +114,7 @@ namespace A_Core
                         if (ShowingHint)
                         {
                             ShowingHint = false;
-                            StopCoroutine(ShowLoadingHints());
+                            StopCoroutine(hintRoutine);
                         }
 
                         LNG_LOADING_WORLD_HINT.text = DefineHintText();
@@ -136,7 +137,7 @@ namespace A_Core
                     {
                         Loading = true;
                         ShowingHint = true;
-                        StartCoroutine(ShowLoadingHints());
+                        hintRoutine = StartCoroutine(ShowLoadingHints());
                     }
                 }
 
@@ -155,7 +156,11 @@ namespace A_Core
             ShowingHint = false;
             curLoadingProgress = 0;
             LNG_LOADING_WORLD.text = OPTIONS.LANGUAGE.GetTranslate(A_Core_LNG_TYPE.LOADING, 0, OPTIONS.LNG) ;
-            StopCoroutine(ShowLoadingHints());
+            if (hintRoutine != null)
+            {
+                StopCoroutine(hintRoutine);
+                hintRoutine = null;
+            }
         }
 
         public void ChangeLoadinText(int n)
@@ -281,7 +286,7 @@ namespace A_Core
             yield return new WaitForSecondsRealtime(6f);
 
             if (ShowingHint)
-                StartCoroutine(ShowLoadingHints());
+                hintRoutine = StartCoroutine(ShowLoadingHints());
         }
 
         private string DefineHintText()
@@ -295,7 +300,7 @@ namespace A_Core
             else
             {
                 // pick random
-                int rand = UnityEngine.Random.Range(0, HintTexts.Count - 1);
+                int rand = UnityEngine.Random.Range(0, HintTexts.Count);
 
                 // took it and remove
                 string givenValue = HintTexts[rand];
