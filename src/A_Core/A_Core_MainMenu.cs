@@ -413,8 +413,8 @@ public IEnumerator BackBtnFinale()
 				UI.BACK_BTN.gameObject.SetActive(true);
 
 				SCENE_MAIN_MENU.SetActive(false);
-				SCENE_SECTION_1.SetActive(false);
-				SCENE_SECTION_2.SetActive(true);
+				SCENE_SECTION_1.SetActive(true);
+				SCENE_SECTION_2.SetActive(false);
 			}
 			// SECTION 2
 			if (FROM == A_Core_Logic.UI_SelectBTN_From.SECTION_2)
