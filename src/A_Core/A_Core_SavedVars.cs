@@ -480,9 +480,7 @@ namespace A_Core
 
 				//filed ingame button
 				if(OPTIONS.MAIN_MENU != null){
-					if(SAVE_SKILLS.curPlayerInvBackpackSlots > 0){	//we have some ingame save data
-						SaveContainsGameData = true;
-					}
+					SaveContainsGameData = SAVE_SKILLS.curPlayerInvBackpackSlots > 0;	//we have some ingame save data
 
 					if(SaveContainsGameData){	//we have some ingame save data
 						OPTIONS.MAIN_MENU.UI.MM_CONTINUE_BTN.interactable = true;
