@@ -84,6 +84,9 @@ namespace A_Core {
 
 			if (Input.anyKeyDown) {
 				Event e = Event.current;
+				if (e.keyCode == KeyCode.None && !e.isMouse) {
+					return;
+				}
 				if (e.keyCode != KeyCode.None) {
 					_rebindTO.CustomKey = e.keyCode;
 				} else {
