@@ -35,9 +35,9 @@ namespace A_Core
 			if(_ratioCal == 1.6)
 				AspectRatio = "16:10";
 			if(_ratioCal == 1.66)
-				AspectRatio = "16:9";
+				AspectRatio = "5:3";
 			if(_ratioCal == 1.67)
-				AspectRatio = "16:9";
+				AspectRatio = "5:3";
 			if(_ratioCal == 1.77)
 				AspectRatio = "16:9";
 			if(_ratioCal == 1.78)
