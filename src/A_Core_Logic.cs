@@ -184,10 +184,10 @@ public class A_Core_Logic : MonoBehaviour
 				Cursor.SetCursor (null, RenroRix_tool_vars.Vector2Away, CursorMode.Auto);
 			}
 		} else {
-			// Both methods compare against the same curentCursor, so a texture already set by
-			// SetCursor is not reapplied here with the other hotspot.
-			if (OPTIONS.curentCursor != cursor) {
-				OPTIONS.curentCursor = cursor;
+			// A texture is always reapplied here with the other hotspot, and the cache is cleared so
+			// that SetCursor applies it again with the normal hotspot.
+			if (OPTIONS.curentCursor != cursor || cursor != null) {
+				OPTIONS.curentCursor = null;
 				Cursor.SetCursor (cursor, RenroRix_tool_vars.Vector2Away, CursorMode.Auto);
 			}
 		}
