@@ -212,9 +212,11 @@ public class A_Core_MasterAudio : MonoBehaviour
             }
             else
             {
-                // There is no null check here, so MAIN_MENU_MUSIC must be assigned before the core
-                // is ready.
-                GAME_CORE.OPTIONS.MAIN_MENU_MUSIC.volume -= 0.005f * Time.deltaTime;
+                // The null check allows scenes without menu music, as in the ready branch.
+                if (GAME_CORE.OPTIONS.MAIN_MENU_MUSIC != null)
+                {
+                    GAME_CORE.OPTIONS.MAIN_MENU_MUSIC.volume -= 0.005f * Time.deltaTime;
+                }
             }
         }
     }
