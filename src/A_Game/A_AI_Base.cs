@@ -122,6 +122,7 @@ namespace A_Game
 				return;
 			}
 
+			if ( _dmgHandler == null ) { SetDie (); return; }
 			HP = Mathf.Min ( _meStats.stats [ 0 ].Value, _dmgHandler.CurrentHealth );
 			_meStats.stats [ 0 ].Value = HP;
 			if ( _dmgHandler.CurrentHealth > HP ) { _dmgHandler.CurrentHealth = HP; }
@@ -407,7 +408,7 @@ namespace A_Game
 
 		public void PlayAudio ( List<AudioClip> clips )
 		{
-			if ( _dmgHandler.m_Audio != null && !_dmgHandler.m_Audio.isPlaying )
+			if ( _dmgHandler != null && _dmgHandler.m_Audio != null && !_dmgHandler.m_Audio.isPlaying )
 			{
 				if ( AI_TYPE != A_EnemyAiType.Humanoid )
 				{
