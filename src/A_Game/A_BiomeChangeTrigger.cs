@@ -55,7 +55,7 @@ namespace A_Game
             if (_specialText)
             {
                 RenroRix_tool_vars.GetCore().UI.SPECIAL_OVERLAY_Info.text = _specialTextValue;
-                RenroRix_tool_vars.GetCore().UI.SPECIAL_OVERLAY.gameObject.SetActive(false);
+                RenroRix_tool_vars.GetCore().UI.SPECIAL_OVERLAY.gameObject.SetActive(true);
             }
         }
 
