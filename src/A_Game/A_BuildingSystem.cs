@@ -73,6 +73,8 @@ namespace A_Game
 
         private int _sbID, _sbNewID, _sbOldID;
 
+        private Coroutine _hideElementUICoroutine;
+
         #endregion
         public void Awake()
         {
@@ -400,7 +402,7 @@ namespace A_Game
                             currentlyInspectedBuilding = building;
 
                             // destroy building logic
-                            if (isDestroyButtonPressed && !building._dontRemove) DestroyBuilding(building, hit);
+                            if (isDestroyButtonPressed && destroyBuildings && !building._dontRemove) DestroyBuilding(building, hit);
 
                             // handle input shortcuts to the buildings and handle "Preview" inputs
                             HandlePreview(building, _FrontOrBack);
@@ -892,8 +894,8 @@ namespace A_Game
                     UI_Categories[_catID].Activate();
                     UI_Categories[_catID]._ico.sprite = buildingsCategoriesCurrent[_catID].categoryIcon;
 
-                    StopCoroutine(HideActiveElementUI());
-                    StartCoroutine(HideActiveElementUI());
+                    if (_hideElementUICoroutine != null) StopCoroutine(_hideElementUICoroutine);
+                    _hideElementUICoroutine = StartCoroutine(HideActiveElementUI());
 
                     if (CORE.A_CORE.OPTIONS.CONTROLLER != A_Core_Logic.Controllers.KEYBOARD && CORE.PlayerController._input._showUI == false)
                     {
@@ -919,8 +921,8 @@ namespace A_Game
                     UI_Categories[_catID].Activate();
                     UI_Categories[_catID]._ico.sprite = buildingsCategoriesCurrent[_catID].categoryIcon;
 
-                    StopCoroutine(HideActiveElementUI());
-                    StartCoroutine(HideActiveElementUI());
+                    if (_hideElementUICoroutine != null) StopCoroutine(_hideElementUICoroutine);
+                    _hideElementUICoroutine = StartCoroutine(HideActiveElementUI());
 
                     if (CORE.A_CORE.OPTIONS.CONTROLLER != A_Core_Logic.Controllers.KEYBOARD && CORE.PlayerController._input._showUI == false)
                     {
@@ -941,8 +943,8 @@ namespace A_Game
                     UI_Categories[_catID]._ico.sprite = buildingsCategoriesCurrent[_catID].categoryIcon;
                     UI_Categories[_catID].UI_Slots[_ElementID].Activate();
 
-                    StopCoroutine(HideActiveElementUI());
-                    StartCoroutine(HideActiveElementUI());
+                    if (_hideElementUICoroutine != null) StopCoroutine(_hideElementUICoroutine);
+                    _hideElementUICoroutine = StartCoroutine(HideActiveElementUI());
 
                     if (CORE.A_CORE.OPTIONS.CONTROLLER != A_Core_Logic.Controllers.KEYBOARD && CORE.PlayerController._input._showUI == false)
                     {
@@ -968,8 +970,8 @@ namespace A_Game
 
                         if (_ElementID >= buildingsCategoriesCurrent[_catID].buildings.Length) _ElementID = 0;
 
-                        StopCoroutine(HideActiveElementUI());
-                        StartCoroutine(HideActiveElementUI());
+                        if (_hideElementUICoroutine != null) StopCoroutine(_hideElementUICoroutine);
+                        _hideElementUICoroutine = StartCoroutine(HideActiveElementUI());
 
                         if (CORE.A_CORE.OPTIONS.CONTROLLER != A_Core_Logic.Controllers.KEYBOARD && CORE.PlayerController._input._showUI == false)
                         {
@@ -993,8 +995,8 @@ namespace A_Game
 
                         if (_ElementID < 0) _ElementID = buildingsCategoriesCurrent[_catID].buildings.Length - 1;
 
-                        StopCoroutine(HideActiveElementUI());
-                        StartCoroutine(HideActiveElementUI());
+                        if (_hideElementUICoroutine != null) StopCoroutine(_hideElementUICoroutine);
+                        _hideElementUICoroutine = StartCoroutine(HideActiveElementUI());
 
                         if (CORE.A_CORE.OPTIONS.CONTROLLER != A_Core_Logic.Controllers.KEYBOARD && CORE.PlayerController._input._showUI == false)
                         {
@@ -1152,6 +1154,11 @@ namespace A_Game
                                 currentBuilding.PlaceBuilding(false);
                                 ResetBuildingInstance();
                             }
+                            else
+                            {
+                                if (!CORE.GetAdmin()) GetBacklResources(currentBuilding.buildingResources);
+                                return;
+                            }
                         }
                         else
                         {
@@ -1201,22 +1208,17 @@ namespace A_Game
             // handle with item variants
             if (building.buildingVariants.Count > 0) _buildingResources = building.buildingVariants[building.selectedMainVariant].resource;
 
+            if (building._saveData != null)
+            {
+                building.CORE = CORE;
+                building._saveData.CORE = CORE;
+
+                if (!building._saveData.Destroy()) return;
+            }
+
             if (GetBacklResources(_buildingResources, building))
             {
-                if (building._saveData != null)
-                {
-                    building.CORE = CORE;
-                    building._saveData.CORE = CORE;
-
-                    if (building._saveData.Destroy())
-                    {
-                        building.health = 0;
-                    }
-                }
-                else
-                {
-                    building.health = 0;
-                }
+                building.health = 0;
 
                 if (audioSource != null && destroyBuildingSound != null) audioSource.PlayOneShot(destroyBuildingSound);
             }
