@@ -103,7 +103,7 @@ namespace A_Game
                     _slot.INTERACT.ITEM.ITEM_DATA = EMPTY_Plant;
                     _slot.INTERACT.ITEM.Durability = 100;
                     _slot.INTERACT.ITEM.CurCapacity = 0;
-                    _slot.INTERACT.ITEM.MaxCapacity = EMPTY_Plant.Durability;
+                    _slot.INTERACT.ITEM.MaxCapacity = EMPTY_Plant.MaxCapacity;
                     _slot.PROPS.RemoveProps();
                     break;
                 }
