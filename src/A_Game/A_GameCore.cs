@@ -441,24 +441,20 @@ namespace A_Game
 
             A_CORE.OPTIONS.GAME_ReflectionProbes.Clear();
             if (A_CORE.OPTIONS.SAVED_VARS.Debuging) { Debug.Log("-------------- LOAD TRIP/WORLD SCENE / MAIN SCENE ----------------"); }
-            bool SaveOK = false;
+            bool SaveOK = true;
             if(_FromLongTripAction == false) {
                 SaveOK = GARAGE.StoreSaveData();
             }
-            if (SaveOK)
+            if (SaveOK && A_CORE.StoreWorldSaveVars() && A_CORE.OPTIONS.SAVED_VARS.SAVE(false, true))
             {
-              if(A_CORE.StoreWorldSaveVars())
-              {
-                    if (A_CORE.OPTIONS.SAVED_VARS.SAVE(false, true))
-                    {      
                       UnityEngine.SceneManagement.SceneManager.LoadScene(_ToWorldID);
-                    }
-              }
             }
             else
             {
                 Debug.Log("error enter/leave (long trip / WORLD) !");
-                A_CORE.CORE_UI.LOADING_MAIN_MENU.SetActive(false);
+                if (_FromLongTripAction) { A_CORE.CORE_UI.LOADING_MAIN_MENU.SetActive(false); }
+                else { A_CORE.OPTIONS.LOADING.UI_LOADING.SetActive(false); }
+                PlayerController.canAction = true;
             }
         }
         public void AfterGameStart() // Started with a little delay, by scenario setup
@@ -468,6 +464,7 @@ namespace A_Game
         IEnumerator WaitForStartGame()
         {
             yield return RenroRix_tool_vars.WAIT_2_SEC;
+            if (MM != null && MM.IsWorking) { StartCoroutine(WaitForStartGame()); yield break; }
             GARAGE.ActiveCarAfterGameLoading();
             if (MM == null) { AfterStart.Invoke(); PlayerStats.AfterGameStart(); }
             else 
