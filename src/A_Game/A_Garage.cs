@@ -135,7 +135,14 @@ namespace A_Game
                 // is not, first car active
                 if (!_carFound)
                 {
-                    _garageSlots[0].SAVE_ActiveVehicle = true;
+                    foreach (A_GarageSlots _slot in _garageSlots)
+                    {
+                        if (_slot.SAVE_CAR_ID != "")
+                        {
+                            _slot.SAVE_ActiveVehicle = true;
+                            break;
+                        }
+                    }
                 }
 
                 // CreateVehicles
@@ -672,7 +679,7 @@ namespace A_Game
                         {
                             _activeSlotCar.VehicleGO.transform.SetParent(_activeSlotCar.Slot);
                             _activeSlotCar.VehicleGO.transform.localPosition = _activeSlotCar.VehicleScript.CorrectCarGroundPos;
-                            _activeSlotCar.VehicleGO.transform.rotation = Quaternion.LookRotation(_slot.Slot.forward);
+                            _activeSlotCar.VehicleGO.transform.rotation = Quaternion.LookRotation(_activeSlotCar.Slot.forward);
                             _activeSlotCar.VehicleScript._controller.engineRunning = false;
                         }
 
