@@ -53,7 +53,7 @@ namespace A_Game
         }
         private bool TrySpecialInteract()
         {
-            if (ITEM.ITEM_DATA._itemFamily == _item_Family.weapon || ITEM.ITEM_DATA._itemFamily == _item_Family.ammo)
+            if (ITEM != null && (ITEM.ITEM_DATA._itemFamily == _item_Family.weapon || ITEM.ITEM_DATA._itemFamily == _item_Family.ammo))
             {
                 if (vp_Input.GetButtonDown("PrimaryAction"))
                 {
