@@ -409,7 +409,7 @@ namespace A_Game
 				Debug.Log("THIS ITEM NOT HAVE SCRAP DATA!!!");
 			}
 
-			RemoveItem(true, _item, _slot);
+			RemoveItem(true, _item, _slot, UNITS);
 
 			CORE.PlayerStats.UpdateSkill(null, CORE.GAME_SETUP.SCRAP_SkillUp_BASE._skill, CORE.GAME_SETUP.SCRAP_SkillUp_BASE._skillUp, 1);
 
