@@ -134,6 +134,10 @@ namespace A_Game
                 {
                     resultData.AID_liquidType = _A_GameLogic.DefineRandomLiquidType();
                 }
+                else if (_liquid != _liquidType.None && resultData.AID_ITEM_DATA._itemFamily == _item_Family.fluidContainer && resultData.AID_CurCapacity > 0)
+                {
+                    resultData.AID_liquidType = _liquid;
+                }
             }
             if(!_randomData && _liquid != _liquidType.None && resultData.AID_ITEM_DATA._itemFamily == _item_Family.fluidContainer)
             {
