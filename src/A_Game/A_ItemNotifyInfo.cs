@@ -40,11 +40,11 @@ namespace A_Game
 
             if (_TYPE == A_notifyType.Exp)
             {
-                if (_SO_ITEM._itemSubFamily == _item_subFamily.skillPlayerLV && PlayerExp + _VALUE < UI.CORE.GAME_SETUP.Notify_SkillexpNotifyFrom) return;
-                if (_SO_ITEM._itemSubFamily == _item_subFamily.skillGather && GatherExp + _VALUE < UI.CORE.GAME_SETUP.Notify_SkillexpNotifyFrom) return;
-                if (_SO_ITEM._itemSubFamily == _item_subFamily.skillCraft && CraftExp + _VALUE < UI.CORE.GAME_SETUP.Notify_SkillexpNotifyFrom) return;
-                if (_SO_ITEM._itemSubFamily == _item_subFamily.skillCombat && CombatExp + _VALUE < UI.CORE.GAME_SETUP.Notify_SkillexpNotifyFrom) return;
-                if (_SO_ITEM._itemSubFamily == _item_subFamily.skillDrive && DriveExp + _VALUE < UI.CORE.GAME_SETUP.Notify_SkillexpNotifyFrom) return;
+                if (_SO_ITEM._itemSubFamily == _item_subFamily.skillPlayerLV && PlayerExp + _VALUE < UI.CORE.GAME_SETUP.Notify_SkillexpNotifyFrom) { PlayerExp += _VALUE; return; }
+                if (_SO_ITEM._itemSubFamily == _item_subFamily.skillGather && GatherExp + _VALUE < UI.CORE.GAME_SETUP.Notify_SkillexpNotifyFrom) { GatherExp += _VALUE; return; }
+                if (_SO_ITEM._itemSubFamily == _item_subFamily.skillCraft && CraftExp + _VALUE < UI.CORE.GAME_SETUP.Notify_SkillexpNotifyFrom) { CraftExp += _VALUE; return; }
+                if (_SO_ITEM._itemSubFamily == _item_subFamily.skillCombat && CombatExp + _VALUE < UI.CORE.GAME_SETUP.Notify_SkillexpNotifyFrom) { CombatExp += _VALUE; return; }
+                if (_SO_ITEM._itemSubFamily == _item_subFamily.skillDrive && DriveExp + _VALUE < UI.CORE.GAME_SETUP.Notify_SkillexpNotifyFrom) { DriveExp += _VALUE; return; }
             }
 
             bool _canCreate = false;
