@@ -83,7 +83,7 @@ namespace A_Game
 			}
 
 			if ( _type == A_notifyType.NotingLoot ) { _ico.sprite = NOTIFY.UI._cleanIco; _name.text = "Nothing was found"; }
-			if ( _type == A_notifyType.Item ) { _ico.sprite = _SOitem.GetIco( _corLiq, false ); string _itemName2 = _itemName.ToUpper();  if (_SOitem._itemFamily == _item_Family.seed) { _itemName2 = _itemName2 + " (" + RenroRix_tool_vars.GetCore().A_CORE.OPTIONS.LANGUAGE.GetItemTranslate(_SOitem._globalResources._globalResources, true, RenroRix_tool_vars.GetCore().A_CORE.OPTIONS.LNG) + ")"; } _itemName2 = _itemName2 + _A_GameLogic.GetCorrectLiquidName(_corLiq); _name.text = _plus + " " + _value + " " + _itemName.ToUpper(); }
+			if ( _type == A_notifyType.Item ) { _ico.sprite = _SOitem.GetIco( _corLiq, false ); string _itemName2 = _itemName.ToUpper();  if (_SOitem._itemFamily == _item_Family.seed) { _itemName2 = _itemName2 + " (" + RenroRix_tool_vars.GetCore().A_CORE.OPTIONS.LANGUAGE.GetItemTranslate(_SOitem._globalResources._globalResources, true, RenroRix_tool_vars.GetCore().A_CORE.OPTIONS.LNG) + ")"; } _itemName2 = _itemName2 + _A_GameLogic.GetCorrectLiquidName(_corLiq); _name.text = _plus + " " + _value + " " + _itemName2; }
 			if ( _type == A_notifyType.Credits ) { _ico.sprite = _SOitem._ico; _name.text = _plus + " " + _value + " " + _itemName.ToUpper(); }
 			if ( _type == A_notifyType.Exp ) { _ico.sprite = NOTIFY.UI._cleanIco; _name.text = "+ " + _value + " next Exp for skill " + _itemName.ToUpper(); }
 			if ( _type == A_notifyType.Skill ) { _ico.sprite = NOTIFY.UI._cleanIco; _name.text = _itemName.ToUpper() + " Level Up To " + _value; NOTIFY.UI.CORE.A_CORE.MASTER_AUDIO._lvUp.Play(); }
