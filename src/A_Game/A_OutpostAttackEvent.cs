@@ -122,7 +122,7 @@ namespace A_Game
 			if ( !RenroRix_tool_vars.GetCore().A_CORE.READY ) { _go = false; }  // Not During Loading
 			if ( RenroRix_tool_vars.GetCore().A_CORE.READY_Waiting ) { _go = false; }
 			if ( RenroRix_tool_vars.GetCore().QUESTS.Q_STATES.Contains( _questSystemStates.Tutorial ) ) { _go = false; }
-			if ( _go && ( Random.Range( 0f, 100f ) <= RenroRix_tool_vars.GetCore().GAME_SETUP.POIAttackChance+_attackKoef  )) { _go = false; _attackKoef = 0; }
+			if ( _go && ( Random.Range( 0f, 100f ) > RenroRix_tool_vars.GetCore().GAME_SETUP.POIAttackChance+_attackKoef  )) { _go = false; _attackKoef = 0; }
 			if ( _go ) { PrepareAttack(); yield return true; } else { yield return TicTac(); }
 
 		}
