@@ -28,6 +28,7 @@ namespace A_Game
         public float CarPushForceRate = 1f;
 
         private bool _sleepWait = false;
+        private Coroutine _refillRoutine;
         public vp_Interactable _intHandle;
 
         private void Update()
@@ -1230,24 +1231,24 @@ namespace A_Game
                                         //REFILL
                                         if (_action._sysName == _wo_actionSystemName.ReFill)
                                         {
-                                            StopCoroutine(Refill(_action._sysName, "PrimaryAction", _action, _specialSecondaryAction));
-                                            StartCoroutine(Refill(_action._sysName, "PrimaryAction", _action, _specialSecondaryAction, _interact));
+                                            if (_refillRoutine != null) StopCoroutine(_refillRoutine);
+                                            _refillRoutine = StartCoroutine(Refill(_action._sysName, "PrimaryAction", _action, _specialSecondaryAction, _interact));
                                             break;
                                         }
 
                                         //FILL UP
                                         if (_action._sysName == _wo_actionSystemName.FillUp)
                                         {
-                                            StopCoroutine(Refill(_action._sysName, "PrimaryAction", _action, _specialSecondaryAction));
-                                            StartCoroutine(Refill(_action._sysName, "PrimaryAction", _action, _specialSecondaryAction, _interact));
+                                            if (_refillRoutine != null) StopCoroutine(_refillRoutine);
+                                            _refillRoutine = StartCoroutine(Refill(_action._sysName, "PrimaryAction", _action, _specialSecondaryAction, _interact));
                                             break;
                                         }
 
                                         //WATERING
                                         if (_action._sysName == _wo_actionSystemName.Watering)
                                         {
-                                            StopCoroutine(Refill(_action._sysName, "PrimaryAction", _action, _specialSecondaryAction));
-                                            StartCoroutine(Refill(_action._sysName, "PrimaryAction", _action, _specialSecondaryAction, _interact));
+                                            if (_refillRoutine != null) StopCoroutine(_refillRoutine);
+                                            _refillRoutine = StartCoroutine(Refill(_action._sysName, "PrimaryAction", _action, _specialSecondaryAction, _interact));
                                             break;
                                         }
 
@@ -1261,8 +1262,8 @@ namespace A_Game
                                         //FUEL CAN
                                         if (_action._sysName == _wo_actionSystemName.GetGas)
                                         {
-                                            StopCoroutine(Refill(_action._sysName, "PrimaryAction", _action, _specialSecondaryAction));
-                                            StartCoroutine(Refill(_action._sysName, "PrimaryAction", _action, _specialSecondaryAction, _interact));
+                                            if (_refillRoutine != null) StopCoroutine(_refillRoutine);
+                                            _refillRoutine = StartCoroutine(Refill(_action._sysName, "PrimaryAction", _action, _specialSecondaryAction, _interact));
                                             break;
                                         }
                                     }
@@ -1271,15 +1272,15 @@ namespace A_Game
                                     {
                                         if (_action._sysName == _wo_actionSystemName.GetGas)
                                         {
-                                            StopCoroutine(Refill(_action._sysName, "SecondaryAction", _specialPrimaryAction, _action));
-                                            StartCoroutine((Refill(_action._sysName, "SecondaryAction", _specialPrimaryAction, _action, _interact)));
+                                            if (_refillRoutine != null) StopCoroutine(_refillRoutine);
+                                            _refillRoutine = StartCoroutine((Refill(_action._sysName, "SecondaryAction", _specialPrimaryAction, _action, _interact)));
                                             break;
                                         }
 
                                         if (_action._sysName == _wo_actionSystemName.FillUp)
                                         {
-                                            StopCoroutine(Refill(_action._sysName, "SecondaryAction", _specialPrimaryAction, _action));
-                                            StartCoroutine((Refill(_action._sysName, "SecondaryAction", _specialPrimaryAction, _action, _interact)));
+                                            if (_refillRoutine != null) StopCoroutine(_refillRoutine);
+                                            _refillRoutine = StartCoroutine((Refill(_action._sysName, "SecondaryAction", _specialPrimaryAction, _action, _interact)));
                                             break;
                                         }
                                     }
@@ -1681,7 +1682,7 @@ namespace A_Game
                 //target clear
                 if ((_specialInteractObject.ITEM.CurCapacity + _speed) > _specialInteractObject.ITEM.MaxCapacity)
                 {
-                    _cache = _specialInteractObject.ITEM.MaxCapacity - _specialInteractObject.ITEM.CurCapacity;
+                    _cache = Mathf.Min(_cache, _specialInteractObject.ITEM.MaxCapacity - _specialInteractObject.ITEM.CurCapacity);
                 }
 
                 //update
@@ -1712,7 +1713,7 @@ namespace A_Game
                 //target clear
                 if ((_interact.ITEM.CurCapacity + _speed) > _interact.ITEM.MaxCapacity)
                 {
-                    _cache = _interact.ITEM.MaxCapacity - _interact.ITEM.CurCapacity;
+                    _cache = Mathf.Min(_cache, _interact.ITEM.MaxCapacity - _interact.ITEM.CurCapacity);
                 }
 
                 _interact.ITEM.CurCapacity += _cache;
@@ -1753,7 +1754,7 @@ namespace A_Game
             if (vp_Input.GetButton(_button))
             {
                 _c += 1.5f;
-                yield return StartCoroutine(Refill(ACTION, _button, ACTION_primary, ACTION_secondary, _interact, _c, _ig));
+                _refillRoutine = StartCoroutine(Refill(ACTION, _button, ACTION_primary, ACTION_secondary, _interact, _c, _ig));
                 yield break;
             }
             else
@@ -2067,7 +2068,7 @@ namespace A_Game
             {
                 foreach (_wo_interact_required_item _reqItem in ACTION._requiredItems)
                 {
-                    if (_reqItem._item._itemFamily == _item_Family.skill || _reqItem._item._itemFamily == _item_Family.AroundPlayer)
+                    if (_reqItem._item._itemFamily == _item_Family.skill || _reqItem._item._itemFamily == _item_Family.AroundPlayer || _reqItem._item._itemFamily == _item_Family.Reputation)
                     {
                         _reqItems[_inti] = _reqItem._units;
                     }
@@ -2085,6 +2086,11 @@ namespace A_Game
                     {
                         _faind = false;
                         _availableItems[_inti] += CORE.PlayerStats.GetCredits();
+                    }
+                    if (_reqItem._item._itemFamily == _item_Family.Reputation)
+                    {
+                        _faind = false;
+                        _availableItems[_inti] += CORE.PlayerStats.GetReputationLv(_reqItem._item.FACTION.FACTION);
                     }
                     if (_reqItem._item._itemFamily == _item_Family.skill)
                     {
