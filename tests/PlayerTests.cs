@@ -37,6 +37,11 @@ namespace Game.Tests
             Do($"call PlayerBackpack/Slot{bag.DATA.FindIndex(d => d.AID_ITEM_DATA == GameData.WaterBottle)} A_UI_ItemSlot.Select", "button InvPrimary");
             Assert.Equal(stats.SKILLS.maxZIZEN, stats.SKILLS.ZIZEN);
             Assert.Equal(1, bag.GetItemCouns(null, GameData.WaterBottle));
+            // The second bottle, drunk 30 s later, keeps thirst still for its own 45 s, past the first one's.
+            RunSeconds(30);
+            Do($"call PlayerBackpack/Slot{bag.DATA.FindIndex(d => d.AID_ITEM_DATA == GameData.WaterBottle)} A_UI_ItemSlot.Select", "button InvPrimary");
+            RunSeconds(20);
+            Assert.Equal(stats.SKILLS.maxZIZEN, stats.SKILLS.ZIZEN);
 
             Do("call A_UI.ClickBackPackPlayerStatsShow", "frames 1");
             Assert.Contains("\"100 | 100\"", Show("BP_ZIZEN"));

@@ -107,6 +107,7 @@ namespace A_Game
         bool _waitToHLADRun;
         bool _waitToZIZENRun;
         bool _waitToUNAVARun;
+        Coroutine _hladWaitCo, _zizenWaitCo, _unavaWaitCo;
 
         bool _waitToHLADAudioReplay;
         bool _waitToZIZENAudioReplay;
@@ -155,8 +156,8 @@ namespace A_Game
             LastPositionOnFoot = CORE.GetPlayerV2Position();
 
             canCalculateTraveled = false;
-            StartCoroutine(canCalculateTraveledWait());
             AllStatsWaiting();
+            StartCoroutine(canCalculateTraveledWait());
         }
 
         public void AfterGameStart()
@@ -355,7 +356,7 @@ namespace A_Game
             if (_sleep)
             {
                 _hours = _hours + ((1440 / (float)CORE.A_CORE.TOD_TIME.DayLengthInMinutes) / 3600f * Time.deltaTime);
-                CORE.UI.SleepTime.text = _tired ? "You're tired !\n" : "Sleep\n" + (Mathf.CeilToInt(_sleepTime - _hours)).ToString();
+                CORE.UI.SleepTime.text = (_tired ? "You're tired !\n" : "Sleep\n") + (Mathf.CeilToInt(_sleepTime - _hours)).ToString();
                 if (_hours > _sleepTime)
                 {
                     _sleep = false;
@@ -737,8 +738,8 @@ namespace A_Game
 
             CORE.A_CORE.MASTER_AUDIO._eat.Play();
             _waitToHLADRun = true;
-            StopCoroutine(WaitForStartHLAD());
-            StartCoroutine(WaitForStartHLAD());
+            if (_hladWaitCo != null) StopCoroutine(_hladWaitCo);
+            _hladWaitCo = StartCoroutine(WaitForStartHLAD());
         }
         void UpdateZizen(float value)
         {
@@ -747,8 +748,8 @@ namespace A_Game
 
             CORE.A_CORE.MASTER_AUDIO._drink.Play();
             _waitToZIZENRun = true;
-            StopCoroutine(WaitForStartZIZEN());
-            StartCoroutine(WaitForStartZIZEN());
+            if (_zizenWaitCo != null) StopCoroutine(_zizenWaitCo);
+            _zizenWaitCo = StartCoroutine(WaitForStartZIZEN());
         }
         void UpdateUnava(float value)
         {
@@ -756,8 +757,8 @@ namespace A_Game
             SKILLS.UNAVA = Mathf.Min(SKILLS.UNAVA, SKILLS.maxUNAVA);
 
             _waitToUNAVARun = true;
-            StopCoroutine(WaitForStartUNAVA());
-            StartCoroutine(WaitForStartUNAVA());
+            if (_unavaWaitCo != null) StopCoroutine(_unavaWaitCo);
+            _unavaWaitCo = StartCoroutine(WaitForStartUNAVA());
         }
         IEnumerator WaitForStartHLAD()
         {
@@ -999,8 +1000,8 @@ namespace A_Game
             SKILLS.UNAVA = SKILLS.maxUNAVA;
             SKILLS.ST = SKILLS.maxST;
             _waitToUNAVARun = true;
-            StopCoroutine(WaitForStartUNAVA());
-            StartCoroutine(WaitForStartUNAVA());
+            if (_unavaWaitCo != null) StopCoroutine(_unavaWaitCo);
+            _unavaWaitCo = StartCoroutine(WaitForStartUNAVA());
 
             _hours = 0f;
             _sleepTime = 0f;
@@ -1032,7 +1033,7 @@ namespace A_Game
         {
             _tired = false;
             float _allDmgFromTired = Mathf.Ceil(Random.Range(1, GetCorrectVallueViaPercent(10f, SKILLS.maxHP))); // % HP MAX
-            _allDmgFromTired = SKILLS.HP - _allDmgFromTired > 0 ? _allDmgFromTired : Mathf.Min(_allDmgFromTired - SKILLS.HP, _allDmgFromTired);
+            _allDmgFromTired = SKILLS.HP - _allDmgFromTired > 0 ? _allDmgFromTired : Mathf.Min(_allDmgFromTired - SKILLS.HP, SKILLS.HP / 2f);
             UpdateHP(-_allDmgFromTired);
         }
 
@@ -1200,9 +1201,11 @@ namespace A_Game
         {
             _waitToHLADRun = true; _waitToZIZENRun = true; _waitToUNAVARun = true;
             StopAllCoroutines();
-            StartCoroutine(WaitForStartHLAD());
-            StartCoroutine(WaitForStartZIZEN());
-            StartCoroutine(WaitForStartUNAVA());
+            _waitToHLADAudioReplay = _waitToZIZENAudioReplay = _waitToUNAVAAudioReplay = _waitToVYCERPANplay = false;
+            _waitToStopMove = _waitToUnderwaterHitAudioReplay = _checkingGround = false;
+            _hladWaitCo = StartCoroutine(WaitForStartHLAD());
+            _zizenWaitCo = StartCoroutine(WaitForStartZIZEN());
+            _unavaWaitCo = StartCoroutine(WaitForStartUNAVA());
         }
 
         IEnumerator WaitForStartGame()
@@ -1780,7 +1783,7 @@ namespace A_Game
         public IEnumerator canCalculateTraveledWait(bool _requipWeapon = false)
         {
             yield return RenroRix_tool_vars.WAIT_0_2_SEC;
-            if (CORE.A_CORE.READY && CORE.A_CORE.READY_Waiting) yield return false;
+            if (CORE.A_CORE.READY && CORE.A_CORE.READY_Waiting) yield break;
             canCalculateTraveled = true;
 
             if (_requipWeapon)
