@@ -63,7 +63,7 @@ namespace A_Game
 			}
 			if (_CapacityIn > 0 && _CapacityOut < MaxCapacity)
 			{
-				_realyCanRun = false;
+				_realyCanRun = true;
 				if (_requireAny == true)
 				{
 					_realyCanRun = _requireGO.activeSelf;
@@ -72,7 +72,7 @@ namespace A_Game
 				if (_realyCanRun == true)
 				{
 					_working = true;
-					float SpendUnits = PurifyPerSec * Time.deltaTime;
+					float SpendUnits = Mathf.Min(PurifyPerSec * Time.deltaTime, IN.CurCapacity);
 					IN.CurCapacity -= Mathf.Max(0, SpendUnits);
 					OUT.CurCapacity += Mathf.Min(MaxCapacity, SpendUnits);
 				}
