@@ -261,7 +261,7 @@ namespace A_Game
             }
             
                 Debug.Log("QUEST: " + _newQ_ID + " Není v - ALL_QUESTS_RUNTIME");
-            return true;
+            return false;
         }
 
         private void RebuilQuestUI()
