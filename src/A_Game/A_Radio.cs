@@ -118,9 +118,10 @@ namespace A_Game
         {
             _ready = false;
 
-            if (_interact._on)
+            if (_interact._on || _radioPlayer._restarted)
             {
                 _radioPlayer.Stop();
+                _interact._on = false;
 
                 if (_interact.CORE._radios.Contains(_radioPlayer))
                 {
