@@ -112,7 +112,7 @@ namespace A_Game
 
 		/// <summary>
 		/// Rebuilt on every physics step by Move, then applied with Transform.Translate in
-		/// Waypoint's local space.
+		/// Waypoint's local space, or in world space while following the player.
 		/// </summary>
 		public Vector3 direction = RenroRix_tool_vars.Vector3zero;
 
@@ -212,7 +212,7 @@ namespace A_Game
 			if( ( EngineRun && !AS_EngineStart.isPlaying ) && EngineRun && !AS_EngineRunning.isPlaying )
 				AS_EngineRunning.Play();
 
-			if( !EngineRun && AS_EngineStart.isPlaying )
+			if( !EngineRun && AS_EngineRunning.isPlaying )
 				AS_EngineRunning.Stop();
 		}
 
@@ -318,8 +318,8 @@ namespace A_Game
 				return;
 
 			// Fuel burns only while moving under the engine. At CurSpeed 20, rate 0.1 and a 0.02 s
-			// fixed step, one call removes 0.0004, then the tank is clamped to its range.
-			fuel -= ( CurSpeed / 100 ) * fuelConsumeRate * Time.fixedDeltaTime;
+			// frame, one call removes 0.0004, then the tank is clamped to its range.
+			fuel -= ( Mathf.Abs( CurSpeed ) / 100 ) * fuelConsumeRate * Time.deltaTime;
 			fuel = Mathf.Clamp( fuel, 0f, fuelMaxCapacity );
 		}
 
@@ -522,7 +522,7 @@ namespace A_Game
 				Waypoint.transform.position = p;
 			}
 
-			Waypoint.Translate( direction * Time.deltaTime * Mathf.Abs( CurSpeed ) );
+			Waypoint.Translate( direction * Time.deltaTime * Mathf.Abs( CurSpeed ), Space.World );
 		}
 
 		IEnumerator CheckHitFromTerrain()
@@ -609,7 +609,8 @@ namespace A_Game
 						// Blends by the share of this step's gap already closed: if the gap was 2
 						// and 0.5 remains, the rotation is 0.75 of the way from the previous
 						// target angle.
-						m_Transform.eulerAngles = vp_MathUtility.NaNSafeVector3( new Vector3( Mathf.LerpAngle( m_OriginalAngle.x, m_CurrentTargetAngle.x, 1f - GetDistanceLeft() / m_TravelDistance ), Mathf.LerpAngle( m_OriginalAngle.y, m_CurrentTargetAngle.y, 1f - GetDistanceLeft() / m_TravelDistance ), Mathf.LerpAngle( m_OriginalAngle.z, m_CurrentTargetAngle.z, 1f - GetDistanceLeft() / m_TravelDistance ) ) );
+						var blend = m_TravelDistance > 0f ? 1f - GetDistanceLeft() / m_TravelDistance : 1f;
+						m_Transform.eulerAngles = vp_MathUtility.NaNSafeVector3( new Vector3( Mathf.LerpAngle( m_OriginalAngle.x, m_CurrentTargetAngle.x, blend ), Mathf.LerpAngle( m_OriginalAngle.y, m_CurrentTargetAngle.y, blend ), Mathf.LerpAngle( m_OriginalAngle.z, m_CurrentTargetAngle.z, blend ) ) );
 					}
 
 					break;
