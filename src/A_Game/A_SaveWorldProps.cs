@@ -120,8 +120,8 @@ namespace A_Game
             // Generate Liquid
             if (_doplnujeseLiquidPrubezne && CORE.A_CORE.Day > _curDay)
             {
+                _interactable.ITEM.CurCapacity += _liquidPerDay * (CORE.A_CORE.Day - _curDay); 
                 _curDay = CORE.A_CORE.Day;
-                _interactable.ITEM.CurCapacity += _liquidPerDay; 
                 _interactable.ITEM.CurCapacity = Mathf.Min(_interactable.ITEM.CurCapacity, _interactable.ITEM.MaxCapacity);
             }
             if(itsGARAGEprops)
