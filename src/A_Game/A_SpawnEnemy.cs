@@ -121,9 +121,15 @@ namespace A_Game
             }
             else if(_alwaysSpawn)
             {
-                if (DefineCreatures())
-                    StartSpawning();
+                StartCoroutine(DefineCreaturesNextFrame());
             }
+        }
+
+        private IEnumerator DefineCreaturesNextFrame()
+        {
+            yield return null;
+            if (DefineCreatures())
+                StartSpawning();
         }
 
         private bool DefineCreatures()
