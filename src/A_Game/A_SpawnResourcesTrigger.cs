@@ -39,6 +39,7 @@ namespace A_Game
 		public Vector3 _originPos;
 
 		private GameObject _activeGo;
+		private bool _bigTriggerInside;
 
 
 
@@ -47,6 +48,7 @@ namespace A_Game
 		private void OnTriggerEnter(Collider other)
         {
             if (!other.CompareTag(TAG_BigTrigger)) return;
+			_bigTriggerInside = true;
 			if (!GetCore().GameREADY)
 			{
 				StartCoroutine(WaitForGameIsReady());
@@ -107,11 +109,15 @@ namespace A_Game
 				StartCoroutine(WaitForGameIsReady());
 				yield break;
 			}
+			if (!_bigTriggerInside) yield break;
+			if (CAR_AI && GetCore().ENV.ENEMY_CAR_AI.Count >= GetCore().GAME_SETUP.MaxEnemyCarAI)
+				yield break;
 			TriggerEnterRealy();
 		}
 		private void OnTriggerExit(Collider other)
         {
             if (!other.CompareTag(TAG_BigTrigger)) return;
+			_bigTriggerInside = false;
             if (_spawnedDay && _activeGoDay != null && (!_enemyDay && !CAR_AI))
             {
                 StartCoroutine(Hide(_activeGoDay));
@@ -201,6 +207,7 @@ namespace A_Game
 				_go.SetActive(true);
             if (_destroyAfterSpawn)
             {
+                if (_go.transform.IsChildOf(transform)) _go.transform.SetParent(null);
                 vp_Utility.Destroy(gameObject);
             }
             if (_vehicleData != null && _vehicleData != GetCore().CurVehicle)
