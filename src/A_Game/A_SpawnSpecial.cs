@@ -141,7 +141,7 @@ namespace A_Game
 						if (ts.AlingToSnap)
 						{
 							Quaternion newR = Quaternion.FromToRotation(Vector3.up, hit.normal);
-							ts.rotation = Quaternion.Slerp(ts.rotation, newR * ts.rotation, 10f * Time.deltaTime);
+							ts.rotation = newR * ts.rotation;
 						}
 					}
 				}
