@@ -81,6 +81,11 @@ namespace Game.Tests
             Assert.Equal(0f, door.localPosition.y, 2);
             Assert.False(gate._animator.GetBool("Open"));
             Assert.True(gate.FAKE_WALL.activeSelf);
+
+            // Left while it is still opening, the door shuts once it is open.
+            Do("enter TriggerDoor", "frames 5", "leave TriggerDoor");
+            RunSeconds(3);
+            Assert.Equal(0f, door.localPosition.y, 2);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 

@@ -11,6 +11,7 @@ namespace A_Game
         [Header("SetUp")]
         bool _running;
         bool _opened;
+        bool _closePending;
         public GameObject DOOR;
         public float _speed = 3;
         public RenroRix_tool_vars.XYZ _angle = RenroRix_tool_vars.XYZ.Y;
@@ -32,6 +33,7 @@ namespace A_Game
             }
             if (_running == true)
             {
+                _closePending = false;
                 return;
             }
             if (_opened == true)
@@ -51,6 +53,7 @@ namespace A_Game
             }
             if (_running == true)
             {
+                _closePending = _opened == false;
                 return;
             }
             if (_opened == false)
@@ -87,6 +90,13 @@ namespace A_Game
                 }
                 _opened = true;
                 _running = false;
+                if (_closePending == true)
+                {
+                    _closePending = false;
+                    _running = true;
+                    StartCoroutine(Close());
+                    vp_AudioUtility.PlayRandomSound(m_Audio,CloseSounds,SoundsPitch);
+                }
                 yield return true;
                 
             }
@@ -179,13 +189,13 @@ namespace A_Game
             {
                 if (_angle == RenroRix_tool_vars.XYZ.X)
                 {
-                    return new Vector3(_rotate == true ? DOOR.transform.localEulerAngles.x + (_speed) : DOOR.transform.localPosition.x - (_speed * Time.deltaTime), 0, 0);
+                    return new Vector3(_rotate == true ? DOOR.transform.localEulerAngles.x - (_speed) : DOOR.transform.localPosition.x - (_speed * Time.deltaTime), 0, 0);
                 }
                 if (_angle == RenroRix_tool_vars.XYZ.Y)
                 {
-                    return new Vector3(0,_rotate == true ? DOOR.transform.localEulerAngles.y + (_speed) : DOOR.transform.localPosition.y - (_speed * Time.deltaTime) , 0);
+                    return new Vector3(0,_rotate == true ? DOOR.transform.localEulerAngles.y - (_speed) : DOOR.transform.localPosition.y - (_speed * Time.deltaTime) , 0);
                 }
-                return new Vector3(0,0,_rotate == true ? DOOR.transform.localEulerAngles.z + (_speed) : DOOR.transform.localPosition.z - (_speed * Time.deltaTime));
+                return new Vector3(0,0,_rotate == true ? DOOR.transform.localEulerAngles.z - (_speed) : DOOR.transform.localPosition.z - (_speed * Time.deltaTime));
             }
             if (_angle == RenroRix_tool_vars.XYZ.X)
             {
@@ -233,13 +243,13 @@ namespace A_Game
             {
                 if(_angle == RenroRix_tool_vars.XYZ.X)
                 {
-                    return DOOR.transform.localEulerAngles.x >= _maxOpenAngle;
+                    return DOOR.transform.localEulerAngles.x > _maxOpenAngle;
                 }
                 if(_angle == RenroRix_tool_vars.XYZ.Y)
                 {
-                    return DOOR.transform.localEulerAngles.y >= _maxOpenAngle;
+                    return DOOR.transform.localEulerAngles.y > _maxOpenAngle;
                 }
-                return DOOR.transform.localEulerAngles.z >= _maxOpenAngle;
+                return DOOR.transform.localEulerAngles.z > _maxOpenAngle;
             }
             //PARTY ROTATE (BACKWARDS) :
             if(_angle == RenroRix_tool_vars.XYZ.X)
@@ -281,13 +291,13 @@ namespace A_Game
             }
             if (_angle == RenroRix_tool_vars.XYZ.X)
             {
-                return new Vector3(_rotate == true ? DOOR.transform.localEulerAngles.x + _speed : DOOR.transform.localPosition.x - (_speed * Time.deltaTime), 0, 0);
+                return new Vector3(_rotate == true ? DOOR.transform.localEulerAngles.x - _speed : DOOR.transform.localPosition.x - (_speed * Time.deltaTime), 0, 0);
             }
             if (_angle == RenroRix_tool_vars.XYZ.Y)
             {
-                return new Vector3(0,_rotate == true ? DOOR.transform.localEulerAngles.y + _speed : DOOR.transform.localPosition.y - (_speed * Time.deltaTime) , 0);
+                return new Vector3(0,_rotate == true ? DOOR.transform.localEulerAngles.y - _speed : DOOR.transform.localPosition.y - (_speed * Time.deltaTime) , 0);
             }
-            return new Vector3(0,0,_rotate == true ? DOOR.transform.localEulerAngles.z + _speed : DOOR.transform.localPosition.z - (_speed * Time.deltaTime));
+            return new Vector3(0,0,_rotate == true ? DOOR.transform.localEulerAngles.z - _speed : DOOR.transform.localPosition.z - (_speed * Time.deltaTime));
         }
     
         bool CheckOpenRequest()
