@@ -346,6 +346,12 @@ namespace A_Game
 
         public bool dontReselect;
 
+        private Coroutine _dontReselectRoutine;
+
+        private Coroutine _selectWaitRoutine;
+
+        private int _warningHideToken;
+
         private void Start()
         {
             DarkBGUI.SetActive(false);
@@ -740,8 +746,12 @@ namespace A_Game
                     HideSubTypesContainers();
                     UI_PlayerCollectibles_Container.SetActive(true);
                     UI_PlayerCollectibles_PanelInfo.gameObject.SetActive(false);
-                    StopCoroutine(UI_SelectWait(null));
-                    StartCoroutine(UI_SelectWait(UI_PlayerCollectibles_List[0].GetComponent<Button>()));
+                    if (_selectWaitRoutine != null)
+                    {
+                        StopCoroutine(_selectWaitRoutine);
+                    }
+
+                    _selectWaitRoutine = StartCoroutine(UI_SelectWait(UI_PlayerCollectibles_List[0].GetComponent<Button>()));
                 }
             }
 
@@ -935,8 +945,12 @@ namespace A_Game
             _activeSubType = _inventoryType.BackPack;
             _lastActiveSubType = _activeSubType;
             dontReselect = true;
-            StopCoroutine(WaitDontReselect());
-            StartCoroutine(WaitDontReselect());
+            if (_dontReselectRoutine != null)
+            {
+                StopCoroutine(_dontReselectRoutine);
+            }
+
+            _dontReselectRoutine = StartCoroutine(WaitDontReselect());
             ShowUI();
         }
 
@@ -946,8 +960,12 @@ namespace A_Game
             _activeSubType = _inventoryType.WeaponsList;
             _lastActiveSubType = _activeSubType;
             dontReselect = true;
-            StopCoroutine(WaitDontReselect());
-            StartCoroutine(WaitDontReselect());
+            if (_dontReselectRoutine != null)
+            {
+                StopCoroutine(_dontReselectRoutine);
+            }
+
+            _dontReselectRoutine = StartCoroutine(WaitDontReselect());
             ShowUI();
         }
 
@@ -957,8 +975,12 @@ namespace A_Game
             _activeSubType = _inventoryType.ArmorsList;
             _lastActiveSubType = _activeSubType;
             dontReselect = true;
-            StopCoroutine(WaitDontReselect());
-            StartCoroutine(WaitDontReselect());
+            if (_dontReselectRoutine != null)
+            {
+                StopCoroutine(_dontReselectRoutine);
+            }
+
+            _dontReselectRoutine = StartCoroutine(WaitDontReselect());
             ShowUI();
         }
 
@@ -1531,6 +1553,7 @@ namespace A_Game
 
         private IEnumerator HideWarning(GameObject _go, bool _playBad = true)
         {
+            int token = ++_warningHideToken;
             if (_playBad)
             {
                 CORE.A_CORE.MASTER_AUDIO._anyBad.Play();
@@ -1542,7 +1565,10 @@ namespace A_Game
             }
 
             yield return RenroRix_tool_vars.WAIT_4_SEC;
-            _go.SetActive(false);
+            if (token == _warningHideToken)
+            {
+                _go.SetActive(false);
+            }
         }
 
         private void HideInfosWarnings()
