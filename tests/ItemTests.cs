@@ -184,6 +184,11 @@ namespace Game.Tests
             Click(ui.ActiveTrader, GameData.Food, "button InvPrimary");
             Assert.Equal(0, stats.GetCredits());
             Assert.Equal(1, ui.PlayerBackpack.GetItemCouns(null, GameData.Food));
+
+            // With no credits left, a bottle sold is not bought back.
+            Click(ui.ActiveTraderBuyBack, GameData.WaterBottle, "button InvPrimary");
+            Assert.Equal(0, stats.GetCredits());
+            Assert.Equal(0, ui.PlayerBackpack.GetItemCouns(null, GameData.WaterBottle));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 

@@ -712,6 +712,11 @@ namespace A_Game
                         if (_from.ITEM.AID_ITEM_DATA._itemFamily == _item_Family.ammo)
                         {
                             _units = _from.ITEM.AID_ITEM_DATA.PriceBuyOneItemStackUnits;
+                            if (_toInventory.itsFreeSpace(_from.ITEM, _units) == false)
+                            {
+                                _myInventory.CORE.UI.Warning_ThereIsNoSpaceInInventory(_toInventory.TYPE);
+                                return;
+                            }
                         }
 
                         int[] _prices = _from.ITEM.AID_ITEM_DATA.CompileBuyPrice(_from.ITEM.AID_ITEM_DATA, _units, _myInventory.CORE.UI.ActiveStorageBoxInteractGO.TRADER.GetTraderKoef(_from.ITEM.AID_ITEM_DATA));
@@ -733,6 +738,12 @@ namespace A_Game
                     if (_from._inventory.TYPE == _inventoryType.BuyBack) //THIS IS CORRECT AUTO BUY!!!
                     { //Just when click normal (forget buyback);
                         int[] _prices = _from.ITEM.AID_ITEM_DATA.CompileSellPrice(_from.ITEM.AID_ITEM_DATA, _from.ITEM.AID_Durability, _units, _myInventory.CORE.UI.ActiveStorageBoxInteractGO.TRADER.GetTraderKoef(_from.ITEM.AID_ITEM_DATA), _myInventory.CORE);
+                        int _credits = _myInventory.CORE.PlayerStats.GetCredits();
+                        if (_credits < _prices[4])
+                        {
+                            _myInventory.CORE.UI.Warning_NotHaveCredits();
+                            return;
+                        }
                         _myInventory.CORE.PlayerStats.UpdateCredits(-_prices[4]);
                         if (_myInventory.CORE.UI._debugUI) Debug.Log("BUY BACK -> ITEM: " + _from.ITEM.AID_sysName + " units: " + _units + " For price: " + _prices + " ");
                         _myInventory.CORE.A_CORE.MASTER_AUDIO._buy.Play();
