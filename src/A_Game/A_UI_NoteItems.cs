@@ -159,6 +159,10 @@ namespace A_Game
 							_from.ITEM_DATA._itemSubFamily == _item_subFamily.car)
 						{
 							CORRECT_ACTION = GetCorrectRepairAction(_from);
+							if(CORRECT_ACTION == null)
+							{
+								break;
+							}
 						}
 						
 						foreach(_wo_interact_required_item ITEMS in CORRECT_ACTION._requiredItems)
