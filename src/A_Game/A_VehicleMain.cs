@@ -559,8 +559,8 @@ namespace A_Game
             CORE.StopAllRadios(_radioPlayer);
 
             _playerEnterToThisCar = true;
-            StopCoroutine(EnteredVehicleFinalize());
-            StartCoroutine(EnteredVehicleFinalize());
+            StopCoroutine("EnteredVehicleFinalize");
+            StartCoroutine("EnteredVehicleFinalize");
 
             FixExitPoints(false);
 
@@ -709,12 +709,20 @@ namespace A_Game
                     RenroRix_tool_vars.ActiveObject(FX_Damage_75, true);
                 }
             }
+            else if (FX_Damage_75.activeSelf)
+            {
+                RenroRix_tool_vars.ActiveObject(FX_Damage_75, false);
+            }
             if (curDamage >= 90)
             {
                 if (  ! FX_Damage_90.activeSelf)
                 {
                     RenroRix_tool_vars.ActiveObject(FX_Damage_90, true);
                 }
+            }
+            else if (FX_Damage_90.activeSelf)
+            {
+                RenroRix_tool_vars.ActiveObject(FX_Damage_90, false);
             }
 
         }
