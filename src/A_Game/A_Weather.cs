@@ -188,6 +188,7 @@ namespace A_Game
                 // snow
                 if (CORE.BIOME != A_Core_Logic.Biome.SNOW && CORE.BIOME != A_Core_Logic.Biome.UNDERWATER && CORE.BIOME != A_Core_Logic.Biome.DUNGEON)
                 {
+                    CancelInvoke("ChangeWeather");
                     ChangeWeather();
                     return;
                 }
