@@ -119,6 +119,7 @@ namespace A_Game
                     }
                     if (editData)
                     {
+                        if (wp.SAVE_data != _data._item.DATA)
                         foreach (A_ItemData d in wp.SAVE_data) //ek-ek gibugalan ang mga data
                         {
                             _data._item.DATA.Add(d.CreateDataFromSave(CORE, d, true));
@@ -282,6 +283,7 @@ namespace A_Game
                     }
                     if (editData)
                     {
+                        if (wp.SAVE_data != _data._item.DATA)
                         foreach (A_ItemData d in wp.SAVE_data) //ek-ek gibugalan ang mga data
                         {
                             _data._item.DATA.Add(d.CreateDataFromSave(CORE, d, true));
@@ -352,6 +354,7 @@ namespace A_Game
                         cache.Add(wp);
                     }
                 }
+                if (cache.Count > 0)
                 fromWP.NextTargets.Add(cache.OrderBy(t => (t.transform.position - _fromAI.transform.position).sqrMagnitude).FirstOrDefault().transform);
                 cache.Clear();
             }
