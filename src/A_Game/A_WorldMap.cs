@@ -220,7 +220,7 @@ namespace A_Game
             {
                 RectTransformUtility.ScreenPointToLocalPointInRectangle(MAP_CONTAINER, Input.mousePosition, null, out relativeMousePosition);
 
-                var delta = ZoomStep * Time.deltaTime;
+                var delta = ZoomStep;
                 var x = MAP_CONTAINER.localScale.x - delta;
                 var y = MAP_CONTAINER.localScale.y - delta;
 
@@ -233,7 +233,7 @@ namespace A_Game
             {
                 RectTransformUtility.ScreenPointToLocalPointInRectangle(MAP_CONTAINER, Input.mousePosition, null, out relativeMousePosition);
 
-                var delta = ZoomStep * Time.deltaTime;
+                var delta = ZoomStep;
                 var x = MAP_CONTAINER.localScale.x + delta;
                 var y = MAP_CONTAINER.localScale.y + delta;
 
@@ -407,6 +407,7 @@ namespace A_Game
                 }
             }
 
+            Active_MAP_Icons_Rect.RemoveAll(d => d.itsQuest);
             foreach (var item in Active_Map_Icons_ForQuest)
             {
                 Destroy(item.gameObject);
@@ -430,6 +431,7 @@ namespace A_Game
                     new_data.DATA_QUEST = icoloop;
                     new_data.UI = new_ico.GetComponentInChildren<A_WorldMapIcon_UI>();
                     new_data.UI.MAP_ICO = new_data;
+                    Active_MAP_Icons_Rect.Add(new_data);
                 }
             }
             return true;
