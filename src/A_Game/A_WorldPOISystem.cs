@@ -338,6 +338,7 @@ namespace A_Game
             int i = 0;
             foreach(A_WorldPOIDataNextForSave NEXTSAVE in _saved_NEXT_DATA)
             {
+                if (i >= NEXT_DATA.Count) break;
                 NEXT_DATA[i].EXPLORED = NEXTSAVE.EXPLORED;
                 NEXT_DATA[i].DONE = NEXTSAVE.DONE;
                 NEXT_DATA[i].LV = NEXTSAVE.LV;
