@@ -118,6 +118,10 @@ namespace A_Game
             {
                 return TO_SPAWN_CHANCE[_cachedRandom]._special;
             }
+            else if (!TO_SPAWN_CHANCE.Exists(x => _roll <= x.chance / 100))
+            {
+                return TO_SPAWN_CHANCE[_cachedRandom]._special;
+            }
             else
             {
                 return SelectWinner(_roll);
