@@ -140,6 +140,7 @@ namespace A_Game
                 CORE.UI.CutSceneZoneLogoSmall_sprite.sprite = LogoSmall != null ? LogoSmall : CORE.UI.CutSceneZoneLogo_notset;
             }
 
+            if (CORE == null) return;
             CORE.HELIPADs.Clear();
             foreach (A_Helipads _HP in HELIPADs)
             {
@@ -160,6 +161,7 @@ namespace A_Game
                     RenroRix_tool_vars.ActiveObject(Go_afterTutorialIsDone, true);
                     RenroRix_tool_vars.ActiveObject(GoToDisable_afterTutorialIsDone, false);
                 }
+            }
 
                 if (Bool_TutorialCarSpecilGO && !_TutorialCarSpecilGO)
                 {
@@ -190,7 +192,6 @@ namespace A_Game
                         }
                     }
                 }
-            }
         }
 
         public void ShowMainZoneLogo(bool _autoHide)
