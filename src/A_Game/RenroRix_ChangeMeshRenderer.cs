@@ -27,6 +27,8 @@ namespace A_Game
 
         //Actual Skinned Mesh Renderer
         public SkinnedMeshRenderer ACTUAL;
+        //Additional objects created alongside ACTUAL for the current equipment
+        private System.Collections.Generic.List<GameObject> EXTRA_OBJECTS = new System.Collections.Generic.List<GameObject>();
         //Bone Base Gameobject for the replaced skinned mesh renderer
         public Transform BONE_ROOT;
 
@@ -61,7 +63,18 @@ namespace A_Game
 
         private SkinnedMeshRenderer SwitchEquipment(RenroRix_MeshChaneData _new, SkinnedMeshRenderer _old)
         {
-            DestroyImmediate(_old.gameObject);
+            if (_old != null)
+            {
+                DestroyImmediate(_old.gameObject);
+            }
+            foreach (var extra in EXTRA_OBJECTS)
+            {
+                if (extra != null)
+                {
+                    DestroyImmediate(extra);
+                }
+            }
+            EXTRA_OBJECTS.Clear();
             if (_new._prefab != null)
             {
                 return (AddEquipment(_new));
@@ -81,6 +94,10 @@ namespace A_Game
 
             foreach (var item in renderers)
             {
+                if (NEW_SkinnedMeshRenderer != null)
+                {
+                    EXTRA_OBJECTS.Add(NEW_SkinnedMeshRenderer.gameObject);
+                }
                 NEW_SkinnedMeshRenderer = ProcessBonedObject(item, NEW);
                 NEW_SkinnedMeshRenderer.name = item.gameObject.name;
             }
