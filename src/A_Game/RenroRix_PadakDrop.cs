@@ -44,7 +44,7 @@ namespace A_Game
 
         private void OnCollisionEnter(Collision collision)
         {
-            if ((layerCollide.value & (1 << (collision.gameObject.layer))) == 1 << collision.gameObject.layer)
+            if (!onGround && (layerCollide.value & (1 << (collision.gameObject.layer))) == 1 << collision.gameObject.layer)
             {
                 AfterDrop.Invoke();
                 onGround = true;
