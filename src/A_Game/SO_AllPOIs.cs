@@ -164,7 +164,7 @@ namespace A_Game
                                 if (v.Managment_Run == true)
                                 {
                                     cache = UpdateMaterial(cache, v.POI_DATA, false, false);
-                                    v.CUR_MATERIALS = UpdateMaterial(v.CUR_MATERIALS, v.POI_DATA, false, true);
+                                    v.CUR_MATERIALS = UpdateMaterial(ResetMaterials(v.CUR_MATERIALS), v.POI_DATA, false, true);
                                 }
 
                                 if (v.Managment_Run == false)
@@ -198,7 +198,7 @@ namespace A_Game
                                 if (y.Managment_Run == true)
                                 {
                                     cache = UpdateMaterial(cache, y.POI_DATA, false, false);
-                                    y.CUR_MATERIALS = UpdateMaterial(y.CUR_MATERIALS, y.POI_DATA, false, true);
+                                    y.CUR_MATERIALS = UpdateMaterial(ResetMaterials(y.CUR_MATERIALS), y.POI_DATA, false, true);
                                 }
 
                                 if (y.Managment_Run == false)
