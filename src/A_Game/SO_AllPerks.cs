@@ -169,7 +169,7 @@ namespace A_Game
 
             foreach (A_PlayerPerksData q in RenroRix_tool_vars.GetCore().PlayerStats.SKILLS.Perks)
             {
-                if (q.PERKS_OBJECT.PERKS == perk)
+                if (q.PERKS_OBJECT != null && q.PERKS_OBJECT.PERKS == perk)
                 {
                     return q;
                 }
@@ -195,7 +195,7 @@ namespace A_Game
         {
             foreach (A_ItemData q in RenroRix_tool_vars.GetCore().UI.PlayerPerks.DATA)
             {
-                if (q.AID_ITEM_DATA.PERK.Child == perk)
+                if (q.AID_ITEM_DATA.PERK == perk.Child)
                 {
                     return q;
                 }
