@@ -86,7 +86,7 @@ namespace A_Game
         [Range(1, 10)] public int CraftPointsPerLv = 5;
         [Range(1, 10)] public int PerksPointsPerLv = 2;
 
-        [Range(1, 10)] public int PlayerMaxLV = 40;
+        [Range(1, 100)] public int PlayerMaxLV = 40;
 
         [Range(0.1f, 10f)] public float PlayerLvUpHPincrerease = 2.5f;
         [Range(0.1f, 10f)] public float PlayerLvUpSTAMINAincrerease = 1f;
@@ -267,7 +267,7 @@ namespace A_Game
             {
                 float _ch = DT._chance / 100f;
 
-                if (DT._itsEnemy == true && RenroRix_tool_vars.GetCore().QUESTS.Q_STATES.Contains(_questSystemStates.DontSpawnEnemy))
+                if (DT._itsEnemy == true && RenroRix_tool_vars.GetCore() != null && RenroRix_tool_vars.GetCore().QUESTS.Q_STATES.Contains(_questSystemStates.DontSpawnEnemy))
                 {
                     _ch = 0f;
                 }
@@ -569,9 +569,11 @@ namespace A_Game
             {
                 if (where.DATA[i].AID_ITEM_DATA == item)
                 {
-                    where.DATA[i].AID_Units -= units;
+                    int _take = Mathf.Min(units, where.DATA[i].AID_Units);
+                    where.DATA[i].AID_Units -= _take;
+                    units -= _take;
 
-                    break;
+                    if (units <= 0) break;
                 }
             }
 
