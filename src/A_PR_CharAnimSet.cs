@@ -113,6 +113,8 @@ public class A_PR_CharAnimSet : MonoBehaviour
                 StartCoroutine(_InstantWeaponSwitch(3));
             }
             
+            _curWeapon = _weapon;
+            
             // Hides every weapon prefab first, so only the matching group stays visible.
             foreach (var weapon in _weapons)
             {
