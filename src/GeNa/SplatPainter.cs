@@ -33,10 +33,14 @@ namespace GeNa
 			int yArrayIndexOffset = Mathf.CeilToInt(yRemainder);
 
 			float brushRadius = Size * 0.5f;
-			int startX = Mathf.Clamp(Mathf.FloorToInt(xCenter - brushRadius), 0, TerrainData.alphamapWidth - 1);
-			int startY = Mathf.Clamp(Mathf.FloorToInt(yCenter - brushRadius), 0, TerrainData.alphamapHeight - 1);
-			int endX = Mathf.Clamp(startX + Size + xArrayIndexOffset, 0, TerrainData.alphamapWidth);
-			int endY = Mathf.Clamp(startY + Size + yArrayIndexOffset, 0, TerrainData.alphamapHeight);
+			int unclampedStartX = Mathf.FloorToInt(xCenter - brushRadius);
+			int unclampedStartY = Mathf.FloorToInt(yCenter - brushRadius);
+			int startX = Mathf.Clamp(unclampedStartX, 0, TerrainData.alphamapWidth - 1);
+			int startY = Mathf.Clamp(unclampedStartY, 0, TerrainData.alphamapHeight - 1);
+			int endX = Mathf.Clamp(unclampedStartX + Size + xArrayIndexOffset, 0, TerrainData.alphamapWidth);
+			int endY = Mathf.Clamp(unclampedStartY + Size + yArrayIndexOffset, 0, TerrainData.alphamapHeight);
+			int brushOffsetX = startX - unclampedStartX;
+			int brushOffsetY = startY - unclampedStartY;
 			int paintWidth = endX - startX;
 			int paintHeight = endY - startY;
 
@@ -52,10 +56,10 @@ namespace GeNa
 				for (int x = 0; x < paintWidth; x++)
 				{
 					// Access 1 pixel before and after brush
-					float topLeftBrushStrength = Brush.GetStrengthAtCoords(x - 1, y - 1);
-					float topRightBrushStrength = Brush.GetStrengthAtCoords(x - 1, y);
-					float bottomLeftBrushStrength = Brush.GetStrengthAtCoords(x, y - 1);
-					float bottomRightBrushStrength = Brush.GetStrengthAtCoords(x, y);
+					float topLeftBrushStrength = Brush.GetStrengthAtCoords(x + brushOffsetX - 1, y + brushOffsetY - 1);
+					float topRightBrushStrength = Brush.GetStrengthAtCoords(x + brushOffsetX - 1, y + brushOffsetY);
+					float bottomLeftBrushStrength = Brush.GetStrengthAtCoords(x + brushOffsetX, y + brushOffsetY - 1);
+					float bottomRightBrushStrength = Brush.GetStrengthAtCoords(x + brushOffsetX, y + brushOffsetY);
 					float blendedBrushStrength =
 						topLeftContribution * topLeftBrushStrength +
 						topRightContribution * topRightBrushStrength +
