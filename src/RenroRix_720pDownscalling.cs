@@ -61,24 +61,24 @@ public class RenroRix_720pDownscalling : MonoBehaviour {
 
     void DownscaleChange720(Toggle change, int var){
         // Setting the other toggle's isOn also invokes that toggle's listener. Which action runs
-        // here is chosen from DownscaleRun, not from the new value of the toggle.
-        if (Check900p.isOn) {
+        // here is chosen from the new value of the toggle.
+        if (change.isOn && Check900p.isOn) {
             Check900p.isOn = false;
         }
-        if (DownscaleRun == true) {
+        if (!change.isOn) {
             DownscaleOff(var);
-        } else if (DownscaleRun == false) {
+        } else {
             DownscaleOn(var);
         }
     }
 
     void DownscaleChange900(Toggle change, int var) {
-        if (Check720p.isOn) {
+        if (change.isOn && Check720p.isOn) {
             Check720p.isOn = false;
         }
-        if (DownscaleRun == true) {
+        if (!change.isOn) {
             DownscaleOff(var);
-        } else if (DownscaleRun == false) {
+        } else {
             DownscaleOn(var);
         }
     }
