@@ -37,9 +37,9 @@ public class RenroRix_CameraResolutionScaler : MonoBehaviour {
     }
 
     void FPSUpdate() {
-        // Dividing timeScale by the scaled deltaTime gives the unscaled rate: for example,
-        // timeScale 0.5 with deltaTime 0.01 gives 50.
-        accum += Time.timeScale / Time.deltaTime;
+        // Dividing one by the unscaled deltaTime gives the unscaled rate: for example,
+        // an unscaled deltaTime of 0.02 gives 50.
+        accum += 1f / Time.unscaledDeltaTime;
         ++frames;
         /*/TEXT SHOW| HIDE - Used when SHOW = true */
         ME_CANVAS.gameObject.SetActive(SHOW);
