@@ -550,15 +550,15 @@ public class RenroRix_tool_vars : MonoBehaviour
         return "X";
     }
 
+    static System.Random TRI_rnd = new System.Random();
+
     /// <summary>
     /// Returns a value from from up to but not including to, so TryRandomInt(0, Count) is a valid
     /// list index for a non-empty list. Equal bounds return from, and to below from throws.
     /// </summary>
     public static int TryRandomInt(int from, int to)
     {
-        System.Random rnd = new System.Random();
-
-        return rnd.Next(from, to);
+        return TRI_rnd.Next(from, to);
     }
 
     //Pomocná data
