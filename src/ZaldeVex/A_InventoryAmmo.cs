@@ -299,9 +299,10 @@ namespace A_Game
 
 						if (_slot._WeaponListData._data._itemSubFamily == _item_subFamily.weapon_shot && _slot._WeaponListData._data._itemSpecialFamily != _item_subFamily.buildingTool)
 						{
-							if (cache_AmmoUnits != _slot._WeaponListData._ammo)
+							if (cache_AmmoUnits != _slot._WeaponListData._ammo || cache_AmmoWeapon != _slot._WeaponListData)
 							{
 								cache_AmmoUnits = _slot._WeaponListData._ammo;
+								cache_AmmoWeapon = _slot._WeaponListData;
 								CORE.UI.UI_AmmoUnits.text = _slot._WeaponListData._ammo.ToString("000") + " | " + _slot._WeaponListData._data.MAT_Bonus.AmmoCapacity.ToString("000");
 							}
 
@@ -701,7 +702,7 @@ namespace A_Game
 			{
 				_pause = true;
 
-				if (_curActiveWeapon._WeaponListData._data._itemSubFamily == _item_subFamily.buildingTool)
+				if (_curActiveWeapon._WeaponListData._data._itemSpecialFamily == _item_subFamily.buildingTool)
 				{
 					if (CORE.BUILDING_SYSTEM.DeactiveTool())
 					{
@@ -750,6 +751,7 @@ namespace A_Game
 
 
 		int cache_AmmoUnits = -1;
+		A_ActualWeaponsList cache_AmmoWeapon;
 		int cache_AmmoUnitsInInventory = -1;
 		int cache_AmmoUnitsInInventoryCount = -1;
 	}
