@@ -106,7 +106,7 @@ namespace A_Game
                 // KEYBOARD...
                 if (vp_Input.GetButtonDown("InvPrimary") & vp_Input.GetButton("Run") == false & vp_Input.GetButton("RunAlt") == false) { _inventory._myUI.FinalClick(this, _input_key.primary); return; }
                 if (vp_Input.GetButtonDown("InvSecondary") & vp_Input.GetButton("Run") == false & vp_Input.GetButton("RunAlt") == false) { _inventory._myUI.FinalClick(this, _input_key.secondary); return; }
-                if (Input.GetMouseButton(0))
+                if (Input.GetMouseButtonDown(0))
                 {
                     if (Input.GetKey(KeyCode.LeftShift) | Input.GetKey(KeyCode.RightShift)) { _inventory._myUI.FinalClick(this, _input_key.secondary, false, true); return; }
                 }
@@ -137,6 +137,8 @@ namespace A_Game
             UI_ExchangePanel.SetActive(false);
             UI_RewardPanel.SetActive(false);
             UI_PerksPanel.SetActive(ITEM.AID_ITEM_DATA._itemFamily == _item_Family.perkItem);
+            _durability.gameObject.SetActive(false);
+            _equiped.SetActive(false);
 
             _ico.color = Color.white;
 
@@ -334,6 +336,8 @@ namespace A_Game
             _ico.sprite = _inventory._myUI._cleanIco;
             _units.text = "";
             _craftLv.text = "";
+            _durability.gameObject.SetActive(false);
+            _equiped.SetActive(false);
             RenroRix_tool_vars.ActiveObject(_tradeBoxNEW, false);
         }
         public void Select()
@@ -388,7 +392,7 @@ namespace A_Game
                 {
                     // difreet color fill when negative
                     _inventory._myUI._myPanel.HP.FillBar.fillClockwise = _buff.HP >= 0 ? true : false;
-                    _inventory._myUI._myPanel.HP_OverTime.FillBar.fillClockwise = _buff.HP >= 0 ? true : false;
+                    _inventory._myUI._myPanel.HP_OverTime.FillBar.fillClockwise = _buff.HP_OverTime >= 0 ? true : false;
                     _inventory._myUI._myPanel.UNAVA.FillBar.fillClockwise = _buff.Unava >= 0 ? true : false;
                     _inventory._myUI._myPanel.HLAD.FillBar.fillClockwise = _buff.Hlad >= 0 ? true : false;
                     _inventory._myUI._myPanel.ZIZEN.FillBar.fillClockwise = _buff.Zizen >= 0 ? true : false;
@@ -505,7 +509,7 @@ namespace A_Game
                         RenroRix_tool_vars.ActiveObject(_inventory._myUI._myPanel.W_Ammo.gameObject, false);
                     }
 
-                    _inventory._myUI._myPanel.WeaponsStatsContainer.SetActive(ITEM.AID_ITEM_DATA._itemSubFamily == _item_subFamily.buildingTool ? false : true);
+                    _inventory._myUI._myPanel.WeaponsStatsContainer.SetActive(ITEM.AID_ITEM_DATA._itemSpecialFamily == _item_subFamily.buildingTool ? false : true);
                     // final touch
                     if (RenroRix_tool_vars.GetCore().GAME_SETUP.GetRepairAction(ITEM) != null)
                     {
@@ -797,7 +801,7 @@ namespace A_Game
                     if (vp_Input.GetButtonDown("SetNextWeapon") || vp_Input.GetAxisRaw("Mouse ScrollWheel") > 0)
                     {
                         _craftUnits += 1;
-                        _craftUnits = Mathf.Min(100, _craftUnits);
+                        _craftUnits = Mathf.Min(999, _craftUnits);
                     }
                 }
                 else
@@ -833,6 +837,7 @@ namespace A_Game
                 _craftUnitsKeyPressed++;
                 if (!_craftUnitsKeyPressedWait)
                 {
+                    _craftUnitsKeyPressedWait = true;
                     StartCoroutine(KeyPresedCall());
                 }
 
