@@ -36,6 +36,8 @@ namespace uConstruct.Core.Blueprints
         private BuildingType type;
         [NonSerialized]
         public bool _isOpen;
+        [NonSerialized]
+        private bool dataLoadFailed;
         public List<BlueprintFieldData> data = new List<BlueprintFieldData>();
         
         public BlueprintField(BuildingType type)
@@ -58,6 +60,9 @@ namespace uConstruct.Core.Blueprints
 
         public void OnBeforeSerialize()
         {
+            if (dataLoadFailed && data.Count == 0)
+                return;
+
             using (MemoryStream stream = new MemoryStream())
             {
                 BinaryFormatter formatter = new BinaryFormatter();
@@ -78,9 +83,11 @@ namespace uConstruct.Core.Blueprints
                 try
                 {
                     data = (List<BlueprintFieldData>)formatter.Deserialize(stream);
-                } catch
+                    dataLoadFailed = false;
+                } catch (Exception e)
                 {
-                    dataBytes = null;
+                    dataLoadFailed = true;
+                    Debug.LogError("Could not load blueprint field data for " + type + ": " + e);
                 }
             }
         }
