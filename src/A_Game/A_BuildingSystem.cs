@@ -89,11 +89,11 @@ namespace A_Game
 
         BuildingSlot[] ResetCategory(BuildingSlot[] _fromCat)
         {
-            foreach (BuildingSlot ___FFFFFFF in _fromCat)
+            foreach (BuildingSlot _category in _fromCat)
             {
-                foreach (A_Game.BuildingVars ___EEEEEEE in ___FFFFFFF.buildings)
+                foreach (A_Game.BuildingVars _element in _category.buildings)
                 {
-                    ___EEEEEEE._storedLastPreviewID = -1;
+                    _element._storedLastPreviewID = -1;
                 }
             }
 
@@ -115,9 +115,9 @@ namespace A_Game
             // clear old UI
             if (UI_Categories.Count > 0)
             {
-                foreach (A_BuildingSystemUISlot ___EEEEEEE in UI_Categories)
+                foreach (A_BuildingSystemUISlot _uiCategory in UI_Categories)
                 {
-                    Destroy(___EEEEEEE.gameObject);
+                    Destroy(_uiCategory.gameObject);
                 }
                 UI_Categories.Clear();
             }
@@ -155,11 +155,11 @@ namespace A_Game
                     _moveElementX += 65;
 
                     A_BuildingSystemUISlot tempItemAssignedE = tempObjE.GetComponent<A_BuildingSystemUISlot>();
-                    uConstruct.BaseBuilding ___EEEEEEE = catData.buildings[fu]._prefab.GetComponent<uConstruct.BaseBuilding>();
+                    uConstruct.BaseBuilding _uiCategory = catData.buildings[fu]._prefab.GetComponent<uConstruct.BaseBuilding>();
 
-                    tempItemAssignedE._fromLv = GetRequiredLV(___EEEEEEE);
-                    tempItemAssignedE._name.text = ___EEEEEEE.ITEM ? CORE.A_CORE.OPTIONS.LANGUAGE.GetItemTranslate(___EEEEEEE.ITEM, true, CORE.A_CORE.OPTIONS.LNG) : ___EEEEEEE.readableName;
-                    tempItemAssignedE._name.text += " From Craft Level " + tempItemAssignedE._fromLv + "\n" + CompileResourcesInfo(___EEEEEEE.buildingResources, true, false);
+                    tempItemAssignedE._fromLv = GetRequiredLV(_uiCategory);
+                    tempItemAssignedE._name.text = _uiCategory.ITEM ? CORE.A_CORE.OPTIONS.LANGUAGE.GetItemTranslate(_uiCategory.ITEM, true, CORE.A_CORE.OPTIONS.LNG) : _uiCategory.readableName;
+                    tempItemAssignedE._name.text += " From Craft Level " + tempItemAssignedE._fromLv + "\n" + CompileResourcesInfo(_uiCategory.buildingResources, true, false);
                     tempItemAssignedE.CORE = CORE;
 
                     tempItemAssignedE._namePanel.gameObject.SetActive(false);
@@ -1176,11 +1176,11 @@ namespace A_Game
                         // HANDLE QUESTS -->>
                         if (CORE.QUESTS.Q_STATES.Contains(_questSystemStates.PlaceBuilding) && CORE.QUESTS.Q_STATES.Contains(_questSystemStates.AllowOnlyItem) && CORE.QUESTS.Q_STATES_AllowedItem != null && CORE.QUESTS.Q_STATES_AllowedItem == _item)
                         {
-                            foreach (A_QuestData ___EEEEEEE in CORE.QUESTS.ACTIVE_QUESTS)
+                            foreach (A_QuestData _quest in CORE.QUESTS.ACTIVE_QUESTS)
                             {
-                                if (___EEEEEEE.Q_OBJECT.Q_SUBTYPE == _questSubType.PlaceBuilding && ___EEEEEEE.Q_OBJECT.Item == _item)
+                                if (_quest.Q_OBJECT.Q_SUBTYPE == _questSubType.PlaceBuilding && _quest.Q_OBJECT.Item == _item)
                                 {
-                                    CORE.QUESTS.CompleteQuest(___EEEEEEE);
+                                    CORE.QUESTS.CompleteQuest(_quest);
                                     break;
                                 }
                             }
@@ -1252,9 +1252,9 @@ namespace A_Game
 
             if (building.buildingResources._resource.Count <= 0) return _result;
 
-            foreach (_wo_interact_required_item ___EEEEEEE in building.buildingResources._resource)
+            foreach (_wo_interact_required_item _reqItem in building.buildingResources._resource)
             {
-                if (___EEEEEEE._item._itemFamily == _item_Family.skill) return ___EEEEEEE._units;
+                if (_reqItem._item._itemFamily == _item_Family.skill) return _reqItem._units;
             }
 
             return _result;
@@ -1276,35 +1276,35 @@ namespace A_Game
             if (!onlyInfo) _result = "REQUIRED MATERIALS:";
 
             string _nameI = "";
-            foreach (_wo_interact_required_item ___EEEEEEE in _buildingResources._resource)
+            foreach (_wo_interact_required_item _reqItem in _buildingResources._resource)
             {
-                _nameI = CORE.A_CORE.OPTIONS.LANGUAGE.GetItemTranslate(___EEEEEEE._item, true, CORE.A_CORE.OPTIONS.LNG);
+                _nameI = CORE.A_CORE.OPTIONS.LANGUAGE.GetItemTranslate(_reqItem._item, true, CORE.A_CORE.OPTIONS.LNG);
 
                 if (onlyInfo)
                 {
-                    if (___EEEEEEE._item._itemFamily == _item_Family.skill)
+                    if (_reqItem._item._itemFamily == _item_Family.skill)
                     {
-                        if (_showLV) _result += _nameI.ToUpper() + " Level " + ___EEEEEEE._units + " | ";
+                        if (_showLV) _result += _nameI.ToUpper() + " Level " + _reqItem._units + " | ";
                     }
                     else
                     {
-                        _result += _nameI.ToUpper() + " " + ___EEEEEEE._units + " | ";
+                        _result += _nameI.ToUpper() + " " + _reqItem._units + " | ";
                     }
                 }
                 else
                 {
-                    if (___EEEEEEE._item._itemFamily == _item_Family.skill & _showLV)
+                    if (_reqItem._item._itemFamily == _item_Family.skill & _showLV)
                     {
                         int skLV = CORE.PlayerStats.SKILLS.Craft_LV;
 
-                        if (skLV >= ___EEEEEEE._units) _result += "\n" + _nameI.ToUpper() + " Level <color=#" + RenroRix_tool_vars.StringColorGREEN + ">" + ___EEEEEEE._units + "</color> | " + skLV;
-                        else _result += "\n" + _nameI.ToUpper() + " Level <color=#" + RenroRix_tool_vars.StringColorRED + ">" + ___EEEEEEE._units + "</color> | " + skLV;
+                        if (skLV >= _reqItem._units) _result += "\n" + _nameI.ToUpper() + " Level <color=#" + RenroRix_tool_vars.StringColorGREEN + ">" + _reqItem._units + "</color> | " + skLV;
+                        else _result += "\n" + _nameI.ToUpper() + " Level <color=#" + RenroRix_tool_vars.StringColorRED + ">" + _reqItem._units + "</color> | " + skLV;
                     }
                     else
                     {
-                        int iCount = CORE.UI.GlobalResources.GetItemCouns(null, ___EEEEEEE._item);
-                        if (iCount >= ___EEEEEEE._units) _result += "\n" + _nameI.ToUpper() + " <color=#" + RenroRix_tool_vars.StringColorGREEN + ">" + ___EEEEEEE._units + "</color> | " + iCount;
-                        else _result += "\n" + _nameI.ToUpper() + " <color=#" + RenroRix_tool_vars.StringColorRED + ">" + ___EEEEEEE._units + "</color> | " + iCount;
+                        int iCount = CORE.UI.GlobalResources.GetItemCouns(null, _reqItem._item);
+                        if (iCount >= _reqItem._units) _result += "\n" + _nameI.ToUpper() + " <color=#" + RenroRix_tool_vars.StringColorGREEN + ">" + _reqItem._units + "</color> | " + iCount;
+                        else _result += "\n" + _nameI.ToUpper() + " <color=#" + RenroRix_tool_vars.StringColorRED + ">" + _reqItem._units + "</color> | " + iCount;
                     }
                 }
             }
@@ -1327,15 +1327,15 @@ namespace A_Game
 
             if (resources._resource.Count <= 0) return true;
 
-            foreach (_wo_interact_required_item ___EEEEEEE in resources._resource)
+            foreach (_wo_interact_required_item _reqItem in resources._resource)
             {
-                if (___EEEEEEE._item._itemFamily == _item_Family.skill) continue;
+                if (_reqItem._item._itemFamily == _item_Family.skill) continue;
 
                 foreach (A_ItemData _itemA in CORE.UI.GlobalResources.DATA)
                 {
-                    if (_itemA.AID_ITEM_DATA == ___EEEEEEE._item)
+                    if (_itemA.AID_ITEM_DATA == _reqItem._item)
                     {
-                        CORE.UI.GlobalResources.RemoveItem(true, _itemA, 0, ___EEEEEEE._units, false);
+                        CORE.UI.GlobalResources.RemoveItem(true, _itemA, 0, _reqItem._units, false);
                         break;
                     }
                 }
@@ -1356,11 +1356,11 @@ namespace A_Game
                 if (building.buildingVariants[building.selectedMainVariant].variantsFrontBack.Count <= 0 && building.buildingResources != null)
                 {
                     _anyResGetBack = true;
-                    foreach (_wo_interact_required_item ___EEEEEEE in building.buildingResources._resource)
+                    foreach (_wo_interact_required_item _reqItem in building.buildingResources._resource)
                     {
-                        if (___EEEEEEE._item._itemFamily == _item_Family.skill) continue;
+                        if (_reqItem._item._itemFamily == _item_Family.skill) continue;
 
-                        CORE.UI.GlobalResources.AddToInventory(true, ___EEEEEEE._item.CreateNewItemDataFromSO(CORE, _liquidType.None, null, null, 0, false), 0f, ___EEEEEEE._units, true);
+                        CORE.UI.GlobalResources.AddToInventory(true, _reqItem._item.CreateNewItemDataFromSO(CORE, _liquidType.None, null, null, 0, false), 0f, _reqItem._units, true);
                     }
                 }
 
@@ -1371,11 +1371,11 @@ namespace A_Game
                     if (_sideResources != null)
                     {
                         _anyResGetBack = true;
-                        foreach (_wo_interact_required_item ___EEEEEEE in _sideResources._resource)
+                        foreach (_wo_interact_required_item _reqItem in _sideResources._resource)
                         {
-                            if (___EEEEEEE._item._itemFamily == _item_Family.skill) continue;
+                            if (_reqItem._item._itemFamily == _item_Family.skill) continue;
 
-                            CORE.UI.GlobalResources.AddToInventory(true, ___EEEEEEE._item.CreateNewItemDataFromSO(CORE, _liquidType.None, null, null, 0, false), 0f, ___EEEEEEE._units, true);
+                            CORE.UI.GlobalResources.AddToInventory(true, _reqItem._item.CreateNewItemDataFromSO(CORE, _liquidType.None, null, null, 0, false), 0f, _reqItem._units, true);
                         }
                     }
 
@@ -1384,11 +1384,11 @@ namespace A_Game
                     if (_sideResources != null)
                     {
                         _anyResGetBack = true;
-                        foreach (_wo_interact_required_item ___EEEEEEE in _sideResources._resource)
+                        foreach (_wo_interact_required_item _reqItem in _sideResources._resource)
                         {
-                            if (___EEEEEEE._item._itemFamily == _item_Family.skill) continue;
+                            if (_reqItem._item._itemFamily == _item_Family.skill) continue;
 
-                            CORE.UI.GlobalResources.AddToInventory(true, ___EEEEEEE._item.CreateNewItemDataFromSO(CORE, _liquidType.None, null, null, 0, false), 0f, ___EEEEEEE._units, true);
+                            CORE.UI.GlobalResources.AddToInventory(true, _reqItem._item.CreateNewItemDataFromSO(CORE, _liquidType.None, null, null, 0, false), 0f, _reqItem._units, true);
                         }
                     }
                 }
@@ -1401,11 +1401,11 @@ namespace A_Game
 
             if (_anyResGetBack) return true;
 
-            foreach (_wo_interact_required_item ___EEEEEEE in resources._resource)
+            foreach (_wo_interact_required_item _reqItem in resources._resource)
             {
-                if (___EEEEEEE._item._itemFamily == _item_Family.skill) continue;
+                if (_reqItem._item._itemFamily == _item_Family.skill) continue;
 
-                CORE.UI.GlobalResources.AddToInventory(true, ___EEEEEEE._item.CreateNewItemDataFromSO(CORE, _liquidType.None, null, null, 0, false), 0f, ___EEEEEEE._units, true);
+                CORE.UI.GlobalResources.AddToInventory(true, _reqItem._item.CreateNewItemDataFromSO(CORE, _liquidType.None, null, null, 0, false), 0f, _reqItem._units, true);
             }
 
             return true;
@@ -1420,17 +1420,17 @@ namespace A_Game
 
             if (resources._resource.Count <= 0) return true;
 
-            foreach (_wo_interact_required_item ___EEEEEEE in resources._resource)
+            foreach (_wo_interact_required_item _reqItem in resources._resource)
             {
-                if (___EEEEEEE._item._itemFamily == _item_Family.skill)
+                if (_reqItem._item._itemFamily == _item_Family.skill)
                 {
                     // check for skill
-                    if (CORE.PlayerStats.SKILLS.Craft_LV >= ___EEEEEEE._units) continue;
+                    if (CORE.PlayerStats.SKILLS.Craft_LV >= _reqItem._units) continue;
                     else return false;
                 }
                 else
                 {
-                    if (CORE.UI.GlobalResources.GetItemCouns(null, ___EEEEEEE._item) >= ___EEEEEEE._units) continue;
+                    if (CORE.UI.GlobalResources.GetItemCouns(null, _reqItem._item) >= _reqItem._units) continue;
                     else return false;
                 }
             }
@@ -1439,19 +1439,19 @@ namespace A_Game
         }
         int FindCorectPreviewID(BaseBuilding _building, bool _store = false, int _pID = 0)
         {
-            foreach (BuildingSlot ___FFFFFFF in buildingsCategoriesCurrent)
+            foreach (BuildingSlot _category in buildingsCategoriesCurrent)
             {
-                foreach (BuildingVars ___EEEEEEE in ___FFFFFFF.buildings)
+                foreach (BuildingVars _element in _category.buildings)
                 {
-                    if (___EEEEEEE.ITEM != null && ___EEEEEEE.ITEM == _building.ITEM)
+                    if (_element.ITEM != null && _element.ITEM == _building.ITEM)
                     {
                         if (_store)
                         {
-                            ___EEEEEEE._storedLastPreviewID = _pID;
+                            _element._storedLastPreviewID = _pID;
                             return 0;
                         }
 
-                        return ___EEEEEEE._storedLastPreviewID;
+                        return _element._storedLastPreviewID;
                     }
                 }
             }
