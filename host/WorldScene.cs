@@ -437,7 +437,7 @@ namespace GameHost
             }
 
             // The quests with the start's quest list and the quest slot the UI copies for each quest.
-            // The world's wind, water-wind sound, a flag and a day/night lamp (job 16).
+            // The world's wind, water-wind sound, a flag and a day/night lamp.
             Add<A_WaterWindAudio>("WaterWindAudio"); Add<A_WorldWind>("WorldWind")._use = true; var flag = Add<A_WindFlag>("WindFlag"); flag._transform = flag.transform; Add<A_DayNightLightProps>("DayNightLamp");
             core.QUESTS = Add<A_Quests>("Quests", ui.transform);
             core.QUESTS.ALL_QUESTS = GameData.Quests;

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 11: the master volume, the music and ambience by biome and time of day, the clip players.
+    // The master volume, the music and ambience by biome and time of day, the clip players.
     public class AudioTests : EngineTest
     {
         static A_Core_MasterAudio Master => Find<A_Core_MasterAudio>();

@@ -15,7 +15,7 @@ namespace Game.Tests
         static uConstruct.BaseBuilding Wall() => Object.FindObjectsOfType<uConstruct.BaseBuilding>().SingleOrDefault(b => b.ITEM == GameData.Wall && b.isPlaced);
 
         [Fact]
-        public void Job21_PieceIsPlacedWithTheToolOnceItsCostIsPaidUpgradedKeptAfterContinueAndRefundedOnDestroy()
+        public void PieceIsPlacedWithTheToolOnceItsCostIsPaidUpgradedKeptAfterContinueAndRefundedOnDestroy()
         {
             A_GameCore core = NewGame().GAME_CORE;
             A_Inventory resources = core.UI.GlobalResources;
@@ -95,7 +95,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job22_SeedsArePlantedWateredGrownAndHarvestedWithWaterFromTheLitPurifier()
+        public void SeedsArePlantedWateredGrownAndHarvestedWithWaterFromTheLitPurifier()
         {
             A_GameCore core = NewGame().GAME_CORE;
             A_FieldBox field = Find<A_FieldBox>();
@@ -127,7 +127,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job23_BoardQuestIsTakenCountedOnlyForItsItemCompletedWithRewardsAndTheDailyComesBackNextDay()
+        public void BoardQuestIsTakenCountedOnlyForItsItemCompletedWithRewardsAndTheDailyComesBackNextDay()
         {
             A_Core.A_Core_GameBaseLogic game = NewGame();
             A_GameCore core = game.GAME_CORE;
@@ -159,7 +159,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job24_TutorialShowsOnceCollectibleRewardsPerkPointsWithANoticeThatFadesAndPerksAreBoughtAfterTheirParent()
+        public void TutorialShowsOnceCollectibleRewardsPerkPointsWithANoticeThatFadesAndPerksAreBoughtAfterTheirParent()
         {
             A_GameCore core = NewGame().GAME_CORE;
             var skills = core.PlayerStats.SKILLS;

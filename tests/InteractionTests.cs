@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 17: the start's pick-ups, bed, places to build, repair and unlock, junk and fuel can, looked at
+    // The start's pick-ups, bed, places to build, repair and unlock, junk and fuel can, looked at
     // through the interact manager, which shows their prompt and hands them the player's actions.
     public class InteractionTests : EngineTest
     {

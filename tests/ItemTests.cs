@@ -132,7 +132,7 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // Job 14: the box keeps what it holds, a taken pile and a planted seed stay taken across a continue.
+        // The box keeps what it holds, a taken pile and a planted seed stay taken across a continue.
         [Fact]
         public void TheBoxPileAndSeedKeepWhatWasDoneToThemAcrossAContinue()
         {

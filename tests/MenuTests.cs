@@ -64,7 +64,7 @@ namespace Game.Tests
             return log.ToString();
         }
 
-        // ---- Job 2: navigation ----------------------------------------------------------------
+        // ---- Navigation -----------------------------------------------------------------------
 
         [Fact]
         public void MenuButtonsSwitchTheShownPartAndCancelGoesBack()
@@ -146,7 +146,7 @@ namespace Game.Tests
             Assert.Contains("UI_MASTER_VOLUME 50 of 100", Show("ST_GENERAL"));
         }
 
-        // ---- Job 4: settings ------------------------------------------------------------------
+        // ---- Settings -------------------------------------------------------------------------
 
         [Fact]
         public void SettingsChangedWithSetReachWhatTheyDriveAndAreKeptAfterARestart()
@@ -206,7 +206,7 @@ namespace Game.Tests
             Assert.Equal(0.5f, AudioListener.volume, 3);               // the default master volume, 50
         }
 
-        // ---- Job 5: key rebinding -------------------------------------------------------------
+        // ---- Key rebinding --------------------------------------------------------------------
 
         [Fact]
         public void ReboundKeyIsKeptAfterARestartAndTheDefaultsStayStockAfterAGame()
@@ -283,7 +283,7 @@ namespace Game.Tests
             Assert.Equal(key, Rebind.SAVE_KEY_REBIND.First(l => l.ButtonKey == "Attack").ButtonValue);
         }
 
-        // ---- Job 6: controller detection and prompts ------------------------------------------
+        // ---- Controller detection and prompts -------------------------------------------------
 
         [Fact]
         public void JoystickNamesSwitchTheControllerInputModuleAndPrompts()
@@ -359,7 +359,7 @@ namespace Game.Tests
             Assert.Same(prompt.Key_ACTION, prompt.ICON.sprite);
         }
 
-        // ---- Job 7: language ------------------------------------------------------------------
+        // ---- Language -------------------------------------------------------------------------
 
         [Fact]
         public void LanguageSliderRetranslatesTheMenusAndIsKept()
@@ -383,7 +383,7 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // ---- Job 8: translation export and import ---------------------------------------------
+        // ---- Translation export and import ----------------------------------------------------
 
         const string Tool = "TranslateExportImport A_Core_TranslateExportImport.";
         string TranslateFile(A_Core_LNG lng) => Path.Combine(DataFolder, "Translate", " A_Core_Translate_" + lng + ".csv");

@@ -96,7 +96,7 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // Job 3: a new game over a save asks first; no (Cancel) keeps the save, yes starts on day one.
+        // A new game over a save asks first; no (Cancel) keeps the save, yes starts on day one.
         [Fact]
         public void NewGameOverASaveAsksNoKeepsTheSaveAndYesStartsAgain()
         {
@@ -119,7 +119,7 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // Job 3: the dev zone (scene 3), reached by the menu's hidden button, runs on the main save and
+        // The dev zone (scene 3), reached by the menu's hidden button, runs on the main save and
         // leaves its world and place as they were; without a main save, the one it writes continues in the
         // first world.
         [Theory]
@@ -187,7 +187,7 @@ namespace Game.Tests
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 
-        // Job 13: the scenario's death is the game over; its screen's button goes back to the menu, and the
+        // The scenario's death is the game over; its screen's button goes back to the menu, and the
         // scenario's save is gone.
         [Fact]
         public void ScenarioDeathIsTheGameOverWhoseButtonGoesBackToTheMenuWithoutTheSave()
@@ -239,7 +239,7 @@ namespace Game.Tests
             Assert.False(Find<A_Core_MainMenu>().UI.MM_CONTINUE_BTN.gameObject.activeSelf);
         }
 
-        // Job 4: Hide UI, set in the menu's settings, hides the HUD from the world's start; its key shows it.
+        // Hide UI, set in the menu's settings, hides the HUD from the world's start; its key shows it.
         [Fact]
         public void HideUISettingHidesTheHudFromTheWorldsStartAndItsKeyShowsIt()
         {

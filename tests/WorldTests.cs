@@ -13,7 +13,7 @@ namespace Game.Tests
         static int Parts(A_GameCore core) => core.UI.GlobalResources.GetItemCouns(null, GameData.CarParts);
 
         [Fact]
-        public void Job25_FoundCarIsDrivenLeftStoredAndDrivenOutOfTheGarageAndKeptAfterContinue()
+        public void FoundCarIsDrivenLeftStoredAndDrivenOutOfTheGarageAndKeptAfterContinue()
         {
             A_GameCore core = NewGame().GAME_CORE;
             Do("look FoundCar/EnterInteract");
@@ -55,7 +55,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job25_FuelCanIsPouredIntoACarAndFilledAgainAtTheGasPump()
+        public void FuelCanIsPouredIntoACarAndFilledAgainAtTheGasPump()
         {
             NewGame();
             var car = Commands.Find("FoundCar").GetComponent<A_VehicleMain>();
@@ -90,7 +90,7 @@ namespace Game.Tests
         [InlineData("ScrapZone", "Car(Clone)", "DISASSEMBLE THIS VEHICLE?", 4, 0)]   // the broken starting car taken apart
         [InlineData("SellZone", "Truck", "SELL THIS VEHICLE?", 0, 0)]             // a delivery truck cannot be sold: it stays
         [InlineData("DeliveryZone", "Truck", "DELIVER THIS CAR TO THIS PLACE?", 4, 1)]   // delivered: its parts and a perk point
-        public void Job25_CarDrivenIntoAZoneIsTakenApartRefusedOrDeliveredOnTheNoticesYes(string zone, string carName, string question, int parts, int perks)
+        public void CarDrivenIntoAZoneIsTakenApartRefusedOrDeliveredOnTheNoticesYes(string zone, string carName, string question, int parts, int perks)
         {
             A_GameCore core = carName == "Truck" ? Armed() : NewGame().GAME_CORE;
             if (carName == "Truck")   // a liberated outpost gives its truck, whose tutorial shows before its prompt
@@ -116,7 +116,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(false)]   // no credits: refused
         [InlineData(true)]    // the found car sold first: the dealer's car is paid and delivered to the garage
-        public void Job25_CarIsBoughtIntoTheGarageForItsPrice(bool sellFirst)
+        public void CarIsBoughtIntoTheGarageForItsPrice(bool sellFirst)
         {
             A_GameCore core = NewGame().GAME_CORE;
             if (sellFirst) Do("look FoundCar/EnterInteract", "button PrimaryAction", "frames 60", "enter SellZone FoundCar", "call A_ConfirmNotify.ClickNotifyYES", "frames 5");
@@ -130,7 +130,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job25_EnemyCarChasesItsTargetItsDriversGetOutAndAreFoughtAndTheCarIsTaken()
+        public void EnemyCarChasesItsTargetItsDriversGetOutAndAreFoughtAndTheCarIsTaken()
         {
             A_GameCore core = Armed();
             Do("enter EnemyCarZone", "frames 10");
@@ -153,7 +153,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job26_RaftRunsItsEngineUntilTheFuelIsOutSailsSteersClimbsStopsOnTheGroundAndIsKept()
+        public void RaftRunsItsEngineUntilTheFuelIsOutSailsSteersClimbsStopsOnTheGroundAndIsKept()
         {
             A_GameCore core = NewGame().GAME_CORE;
             A_RaftMovement raft = core.Raft;
@@ -193,7 +193,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job27_PlacesAreFoundTheOutpostLiberatedWithItsRewardsShownOnTheMapAndKept()
+        public void PlacesAreFoundTheOutpostLiberatedWithItsRewardsShownOnTheMapAndKept()
         {
             A_GameCore core = Armed();
             Do("enter GarageIcon", "enter GasStation", "enter Outpost");
@@ -228,7 +228,7 @@ namespace Game.Tests
         [InlineData("Outpost", "Outpost", "HAS NOT YET BEEN")]   // the outpost has no fuel while the gas station is held
         [InlineData("Outpost", "GasStation Outpost", "")]        // both liberated: flown to the outpost's helipad
         [InlineData("GasStation", "", "YOU")]                    // the helipad the player stands at
-        public void Job27_HelipadFliesToAnotherWhoseOutpostHasFuel(string target, string liberated, string warning)
+        public void HelipadFliesToAnotherWhoseOutpostHasFuel(string target, string liberated, string warning)
         {
             A_GameCore core = liberated != "" ? Armed() : NewGame().GAME_CORE;
             Assert.Same(Commands.Find("ZoneScript").GetComponent<A_ZoneSpecificScript>(), core.ZONE_SCRIPT);
@@ -250,7 +250,7 @@ namespace Game.Tests
         // A pad on the travel map: it opens on the first row, the gas station's, where the player is, and
         // down steps to the outpost's, whose helipad is not ready before the outpost is liberated.
         [Fact]
-        public void Job27_PadReachesTheTravelMapsRows()
+        public void PadReachesTheTravelMapsRows()
         {
             NewGame();
             Do("look Helipad0", "button PrimaryAction", "frames 30", "button Action", "frames 5");
@@ -264,7 +264,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job27_SectorIsMarkedVisitedAndKept()
+        public void SectorIsMarkedVisitedAndKept()
         {
             A_GameCore core = NewGame().GAME_CORE;
             Do("enter Sector0_0");
@@ -276,7 +276,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job28_TakenPropAndScenarioItemStayGoneAfterContinueAndTheTerrainShows()
+        public void TakenPropAndScenarioItemStayGoneAfterContinueAndTheTerrainShows()
         {
             A_GameCore core = NewGame().GAME_CORE;
             Assert.True(core.D4SWorld.chunks[0]._terrain.enabled && core.D4SWorld.chunks[0]._rootMain.activeSelf);
