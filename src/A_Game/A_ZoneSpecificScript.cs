@@ -163,35 +163,35 @@ namespace A_Game
                 }
             }
 
-                if (Bool_TutorialCarSpecilGO && !_TutorialCarSpecilGO)
+            if (Bool_TutorialCarSpecilGO && !_TutorialCarSpecilGO)
+            {
+                if (CORE.QUESTS.Q_STATES.Contains(_questSystemStates.DisableCar))
                 {
-                    if (CORE.QUESTS.Q_STATES.Contains(_questSystemStates.DisableCar))
+                    foreach (GameObject _GO in GO_TutorialCarSpecilGO)
                     {
-                        foreach (GameObject _GO in GO_TutorialCarSpecilGO)
-                        {
-                            RenroRix_tool_vars.ActiveObject(_GO, false);
-                        }
-
-                        if (CORE.GARAGE._activeSlotCar != null)
-                        {
-                            RenroRix_tool_vars.ActiveObject(CORE.GARAGE._activeSlotCar.VehicleGO, false);
-                        }
+                        RenroRix_tool_vars.ActiveObject(_GO, false);
                     }
-                    else
+
+                    if (CORE.GARAGE._activeSlotCar != null)
                     {
-                        if (CORE.GARAGE._activeSlotCar != null)
-                        {
-                            _TutorialCarSpecilGO = true;
-
-                            foreach (GameObject _GO in GO_TutorialCarSpecilGO)
-                            {
-                                RenroRix_tool_vars.ActiveObject(_GO, true);
-                            }
-
-                            RenroRix_tool_vars.ActiveObject(CORE.GARAGE._activeSlotCar.VehicleGO, true);
-                        }
+                        RenroRix_tool_vars.ActiveObject(CORE.GARAGE._activeSlotCar.VehicleGO, false);
                     }
                 }
+                else
+                {
+                    if (CORE.GARAGE._activeSlotCar != null)
+                    {
+                        _TutorialCarSpecilGO = true;
+
+                        foreach (GameObject _GO in GO_TutorialCarSpecilGO)
+                        {
+                            RenroRix_tool_vars.ActiveObject(_GO, true);
+                        }
+
+                        RenroRix_tool_vars.ActiveObject(CORE.GARAGE._activeSlotCar.VehicleGO, true);
+                    }
+                }
+            }
         }
 
         public void ShowMainZoneLogo(bool _autoHide)
