@@ -136,8 +136,6 @@ namespace A_Game
 				_lastHP = HP;
 			}
 
-			if ( _dmgHandler == null && !_die ) { SetDie (); }
-
 			UpdateAudioBlend ();
 			FixBugPositions ();
 		}

@@ -466,12 +466,7 @@ namespace A_Game
             yield return RenroRix_tool_vars.WAIT_2_SEC;
             if (MM != null && MM.IsWorking) { StartCoroutine(WaitForStartGame()); yield break; }
             GARAGE.ActiveCarAfterGameLoading();
-            if (MM == null) { AfterStart.Invoke(); PlayerStats.AfterGameStart(); }
-            else 
-            {
-                if (MM.IsWorking) { StartCoroutine(WaitForStartGame()); }
-                else { AfterStart.Invoke(); PlayerStats.AfterGameStart(); }
-            }
+            AfterStart.Invoke(); PlayerStats.AfterGameStart();
 
             RenroRix_tool_vars.GetCore().GAME_ALL_POIS.CompileDataAfterGameStart();
         }
