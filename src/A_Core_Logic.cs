@@ -186,7 +186,7 @@ public class A_Core_Logic : MonoBehaviour
 		} else {
 			// A texture is always reapplied here with the other hotspot, and the cache is cleared so
 			// that SetCursor applies it again with the normal hotspot.
-			if (OPTIONS.curentCursor != cursor || cursor != null) {
+			if (OPTIONS.curentCursor != null || cursor != null) {
 				OPTIONS.curentCursor = null;
 				Cursor.SetCursor (cursor, RenroRix_tool_vars.Vector2Away, CursorMode.Auto);
 			}
