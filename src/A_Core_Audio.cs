@@ -717,6 +717,7 @@ public class A_Core_Audio : MonoBehaviour
                                 }
                                 if (!DAY)
                                 {
+                                    MUSIC_NIGHT.PAUSED = false;
                                     MUSIC_FOREST.PAUSED = true;
                                     MUSIC_DESERT.PAUSED = true;
                                     MUSIC_JUNGLE.PAUSED = true;
@@ -743,7 +744,7 @@ public class A_Core_Audio : MonoBehaviour
                                 //FOREST
                                 if (AUDIO == A_Core_Logic.audio_type.FOREST)
                                 {
-                                    MUSIC_FOREST.PAUSED = false;
+                                    MUSIC_FOREST.PAUSED = !DAY;
 
                                     MUSIC_TOWER.PAUSED = true;
                                     MUSIC_DIE.PAUSED = true;
@@ -772,7 +773,7 @@ public class A_Core_Audio : MonoBehaviour
 
                                 if (AUDIO == A_Core_Logic.audio_type.DESERT)
                                 {
-                                    MUSIC_DESERT.PAUSED = false;
+                                    MUSIC_DESERT.PAUSED = !DAY;
 
                                     MUSIC_TOWER.PAUSED = true;
                                     MUSIC_DIE.PAUSED = true;
@@ -801,7 +802,7 @@ public class A_Core_Audio : MonoBehaviour
 
                                 if (AUDIO == A_Core_Logic.audio_type.JUNGLE)
                                 {
-                                    MUSIC_JUNGLE.PAUSED = false;
+                                    MUSIC_JUNGLE.PAUSED = !DAY;
 
                                     MUSIC_TOWER.PAUSED = true;
                                     MUSIC_DIE.PAUSED = true;
@@ -830,7 +831,7 @@ public class A_Core_Audio : MonoBehaviour
 
                                 if (AUDIO == A_Core_Logic.audio_type.WINTER)
                                 {
-                                    MUSIC_WINTER.PAUSED = false;
+                                    MUSIC_WINTER.PAUSED = !DAY;
 
                                     MUSIC_TOWER.PAUSED = true;
                                     MUSIC_DIE.PAUSED = true;
@@ -869,7 +870,7 @@ public class A_Core_Audio : MonoBehaviour
                                     MUSIC_DESERT.PAUSED = true;
                                     MUSIC_JUNGLE.PAUSED = true;
                                     MUSIC_WINTER.PAUSED = true;
-                                    MUSIC_POSTAPO.PAUSED = false;
+                                    MUSIC_POSTAPO.PAUSED = !DAY;
                                     MUSIC_DUNGEON.PAUSED = true;
 
                                     AMBIENT_DESERT_DAY.PAUSED = true;

@@ -56,7 +56,7 @@ namespace Game.Tests
         }
 
         // The biome the player walks into and the time of day pick the mixer's snapshot, the music and
-        // the ambience: the snow by day, by night after a sleep, the desert by night.
+        // the ambience: the snow by day, by night after a sleep, the desert by night (the night's music, not the biome's).
         [Fact]
         public void BiomeAndTimeOfDayPickTheSnapshotMusicAndAmbience()
         {
@@ -77,7 +77,7 @@ namespace Game.Tests
             Do("enter DesertBiome");
             RunSeconds(3f);
             Assert.Equal("DESERT_NIGHT", audio.MIXER.currentSnapshot.name);
-            Assert.Equal(new[] { "MUSIC_DESERT" }, UnpausedMusic(audio));
+            Assert.Equal(new[] { "MUSIC_NIGHT" }, UnpausedMusic(audio));
             Assert.True(Playing("AMBIENT_DESERT_NIGHT"));
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
