@@ -112,6 +112,8 @@ namespace Game.Tests
             Assert.False(core.PLAYER.activeSelf);
             Assert.True(GameObject.Find("CinemaBars") != null);
             Assert.Equal((float)Screen.width / Screen.height / 2.4f, camera.rect.height, 3);
+            Do("button Inventory", "frames 2");                             // no backpack while it plays
+            Assert.Equal("UI_MAIN (hidden)\n", Show("UI_MAIN"));
             RunSeconds(4.5f);
             Assert.False(core.CUT_SCENE._run || camera.gameObject.activeSelf);
             Assert.True(core.PLAYER.activeSelf);

@@ -244,6 +244,7 @@ namespace Game.Tests
             if (warning != "") Assert.Contains(warning, Show("WarningGO_text"));
             Do("button Cancel", "frames 30");
             Assert.Equal("UI_MAIN (hidden)\n", Show("UI_MAIN"));   // the travel map's rows with it
+            Assert.False(core.TRAVEL.CONTAINER.activeSelf || core.TRAVEL.fromHelipad != null);
             Assert.Equal(0, EngineLoop.ExceptionCount);
         }
 

@@ -28,6 +28,8 @@ namespace A_Game
 
                 if (_showUI == true)
                     HideMasterUI();
+
+                return;
             }
 
             if (CORE.CONFIRM_NOTIFY._currentType != A_ConfirmNotifyType.None)
@@ -173,6 +175,10 @@ namespace A_Game
 
             _waitingForFinalHideUI = true;
 
+            if (CORE.UI._activeType == _inventoryType.TravelMap)
+                if (CORE.TRAVEL.CONTAINER.activeSelf == true)
+                    CORE.TRAVEL.HideMap(true);
+
             if (CORE.UI._activeType == _inventoryType.StorageBox)
                 CORE.UI.ActiveStorageBoxInteractGO.CloseBox();
             else if (CORE.UI._activeType == _inventoryType.Bank)
@@ -186,10 +192,6 @@ namespace A_Game
                 CORE.UI._activeType = _inventoryType.NotSet;
                 _showUI = false;
             }
-
-            if (CORE.UI._activeType == _inventoryType.TravelMap)
-                if (CORE.TRAVEL.CONTAINER.activeSelf == true)
-                    CORE.TRAVEL.HideMap(true);
 
             CORE.UI.HideAllBottomButtons();
 
