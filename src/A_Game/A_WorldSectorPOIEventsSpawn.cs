@@ -114,11 +114,7 @@ namespace A_Game
         A_SpawnSpecial SelectWinner(float _roll)
         {
             int _cachedRandom = Random.Range(0, TO_SPAWN_CHANCE.Count);
-            if (_roll <= TO_SPAWN_CHANCE[_cachedRandom].chance / 100)
-            {
-                return TO_SPAWN_CHANCE[_cachedRandom]._special;
-            }
-            else if (!TO_SPAWN_CHANCE.Exists(x => _roll <= x.chance / 100))
+            if (_roll <= TO_SPAWN_CHANCE[_cachedRandom].chance / 100 || !TO_SPAWN_CHANCE.Exists(x => _roll <= x.chance / 100))
             {
                 return TO_SPAWN_CHANCE[_cachedRandom]._special;
             }
